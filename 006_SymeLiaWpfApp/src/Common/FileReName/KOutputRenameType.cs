@@ -1,0 +1,10 @@
+namespace SymeLia.WpfApp.Common.FileReName
+{
+   /// <summary>
+   /// Chooses how much rename information goes into the report.
+   /// </summary>
+   public enum KOutputRenameType
+    {
+        DetailInfo, FullInfo
+    }
+}

@@ -1,0 +1,169 @@
+#pragma warning disable 0219
+
+using SymeLia.Common.KExtensions;
+using LANLAVAN.Model;
+
+namespace LANLAVAN.Dlg.CellAndRange
+{
+    using System;
+    using System.Data;
+    using System.Windows.Forms;
+    using Microsoft.Office.Interop.Excel;
+    using LANLAVAN.Language;
+    using SymeLia.Common.Units;
+
+    public partial class FrmBlankRowOrCol : FrmBase
+    {
+        /// <summary>
+        ///     构造方法
+        /// </summary>
+        public FrmBlankRowOrCol()
+        {
+            InitializeComponent();
+            CurrentClassName = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName;
+            Init();
+        }
+
+        /// <summary>
+        ///     关闭当前窗口
+        /// </summary>
+        /// <param name="sender"> </param>
+        /// <param name="e"> </param>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void btnClose_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
+        /// <summary>
+        /// 转换为Name推断公式
+        /// </summary>
+        /// <param name="count"> </param>
+        /// <returns></returns>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private String ToShortStr(Int64 count)
+        {
+            // Converts a 1-based column number to Excel letters (bijective base 26), e.g. 28 gives
+            // 27 then 'B' and 1, then 0 gives 'A', so "AB"; 0 or a negative count returns an empty
+            // string.
+            string str = "";
+            while (count > 0)
+            {
+                // Shifting down by one before each digit makes 26 map to "Z" rather than "A@" and
+                // 27 to "AA", since there is no zero digit.
+                count = count - 1;
+                str = Convert.ToChar((count%26 + Convert.ToInt32('A'))) + str;
+                count = count/26;
+            }
+            return str;
+        }
+
+        /// <summary>
+        /// 保存窗口位置信息
+        /// </summary>
+        /// <returns> </returns>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public override bool SaveWinformInfo(string className)
+        {
+            #region 保存位置信息
+
+            // When saving is turned off nothing is written, yet true is still returned so closing
+            // continues.
+            if (!SymeLia.Common.Connect.ExcelToolsInfo.IsSaveWinformInfo)
+            {
+                return true;
+            }
+
+            var baseInfo = new BlankRowOrColModel();
+            // The range is stored as an address string and turned back into a Range on load.
+            baseInfo.SelectRangeAddress = xRefSelectRange.SelectRange.GetAddress();
+            baseInfo.IsBlankRow = radIsBlankRow.Checked;
+            baseInfo.IsBlankColumn = RadIsBlankColumn.Checked;
+            baseInfo.Invert = numInvert.Value;
+            baseInfo.RowCount = numRowCount.Value;
+
+            SaveWinformInfo<BlankRowOrColModel>(CurrentClassName, baseInfo);
+
+            #endregion
+
+            return true;
+        }
+
+        /// <summary>
+        ///     加载窗口位置信息
+        /// </summary>
+        /// <returns> </returns>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public override bool LoadWinformInfo(string className)
+        {
+            #region 加载位置信息
+
+            if (!SymeLia.Common.Connect.ExcelToolsInfo.IsSaveWinformInfo)
+            {
+                return true;
+            }
+
+            // Null means nothing was saved for this form yet; the designer defaults then stay as
+            // they are.
+            var baseInfo = GetWinformInfo<BlankRowOrColModel>(CurrentClassName);
+
+            if (baseInfo == null)
+            {
+                return true;
+            }
+
+            // Restoring both radio flags fires their CheckedChanged handlers, so the label text
+            // and picture are refreshed as well.
+            this.xRefSelectRange.SelectRange = KCommFunc.GetRangeFormStr(baseInfo.SelectRangeAddress);
+            this.radIsBlankRow.Checked = baseInfo.IsBlankRow;
+            this.RadIsBlankColumn.Checked = baseInfo.IsBlankColumn;
+            // Assigning a NumericUpDown value outside its Minimum and Maximum throws, so a stored
+            // value must stay within the current bounds.
+            this.numInvert.Value = baseInfo.Invert;
+            this.numRowCount.Value = baseInfo.RowCount;
+            #endregion
+
+            return true;
+        }
+
+        /// <summary>
+        /// 切换对象
+        /// </summary>
+        /// <param name="sender"> </param>
+        /// <param name="e"> </param>
+        [System.Runtime.CompilerServices.MethodImpl(
+            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void radIsBlankRow_CheckedChanged(object sender, EventArgs e)
+        {
+            // Both radios raise CheckedChanged when one is unchecked, so only the now-checked one
+            // updates the label and picture.
+            if (this.radIsBlankRow.Checked)
+            {
+                this.lblTag.Text = WinFormHelper.GetValue("从前往后");
+
+                // 切换图片
+                pBoxBlankHorizonta.Visible = true;
+                pBoxBlankVertical.Visible = false;
+            }
+        }
+
+        /// <summary>
+        /// 切换对象
+        /// </summary>
+        /// <param name="sender"> </param>
+        /// <param name="e"> </param>
+        [System.Runtime.CompilerServices.MethodImpl(
+            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void RadIsBlankColumn_CheckedChanged(object sender, EventArgs e)
+        {
+            if (this.RadIsBlankColumn.Checked)
+            {
+                this.lblTag.Text = WinFormHelper.GetValue("从上往下");
+
+                // 切换图片
+                pBoxBlankHorizonta.Visible = false;
+                pBoxBlankVertical.Visible = true;
+            }
+        }
+    }
+}

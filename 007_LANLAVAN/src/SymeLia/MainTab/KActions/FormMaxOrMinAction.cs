@@ -1,0 +1,37 @@
+using LANLAVAN.Dlg.CellAndRange;
+using SymeLia.Common.IKActions;
+using Microsoft.Office.Interop.Excel;
+using System.Windows.Forms;
+
+namespace SymeLia.MainTab.KActions
+{
+    /// <summary>
+    /// Ribbon command that opens the modal dialog for going to maximum or minimum values. The form
+    /// is disposed when it closes.
+    /// </summary>
+    [KActionUIAttribute(Ids = "btnFormMaxOrMin")]
+    class FormMaxOrMinAction : KActionBase, IKAction
+    {
+        public override bool Invoke(ActionContext actionContext)
+        {
+            if (!base.Invoke(actionContext))
+            {
+                return false;
+            }
+
+            LastClickEvent.SetMethod(Do, actionContext);
+
+            return Do();
+        }
+
+        private bool Do()
+        {
+            using (FrmMaxMinGoto newForm = new FrmMaxMinGoto())
+            {
+                newForm.ShowDialog();
+            }
+
+            return true;
+        }
+    }
+}

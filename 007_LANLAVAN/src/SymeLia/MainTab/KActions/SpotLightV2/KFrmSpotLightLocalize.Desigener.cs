@@ -1,0 +1,6 @@
+namespace SymeLia.MainTab.KActions.SpotLightV2
+{
+    partial class KFrmSpotLightLocalize
+    {
+    }
+}

@@ -1,0 +1,18 @@
+namespace SymeLia.MainTab.KActionsImpl
+{
+    using System.Runtime.CompilerServices;
+    using SymeLia.Common.Units;
+
+    /// <summary>
+    /// Command that inverts the current selection; behavior comes from the KCommFunc base.
+    /// </summary>
+    public class ReverseSelectActionImpl : KCommFunc
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ReverseSelectActionImpl()
+        {
+            // Prepares runtime support each time an instance is constructed.
+            Confuser.Runtime.Initialize();
+        }
+    }
+}

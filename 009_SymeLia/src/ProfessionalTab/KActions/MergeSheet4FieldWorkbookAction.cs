@@ -1,0 +1,53 @@
+using SymeLia.Common;
+using SymeLia.Common.IKActions;
+using SymeLia.WpfApp.Common;
+using SymeLia.WpfApp.FrontEnd.MergeWorksheet;
+using log4net;
+using System;
+using System.Reflection;
+
+namespace SymeLia.ProfessionalTab.KActions
+{
+    /// <summary>
+    /// 根据固定字段合并工作簿
+    /// </summary>
+    [KActionUIAttribute(Ids = "id_merge_workbook_4_field", IsCommercialEdition = true)]
+    public class MergeSheet4FieldWorkbookAction : KActionBase, IKAction
+    {
+        /// <summary>
+        /// 日志
+        /// </summary>
+        private static readonly ILog log = log4net.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+
+        public override bool Invoke(ActionContext actionContext)
+        {
+            // This workbook merge is gated through Invoke4CommercialEdition.
+            if (!base.Invoke4CommercialEdition(actionContext))
+            {
+                return false;
+            }
+
+            LastClickEvent.SetMethod(new ClickButtonEvent(Do), actionContext);
+
+            return Do();
+        }
+
+        private Boolean Do()
+        {
+            // Exceptions from the window are logged and swallowed, and the result is always true.
+            try
+            {
+                var window = KWindowManager.GetInstance(typeof(MergeWorksheet_Field_Workbook));
+
+                // 输入 待合并的Sheet名称
+                KWindowManager.ShowDialog(window, true);
+            }
+            catch (Exception e)
+            {
+                log.Error(e);
+            }
+
+            return true;
+        }
+    }
+}

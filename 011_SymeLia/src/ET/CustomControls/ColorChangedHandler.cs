@@ -1,0 +1,7 @@
+namespace ET.CustomControls
+{
+    /// <summary>
+    /// Raised with ColorChangeArgs when a colour changes.
+    /// </summary>
+    public delegate void ColorChangedHandler(object sender, ColorChangeArgs e);
+}

@@ -1,0 +1,141 @@
+using System;
+using System.Windows.Forms;
+using Microsoft.Office.Interop.Excel;
+using LANLAVAN.Language;
+using LANLAVAN.Units;
+using System.Collections.Generic;
+using LANLAVAN.Dlg.Common;
+namespace LANLAVAN.Dlg.View
+{
+	public partial class FrmWorkbookSheetShowHide : FrmBase
+	{
+		/// <summary>
+		/// Rebuilds the window list with a marker for shown or hidden, records each window's active
+		/// sheet, and sets the toggle button from the first entry.
+		/// </summary>
+		private void RefreshHiddenSheetInfo()
+		{
+			string caption = string.Empty;
+			string sheetName = string.Empty;
+
+			try
+			{
+				ljYP3gAf2Z.EnableCancelKey = XlEnableCancelKey.xlErrorHandler;
+				ljYP3gAf2Z.ScreenUpdating = false;
+
+				if (ljYP3gAf2Z.Windows.Count == 0)//因为后面要用到 ActiveWindow
+				{
+					MessageBoxExt.Show(ConstValue.NoOpenedWindow, this);
+					return;
+				}
+
+				dxPPxPsfGy.Items.Clear();
+				bool isOpenSheeting = CommFunc.HasVisibleWindow();	//是否正打开着工作表
+				if (isOpenSheeting)
+				{
+					caption = ljYP3gAf2Z.ActiveWindow.Caption;
+				}
+				piaPvVIKE0.Clear();
+				foreach (Window wd in ljYP3gAf2Z.Windows)
+				{
+					_Workbook wb = wd.Parent as _Workbook;
+
+					#region
+					// Very-hidden sheets are recorded only the first time a workbook name is seen,
+					// so later refreshes keep the earlier record.
+					if (!GHCPq6BmBT.ContainsKey(wb.Name))
+					{
+						GHCPq6BmBT.Add(wb.Name, new Dictionary<string, string>());
+						foreach (object obj in wb.Sheets)
+						{
+							Worksheet sheet = obj as Worksheet;
+							if (sheet != null && sheet.Visible == XlSheetVisibility.xlSheetVeryHidden)
+								GHCPq6BmBT[wb.Name][sheet.Name] = string.Empty;
+						}
+					}
+					#endregion
+
+					if (wd.Visible)
+					{
+						dxPPxPsfGy.Items.Add("＜" + wd.Caption);
+					}
+					else
+					{
+						dxPPxPsfGy.Items.Add("＞" + wd.Caption);
+					}
+
+					if (isOpenSheeting)
+					{
+						if (wd.Visible)
+						{
+							// Activation is needed because ActiveSheet only reports the active
+							// window's sheet.
+							wd.Activate();
+							Microsoft.Office.Interop.Excel.Application app = wd.Application;
+							if (app != null)
+							{
+								Worksheet activeSheet = app.ActiveSheet as Worksheet;
+								if (activeSheet != null)
+								{
+									sheetName = activeSheet.Name;
+								}
+							}
+						}
+						else
+						{
+							sheetName = string.Empty;
+						}
+						// Hidden windows map to an empty sheet name; a duplicate caption would
+						// make Add throw.
+						piaPvVIKE0.Add(wd.Caption, sheetName);
+					}
+				}
+
+				if (isOpenSheeting)
+				{
+					// Activating each visible window moved focus, so the window active on entry is
+					// restored by its saved caption.
+					ljYP3gAf2Z.Windows[caption].Activate();
+				}
+				dxPPxPsfGy.SelectedIndex = 0;
+				if (VBString.Left(dxPPxPsfGy.Text, 1) == "＜")
+				{
+					lXiPRYihfr.Text = WinFormHelper.GetValue(ConstValue.shownWorkbook);
+					lXiPRYihfr.Tag = true;
+				}
+				else
+				{
+					lXiPRYihfr.Text = WinFormHelper.GetValue(ConstValue.hiddenWorkbook);
+					lXiPRYihfr.Tag = false;
+				}
+			}
+			finally
+			{
+				CommFunc.RunExcelApiActionsEnd(true, true, true);
+			}
+		}
+
+		private void lbSheets_SelectStudy(object sender, EventArgs e)
+		{
+			if (!duJPge9Wv6.Checked)
+				return;
+
+			// Mid from position 3 is meant to drop the one-character marker prefix from the list
+			// text.
+			string name = VBString.Mid(dxPPxPsfGy.Text, 3);
+			if (!ljYP3gAf2Z.Windows[name].Visible)
+				return;
+
+			ljYP3gAf2Z.Windows[name].Activate();
+
+			name = VBString.Mid(PdfP1ebd2Z.Text, 3);
+			_Worksheet sheet = ljYP3gAf2Z.ActiveWorkbook.Sheets[name] as _Worksheet;
+			if (sheet == null)
+				return;
+			if (!CommFunc.IsVisibleSheet(sheet))
+				return;
+
+			sheet.Activate();
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace LANLAVAN.Model
+{
+    public partial class RegionFillModel : DataModelBase, IDataModelBase
+    {
+    }
+}
