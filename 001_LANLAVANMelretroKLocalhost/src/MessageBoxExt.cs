@@ -52,7 +52,7 @@ namespace LANLAVAN.Melretro.KLocalhost
 
 
         public static DialogResult Show(string text, MessageBoxButtons buttons
-                                        , MessageBoxIcon icon, IWin32Window owner)
+                                        , MessageBoxIcon icon, IWin32Window owner = null)
         {
             string TextToPrint = GetString(text);
             if (!string.IsNullOrEmpty(TextToPrint))
@@ -65,7 +65,7 @@ namespace LANLAVAN.Melretro.KLocalhost
             return MessageBox.Show(owner, text.Replace("\\n", Environment.NewLine), ToolName + FunctionName, buttons, icon);
         }
 
-        public static DialogResult Show(string text, IWin32Window owner)
+        public static DialogResult Show(string text, IWin32Window owner = null)
         {
             string TextToPrint = GetString(text);
             if (!string.IsNullOrEmpty(TextToPrint))

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using log4net;
 using LANLAVAN.Melretro.EncryptionDecryption;
 using LANLAVAN.Melretro.KLocalhost;
-using LANLAVAN.Melretro.KNetCommon;
 using LANLAVAN.Language;
 
 namespace LANLAVAN.Net
@@ -144,7 +143,7 @@ namespace LANLAVAN.Net
                 string enc = DESHeper.DecryptDES(updateDate, LocalMachine.UserPCId());
                 try
                 {
-                    DateTime updateDateTime = SymeLia.WebApi.Model.KDatetime.String2DateTime(enc);
+                    DateTime updateDateTime = SymeLia.WebApi.Model.KDatetime.String2Date(enc);
                     if (DateTime.Compare(DateTime.Now, updateDateTime) > 0)
                     {
                         return true;    

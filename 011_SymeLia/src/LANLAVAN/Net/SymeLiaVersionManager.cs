@@ -1,4 +1,3 @@
-using LANLAVAN.Melretro.KNetCommon;
 using System;
 using System.Linq;
 

@@ -6,6 +6,7 @@ using System.Security.Cryptography;
 using System.Text;
 using log4net;
 using Microsoft.Office.Interop.Excel;
+using SymeLia.Common;
 
 namespace LANLAVAN.Net
 {
@@ -21,8 +22,15 @@ namespace LANLAVAN.Net
         public static  bool IsConnected()
         {
             int flag;
-            bool state = InternetGetConnectedState(out flag, 0);
-            return state;
+            try
+            {
+                return InternetGetConnectedState(out flag, 0);
+            }
+            catch (DllNotFoundException)
+            {
+                // wininet.dll exists only on Windows; elsewhere ask the network interfaces.
+                return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable();
+            }
         }
 
         static string _UserPCId = string.Empty;

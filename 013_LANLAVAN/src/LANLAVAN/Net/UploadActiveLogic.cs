@@ -8,6 +8,8 @@ using log4net;
 using Newtonsoft.Json;
 using SymeLia.WebApi.Model;
 using WebApi.Common;
+using SymeLia.Common;
+using LANLAVAN.Melretro.EncryptionDecryption;
 
 namespace LANLAVAN.Net
 {

@@ -8,7 +8,6 @@ namespace Microsoft.Office.Core
     /// Shape kinds as Office reports them; values must match the Office type library, so never
     /// renumber them.
     /// </summary>
-    [TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoShapeType")]
     public enum MsoShapeType
     {
         msoShapeTypeMixed = -2,
@@ -37,10 +36,10 @@ namespace Microsoft.Office.Core
         msoInkComment = 0x17,
         msoSmartArt = 0x18,
         msoSlicer = 0x19,
-        msoWebVideo = 0x1a
+        msoWebVideo = 0x1a,
+        msoContentApp = 0x1b
     }
 
-    [TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoTriState")]
     public enum MsoTriState
     {
         /// <summary>

@@ -9,7 +9,7 @@ namespace Microsoft.Office.Core
     /// Embedded Office COM interface for the file dialog; the GUID must match the type library or
     /// binding fails.
     /// </summary>
-    [ComImport, Guid("000C0362-0000-0000-C000-000000000046"), TypeIdentifier]
+    [ComImport, Guid("000C0362-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMember("Item")]
     public interface FileDialog : _IMsoDispObj
     {
@@ -23,6 +23,68 @@ namespace Microsoft.Office.Core
             [MethodImpl(MethodImplOptions.InternalCall), DispId(1610809346)]
             get;
             [MethodImpl(MethodImplOptions.InternalCall), DispId(1610809346)]
+            [param: In]
+            set;
+        }
+
+        /// <summary>
+        /// File-type filters shown in the dialog.
+        /// </summary>
+        [DispId(1610809345)]
+        FileDialogFilters Filters
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(1610809345)]
+            get;
+        }
+
+        /// <summary>
+        /// Caption of the dialog window.
+        /// </summary>
+        [DispId(1610809348)]
+        string Title
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(1610809348)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(1610809348)]
+            [param: In]
+            set;
+        }
+
+        /// <summary>
+        /// Text of the confirm button.
+        /// </summary>
+        [DispId(1610809350)]
+        string ButtonName
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(1610809350)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(1610809350)]
+            [param: In]
+            set;
+        }
+
+        /// <summary>
+        /// Whether the user may pick more than one file.
+        /// </summary>
+        [DispId(1610809352)]
+        bool AllowMultiSelect
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(1610809352)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(1610809352)]
+            [param: In]
+            set;
+        }
+
+        /// <summary>
+        /// Path or file name the dialog opens on.
+        /// </summary>
+        [DispId(1610809356)]
+        string InitialFileName
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(1610809356)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(1610809356)]
             [param: In]
             set;
         }

@@ -10,7 +10,7 @@ namespace Microsoft.Office.Core
     /// Collection of chosen paths, enumerable through IEnumerable; the GUID ties it to the Office
     /// type library.
     /// </summary>
-    [ComImport, Guid("000C0363-0000-0000-C000-000000000046"), TypeIdentifier]
+    [ComImport, Guid("000C0363-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMember("Item")]
     public interface FileDialogSelectedItems : _IMsoDispObj, IEnumerable
     {

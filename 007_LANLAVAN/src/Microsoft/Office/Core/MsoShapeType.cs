@@ -7,7 +7,6 @@ namespace Microsoft.Office.Core
     /// Embedded Office shape-type enum; members follow numerically from msoAutoShape, so order must
     /// not change.
     /// </summary>
-    [TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoShapeType")]
     public enum MsoShapeType
     {
         /// <summary>

@@ -1,6 +1,5 @@
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
-using Humanizer;
 using System;
 using System.IO;
 
@@ -33,11 +32,14 @@ namespace SymeLia.Common.KIO
                     // This path only matches when the style part is stored at the usual
                     // xl/styles.xml location; a workbook that keeps it elsewhere is repacked with
                     // its styles intact.
-                    string filePath1 = System.IO.Path.Combine(tempFolder, "xl\\styles.xml");
-                    // The part is deleted rather than rewritten, so the workbook, content types
-                    // and relationships may still refer to it.
+                    string filePath1 = System.IO.Path.Combine(tempFolder, "xl", "styles.xml");
+                    // 样式部件以最小化样式重写（不删除：工作簿关系与内容类型仍指向它）
                     if (System.IO.File.Exists(filePath1))
-                        System.IO.File.Delete(filePath1);
+                    {
+                        var stylesheet = new Stylesheet();
+                        ResetToMinimalStyles(stylesheet);
+                        System.IO.File.WriteAllText(filePath1, stylesheet.OuterXml);
+                    }
                     // Repacks under the original path and removes the scratch folder; ZipFolder
                     // swallows its own errors, so true is returned even if repacking fails.
                     KZipHelper.ZipFolder(tempFolder, filePath, true);

@@ -1,5 +1,3 @@
-using ET.EnumHelper;
-
 namespace SymeLia.Common.KResources
 {
     /// <summary>
@@ -301,5 +299,22 @@ namespace SymeLia.Common.KResources
         btnCancelSelectSheetProtect = 131,
         [PathName("bang.png")]
         bang = 132,
+        /// <summary>
+        /// 默认图标：空白占位图。没有图片的控件（Ribbon4Icon 取不到时）和下面几个固定图标都用它。
+        /// </summary>
+        [PathName("default.png")]
+        默认图标 = 133,
+        [PathName("default.png")]
+        专业版_帮助主按钮 = 134,
+        [PathName("default.png")]
+        专业版_激活惊叹 = 135,
+        [PathName("default.png")]
+        专业版_激活 = 136,
+        [PathName("default.png")]
+        专业版_检查更新惊叹 = 137,
+        [PathName("default.png")]
+        专业版_检查更新 = 138,
+        [PathName("default.png")]
+        专业版_Share_App_图片 = 139,
     }
 }

@@ -1,4 +1,3 @@
-using SymeLia.Common.Models;
 using Microsoft.Office.Interop.Excel;
 using System;
 using System.Collections.Generic;

@@ -9,10 +9,10 @@ namespace Microsoft.Office.Interop.Excel
     using System.Security.Permissions;
 
     /// <summary>
-    /// Local COM declarations with TypeIdentifier are matched to the real Office types by GUID and
-    /// name, so a wrong GUID fails at the COM cast.
+    /// Local COM declarations are matched to the real Office types by GUID, so a wrong GUID fails
+    /// at the COM cast.
     /// </summary>
-    [TypeIdentifier, DefaultMember("_Default"), Guid("00020860-0000-0000-C000-000000000046"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsDual)]
+    [Guid("00020860-0000-0000-C000-000000000046"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Areas : IEnumerable
     {
         /// <summary>
@@ -21,9 +21,22 @@ namespace Microsoft.Office.Interop.Excel
         /// </summary>
         [DispId(0x76)]
         int Count { [DispId(0x76), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] get; }
+
+        /// <summary>
+        /// Enumerator is marshalled from the COM IEnumVARIANT, enabling foreach over the areas.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), DispId(-4)]
+        [return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
+        IEnumerator GetEnumerator();
+
+        /// <summary>
+        /// Areas are indexed from 1; DispId 0 makes this the default member.
+        /// </summary>
+        [IndexerName("_Default"), DispId(0)]
+        Microsoft.Office.Interop.Excel.Range this[[In] int Index] { [DispId(0), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; }
     }
 
-    [TypeIdentifier, ComImport, InterfaceType(ComInterfaceType.InterfaceIsDual), Guid("000208CF-0000-0000-C000-000000000046")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("000208CF-0000-0000-C000-000000000046")]
     public interface ChartObject
     {
         /// <summary>
@@ -32,9 +45,18 @@ namespace Microsoft.Office.Interop.Excel
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), DispId(0xeb)]
         [return: MarshalAs(UnmanagedType.Struct)]
         object Select([In, Optional, MarshalAs(UnmanagedType.Struct)] object Replace);
+
+        [DispId(7)]
+        Microsoft.Office.Interop.Excel.Chart Chart { [DispId(7), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+
+        [DispId(110)]
+        string Name { [return: MarshalAs(UnmanagedType.BStr)] [DispId(110), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] get; [DispId(110), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+
+        [DispId(0x5f8)]
+        Microsoft.Office.Interop.Excel.ShapeRange ShapeRange { [DispId(0x5f8), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; }
     }
 
-    [DefaultMember("_Default"), Guid("000208D0-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier, ComImport]
+    [DefaultMember("_Default"), Guid("000208D0-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), ComImport]
     public interface ChartObjects : IEnumerable
     {
         [DispId(0x76)]
@@ -55,14 +77,28 @@ namespace Microsoft.Office.Interop.Excel
         object _Default([In, MarshalAs(UnmanagedType.Struct)] object Index);
     }
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsDual), Guid("00024427-0000-0000-C000-000000000046"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("00024427-0000-0000-C000-000000000046")]
     public interface Comment
     {
         [DispId(0x75), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
         void Delete();
+
+        /// <summary>
+        /// Shape that draws the comment box, for size, position and visibility.
+        /// </summary>
+        [DispId(1582)]
+        Microsoft.Office.Interop.Excel.Shape Shape { [DispId(1582), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+
+        /// <summary>
+        /// All arguments are optional; with none it only returns the text, otherwise it writes from
+        /// Start, with Overwrite controlling replacement.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), DispId(138)]
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string Text([In, Optional, MarshalAs(UnmanagedType.Struct)] object Text, [In, Optional, MarshalAs(UnmanagedType.Struct)] object Start, [In, Optional, MarshalAs(UnmanagedType.Struct)] object Overwrite);
     }
 
-    [Guid("00024426-0000-0000-C000-000000000046"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
+    [Guid("00024426-0000-0000-C000-000000000046"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Comments : IEnumerable
     {
         [DispId(0x76)]
@@ -75,7 +111,7 @@ namespace Microsoft.Office.Interop.Excel
         Comment this[[In] int Index] { [DispId(0), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; }
     }
 
-    [Guid("00024401-0000-0000-C000-000000000046"), ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsDual)]
+    [Guid("00024401-0000-0000-C000-000000000046"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface HPageBreak
     {
         /// <summary>
@@ -94,7 +130,7 @@ namespace Microsoft.Office.Interop.Excel
         Microsoft.Office.Interop.Excel.Range Location { [DispId(0x57d), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [DispId(0x57d), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
     }
 
-    [Guid("00024404-0000-0000-C000-000000000046"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier]
+    [Guid("00024404-0000-0000-C000-000000000046"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface HPageBreaks : IEnumerable
     {
         [DispId(0x76)]
@@ -118,7 +154,7 @@ namespace Microsoft.Office.Interop.Excel
         Microsoft.Office.Interop.Excel.HPageBreak Add([In, MarshalAs(UnmanagedType.IDispatch)] object Before);
     }
 
-    [InterfaceType(ComInterfaceType.InterfaceIsDual), Guid("000208B9-0000-0000-C000-000000000046"), TypeIdentifier, DefaultMember("_Default"), ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("000208B9-0000-0000-C000-000000000046"), DefaultMember("_Default"), ComImport]
     public interface Name
     {
         [DispId(0)]
@@ -129,9 +165,23 @@ namespace Microsoft.Office.Interop.Excel
 
         [DispId(910)]
         string Comment { [return: MarshalAs(UnmanagedType.BStr)] [DispId(910), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] get; [DispId(910), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+
+        /// <summary>
+        /// RefersTo is a VARIANT, so the definition comes back as an object and must be converted
+        /// before use as text.
+        /// </summary>
+        [DispId(938)]
+        object RefersTo { [return: MarshalAs(UnmanagedType.Struct)] [DispId(938), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] get; [DispId(938), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Struct)] set; }
+
+        /// <summary>
+        /// Typed as Range, so any definition that is not a cell range cannot be used through this
+        /// property.
+        /// </summary>
+        [DispId(1160)]
+        Microsoft.Office.Interop.Excel.Range RefersToRange { [return: MarshalAs(UnmanagedType.Interface)] [DispId(1160), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] get; }
     }
 
-    [InterfaceType(ComInterfaceType.InterfaceIsDual), DefaultMember("_Default"), Guid("000208B8-0000-0000-C000-000000000046"), ComImport, TypeIdentifier]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("_Default"), Guid("000208B8-0000-0000-C000-000000000046"), ComImport]
     public interface Names : IEnumerable
     {
         /// <summary>
@@ -153,7 +203,7 @@ namespace Microsoft.Office.Interop.Excel
         IEnumerator GetEnumerator();
     }
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsDual), TypeIdentifier, Guid("000208B4-0000-0000-C000-000000000046")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("000208B4-0000-0000-C000-000000000046")]
     public interface PageSetup
     {
         /// <summary>
@@ -171,5 +221,29 @@ namespace Microsoft.Office.Interop.Excel
 
         [DispId(0x3e9)]
         double TopMargin { [DispId(0x3e9), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] get; [DispId(0x3e9), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] set; }
+
+        /// <summary>
+        /// Header and footer texts, each sent as a BSTR.
+        /// </summary>
+        [DispId(1018)]
+        string LeftHeader { [return: MarshalAs(UnmanagedType.BStr)] [DispId(1018), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] get; [DispId(1018), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+
+        [DispId(0x3f3)]
+        string CenterHeader { [return: MarshalAs(UnmanagedType.BStr)] [DispId(0x3f3), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] get; [DispId(0x3f3), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+
+        [DispId(0x3fe)]
+        string RightHeader { [return: MarshalAs(UnmanagedType.BStr)] [DispId(0x3fe), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] get; [DispId(0x3fe), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+
+        [DispId(0x3f9)]
+        string LeftFooter { [return: MarshalAs(UnmanagedType.BStr)] [DispId(0x3f9), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] get; [DispId(0x3f9), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+
+        [DispId(0x3f2)]
+        string CenterFooter { [return: MarshalAs(UnmanagedType.BStr)] [DispId(0x3f2), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] get; [DispId(0x3f2), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+
+        [DispId(0x3fd)]
+        string RightFooter { [return: MarshalAs(UnmanagedType.BStr)] [DispId(0x3fd), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] get; [DispId(0x3fd), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+
+        [DispId(0x3fb)]
+        string PrintArea { [return: MarshalAs(UnmanagedType.BStr)] [DispId(0x3fb), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] get; [DispId(0x3fb), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
     }
 }

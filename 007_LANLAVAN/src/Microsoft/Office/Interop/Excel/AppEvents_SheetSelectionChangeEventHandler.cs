@@ -6,6 +6,5 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// Sh is IDispatch because the sheet type varies; Target is the new selection.
     /// </summary>
-    [TypeIdentifier("00020813-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Excel.AppEvents_SheetSelectionChangeEventHandler")]
     public delegate void AppEvents_SheetSelectionChangeEventHandler([In][MarshalAs(UnmanagedType.IDispatch)] object Sh, [In][MarshalAs(UnmanagedType.Interface)] Range Target);
 }

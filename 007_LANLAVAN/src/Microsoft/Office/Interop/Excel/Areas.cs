@@ -8,7 +8,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// Separate contiguous blocks of a multi-area selection; dispatch-only, so DispIds must match.
     /// </summary>
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("00020860-0000-0000-C000-000000000046"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("00020860-0000-0000-C000-000000000046")]
     public interface Areas : IEnumerable
     {
         /// <summary>

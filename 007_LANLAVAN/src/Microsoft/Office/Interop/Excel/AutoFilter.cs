@@ -7,7 +7,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// Dispatch-only interface for a sheet's AutoFilter; GUID and DispIds must match Excel.
     /// </summary>
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("00024432-0000-0000-C000-000000000046"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("00024432-0000-0000-C000-000000000046")]
     public interface AutoFilter
     {
         /// <summary>

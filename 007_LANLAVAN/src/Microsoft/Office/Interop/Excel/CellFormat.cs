@@ -8,7 +8,7 @@ namespace Microsoft.Office.Interop.Excel
     /// Dispatch-only cell formatting interface, used as search or replace criteria; GUID and
     /// DispIds must match Excel.
     /// </summary>
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("00024450-0000-0000-C000-000000000046"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("00024450-0000-0000-C000-000000000046")]
     public interface CellFormat
     {
         /// <summary>

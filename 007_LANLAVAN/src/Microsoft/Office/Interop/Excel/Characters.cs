@@ -8,7 +8,7 @@ namespace Microsoft.Office.Interop.Excel
     /// Dispatch-only interface for a run of characters within a cell or shape text; DispIds must
     /// match Excel.
     /// </summary>
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("00020878-0000-0000-C000-000000000046"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("00020878-0000-0000-C000-000000000046")]
     public interface Characters
     {
         /// <summary>

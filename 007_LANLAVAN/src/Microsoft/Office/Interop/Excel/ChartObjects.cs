@@ -8,7 +8,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// Dispatch-only collection of embedded charts; items are reached only through _Default.
     /// </summary>
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("_Default"), Guid("000208D0-0000-0000-C000-000000000046"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("_Default"), Guid("000208D0-0000-0000-C000-000000000046")]
     public interface ChartObjects : System.Collections.IEnumerable
     {
         /// <summary>

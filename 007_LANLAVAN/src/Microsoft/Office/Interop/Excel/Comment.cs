@@ -7,7 +7,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// Dispatch-only interface for a cell comment; GUID and DispIds must match Excel.
     /// </summary>
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("00024427-0000-0000-C000-000000000046"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("00024427-0000-0000-C000-000000000046")]
     public interface Comment
     {
         /// <summary>

@@ -9,7 +9,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// Dispatch-only collection of workbook data connections; only enumeration is declared.
     /// </summary>
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("_Default"), Guid("00024486-0000-0000-C000-000000000046"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("_Default"), Guid("00024486-0000-0000-C000-000000000046")]
     public interface Connections : IEnumerable
     {
         /// <summary>

@@ -10,7 +10,7 @@ namespace Microsoft.Office.Interop.Excel
     /// Dispatch-only set of drawing objects; its default member is an int property read and written
     /// through DispId 0.
     /// </summary>
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("_Default"), Guid("0002086F-0000-0000-C000-000000000046"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("_Default"), Guid("0002086F-0000-0000-C000-000000000046")]
     public interface DrawingObjects : IEnumerable
     {
         /// <summary>

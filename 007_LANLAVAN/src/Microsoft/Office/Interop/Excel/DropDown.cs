@@ -8,7 +8,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// Dispatch-only interface for a form drop-down control; GUID and DispIds must match Excel.
     /// </summary>
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("_Default"), Guid("0002088B-0000-0000-C000-000000000046"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("_Default"), Guid("0002088B-0000-0000-C000-000000000046")]
     public interface DropDown
     {
         /// <summary>

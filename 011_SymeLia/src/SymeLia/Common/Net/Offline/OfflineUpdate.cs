@@ -1,4 +1,5 @@
 using log4net;
+using LANLAVAN.Melretro.KLocalhost;
 
 using SymeLia.Common.Units;
 
@@ -16,9 +17,9 @@ namespace SymeLia.Common.Net.Offline
         }
         public bool OpenUpdateUrl()
         {            
-            // The download address comes from the Excel connection settings, not from a server
-            // call.
-            string url = Common.Connect.ExcelApp.UpgradeURL;
+            // Offline there is no server to ask, so the fixed download address is opened (the same
+            // one SymeLia.Update's offline update opens); the host application has no such setting.
+            string url = "https://updates.example";
             NativeMethods.ShellExecute(System.IntPtr.Zero, "open", url, "", "", NativeMethods.ShowCommands.SW_SHOWNORMAL);
             ShowUpdateTipsIcon = false;
             return true;

@@ -4,12 +4,11 @@ using Microsoft.Office.Interop.Excel;
 namespace Microsoft.Office.Interop.Excel
 {
 	/// <summary>
-	/// Local COM interface matched to Excel's Hyperlinks by GUID through TypeIdentifier, so only
+	/// Local COM interface matched to Excel's Hyperlinks by GUID, so only
 	/// the members declared here exist; each call is dispatched by DispId through IDispatch.
 	/// </summary>
 	[System.Runtime.InteropServices.ComImport]
 	[System.Runtime.InteropServices.Guid("00024430-0000-0000-C000-000000000046")]
-	[System.Runtime.InteropServices.TypeIdentifier()]
 	[System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 	[System.Reflection.DefaultMember("_Default")]
 	public  interface Hyperlinks

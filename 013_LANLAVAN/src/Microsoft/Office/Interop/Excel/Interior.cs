@@ -7,7 +7,6 @@ namespace Microsoft.Office.Interop.Excel
 	/// or calls reach the wrong property.
 	/// </summary>
 	[System.Runtime.InteropServices.ComImport]
-	[System.Runtime.InteropServices.TypeIdentifier()]
 	[System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 	[System.Runtime.InteropServices.Guid("00020870-0000-0000-C000-000000000046")]
 	public interface Interior

@@ -6,7 +6,6 @@ namespace Microsoft.Office.Interop.Excel
     /// can be used through it.
     /// </summary>
     [System.Runtime.InteropServices.ComImport]
-    [System.Runtime.InteropServices.TypeIdentifier()]
     [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [System.Reflection.DefaultMember("_Default")]
     [System.Runtime.InteropServices.Guid("000208B9-0000-0000-C000-000000000046")]

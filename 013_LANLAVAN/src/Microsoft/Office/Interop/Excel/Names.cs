@@ -11,7 +11,6 @@ namespace Microsoft.Office.Interop.Excel
     /// by index or key.
     /// </summary>
     [System.Runtime.InteropServices.ComImport]
-    [System.Runtime.InteropServices.TypeIdentifier()]
     [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [System.Reflection.DefaultMember("_Default")]
     [System.Runtime.InteropServices.Guid("000208B8-0000-0000-C000-000000000046")]

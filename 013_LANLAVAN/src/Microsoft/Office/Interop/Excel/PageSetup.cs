@@ -8,7 +8,6 @@ namespace Microsoft.Office.Interop.Excel
     [ComImport]
     [Guid("000208B4-0000-0000-C000-000000000046")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    [TypeIdentifier]
     public interface PageSetup
     {
         /// <summary>

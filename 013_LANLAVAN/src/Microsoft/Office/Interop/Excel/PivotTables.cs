@@ -9,7 +9,6 @@ namespace Microsoft.Office.Interop.Excel
 	/// </summary>
 	[System.Runtime.InteropServices.ComImport]
 	[System.Runtime.InteropServices.Guid("00020873-0000-0000-C000-000000000046")]
-	[System.Runtime.InteropServices.TypeIdentifier()]
 	[System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 	public  interface PivotTables
 	{

@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using log4net;
+using Microsoft.Office.Interop.Excel;
+using SymeLia.Common.KRegistry;
+
+namespace SymeLia.Common.Units
+{
+    /// <summary>
+    /// 插件操作的撤销：操作前保存状态（Save*），操作后向宿主登记撤销（Attach*，Application.OnUndo 指向
+    /// 辅助宏工作簿中回调插件 Undo(cmd) 的宏）。Undo* 恢复对应命令保存的状态，恢复一次后即作废；
+    /// 没有保存过状态的命令不做任何事。
+    /// </summary>
+    public class UndoUtilities
+    {
+        private static readonly ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+
+        /// <summary>
+        /// 命令名（ComConnectBase.Undo 的 cmd）→ 恢复动作
+        /// </summary>
+        private readonly Dictionary<string, Action> m_undoSteps = new Dictionary<string, Action>();
+
+        public void UndoActiveCellInfo() { Run("ActiveCellInfo"); }
+        public void UndoCurrentPosition() { Run("CurrentPosition"); }
+        public void UndoWorkbooksStatus() { Run("WorkbooksStatus"); }
+        public void UndoRangeInfo() { Run("RangeInfo"); }
+        public void UndoCurrentWorkbook() { Run("CurrentWorkbook"); }
+        public void UndoSelectSheets() { Run("SelectSheets"); }
+        public void UndoSheetsVisibleInfo() { Run("SheetsVisibleInfo"); }
+        public void UndoSortSheetsInfo() { Run("SortSheetsInfo"); }
+        public void UndoBatRenameSheetsInfo() { Run("BatRenameSheetsInfo"); }
+
+        /// <summary>
+        /// 保存当前窗口的滚动位置和选区，供 UndoCurrentPosition 恢复
+        /// </summary>
+        public void SaveCurrentPosition()
+        {
+            Window window = Connect.ExcelApp.ActiveWindow;
+            int scrollRow = window.ScrollRow;
+            int scrollColumn = window.ScrollColumn;
+            Range selection = Connect.ExcelApp.Selection as Range;
+            m_undoSteps["CurrentPosition"] = () =>
+            {
+                window.ScrollRow = scrollRow;
+                window.ScrollColumn = scrollColumn;
+                if (selection != null)
+                {
+                    selection.Select();
+                }
+            };
+        }
+
+        public void AttachUndoCurrentPosition(object undoText)
+        {
+            AttachUndo(undoText, "CurrentPosition");
+        }
+
+        /// <summary>
+        /// 清除所有未用的撤销步骤
+        /// </summary>
+        public void Clear()
+        {
+            m_undoSteps.Clear();
+        }
+
+        private void Run(string cmd)
+        {
+            Action undo;
+            if (!m_undoSteps.TryGetValue(cmd, out undo))
+            {
+                return;
+            }
+            m_undoSteps.Remove(cmd);
+            try
+            {
+                undo();
+            }
+            catch (Exception err)
+            {
+                log.Error(err);
+            }
+        }
+
+        /// <summary>
+        /// 在宿主的“撤销”中登记本次操作；宿主不支持时只能通过 Undo(cmd) 撤销
+        /// </summary>
+        private static void AttachUndo(object undoText, string cmd)
+        {
+            try
+            {
+                ((dynamic)Connect.ExcelApp).OnUndo(LANLAVAN.Language.CommonHelper.GetValue(undoText.ToString()), "'" + KRegistryConfig.SYMELIA_TEMPLATE + "'!Undo" + cmd);
+            }
+            catch (Exception err)
+            {
+                log.Error(err);
+            }
+        }
+    }
+}
