@@ -24,6 +24,8 @@ namespace SymeLia64
 		/// </summary>
 		readonly static ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
+		private SymeLia.CConnect.ComConnectBase m_comConnectBase;
+
 		public ComConnect()
 		{
 			// Every host callback below forwards to this one core instance, created before the

@@ -21,6 +21,8 @@ namespace SymeLia32
         /// on this class are its COM registration, and IKConnect is its default interface.
         /// </summary>
         private static readonly log4net.ILog log = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+
+        private SymeLia.CConnect.ComConnectBase m_comConnectBase;
     
 	    /// <summary>
 	    /// Each instance the host creates gets its own engine, built before any host callback can

@@ -22,7 +22,15 @@ namespace PictureConversion
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static IPictureDisp ImageToPictureDisp(Image o)
         {
-            return (IPictureDisp) AxHost.GetIPictureDispFromPicture(o);
+            try
+            {
+                return (IPictureDisp) AxHost.GetIPictureDispFromPicture(o);
+            }
+            catch (System.NotImplementedException)
+            {
+                // Mono has no OLE pictures; the image is handed over as it is.
+                return new ImagePictureDisp(o);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -36,7 +44,21 @@ namespace PictureConversion
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Image PictureDispToImage(IPictureDisp o)
         {
-            return AxHost.GetPictureFromIPicture(o);
+            ImagePictureDisp picture = o as ImagePictureDisp;
+            return picture != null ? picture.Image : AxHost.GetPictureFromIPicture(o);
         }
+    }
+
+    /// <summary>
+    /// A picture for the host where OLE pictures are not available (Mono): it carries the image itself.
+    /// </summary>
+    public sealed class ImagePictureDisp : IPictureDisp
+    {
+        public ImagePictureDisp(Image image)
+        {
+            Image = image;
+        }
+
+        public Image Image { get; private set; }
     }
 }

@@ -1,6 +1,6 @@
 using LANLAVAN.Dlg;
 using LANLAVAN.Language;
-using EH.Logic;
+using LANLAVAN.Melretro.KLocalhost;
 using SymeLia.Common;
 using static SymeLia.Common.Connect;
 using SymeLia.Common.KExtensions;
@@ -245,7 +245,7 @@ namespace LANLAVAN.Model
                 // 13 matches no branch and keeps 0, so it is computed again on every start.
                 if (s_rightOffset == 0)
                 {
-                    s_excelVersion = (int)VBConversion.Val(ExcelVersion);
+                    s_excelVersion = (int)VBConversion.Val(ExcelApp.Version);
                     if (s_excelVersion < 12) //2007之前的版本
                     {
                         s_rightOffset = 7;

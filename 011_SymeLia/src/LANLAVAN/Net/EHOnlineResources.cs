@@ -17,17 +17,20 @@ namespace LANLAVAN.Net
 
         private static readonly object s_lock = new object();
         private static ResponseDymaicMenuInfo s_menuInfo;
+        private static bool s_requested;
 
         /// <summary>
-        /// 返回动态菜单的 XML（&lt;menu&gt;）；第一次调用时向服务器请求
+        /// 返回动态菜单的 XML（&lt;menu&gt;）；第一次调用时向服务器请求（启动后的定时器先调用一次）
         /// </summary>
         public static string InitDynamicMenu()
         {
             lock (s_lock)
             {
-                if (s_menuInfo == null)
+                // 每次会话只请求一次：服务器没有返回时不在每次打开菜单时再等待
+                if (!s_requested)
                 {
                     s_menuInfo = RequestMenu();
+                    s_requested = true;
                 }
                 ResponseDymaicMenuInfo menuInfo = s_menuInfo ?? new ResponseDymaicMenuInfo();
                 return Connect.IsExcel() ? menuInfo.ToExcelXmlStringModel() : menuInfo.ToWpsXmlStringModel();

@@ -21,9 +21,7 @@ using Microsoft.Win32;
 using SymeLia.Common.KRegistry;
 using SymeLia.Common.ExcelTaskPane;
 using SymeLia.Common.KAssemblyInfo;
-using EH.BusinessNormalize;
 using LANLAVAN.Language;
-using EH.Framework;
 
 namespace SymeLia.CConnect
 {
@@ -66,26 +64,6 @@ namespace SymeLia.CConnect
         #endregion
 
         #region COM相关
-
-        public void OnConnection(Object application, ext_ConnectMode connectMode, Object addInInst, ref Array custom)
-        {
-
-            // The host must expose the Excel interop Application object, which Excel and WPS both
-            // do. Otherwise the add-in logs the problem and none of the startup below runs.
-            Application = application as Microsoft.Office.Interop.Excel.Application;
-            if (Application == null)
-            {
-                log.Error("当前进程不是excel/et");
-                return;
-            }
-
-            ThisAddIn_Startup(null, null);
-
-            System.Windows.Forms.Application.EnableVisualStyles();
-            // The update flags are cleared both here and on disconnect.
-            ClearEnv4Update();
-
-        }
 
         public void OnAddInsUpdate(ref Array custom)
         {
@@ -173,11 +151,6 @@ namespace SymeLia.CConnect
             return m_ribbon.GetCustomUI(RibbonID);
         }
 
-        public void Ribbon_Load(IRibbonUI pRibbonUI)
-        {
-            m_ribbon.Ribbon_Load(pRibbonUI);
-        }
-
         public string getSupertip(IRibbonControl ribbonControl)
         {
             return m_ribbon.getSupertip(ribbonControl);
@@ -239,10 +212,6 @@ namespace SymeLia.CConnect
             return true;
         }
 
-        public bool getVisible(IRibbonControl ribbonControl)
-        {
-            return m_ribbon.getVisible(ribbonControl);
-        }
         public string getItemLabel(IRibbonControl Control, int Index)
         {
             return m_ribbon.getItemLabel(Control, Index);
@@ -315,10 +284,10 @@ namespace SymeLia.CConnect
         {
             try
             {
-                KTimer.UpdateDymaicMeunTimer.Stop();
-                KTimer.UpdateDymaicMeunTimer.Enabled = false;
+                KTimer.UpdateDymaicMeun.Stop();
+                KTimer.UpdateDymaicMeun.Enabled = false;
                 EHOnlineResources.InitDynamicMenu();
-                KTimer.UpdateDymaicMeunTimer.Dispose();
+                KTimer.UpdateDymaicMeun.Dispose();
 
             }
             catch (Exception err)
@@ -507,6 +476,11 @@ namespace SymeLia.CConnect
         public static UndoUtilities UndoUtilities { get; set; }
 
         /// <summary>
+        /// 任务窗格集合，宿主调用 CTPFactoryAvailable 后才有
+        /// </summary>
+        public static KCustomTaskPaneCollection CustomTaskPaneCollection { get; set; }
+
+        /// <summary>
         /// 执行撤销命令
         /// </summary>
         /// <param name="cmd"></param>
@@ -568,14 +542,6 @@ namespace SymeLia.CConnect
                 log.Error(err);
                 return false;
             }
-        }
-        #endregion
-        #region IDisposable Members
-        /// <summary>
-        /// Dispose Method
-        /// </summary>
-        public void Dispose()
-        {
         }
         #endregion
     }

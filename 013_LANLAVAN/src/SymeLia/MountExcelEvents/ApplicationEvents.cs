@@ -1,4 +1,5 @@
 using Microsoft.Office.Interop.Excel;
+using SymeLia.Common;
 
 namespace SymeLia.MountExcelEvents
 {
@@ -8,6 +9,26 @@ namespace SymeLia.MountExcelEvents
     /// </summary>
     public static class ApplicationEvents
     {
+        /// <summary>
+        /// 挂接宿主的 NewWorkbook、WorkbookOpen 事件（启动时由 ComConnectBase 调用）
+        /// </summary>
+        public static void InitAppEvents()
+        {
+            AppEvents_Event appEvents = Connect.ExcelApp;
+            appEvents.NewWorkbook += ExcelEventApp_NewWorkbook;
+            appEvents.WorkbookOpen += ExcelEventApp_WorkbookOpen;
+        }
+
+        /// <summary>
+        /// 解除 InitAppEvents 挂接的事件（插件卸载时）
+        /// </summary>
+        public static void UnInitAppEvents()
+        {
+            AppEvents_Event appEvents = Connect.ExcelApp;
+            appEvents.NewWorkbook -= ExcelEventApp_NewWorkbook;
+            appEvents.WorkbookOpen -= ExcelEventApp_WorkbookOpen;
+        }
+
         /// <summary>
         /// Hooked to Excel.Application.NewWorkbook
         /// </summary>

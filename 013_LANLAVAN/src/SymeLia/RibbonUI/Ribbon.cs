@@ -4,7 +4,6 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 
-using EH.Logic;
 using LANLAVAN.Model;
 using LANLAVAN.Net;
 
@@ -311,36 +310,36 @@ namespace SymeLia.RibbonUI
             // alternative icon when the environment reports that a tip should show.
             if (GetId(control) == "mnuHelp")
             {
-                return PictureConverter.ImageToPictureDisp(Resources.GetResource(ResourcePathNameDict.专业版_帮助主按钮));
+                return PictureConversion.PictureConverter.ImageToPictureDisp(Resources.GetResource(ResourcePathNameDict.专业版_帮助主按钮));
             }
             if (GetId(control) == "btnActivation" || GetId(control) == "btnActivationOffline")
             {
                 if (KEnvironment.Activation.ShowActivationTipsIcon)
                 {
-                    return PictureConverter.ImageToPictureDisp(Resources.GetResource(ResourcePathNameDict.专业版_激活惊叹));
+                    return PictureConversion.PictureConverter.ImageToPictureDisp(Resources.GetResource(ResourcePathNameDict.专业版_激活惊叹));
                 }
                 else
                 {
-                    return PictureConverter.ImageToPictureDisp(Resources.GetResource(ResourcePathNameDict.专业版_激活));
+                    return PictureConversion.PictureConverter.ImageToPictureDisp(Resources.GetResource(ResourcePathNameDict.专业版_激活));
                 }
             }
             if (GetId(control) == "btnCheckUpdate")
             {
                 if (KEnvironment.UpdateShowUpdateTipsIcon())
                 {
-                    return PictureConverter.ImageToPictureDisp(Resources.GetResource(ResourcePathNameDict.专业版_检查更新惊叹));
+                    return PictureConversion.PictureConverter.ImageToPictureDisp(Resources.GetResource(ResourcePathNameDict.专业版_检查更新惊叹));
                 }
                 else
                 {
-                    return PictureConverter.ImageToPictureDisp(Resources.GetResource(ResourcePathNameDict.专业版_检查更新));
+                    return PictureConversion.PictureConverter.ImageToPictureDisp(Resources.GetResource(ResourcePathNameDict.专业版_检查更新));
                 }
             }
             if (GetId(control) == "AppShare")
             {
-                return PictureConverter.ImageToPictureDisp(Resources.GetResource(ResourcePathNameDict.专业版_Share_App_图片));
+                return PictureConversion.PictureConverter.ImageToPictureDisp(Resources.GetResource(ResourcePathNameDict.专业版_Share_App_图片));
             }
             // Every other id is mapped to an icon by its name, falling back to a default icon.
-            return PictureConverter.ImageToPictureDisp(Ribbon4Icon.GetShowIcon(GetId(control)));
+            return PictureConversion.PictureConverter.ImageToPictureDisp(Ribbon4Icon.GetShowIcon(GetId(control)));
         }
         /// <summary>
         /// 中文提示信息

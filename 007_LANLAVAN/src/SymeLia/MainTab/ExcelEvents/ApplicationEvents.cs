@@ -1,5 +1,6 @@
 using LANLAVAN.Model;
 using Microsoft.Office.Interop.Excel;
+using SymeLia.Common;
 
 namespace SymeLia.MainTab.ExcelEvents
 {
@@ -9,6 +10,30 @@ namespace SymeLia.MainTab.ExcelEvents
     /// </summary>
     public static class ApplicationEvents
     {
+        /// <summary>
+        /// 挂接宿主的工作表激活、选区改变、新建和打开工作簿事件
+        /// </summary>
+        public static void InitAppEvents()
+        {
+            AppEvents_Event appEvents = Connect.ExcelApp;
+            appEvents.SheetActivate += ExcelApp_SheetActivate;
+            appEvents.SheetSelectionChange += ExcelApp_SheetSelectionChange;
+            appEvents.NewWorkbook += Connect_NewWorkbook;
+            appEvents.WorkbookOpen += ExcelApp_WorkbookOpen;
+        }
+
+        /// <summary>
+        /// 解除 InitAppEvents 挂接的事件
+        /// </summary>
+        public static void UnInitAppEvents()
+        {
+            AppEvents_Event appEvents = Connect.ExcelApp;
+            appEvents.SheetActivate -= ExcelApp_SheetActivate;
+            appEvents.SheetSelectionChange -= ExcelApp_SheetSelectionChange;
+            appEvents.NewWorkbook -= Connect_NewWorkbook;
+            appEvents.WorkbookOpen -= ExcelApp_WorkbookOpen;
+        }
+
         /// <summary>
         /// 刷新聚光灯界面
         /// </summary>
