@@ -1,6 +1,7 @@
 using System;
 using SymeLia.Common.Units;
 using SymeLia.Common;
+using LANLAVAN.Melretro.KLocalhost;
 
 namespace SymeLia.Update
 {

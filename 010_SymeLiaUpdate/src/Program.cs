@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Net.NetworkInformation;
 using log4net;
-using SymeLia.Web.Common;
-using SymeLia.Web.Common.Bll;
 using SymeLia.WebApi.Model;
 using SymeLia.Common;
 using SymeLia.Common.Units;

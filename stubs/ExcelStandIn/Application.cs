@@ -17,6 +17,8 @@ using X = Microsoft.Office.Interop.Excel;
 
 namespace ExcelStandIn
 {
+    /// <summary>CreateObject("Excel.Application") finds this class by its ProgId (Mono has no COM), so the add-in's "new Excel instance" is a new stand-in.</summary>
+    [ProgId("Excel.Application")]
     public sealed class Application : X.Application
     {
         internal readonly List<Workbook> Books = new List<Workbook>();
@@ -26,7 +28,14 @@ namespace ExcelStandIn
         internal (Regex re, bool formulas, bool byCols, bool back) LastFind;
         X.XlCutCopyMode cutCopy;
 
-        public Application() { Workbooks = new Workbooks(this); }
+        public Application() { Workbooks = new Workbooks(this); Created?.Invoke(this); }
+
+        /// <summary>Raised by every new Application, so a host or test learns of a second instance the add-in creates.</summary>
+        public static event Action<Application> Created;
+
+        /// <summary>Excel's OnUndo (called late-bound by the add-in): the text and macro of the Undo entry, kept here (no Undo menu).</summary>
+        public void OnUndo(string Text, string Procedure) => UndoEntry = (Text, Procedure);
+        public (string Text, string Procedure) UndoEntry { get; private set; }
 
         /// <summary>Answers for what Excel would ask its user (file dialogs): a path, paths (string[]) or null for Cancel, taken in order.</summary>
         public Queue<object> Answers { get; } = new Queue<object>();
@@ -74,6 +83,8 @@ namespace ExcelStandIn
         public string Version { get; set; } = "16.0";
         /// <summary>The main window handle; a host showing a window sets its own.</summary>
         public int Hwnd { get; set; }
+        /// <summary>The VBA editor object (read late-bound by the 64-bit add-in); there is no VBA here.</summary>
+        public object VBE { get; } = new object();
 
         /// <summary>An address gives its Range; anything else is evaluated as a formula (array-evaluated, as Excel's Evaluate) on the active sheet.</summary>
         public dynamic Evaluate(object Name)

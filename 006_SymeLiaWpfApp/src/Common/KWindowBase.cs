@@ -10,6 +10,7 @@ using System.Windows.Media.Imaging;
 using LANLAVAN.Language;
 using System.Diagnostics;
 using SymeLia.MainTab.Dlg;
+using KResources = SymeLia.Common.KResources;
 
 namespace SymeLia.WpfApp.Common
 {

@@ -7,7 +7,6 @@ using SymeLia.Common;
 using SymeLia.Common.Units;
 using SymeLia.Common.WPF;
 using SymeLia.WpfApp.Common;
-using SymeLia.Common.KExcelOpreate.NPOI;
 using SymeLia.Common.KImage;
 using SymeLia.WpfApp.Common.KValidationRule;
 using SymeLia.WpfApp.Common.ImportPicture;

@@ -4,7 +4,6 @@ using Microsoft.Office.Interop.Excel;
 using SymeLia.Common;
 using SymeLia.Common.Units;using System.Threading.Tasks;
 using System.Windows.Forms;
-using Bovender.Versioning;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using Newtonsoft.Json;

@@ -4,7 +4,6 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using SymeLia.Common;
-using SymeLia.Common.Connect;
 using log4net;
 using Microsoft.Office.Interop.Excel;
 

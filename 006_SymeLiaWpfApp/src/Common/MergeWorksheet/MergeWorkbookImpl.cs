@@ -1,9 +1,7 @@
 using CsvHelper;
 using LANLAVAN.Language;
 using SymeLia.Common;
-using SymeLia.Common.Converter;
 using SymeLia.Common.KExtensions;
-using SymeLia.Common.Parameter;
 using SymeLia.Common.Units;
 using SymeLia.WpfApp.Common;
 using log4net;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Excel = Microsoft.Office.Interop.Excel;
-using SymeLia.WpfApp.Common.Config;
-using SymeLia.Common.Config;
 using System.IO;
 
 namespace SymeLia.WpfApp.Common.MergeWorksheet {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 
-using SymeLia.Common.Connect;
 using System.Reflection;
 using log4net;
 using SymeLia.WpfApp.Common.SplitMultiLines;

@@ -1,8 +1,6 @@
-using Bovender.Mvvm.Views;
 using LANLAVAN.Language;
 using SymeLia.Common;
 using SymeLia.Common.KExtensions;
-using SymeLia.Common.TargetBook;
 using SymeLia.Common.Units;
 using SymeLia.Common.WPF;
 using SymeLia.WpfApp.Common;

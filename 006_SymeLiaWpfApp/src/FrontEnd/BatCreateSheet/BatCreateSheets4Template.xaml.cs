@@ -3,7 +3,6 @@ namespace SymeLia.WpfApp.FrontEnd.BatCreateSheet
     using SymeLia.Common;
     using SymeLia.Common.KExtensions;
     using SymeLia.Common.Units;
-    using SymeLia.Common.Utils;
     using SymeLia.Common.WPF;
     using SymeLia.WpfApp.Common;
     using SymeLia.WpfApp.Common.BatCreateSheet;

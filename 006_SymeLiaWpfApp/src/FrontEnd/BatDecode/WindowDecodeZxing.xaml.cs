@@ -1,8 +1,6 @@
-using SymeLia.Common.Attributes;
 using SymeLia.Common.WPF;
 using SymeLia.WpfApp.Common;
 using SymeLia.WpfApp.Common.Bardecode;
-using SymeLia.WpfApp.FrontEnd.CustomerComponment;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

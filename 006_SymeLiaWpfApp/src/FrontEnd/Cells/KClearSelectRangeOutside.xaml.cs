@@ -1,5 +1,4 @@
 using SymeLia.Common;
-using SymeLia.Common.Enums;
 using SymeLia.Common.Units;
 using SymeLia.Common.WPF;
 using SymeLia.WpfApp.Common;

@@ -1,10 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
-using SymeLia.Code.App.Interop;
 using System;
 using System.Collections.Generic;
 using System.Windows.Threading;
-using SymeLia.main;
 using SymeLia.Common;
 using SymeLia.Common.WPF;
 using SymeLia.WpfApp.Common;

@@ -1,7 +1,6 @@
 using SymeLia.Common;
 using SymeLia.WpfApp.Common;
 using SymeLia.WpfApp.Common.HighDefinitionExportPicture;
-using SymeLia.WpfApp.Properties;
 using System;
 using System.Collections.Generic;
 using System.Text;

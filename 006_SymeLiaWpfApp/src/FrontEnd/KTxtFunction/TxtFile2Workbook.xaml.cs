@@ -1,4 +1,3 @@
-using SymeLia.Common.Connect;
 using SymeLia.Common.KExtensions;
 using SymeLia.Common.Units;
 using SymeLia.WpfApp.Common;
@@ -19,7 +18,7 @@ namespace SymeLia.WpfApp.FrontEnd.KTxtFunction
 	/// <summary>
 	/// TxtFile2Workbook.xaml 的交互逻辑
 	/// </summary>
-	public partial class TxtFile2Workbook : Window,IKWindowBase
+	public partial class TxtFile2Workbook : System.Windows.Window,IKWindowBase
 	{
 		private MergeTxtFileModel m_model;
 		private static readonly ILog s_log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);

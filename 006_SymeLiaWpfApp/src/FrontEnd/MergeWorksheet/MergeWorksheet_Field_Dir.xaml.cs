@@ -10,7 +10,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using MessageBox = SymeLia.Common.MessageBoxExt;
+using MessageBox = LANLAVAN.Melretro.KLocalhost.MessageBoxExt;
 
 namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
 {

@@ -1,7 +1,5 @@
 using SymeLia.Common;
-using SymeLia.Common.Common;
 using SymeLia.Common.KExtensions;
-using SymeLia.Common.MergeWorksheet;
 using SymeLia.WpfApp.Common;
 using SymeLia.WpfApp.Common.MergeWorksheet;
 using log4net;

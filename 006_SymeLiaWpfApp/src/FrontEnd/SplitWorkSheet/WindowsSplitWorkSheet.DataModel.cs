@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Office.Interop.Excel;
-using SymeLia.WpfApp.Common.KEnumExtension;
 using SymeLia.Common.Units;
 using LANLAVAN.Language;
-using SymeLia.MainTab.Dlg;
 
 namespace SymeLia.WpfApp.FrontEnd.SplitWorkSheet
 {

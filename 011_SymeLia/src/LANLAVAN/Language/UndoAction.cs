@@ -57,5 +57,6 @@ namespace LANLAVAN.Language
         /// Append new actions after the highest value rather than inserting them in the middle.
         /// </summary>
         Undo_btnUnMergeSameCell = 43,
+        ScrollWindow = 44,
     }
 }

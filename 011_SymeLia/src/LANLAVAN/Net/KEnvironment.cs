@@ -32,5 +32,13 @@ namespace LANLAVAN.Net
         {
             return Update.GetDllVersion();
         }
+
+        /// <summary>
+        /// 打开服务器给出的升级下载地址
+        /// </summary>
+        public static bool OpenOnlineUpdateUrl()
+        {
+            return new OnlineUpdate().OpenUpdateUrl();
+        }
     }
 }

@@ -25,6 +25,14 @@ namespace SymeLia.Common
             ExcelApp = application;
         }
 
+        /// <summary>
+        /// 新开一个与当前宿主同类（Excel 或 WPS 表格）的宿主实例
+        /// </summary>
+        public static _Application GetNewInstance()
+        {
+            return (_Application)Microsoft.VisualBasic.Interaction.CreateObject(IsExcel() ? "Excel.Application" : "Ket.Application");
+        }
+
         public static bool IsExcel()
         {
             return s_processType == ProcessType.Excel;

@@ -39,7 +39,7 @@ namespace SymeLia.MainTab.KActions
                 {
                     // Reading UsedRange before asking for the last cell can make the last-cell
                     // position reflect current content. The value itself is not used.
-                    Range usedRange = Connect.ExcelApp.GetActiveSheet().UsedRange[Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing];
+                    Range usedRange = Connect.ExcelApp.GetActiveSheet().UsedRange;
                     Connect.ExcelApp.ActiveCell.SpecialCells(XlCellType.xlCellTypeLastCell).Select();
                 }
             }

@@ -1,5 +1,4 @@
 using SymeLia.Common;
-using SymeLia.Common.AppLog;
 using SymeLia.Common.Units;
 using System;
 using Microsoft.Office.Interop.Excel;

@@ -1,4 +1,3 @@
-using SymeLia.Common.Functions;
 using SymeLia.Common.Units;
 using log4net;
 using System;
@@ -86,10 +85,10 @@ namespace SymeLia.ProfessionalTab.Functions.TextFileFormatConvert
                 case DetectedEncoding.UTF8:// 无BOM的UTF-8码 
                     return System.Text.Encoding.UTF8;
                 case DetectedEncoding.UNICODE_LITTLE:
-                case DetectedEncoding.UNICODE_BIG:
+                case DetectedEncoding.UNICODE_LITTLE_BOM:
                     return System.Text.Encoding.Unicode;
                 case DetectedEncoding.UNICODE_BIG_BOM:
-                case DetectedEncoding.UNICODE_LITTLE_BOM:
+                case DetectedEncoding.UNICODE_BIG:
                     return System.Text.Encoding.BigEndianUnicode;
                 // Null tells the caller the detected encoding has no mapping, and the file is
                 // reported as unknown.

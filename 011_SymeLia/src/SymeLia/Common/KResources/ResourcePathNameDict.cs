@@ -316,5 +316,16 @@ namespace SymeLia.Common.KResources
         专业版_检查更新 = 138,
         [PathName("default.png")]
         专业版_Share_App_图片 = 139,
+        /// <summary>
+        /// WPF 窗口和控件上的提示、选区按钮图标（没有单独的图片，用占位图）
+        /// </summary>
+        [PathName("default.png")]
+        ToolTip = 140,
+        [PathName("default.png")]
+        AppointCellRegion = 141,
+        [PathName("default.png")]
+        TuXiangXuanZeHeQueDing01 = 142,
+        [PathName("default.png")]
+        ChangeNumberSymbol = 143,
     }
 }

@@ -19,5 +19,11 @@ namespace SymeLia.Common.Units
 
         [DllImport("shell32.dll", CharSet = CharSet.Unicode)]
         public static extern IntPtr ShellExecute(IntPtr hwnd, string lpOperation, string lpFile, string lpParameters, string lpDirectory, ShowCommands nShowCmd);
+
+        /// <summary>
+        /// 把窗口（如 Application.Hwnd）带到前台
+        /// </summary>
+        [DllImport("user32.dll")]
+        public static extern bool SetForegroundWindow(int hWnd);
     }
 }
