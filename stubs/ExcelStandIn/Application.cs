@@ -70,6 +70,7 @@ namespace ExcelStandIn
         public X.XlCutCopyMode CutCopyMode { get => Clipboard == null ? 0 : cutCopy; set { cutCopy = value; if (value == 0) Clipboard = null; } }
         public bool DisplayAlerts { get; set; } = true;
         public X.XlCommentDisplayMode DisplayCommentIndicator { get; set; } = X.XlCommentDisplayMode.xlCommentIndicatorOnly;
+        public string UserName { get; set; } = Environment.UserName;
         public bool DisplayFormulaBar { get; set; } = true;
         public bool DisplayFullScreen { get; set; }
         public bool DisplayStatusBar { get; set; } = true;

@@ -512,6 +512,18 @@ namespace ExcelStandIn
             return true;
         }
 
+        /// <summary>Clears values and formulas, keeping formats (called late-bound by the add-in).</summary>
+        public dynamic ClearContents()
+        {
+            foreach (var (i, j) in Cells_().ToList()) { Writable(i, j); if (S.Get(i, j) is XCell c) { c.Value = null; c.Formula = null; } }
+            Touch();
+            return true;
+        }
+
+        /// <summary>Merge()/UnMerge() as MergeCells = true/false (called late-bound by the add-in).</summary>
+        public dynamic Merge([Optional] object Across) { MergeCells = true; return true; }
+        public dynamic UnMerge() { MergeCells = false; return true; }
+
         /// <summary>Removes the comments of the block (called late-bound by the add-in).</summary>
         public dynamic ClearComments()
         {

@@ -42,6 +42,8 @@ namespace ExcelStandIn
         public X.Hyperlinks Hyperlinks => new Hyperlinks(S, new[] { All });
         public X.Comments Comments => new Comments(S);
         public X.Shapes Shapes => new Shapes(S);
+        /// <summary>OLE objects (embedded, linked, ActiveX controls) among the sheet's shapes.</summary>
+        public OLEObjects OLEObjects => new OLEObjects(S);
         public X.ListObjects ListObjects => new ListObjects();
         public dynamic ChartObjects([Optional] object Index) => Arg.Given(Index) ? throw Arg.Fail("ChartObjects: no charts on the stand-in's sheets") : new ChartObjects();
         public dynamic PivotTables([Optional] object Index) => Arg.Given(Index) ? throw Arg.Fail("PivotTables: no pivot tables on the stand-in's sheets") : new PivotTables();
@@ -253,6 +255,8 @@ namespace ExcelStandIn
         readonly XSheet s; readonly long key;
         internal Comment(XSheet s, long key) { this.s = s; this.key = key; }
         public void Delete() { s.Comments.Remove(key); s.Book.Saved = false; }
+        /// <summary>The commented cell.</summary>
+        public X.Range Parent => new CellRange(s, new Rect(XSheet.RowOf(key), XSheet.ColOf(key), XSheet.RowOf(key), XSheet.ColOf(key)));
         public X.Shape Shape => new Shape(s, new XShape { Name = "Comment " + s.Comments.Keys.OrderBy(k => k).ToList().IndexOf(key), Type = 4, Left = (float)s.Left(XSheet.ColOf(key) + 1), Top = (float)s.Top(XSheet.RowOf(key)), Width = 96, Height = 55 });
         /// <summary>Reads the text; with Text given, sets it (from Start, overwriting or inserting).</summary>
         public string Text([Optional] object Text, [Optional] object Start, [Optional] object Overwrite)
@@ -314,6 +318,7 @@ namespace ExcelStandIn
             p.Width = Factor * (RelativeToOriginalSize == MsoTriState.msoTrue && p.Natural.Width > 0 ? p.Natural.Width : p.Width);
 
         public void Select([Optional] object Replace) { Worksheet.Of(s).Activate(); Workbook.Of(s.Book).App.SelectedObject = this; }
+        public void Delete() { s.Shapes.Remove(p); s.Book.Saved = false; }
 
         /// <summary>Copies the picture at its shown size to the stand-in's clipboard (Application.PictureClipboard) and, where one exists, the system clipboard.</summary>
         public void CopyPicture([Optional] object Appearance, [Optional] object Format)
@@ -325,6 +330,15 @@ namespace ExcelStandIn
             Workbook.Of(s.Book).App.PictureClipboard = img;
             try { System.Windows.Forms.Clipboard.SetImage(img); } catch (Exception) { /* no system clipboard (no display): the stand-in's copy stays */ }
         }
+    }
+
+    public sealed class OLEObjects
+    {
+        readonly XSheet s;
+        internal OLEObjects(XSheet s) { this.s = s; }
+        static bool IsOle(XShape p) => p.Type == 7 || p.Type == 10 || p.Type == 12;
+        public int Count => s.Shapes.Count(IsOle);
+        public void Delete() { if (s.Shapes.RemoveAll(IsOle) > 0) s.Book.Saved = false; }
     }
 
     /// <summary>Charts on a sheet: the stand-in neither loads nor draws charts, so there are none.</summary>

@@ -45,6 +45,7 @@ namespace Microsoft.Office.Interop.Excel
         Sheets Sheets { get; }
         bool ShowWindowsInTaskbar { get; set; }
         bool UserControl { get; set; }
+        string UserName { get; set; }
         string Version { get; }
         bool Visible { get; set; }
         Windows Windows { get; }

@@ -15,6 +15,11 @@ namespace PdfiumViewer
     {
         private readonly string m_path;
 
+        static PdfDocument()
+        {
+            PreloadPdfium();
+        }
+
         private PdfDocument(string path)
         {
             m_path = path;
@@ -78,6 +83,29 @@ namespace PdfiumViewer
 
         public void Dispose()
         {
+        }
+
+        [DllImport("libdl.so.2")]
+        private static extern IntPtr dlopen(string fileName, int flags);
+
+        /// <summary>
+        /// Mono looks for libpdfium.so only next to Docnet.Core.dll, which is not the program folder when
+        /// assemblies are shadow-copied; loading it once from the program folder lets that lookup find it.
+        /// </summary>
+        private static void PreloadPdfium()
+        {
+            if (Environment.OSVersion.Platform != PlatformID.Unix)
+            {
+                return;
+            }
+            foreach (string dir in new[] { AppDomain.CurrentDomain.BaseDirectory, System.IO.Path.GetDirectoryName(new Uri(typeof(PdfDocument).Assembly.CodeBase).LocalPath) })
+            {
+                string file = System.IO.Path.Combine(dir, "libpdfium.so");
+                if (System.IO.File.Exists(file) && dlopen(file, 2 /* RTLD_NOW */) != IntPtr.Zero)
+                {
+                    return;
+                }
+            }
         }
     }
 }

@@ -15,6 +15,7 @@ namespace SymeLia.WpfApp.FrontEnd
 	/// </summary>
 	public partial class FileReName : UserControl, IKWindowBase
 	{
+		private SymeLia.Common.WPF.CustomSelectRegion m_targetSelectRegion;
 		#region KWPFCommonBase
 		private KWPFCommonBase m_commonBase = null;
 		#endregion
@@ -147,7 +148,7 @@ namespace SymeLia.WpfApp.FrontEnd
 				ExtName = txtFileExtName.Text,
 				IsContainSubDir = chk_contian_child_dir.IsChecked.Value,
 				IsContainHideFile = chk_isContainHiddenFile.IsChecked.Value,
-				OutputType = cbxFileLisStyle.SelectedIndex == 0 ? OutputType.Simple : OutputType.Detail,
+				OutputType = cbxFileLisStyle.SelectedIndex == 0 ? OutputType.SplitField : OutputType.FullPath,
 			});
 		}
 	}

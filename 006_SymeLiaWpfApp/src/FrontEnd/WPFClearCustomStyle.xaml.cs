@@ -341,13 +341,13 @@ namespace SymeLia.WpfApp.FrontEnd {
         private void BtnBrowse_Click(object sender, RoutedEventArgs e) {
             FileDialog fileDialog;
             if (this.rad_selectFile.IsChecked.Value) {
-                fileDialog = Connect.ExcelApp.get_FileDialog(MsoFileDialogType.msoFileDialogFilePicker);
+                fileDialog = Connect.ExcelApp.FileDialog[MsoFileDialogType.msoFileDialogFilePicker];
                 fileDialog.AllowMultiSelect = false;
                 fileDialog.Filters.Add("*.xlsx", "*.xlsx");
                 fileDialog.Filters.Add("*.xlsm", "*.xlsm");
                 fileDialog.Title = "打开要删除自定义样式的文件";
             } else {
-                fileDialog = Connect.ExcelApp.get_FileDialog(MsoFileDialogType.msoFileDialogFolderPicker);
+                fileDialog = Connect.ExcelApp.FileDialog[MsoFileDialogType.msoFileDialogFolderPicker];
                 fileDialog.AllowMultiSelect = false;
                 fileDialog.Title = "打开要删除自定义样式的文件夹";
             }

@@ -18,6 +18,8 @@ namespace SymeLia.WpfApp.FrontEnd
 	/// </summary>
 	public partial class WindowsImportPicture4FileName
 	{
+		private SymeLia.Common.WPF.CustomSelectRegion m_selectSourceRegion;
+		private SymeLia.Common.WPF.CustomSelectRegion m_selectTargetRegion;
 		/// <summary>
 		/// The keys must match the cbxExtFormat item texts exactly, because btnOK_Click looks them
 		/// up by the selected item's text.

@@ -2,7 +2,7 @@ using SymeLia.Common.IKActions;
 
 namespace RegionFillActions
 {
-    [KActionUI(Id = "btnRegionFill")]
+    [KActionUI(Ids = "btnRegionFill")]
     class RegionFillAction : KActionBase, IKAction
     {
         public override bool Invoke( ActionContext i)

@@ -46,7 +46,7 @@ namespace SymeLia.WpfApp.Common.BatCreateSheet
 
         private void AddSheet4Region(BatCreateSheetInfo batCreateSheetInfo, Dictionary<string, bool> dictSheets)
         {
-            string strSheetName;
+            string strSheetName = null;
             foreach (Microsoft.Office.Interop.Excel.Range item in batCreateSheetInfo.NameRegion.Cells)
             {
                 // Text is the displayed value, so a cell showing a formatted number gives that
@@ -54,7 +54,7 @@ namespace SymeLia.WpfApp.Common.BatCreateSheet
                 dynamic value = item.Text;
                 if (!string.IsNullOrEmpty(value))
                 {
-                    if (KCommFunc.GetValidWorksheetName(value, out strSheetName))
+                    if (KCommFunc.GetValidWorksheetName(value, ref strSheetName))
                     {
                         int seed = 0;
                         var prefix = strSheetName;
@@ -92,7 +92,7 @@ namespace SymeLia.WpfApp.Common.BatCreateSheet
                     batCreateSheetInfo.NewBlankSheetName_Suffix), null);
                 return;
             }
-            string strSheetName;
+            string strSheetName = null;
             for (var i = 1; i <= batCreateSheetInfo.NewBlankCount; i++)
             {
                 var n = i;
@@ -111,7 +111,7 @@ namespace SymeLia.WpfApp.Common.BatCreateSheet
 
                     // The clash check runs before this conversion, so a shortened or altered name
                     // is not checked against the set again.
-                    if (KCommFunc.GetValidWorksheetName(strSheetName, out strSheetName))
+                    if (KCommFunc.GetValidWorksheetName(strSheetName, ref strSheetName))
                     {
                         dictSheets.Add(strSheetName, true);
                         var oSht = AddSheet();
@@ -146,9 +146,9 @@ namespace SymeLia.WpfApp.Common.BatCreateSheet
         private Worksheet AddSheet()
         {
             Worksheet oSht=null;
-            if (m_batCreateSheetInfo.CreateType == CreateType.NEW_AFTER)
+            if (m_batCreateSheetInfo.CreateType == CreateType.NewBlankSheet)
             {
-                // Any value other than NEW_AFTER copies the template, so TemplateWorksheet must
+                // Any value other than NewBlankSheet copies the template, so TemplateWorksheet must
                 // then be set.
                 oSht = (Worksheet) Connect.ActiveWorkBook.Sheets.Add(After: Connect.ActiveWorkBook.Sheets[Connect.ActiveWorkBook.Sheets.Count]);
             }

@@ -33,7 +33,7 @@ namespace SymeLia.WpfApp.Common.Cell
             {
                 KApplication.RunExcelApiActionsStart();
 
-                if (model.SwapType == EnSwapType.SwapText)
+                if (model.SwapType == SwapType.OnlyText)
                 {
                     SwapText();
                 }

@@ -48,7 +48,7 @@ namespace SymeLia.WpfApp.Common.FileReName
                 worksheet = (Worksheet)workbook.Worksheets.Add();
             }
             // 填写目录、输出源文件名、输出新文件名
-            if (outputFileReNameInfo.OutputType == OutputFileReNameType.PathFileName)
+            if (outputFileReNameInfo.OutputType == OutputType.SplitField)
             {
                 // 填写表头信息
                 worksheet.Cells[1, 1].Value = Table_Field_Style1_1;

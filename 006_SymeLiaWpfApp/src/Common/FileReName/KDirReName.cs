@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using SymeLia.Common;
+using static SymeLia.Common.Connect;
 using log4net;
 using Microsoft.Office.Interop.Excel;
 

@@ -69,7 +69,7 @@ namespace SymeLia.WpfApp.Common.HighDefinitionExportPicture
             m_InvokeSetProgressBarMaxValue = invokeSetProgressBarMaxValue;
             m_InvokeUpdateProgressBar= invokeUpdateProgressBar;
 
-            if (info.Scope == Scope.Sheet)
+            if (info.Scope == Scope.Worksheet)
             {
                 // The total is reported before exporting so the progress bar has its maximum.
                 // ExportSelection then advances it once per item.

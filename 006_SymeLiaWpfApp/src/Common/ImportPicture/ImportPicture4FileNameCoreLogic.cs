@@ -40,7 +40,7 @@ namespace SymeLia.WpfApp.Common.ImportPicture {
                  importPicture4FileNameInfo.Files = files; //确定导入文件
 
                 List<ImportPicture4FileNameInfoResult> Results = new List<ImportPicture4FileNameInfoResult>();
-                 if (importPicture4FileNameInfo.OutputType == OutputType.RANGEPOSITION) {  //区域位置
+                 if (importPicture4FileNameInfo.OutputType == OutputType.SouceRegion) {  //区域位置
                      Results = ImportRangePosition(importPicture4FileNameInfo.Files,
                                  importPicture4FileNameInfo.SourceRange,
                                  importPicture4FileNameInfo.PictureOption

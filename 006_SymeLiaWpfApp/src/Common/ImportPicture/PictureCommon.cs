@@ -413,7 +413,7 @@ namespace SymeLia.WpfApp.Common.ImportPicture
         public bool AddMark(Microsoft.Office.Interop.Excel.Range cell, string fullFilePath, MarkContentType markContentType, MarkPositionType markPositionType)
         {
             // 1、根据打标类型进行单元格定位
-            if (markPositionType == MarkPositionType.Top)
+            if (markPositionType == MarkPositionType.Up)
             {
                 // The mark cell is the neighbour on the chosen side of the picture cell. Any other
                 // position value leaves the picture cell itself as the target.
@@ -433,7 +433,7 @@ namespace SymeLia.WpfApp.Common.ImportPicture
             }
 
             // 2、根据打标内容类型进行数据填写
-            if (markContentType == MarkContentType.FilePath)
+            if (markContentType == MarkContentType.FullPath)
             {
                 // Text format "@" keeps the path from being read as a number or formula.
                 cell.NumberFormatLocal = "@";

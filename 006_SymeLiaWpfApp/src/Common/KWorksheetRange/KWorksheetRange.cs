@@ -112,7 +112,7 @@ namespace SymeLia.WpfApp.Common.KWorksheetRange
             }
 
             //性能优化
-            Worksheet sheet = Connect.ExcelApp.GetActiveSheet();
+            Worksheet sheet = (Worksheet)Connect.ExcelApp.GetActiveSheet();
             // The used range is read again after the deletes so the last cell below matches the
             // trimmed sheet.
             Range oldRange = sheet.UsedRange;

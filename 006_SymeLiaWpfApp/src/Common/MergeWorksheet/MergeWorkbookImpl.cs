@@ -572,7 +572,7 @@ namespace SymeLia.WpfApp.Common.MergeWorksheet
                 var args = KOfficeFallibleApi.CreateDefaultWorkbooksOpenArgs();
                 // This sets the IgnoreReadOnlyRecommended open argument, so Excel's read-only
                 // prompt does not stop the batch.
-                args[Workbook_Open_Args_Type.IgnoreReadonlyRecommended] = 0;
+                args[Workbook_Open_Args_Type.IgnoreReadOnlyRecommended] = 0;
                 wbTarget = KOfficeFallibleApi.OpenNotThrowException(file.FileName, args, null);
             }
             return wbTarget;
@@ -641,8 +641,10 @@ namespace SymeLia.WpfApp.Common.MergeWorksheet
                 using (CsvReader csvReader = new CsvReader(sr))
                 {
                     System.Collections.Generic.List<System.Collections.Generic.List<string>> dataRows = new System.Collections.Generic.List<System.Collections.Generic.List<string>>();
+                    // CsvHelper 12 reads the header from the first record read
+                    csvReader.Read();
                     csvReader.ReadHeader();
-                    string[] headers = csvReader.FieldHeaders;
+                    string[] headers = csvReader.Context.HeaderRecord;
                     dataRows.Add(headers.ToList<string>());
                     while (csvReader.Read())
                     {

@@ -2,6 +2,7 @@ using Microsoft.Office.Interop.Excel;
 using System;
 using DataRange = Microsoft.Office.Interop.Excel.Range;
 using SymeLia.Common;
+using static SymeLia.Common.Connect;
 using SymeLia.Common.KExtensions;
 using System.Reflection;
 using log4net;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 
+using static SymeLia.Common.Connect;
 using System.Reflection;
 using log4net;
 using SymeLia.WpfApp.Common.SplitMultiLines;
@@ -43,7 +44,7 @@ namespace SymeLia.WpfApp.Common.SplitMultiLines
                 if (!string.IsNullOrEmpty(cell.Text))
                 {
                     var text = (string)cell.Text;
-                    if (model.SplitType == SplitType.String)
+                    if (model.SplitType == SplitType.Delimiter)
                     {
                         // Empty entries are dropped, so adjacent delimiters add no blank rows; a
                         // cell of only delimiters yields no pieces and is left unchanged.

@@ -101,11 +101,11 @@ namespace SymeLia.WpfApp.Common.SplitWorksheet
         {
             foreach (var item in m_model.CurrentWorkbookInfo.SplitWorksheetInfos)
             {
-                item.Worksheet.Activate();
+                ((Worksheet)item.Worksheet).Activate();
                 Connect.ExcelApp.ActiveCell.SpecialCells(XlCellType.xlCellTypeLastCell).Select();
                 // TargetDataSource is replaced for every sheet, so later steps always work on the
                 // sheet currently being split.
-                m_model.TargetDataSource = item.Worksheet.UsedRange;
+                m_model.TargetDataSource = ((Worksheet)item.Worksheet).UsedRange;
                 if (m_model.CurrentWorkbookInfo.TableFooterLineCount > 0)
                 {
                     // Drops the footer rows from the bottom of the used range. For example, 50

@@ -1,7 +1,7 @@
 namespace SymeLia.WpfApp.Common.pdfmodel
 {
    /// <summary>
-   /// PerPage writes one file per page; CustmoPage uses caller-chosen page ranges.
+   /// PerPage writes one file per N pages; CustmoPage uses caller-chosen page ranges.
    /// </summary>
    public enum SplitPdfType
     {

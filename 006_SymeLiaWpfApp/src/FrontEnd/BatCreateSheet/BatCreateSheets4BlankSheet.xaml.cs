@@ -22,6 +22,7 @@ namespace SymeLia.WpfApp.FrontEnd.BatCreateSheet
     /// </summary>
     public partial class BatCreateSheets4BlankSheet : System.Windows.Window, IKWindowBase
     {
+        private SymeLia.Common.WPF.CustomSelectRegion m_targetSelectRegion;
         /// <summary>
         /// Created in InitSelectRange and handed to CustomSelectRegion, so it exists only after the
         /// window has loaded.
@@ -280,7 +281,7 @@ namespace SymeLia.WpfApp.FrontEnd.BatCreateSheet
 
             ret.CreateType = CreateType.NewBlankSheet;
 
-            ret.CreateOption = rad_count.IsChecked.Value ? CreateOption.ByCountOrPrefixOrSuffix : CreateOption.BySelectRange;
+            ret.CreateOption = rad_count.IsChecked.Value ? CreateOption.Specify_the_Quantity : CreateOption.FromRegionSelect;
 
             ret.NewBlankSheetName_Prefix = txt_prefix.Text;
             ret.NewBlankSheetName_Suffix = txt_suffix.Text;

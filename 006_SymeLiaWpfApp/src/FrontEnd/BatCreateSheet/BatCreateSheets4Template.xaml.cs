@@ -15,6 +15,7 @@ namespace SymeLia.WpfApp.FrontEnd.BatCreateSheet
 
     public partial class BatCreateSheets4Template : Window, IKWindowBase
     {
+        private SymeLia.Common.WPF.CustomSelectRegion m_targetSelectRegion;
         #region Members
         SymeLia.Common.Units.RegionChange m_RegionChange;
         #endregion
@@ -124,7 +125,7 @@ namespace SymeLia.WpfApp.FrontEnd.BatCreateSheet
 
         private void Btn_template_Click(object sender, RoutedEventArgs e)
         {
-            SymeLia.WpfApp.Common.SelectWorksheet psstd = new SelectWorksheet();
+            SelectWorksheet psstd = new SelectWorksheet();
             psstd.ShowDialog();
             if (psstd.GetSelectWorksheet() != null)
             {
@@ -269,7 +270,7 @@ namespace SymeLia.WpfApp.FrontEnd.BatCreateSheet
 
             inf.CreateType = CreateType.FromExistSheet;
             // Any state where rad_count is unchecked is treated as region mode.
-            inf.CreateOption = rad_count.IsChecked.Value ? CreateOption.SpecifyCount : CreateOption.AccoridingToRegion;
+            inf.CreateOption = rad_count.IsChecked.Value ? CreateOption.Specify_the_Quantity : CreateOption.FromRegionSelect;
             inf.NewBlankSheetName_Prefix = this.txt_prefix.Text;
             inf.NewBlankSheetName_Suffix = this.txt_suffix.Text;
             // This overwrites NameRegion even in count mode, where it was set to null above, so

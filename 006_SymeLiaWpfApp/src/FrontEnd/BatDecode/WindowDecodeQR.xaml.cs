@@ -1,3 +1,4 @@
+using kProgressBar = SymeLia.WpfApp.Common.kProgressBar;
 using SymeLia.Common;
 using SymeLia.Common.Units;
 using SymeLia.Common.WPF;
@@ -18,6 +19,8 @@ namespace SymeLia.WpfApp.FrontEnd.BatDecode
     /// </summary>
     public partial class WindowDecodeQR : Window, IKWindowBase
     {
+        private SymeLia.Common.WPF.CustomSelectRegion m_inputSelectRegion;
+        private SymeLia.Common.WPF.CustomSelectRegion m_outputSelectRegion;
         #region 成员变量
 
         private int m_currentVal = 0;

@@ -1,3 +1,4 @@
+using kProgressBar = SymeLia.WpfApp.Common.kProgressBar;
 using SymeLia.Common.WPF;
 using SymeLia.WpfApp.Common;
 using SymeLia.WpfApp.Common.Bardecode;
@@ -12,6 +13,8 @@ namespace SymeLia.WpfApp.FrontEnd.BatDecode
 {
     public partial class WindowDecodeZxing : Window, IKWindowBase
     {
+        private SymeLia.Common.WPF.CustomSelectRegion m_inputSelectRegion;
+        private SymeLia.Common.WPF.CustomSelectRegion m_outputSelectRegion;
         private int m_currentVal;
         private List<string> m_fileCollection;
         public WindowDecodeZxing()
@@ -76,17 +79,17 @@ namespace SymeLia.WpfApp.FrontEnd.BatDecode
             // Only the input mode that is checked is validated, so an empty file list is allowed
             // while the region mode is active and the reverse.
             if (radRegion.IsChecked.Value && m_inputSelectRegion.GetSelectRange() == null) {
-                SymeLia.Common.MessageBoxExt.Show("需要选中要操作的区域！");
+                LANLAVAN.Melretro.KLocalhost.MessageBoxExt.Show("需要选中要操作的区域！");
                 return;
             }
 
             if (radFiles.IsChecked.Value && m_fileCollection.Count == 0) {
-                SymeLia.Common.MessageBoxExt.Show("要操作的文件不能为空！");
+                LANLAVAN.Melretro.KLocalhost.MessageBoxExt.Show("要操作的文件不能为空！");
                 return;
             }
             if (m_outputSelectRegion.GetSelectRange()==null)
             {
-                SymeLia.Common.MessageBoxExt.Show("输出到区域不能为空！");
+                LANLAVAN.Melretro.KLocalhost.MessageBoxExt.Show("输出到区域不能为空！");
                 return;
             }
 

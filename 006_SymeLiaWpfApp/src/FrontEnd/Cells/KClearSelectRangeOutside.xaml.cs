@@ -12,6 +12,7 @@ namespace SymeLia.WpfApp.FrontEnd.Cells
     /// </summary>
     public partial class KClearSelectRangeOutside : Window, IKWindowBase
     {
+        private SymeLia.Common.WPF.CustomSelectRegion m_sourceSelectRegion;
         public KClearSelectRangeOutside()
         {
             InitializeComponent();

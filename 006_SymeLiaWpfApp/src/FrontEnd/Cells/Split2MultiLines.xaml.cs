@@ -12,6 +12,7 @@ namespace SymeLia.WpfApp.FrontEnd.Cells
     /// </summary>
     public partial class Split2MultiLines : Window, IKWindowBase
     {
+        private SymeLia.Common.WPF.CustomSelectRegion m_targetSelectRegion;
         public Split2MultiLines()
         {
             InitializeComponent();

@@ -10,6 +10,8 @@ namespace SymeLia.WpfApp.FrontEnd.Cells
 {
     public partial class SwapRange : Window, IKWindowBase
     {
+        private SymeLia.Common.WPF.CustomSelectRegion m_sourceSelectRegion;
+        private SymeLia.Common.WPF.CustomSelectRegion m_targetSelectRegion;
         public SwapRange()
         {
             InitializeComponent();

@@ -25,6 +25,7 @@ namespace SymeLia.WpfApp.FrontEnd.DirOrFile
     /// </summary>
     public partial class DirReName : UserControl, IKWindowBase
     {
+        private SymeLia.Common.WPF.CustomSelectRegion m_targetSelectRegion;
         private KWPFCommonBase m_commonBase;
 
         public DirReName()

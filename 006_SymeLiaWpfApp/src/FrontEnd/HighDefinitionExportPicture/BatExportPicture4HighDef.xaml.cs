@@ -195,10 +195,10 @@ namespace SymeLia.WpfApp.FrontEnd.HighDefinitionExportPicture
             }
 
             model.Scope = radWorksheet.IsChecked.Value
-                ? Scope.WorkSheet : Scope.WorkBook;
+                ? Scope.Worksheet : Scope.Workbook;
 
             model.ChartOrShapeType = radChart.IsChecked.Value
-                ? ChartOrShapeType.Chart : ChartOrShapeType.AllShape;
+                ? ChartOrShapeType.Charts : ChartOrShapeType.ChartsAndShapes;
 
             int resolution;
             // A failed parse leaves resolution at 0, which the range check below rejects.

@@ -332,7 +332,7 @@ namespace SymeLia.WpfApp.FrontEnd.KPdf
             // empty, the method still returns null and nothing is merged.
             if (string.IsNullOrEmpty(txt2Dir.Text))
             {
-                SymeLia.Common.MessageBoxExt.Show("输出文件路径不能为空！", null);
+                LANLAVAN.Melretro.KLocalhost.MessageBoxExt.Show("输出文件路径不能为空！", null);
                 return null;
             }
             m_model.OutputFile = System.IO.Path.Combine(txt2Dir.Text, "合并结果.pdf");

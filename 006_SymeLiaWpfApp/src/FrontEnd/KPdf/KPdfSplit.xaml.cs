@@ -37,7 +37,7 @@ namespace SymeLia.WpfApp.FrontEnd.KPdf
         }
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            this.SetTitle();
+            KWindowBase.SetTitle(this);
             this.InitAll();
         }
 
@@ -68,12 +68,12 @@ namespace SymeLia.WpfApp.FrontEnd.KPdf
             // Directory.Exists, because the text is trimmed first.
             if (string.IsNullOrEmpty(txtPdfFile.Text))
             {
-                SymeLia.Common.MessageBoxExt.Show("要拆分的pdf文件不能为空！");
+                LANLAVAN.Melretro.KLocalhost.MessageBoxExt.Show("要拆分的pdf文件不能为空！");
                 return;
             }
             if (string.IsNullOrEmpty(txtPdfDir.Text))
             {
-                SymeLia.Common.MessageBoxExt.Show("拆分后保存的文件夹为空！");
+                LANLAVAN.Melretro.KLocalhost.MessageBoxExt.Show("拆分后保存的文件夹为空！");
                 return;
             }
             try
@@ -85,12 +85,12 @@ namespace SymeLia.WpfApp.FrontEnd.KPdf
 
                 if (!System.IO.File.Exists(file))
                 {
-                    SymeLia.Common.MessageBoxExt.Show("要拆分的文件不存在！");
+                    LANLAVAN.Melretro.KLocalhost.MessageBoxExt.Show("要拆分的文件不存在！");
                     return;
                 }
                 if (!System.IO.Directory.Exists(dir))
                 {
-                    SymeLia.Common.MessageBoxExt.Show("拆分后存放的文件夹不存在！");
+                    LANLAVAN.Melretro.KLocalhost.MessageBoxExt.Show("拆分后存放的文件夹不存在！");
                     return;
                 }
 

@@ -1,3 +1,4 @@
+using static SymeLia.Common.Connect;
 using SymeLia.Common.KExtensions;
 using SymeLia.Common.Units;
 using SymeLia.WpfApp.Common;

@@ -319,7 +319,7 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
                 List<string> sameNames = HasSameNameWorkbook();
                 if (sameNames.Count > 0)
                 {
-                    MessageBoxExt.ShowWarningOk(LANLAVAN.Language.LanguageHelper.GetValue("Opened_Workbook_Please_Close", string.Join("\\n", sameNames)));
+                    MessageBoxExt.Show(LANLAVAN.Language.LanguageHelper.GetValue("Opened_Workbook_Please_Close", string.Join("\\n", sameNames)), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                     return;
                 }
                 MergeWorkbookImpl mergeImpl = new MergeWorkbookImpl();

@@ -74,7 +74,7 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
         /// <param name="e">The <see cref="System.Windows.RoutedEventArgs"/> instance containing the event data.</param>
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            this.SetTitle();
+            KWindowBase.SetTitle(this);
             this.InitAll();
         }
 

@@ -1,3 +1,4 @@
+using kProgressBar = SymeLia.WpfApp.Common.kProgressBar;
 using SymeLia.Common;
 using System;
 using System.Windows;
@@ -16,6 +17,7 @@ namespace SymeLia.WpfApp.FrontEnd.SplitWorkSheet
     /// </summary>
     public partial class SplitWorksheet4Column : Window, IKWindowBase
     {       
+        private SymeLia.Common.WPF.CustomSelectRegion m_targetSelectRegion;
         #region 初始化所有变量
 
         private int currentVal = 0;
@@ -118,7 +120,7 @@ namespace SymeLia.WpfApp.FrontEnd.SplitWorkSheet
 
         private void Btn_split_Click(object sender, RoutedEventArgs e)
         {
-            var info = new SplitWorksheetInfo();
+            var info = new SymeLia.WpfApp.Common.SplitWorksheet.SplitWorksheetInfo();
             info.TargetRange = m_targetSelectRegion.GetSelectRange();
             if (info.TargetRange == null)
             {

@@ -1,3 +1,4 @@
+using kProgressBar = SymeLia.WpfApp.Common.kProgressBar;
 using SymeLia.Common;
 using SymeLia.Common.Units;
 using SymeLia.Common.WPF;
@@ -27,6 +28,7 @@ namespace SymeLia.WpfApp.FrontEnd.SplitWorkSheet
     /// </summary>
     public partial class SplitWorksheet4Line : Window, IKWindowBase
     {
+        private SymeLia.Common.WPF.CustomSelectRegion m_targetSelectRegion;
         /// <summary>
         /// Counter behind UpdateProgressBar; SetProgressBarMaxValue resets it so each split starts
         /// again from zero.
@@ -58,7 +60,7 @@ namespace SymeLia.WpfApp.FrontEnd.SplitWorkSheet
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             //设置标题
-            this.SetTitle();
+            KWindowBase.SetTitle(this);
 
             //初始化数据
             InitAll();
@@ -167,7 +169,7 @@ namespace SymeLia.WpfApp.FrontEnd.SplitWorkSheet
         private void Btn_split_Click(object sender, RoutedEventArgs e)
         {
             //拆分工作簿
-            SplitWorksheetInfo item = new SplitWorksheetInfo();
+            var item = new SymeLia.WpfApp.Common.SplitWorksheet.SplitWorksheetInfo();
             // A null range means nothing is selected, and no options are read after that.
             item.TargetRange = m_targetSelectRegion.GetSelectRange();
             if (item.TargetRange == null)

@@ -16,7 +16,7 @@ namespace LANLAVAN.Model
 
     using SymeLia;
     using SymeLia.Common;
-    using SymeLia.Interface;
+    using LANLAVAN.Melretro.KLocalhost;
     using LANLAVAN.Language;
 
     #endregion
@@ -54,7 +54,7 @@ namespace LANLAVAN.Model
             }
             strTemp = SpecCharacter;
             aData = rngTemp.Value;
-            if (!rngTemp.HasFormula)
+            if (false.Equals(rngTemp.HasFormula))
             {
                 if (!bHasMergeArea)
                 {

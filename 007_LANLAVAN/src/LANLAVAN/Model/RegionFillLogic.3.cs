@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.VisualBasic;
 using LANLAVAN.Language;
+using LANLAVAN.Melretro.KLocalhost;
 
 namespace LANLAVAN.Model
 {
@@ -14,7 +15,7 @@ namespace LANLAVAN.Model
 			bool result;
 			if (bExitSub)
 			{
-				global::SymeLia.Common.MessageBoxExt.Show(sErrMsg, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, (IWin32Window)null);
+				MessageBoxExt.Show(sErrMsg, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, (IWin32Window)null);
 				result = false;
 			}
 			else
@@ -43,7 +44,7 @@ namespace LANLAVAN.Model
 					dynamic data = aData;
 					// HasFormula is read on the extended block, so a formula anywhere in it sends
 					// the fill down the per-cell path that writes values one at a time.
-					if (!((dynamic)rngTemp.get_Offset(-1, Type.Missing).get_Resize(rngTemp.Rows.Count + 1, Type.Missing).HasFormula))
+					if (false.Equals(rngTemp.get_Offset(-1, Type.Missing).get_Resize(rngTemp.Rows.Count + 1, Type.Missing).HasFormula))
 					{
 						if (!bHasMergeArea)
 						{

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using SymeLia.Common;
 using log4net;
 using Microsoft.VisualBasic;
+using LANLAVAN.Melretro.KLocalhost;
 
 namespace LANLAVAN.Model
 {
@@ -16,9 +17,11 @@ namespace LANLAVAN.Model
             ref string sErrMsg, ref string strTemp, ref dynamic aData, bool bHasMergeArea, ref int j, ref int i,
             ref Dictionary<string, string> dicAddress)
         {
-            // The message is shown, but processing continues either way; bExitSub does not end the
-            // method.
-            if (bExitSub) MessageBoxExt.Show(sErrMsg, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            if (bExitSub)
+            {
+                MessageBoxExt.Show(sErrMsg, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                return false;
+            }
 
             // A single cell is checked against its one left neighbour only.
             if (rngTemp.Cells.Count == 1)
@@ -45,7 +48,7 @@ namespace LANLAVAN.Model
                 // to selection column j-1. For example, a 3x4 selection gives a 3x5 array.
                 aData = rngTemp.Offset[Type.Missing, -1].Resize[Type.Missing, rngTemp.Columns.Count + 1].Value;
 
-                if (rngTemp.Offset[Type.Missing, -1].Resize[Type.Missing, rngTemp.Columns.Count + 1].HasFormula != null)
+                if (false.Equals(rngTemp.Offset[Type.Missing, -1].Resize[Type.Missing, rngTemp.Columns.Count + 1].HasFormula))
                 {
                     if (!bHasMergeArea)
                     {

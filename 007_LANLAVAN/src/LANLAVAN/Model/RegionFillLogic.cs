@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using SymeLia.Common.ApiDiff;
 using SymeLia.Common.KExtensions;
 using SymeLia.Common.Units;
+using LANLAVAN.Melretro.KLocalhost;
 
 
 namespace LANLAVAN.Model
@@ -14,6 +15,8 @@ namespace LANLAVAN.Model
 
     public partial class RegionFillLogic : DataModelBase, IDataModelBase
     {
+        private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(RegionFillLogic));
+
         public System.Windows.Forms.Label ToolTip;
 
         public SelectType SelectType;
@@ -105,7 +108,7 @@ namespace LANLAVAN.Model
                     {
                         for (KCol = 1; KCol <= range.Columns.Count; KCol++)
                         {
-                            if (range.Cells[KRow, KCol].HasMergeCells())
+                            if (((Range)range.Cells[KRow, KCol]).HasMergeCells())
                             {
                                 // Every cell of a merged area reports the same MergeArea address.
                                 // Keying on that address counts the area once and records its
@@ -160,7 +163,7 @@ namespace LANLAVAN.Model
                         DoLeft(flag2, ref range, ref num2, ref Tips, ref text, ref Format, flag, ref KCol, ref KRow, ref BePosDic);
                         break;
                 }
-                KCommFunc.m_UndoUtilities.AttachUndoRangeInfo(UndoAction.AC_FILLCELLBYREGIONSETTING);
+                KCommFunc.m_UndoUtilities.AttachUndoRangeInfo(UndoAction.Undo_btnRegionFill);
             }
             catch (Exception ex)
             {

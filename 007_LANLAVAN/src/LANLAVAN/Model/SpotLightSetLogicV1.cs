@@ -1,27 +1,7 @@
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
 using SymeLia.Common;
-using SymeLia.Common.BaseLogic.LogicModels;
-using SymeLia.Common.ExceptionModel;
-using SymeLia.Common.AbstractModels;
-using SymeLia.Common.ExcelModels;
-using SymeLia.Common.EventModel;
-using SymeLia.Common.Delegates;
-using SymeLia.Common.DataOperatorModel;
-using SymeLia.Common.WinformModel.DataPackageModels;
-using SymeLia.Common.Commands;
-using SymeLia.Common.Commands.ExcelCommands;
-using SymeLia.LoggerModel;
-using SymeLia.Common.BaseModels.Extensions;
-using SymeLia.Common.Commands.BasicAlgorithm;
-using SymeLia.Common.HelpModel;
-using SymeLia.Common.HelpWindowModel;
-using SymeLia.Common.BasicModel;
-using SymeLia.Common.BaseModels.DataPackageExpands;
-using Main = SymeLia.MainTab.ThisAddIn;
-using ButtonLogic = SymeLia.MainTab.ButtonLogic;
 using InteropServices = System.Runtime.InteropServices;
-using SymeLia.Common.AppEventModels;
 using SymeLia.MainTab.Logic;
 using SymeLia.MainTab.ExcelEvents;
 

@@ -100,7 +100,7 @@ namespace SymeLia.ProfessionalTab.Functions
             }
             finally
             {
-                Common.KExtensions.KApplication.RunExcelApiActionsEnd(screenUpdating: true, calculation: true, displayAlerts: true);
+                Common.KExtensions.KApplication.RunExcelApiActionsEnd(ScreenUpdating: true, Calculation: true, DisplayAlerts: true);
             }
         }
         /// <summary>

@@ -17,5 +17,21 @@ namespace LANLAVAN.Language
         {
             return CommonHelper.GetValue(idName);
         }
+
+        /// <summary>
+        /// 带参数的文字：文字中的 {0}、{1}… 依次换成 args
+        /// </summary>
+        public static string GetValue(string idName, params object[] args)
+        {
+            return string.Format(CommonHelper.GetValue(idName), args);
+        }
+
+        /// <summary>
+        /// 工具名称（窗口标题前缀）
+        /// </summary>
+        public static string GetToolName()
+        {
+            return CommonHelper.GetToolName();
+        }
     }
 }

@@ -33,6 +33,14 @@ namespace LANLAVAN.Language
         }
 
         /// <summary>
+        /// 帮助页地址：帮助中心地址（CommonDialogTitle.HelpRootAddress）+ 页面键，如 "online_support"
+        /// </summary>
+        public static string GetHelpUrl(string key)
+        {
+            return SymeLia.MainTab.Dlg.CommonDialogTitle.HelpRootAddress + key;
+        }
+
+        /// <summary>
         /// 控件 id → 功能名称，供功能搜索框使用
         /// </summary>
         public static Dictionary<string, RibbonFunctionInfo> GetFunctionsDict()

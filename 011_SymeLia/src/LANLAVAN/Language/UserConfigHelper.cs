@@ -49,6 +49,15 @@ namespace LANLAVAN.Language
         /// </summary>
         public static bool SetValue(string key, string value)
         {
+            SetValue(key, value, true);
+            return true;
+        }
+
+        /// <summary>
+        /// 设置配置值（没有该键时添加）；isSave 为 true 时保存文件，isReload 为 true 时随后重新加载配置文件
+        /// </summary>
+        public static void SetValue(string key, string value, bool isSave, bool isReload = false)
+        {
             lock (s_lock)
             {
                 XmlElement node = FindNode(key);
@@ -59,9 +68,37 @@ namespace LANLAVAN.Language
                     s_xmlDoc.DocumentElement.AppendChild(node);
                 }
                 node.InnerText = value;
-                s_xmlDoc.Save(s_configFile);
-                return true;
+                if (isSave)
+                {
+                    s_xmlDoc.Save(s_configFile);
+                }
             }
+            if (isReload)
+            {
+                InitUserConfigHelper();
+            }
+        }
+
+        /// <summary>
+        /// 保存配置文件
+        /// </summary>
+        public static void SaveConfig()
+        {
+            lock (s_lock)
+            {
+                if (s_xmlDoc != null)
+                {
+                    s_xmlDoc.Save(s_configFile);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 从文件重新加载配置
+        /// </summary>
+        public static void ReLoadUserConfig()
+        {
+            InitUserConfigHelper();
         }
 
         private static XmlElement FindNode(string key)

@@ -20,6 +20,14 @@ namespace SymeLia.Common
         /// </summary>
         private static readonly ProcessType s_processType = GetProcessType(Process.GetCurrentProcess().ProcessName);
 
+        /// <summary>
+        /// 宿主的活动工作簿（没有打开的工作簿时为 null）
+        /// </summary>
+        public static Workbook ActiveWorkBook
+        {
+            get { return ExcelApp == null ? null : ExcelApp.ActiveWorkbook; }
+        }
+
         public static void InitEnv(Application application)
         {
             ExcelApp = application;

@@ -1,10 +1,9 @@
 using System;
 using System.Runtime.CompilerServices;
 using Microsoft.Office.Interop.Excel;
-using LANLAVAN.Dlg.Common;
 using LANLAVAN.Language;
 using LANLAVAN.Units;
-using Microsoft.VisualBasic;
+using LANLAVAN.Melretro.KLocalhost;
 
 namespace LANLAVAN.Model
 {
@@ -74,11 +73,10 @@ namespace LANLAVAN.Model
 
                 public void DeleteSelectRegionLinks()
                 {
-                        // An invalid address only shows a message and does not return, so
-                        // execution still reaches the range lookup below.
                         if (!CommFunc.IsRange(CancelLinkModel.SelectRegion))
                         {
                                 MessageBoxExt.Show(TxtMain.AM0012, null );
+                                return;
                         }
                         Range currentSelectedRange = CommFunc.GetRangeFormStr(CancelLinkModel.SelectRegion);
                         Worksheet worksheet = CommFunc.GetWorksheetFromRange(currentSelectedRange);

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
-using LANLAVAN.Control.OfficeComponent.Tool;
 
 namespace LANLAVAN.Units {
     public class VBInformation {

@@ -1,4 +1,5 @@
 using System;
+using LANLAVAN.Melretro.KLocalhost;
 using System.Windows.Forms;
 using SymeLia.Common;
 using SymeLia.Common.Units;

@@ -1,20 +1,17 @@
-using EH.Util.Enumerates;
 using SymeLia.Common;
 using System;
+using LANLAVAN.Melretro.KLocalhost;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
 
 using LANLAVAN.Dlg;
 using LANLAVAN.Dlg.CellAndRange;
-using EH.Evt;
-using EH.Util;
-using EH.Config;
 using SymeLia.Common.Units;
 using Microsoft.CSharp;
 
 namespace LANLAVAN.Dlg.CellAndRange 
 {
-    public class FrmContentGoto : FrmBase
+    public partial class FrmContentGoto : FrmBase
     {
          #region " Between "
 

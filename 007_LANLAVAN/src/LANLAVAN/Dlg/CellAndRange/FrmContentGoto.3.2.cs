@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using LANLAVAN.Global;
 using LANLAVAN.Language;
 using LANLAVAN.Dlg;
 using Microsoft.VisualBasic;

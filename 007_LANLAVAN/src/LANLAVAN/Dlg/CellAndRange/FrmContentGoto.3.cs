@@ -1,12 +1,5 @@
-using EH.Control;
-using EH.Conts.Enums;
-using LANLAVAN.Dlg.CellAndRange.Resources;
-using LANLAVAN.Dlg.CommonHelp;
-using LANLAVAN.Dlg.ExUnit;
 using LANLAVAN.Language;
 using LANLAVAN.Units;
-using SymeLia.Common.Data.MustKnow;
-using SymeLia.Common.Excel;
 using SymeLia.Common.Units;
 using Microsoft.VisualBasic;
 using System;

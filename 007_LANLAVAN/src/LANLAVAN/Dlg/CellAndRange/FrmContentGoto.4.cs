@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using log4net;
 
-using EH.Common;
 
 namespace LANLAVAN.Dlg.CellAndRange
 {

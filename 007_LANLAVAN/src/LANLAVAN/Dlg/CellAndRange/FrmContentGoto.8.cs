@@ -4,15 +4,13 @@ using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.VisualBasic;
 using LANLAVAN.Dlg;
-using SymeLia.Common.ExcelAPI;
 using SymeLia.Common;
 using SymeLia.Common.KExtensions;
-using SymeLia.Common.ControlUtilities;
 
 
 namespace LANLAVAN.Dlg.CellAndRange
 {
-    public class FrmContentGoto : FrmBase
+    public partial class FrmContentGoto : FrmBase
     {
         private void Equals(dynamic vTargetVal, ref Range rngCellCollection, ref int foundCount, dynamic vTemp, Range rngCell)
         {

@@ -1,5 +1,3 @@
-using LANLAVAN.Common;
-using LANLAVAN.Com;
 
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
@@ -11,7 +9,7 @@ using SymeLia.Common.KExtensions;
 
 namespace LANLAVAN.Dlg.CellAndRange
 {
-    public class FrmContentGoto : FrmBase
+    public partial class FrmContentGoto : FrmBase
     {
         /// <summary>本方法用来根据选择框的单元格类型选择机制 确定找到指定范围的单元格值类型</summary>
         /// <param name="vTargetVal1">用于条件比较的目标</param>

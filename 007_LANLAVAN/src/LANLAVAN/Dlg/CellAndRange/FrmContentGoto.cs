@@ -1,4 +1,5 @@
 using System;
+using LANLAVAN.Melretro.KLocalhost;
 using System.Data;
 using System.Linq;
 using System.Reflection;

@@ -6,6 +6,8 @@ using log4net;
 using System.Reflection;
 using LANLAVAN.CustomControls;
 using LANLAVAN.Language;
+using SymeLia.Common.KExtensions;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace LANLAVAN.Dlg.CellAndRange
 {
@@ -194,6 +196,100 @@ namespace LANLAVAN.Dlg.CellAndRange
         private void cancelBut_Click(object sender, EventArgs e)
         {
             this.Close();
+        }
+
+        /// <summary>
+        /// 确定：删除范围内的空行、空列（行列内没有任何内容），并提示删除的行数、列数
+        /// </summary>
+        private void okBut_Click(object sender, EventArgs e)
+        {
+            deleteRowNum = 0;
+            deleteColNum = 0;
+            try
+            {
+                KApplication.RunExcelApiActionsStart();
+                foreach (Excel.Range range in GetRanges())
+                {
+                    if (cbRows.Checked)
+                    {
+                        deleteRowNum += DeleteBlank(range.Rows, -4162); // xlShiftUp
+                    }
+                    if (cbCols.Checked)
+                    {
+                        deleteColNum += DeleteBlank(range.Columns, -4159); // xlShiftToLeft
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                log.Error(ex);
+            }
+            finally
+            {
+                KApplication.RunExcelApiActionsEnd();
+            }
+            PromptMessage();
+        }
+
+        /// <summary>
+        /// 要处理的区域：选定区域的各块，或当前工作表、所有（可见或全部）工作表的已用区域（没有内容的表不处理）
+        /// </summary>
+        private System.Collections.Generic.List<Excel.Range> GetRanges()
+        {
+            var ranges = new System.Collections.Generic.List<Excel.Range>();
+            if (kRegion1.IsSelectRange)
+            {
+                if (KRange.SelectionIsRange())
+                {
+                    foreach (Excel.Range area in ((Excel.Range)g_xlApp.Selection).Areas)
+                    {
+                        ranges.Add(area);
+                    }
+                }
+                return ranges;
+            }
+            var sheets = new System.Collections.Generic.List<Excel._Worksheet>();
+            if (kRegion1.IsActiveSheet)
+            {
+                sheets.Add(g_xlApp.GetActiveSheet());
+            }
+            else
+            {
+                foreach (object sheet in g_xlApp.ActiveWorkbook.Worksheets)
+                {
+                    Excel._Worksheet worksheet = sheet as Excel._Worksheet;
+                    if (worksheet != null && (kRegion1.IsContainHideSheets || worksheet.Visible == Excel.XlSheetVisibility.xlSheetVisible))
+                    {
+                        sheets.Add(worksheet);
+                    }
+                }
+            }
+            foreach (Excel._Worksheet sheet in sheets)
+            {
+                if (sheet != null && g_xlApp.WorksheetFunction.CountA(sheet.UsedRange) > 0)
+                {
+                    ranges.Add(sheet.UsedRange);
+                }
+            }
+            return ranges;
+        }
+
+        /// <summary>
+        /// 从后向前删除没有内容的行（列），返回删除的个数
+        /// </summary>
+        private int DeleteBlank(Excel.Range lines, int shift)
+        {
+            int count = 0;
+            for (int i = lines.Count; i >= 1; i--)
+            {
+                Excel.Range line = lines[i];
+                if (g_xlApp.WorksheetFunction.CountA(line) == 0)
+                {
+                    line.Delete(shift);
+                    count++;
+                }
+            }
+            return count;
         }
 
         #region 变量

@@ -40,6 +40,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.chkDeleteDrawingObject.CheckState = System.Windows.Forms.CheckState.Checked;
             this.chkDeleteDrawingObject.Location = new System.Drawing.Point(38, 33);
             this.chkDeleteDrawingObject.Name = "chkDeleteDrawingObject";
+            this.chkDeleteDrawingObject.Text = "图片";
             this.chkDeleteDrawingObject.Size = new System.Drawing.Size(66, 16);
             this.chkDeleteDrawingObject.TabIndex = 0;
             this.chkDeleteDrawingObject.UseVisualStyleBackColor = true;
@@ -52,6 +53,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.chkDeleteChart.CheckState = System.Windows.Forms.CheckState.Checked;
             this.chkDeleteChart.Location = new System.Drawing.Point(38, 64);
             this.chkDeleteChart.Name = "chkDeleteChart";
+            this.chkDeleteChart.Text = "图表";
             this.chkDeleteChart.Size = new System.Drawing.Size(66, 16);
             this.chkDeleteChart.TabIndex = 1;
             this.chkDeleteChart.UseVisualStyleBackColor = true;
@@ -64,6 +66,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.chkDeleteAX.CheckState = System.Windows.Forms.CheckState.Checked;
             this.chkDeleteAX.Location = new System.Drawing.Point(38, 95);
             this.chkDeleteAX.Name = "chkDeleteAX";
+            this.chkDeleteAX.Text = "ActiveX 控件";
             this.chkDeleteAX.Size = new System.Drawing.Size(66, 16);
             this.chkDeleteAX.TabIndex = 2;
             this.chkDeleteAX.UseVisualStyleBackColor = true;
@@ -76,6 +79,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.chkDeleteSmartArt.CheckState = System.Windows.Forms.CheckState.Checked;
             this.chkDeleteSmartArt.Location = new System.Drawing.Point(116, 33);
             this.chkDeleteSmartArt.Name = "chkDeleteSmartArt";
+            this.chkDeleteSmartArt.Text = "SmartArt";
             this.chkDeleteSmartArt.Size = new System.Drawing.Size(90, 16);
             this.chkDeleteSmartArt.TabIndex = 3;
             this.chkDeleteSmartArt.UseVisualStyleBackColor = true;
@@ -88,6 +92,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.chkDeleteComment.CheckState = System.Windows.Forms.CheckState.Checked;
             this.chkDeleteComment.Location = new System.Drawing.Point(218, 33);
             this.chkDeleteComment.Name = "chkDeleteComment";
+            this.chkDeleteComment.Text = "文本框";
             this.chkDeleteComment.Size = new System.Drawing.Size(66, 16);
             this.chkDeleteComment.TabIndex = 6;
             this.chkDeleteComment.UseVisualStyleBackColor = true;
@@ -100,6 +105,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.chkDeleteOthers.CheckState = System.Windows.Forms.CheckState.Checked;
             this.chkDeleteOthers.Location = new System.Drawing.Point(116, 64);
             this.chkDeleteOthers.Name = "chkDeleteOthers";
+            this.chkDeleteOthers.Text = "其他对象";
             this.chkDeleteOthers.Size = new System.Drawing.Size(90, 16);
             this.chkDeleteOthers.TabIndex = 4;
             this.chkDeleteOthers.UseVisualStyleBackColor = true;
@@ -112,6 +118,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.chkDeleteForm.CheckState = System.Windows.Forms.CheckState.Checked;
             this.chkDeleteForm.Location = new System.Drawing.Point(218, 64);
             this.chkDeleteForm.Name = "chkDeleteForm";
+            this.chkDeleteForm.Text = "窗体控件";
             this.chkDeleteForm.Size = new System.Drawing.Size(84, 16);
             this.chkDeleteForm.TabIndex = 7;
             this.chkDeleteForm.UseVisualStyleBackColor = true;
@@ -124,6 +131,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.chkDeleteGraphic.CheckState = System.Windows.Forms.CheckState.Checked;
             this.chkDeleteGraphic.Location = new System.Drawing.Point(116, 95);
             this.chkDeleteGraphic.Name = "chkDeleteGraphic";
+            this.chkDeleteGraphic.Text = "图形";
             this.chkDeleteGraphic.Size = new System.Drawing.Size(90, 16);
             this.chkDeleteGraphic.TabIndex = 5;
             this.chkDeleteGraphic.UseVisualStyleBackColor = true;
@@ -133,6 +141,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             // 
             this.lblObjectType.Location = new System.Drawing.Point(22, 12);
             this.lblObjectType.Name = "lblObjectType";
+            this.lblObjectType.Caption = "对象类型";
             this.lblObjectType.Size = new System.Drawing.Size(273, 15);
             this.lblObjectType.TabIndex = 1;
             this.lblObjectType.TabStop = false;
@@ -141,6 +150,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             // 
             this.lblRange.Location = new System.Drawing.Point(22, 126);
             this.lblRange.Name = "lblRange";
+            this.lblRange.Caption = "范围";
             this.lblRange.Size = new System.Drawing.Size(273, 16);
             this.lblRange.TabIndex = 11;
             this.lblRange.TabStop = false;
@@ -149,6 +159,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             // 
             this.btnOK.Location = new System.Drawing.Point(53, 332);
             this.btnOK.Name = "btnOK";
+            this.btnOK.Text = "确定";
             this.btnOK.Size = new System.Drawing.Size(75, 23);
             this.btnOK.TabIndex = 100;
             this.btnOK.UseVisualStyleBackColor = true;
@@ -158,6 +169,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             // 
             this.btnCancel.Location = new System.Drawing.Point(209, 332);
             this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Text = "取消";
             this.btnCancel.Size = new System.Drawing.Size(75, 23);
             this.btnCancel.TabIndex = 101;
             this.btnCancel.UseVisualStyleBackColor = true;
@@ -177,6 +189,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.chkAllDelete.CheckState = System.Windows.Forms.CheckState.Checked;
             this.chkAllDelete.Location = new System.Drawing.Point(38, 303);
             this.chkAllDelete.Name = "chkAllDelete";
+            this.chkAllDelete.Text = "全部对象";
             this.chkAllDelete.Size = new System.Drawing.Size(90, 16);
             this.chkAllDelete.TabIndex = 99;
             this.chkAllDelete.UseVisualStyleBackColor = true;
@@ -202,6 +215,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.Controls.Add(this.chkDeleteChart);
             this.Controls.Add(this.chkDeleteDrawingObject);
             this.Name = "FrmDeleteObject";
+            this.Text = "删除对象";
             this.Load += new System.EventHandler(this.FrmDeleteObject_Load);
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -8,6 +8,7 @@ using Microsoft.Office.Interop.Excel;
 using SymeLia.Common.KExtensions;
 using SymeLia.Common;
 using LANLAVAN.Language;
+using LANLAVAN.Melretro.KLocalhost;
 namespace LANLAVAN.Dlg.CellAndRange
 {
     /// <summary>
@@ -109,7 +110,7 @@ namespace LANLAVAN.Dlg.CellAndRange
                 }
                 else
                 {
-                    if (sht.Visible == (int)XlSheetVisibility.xlSheetVisible)
+                    if ((int)sht.Visible == (int)XlSheetVisibility.xlSheetVisible)
                     {
                         if (KSheet.IsKSheet(sht))
                         {
@@ -129,15 +130,68 @@ namespace LANLAVAN.Dlg.CellAndRange
                 // runs after it is already gone.
                 foreach (string deleteName in deleteNames)
                 {
-                    sht.Shapes.Item[deleteName].Delete();
+                    sht.Shapes.Item(deleteName).Delete();
                 }
             }
 
             // Pairs with SaveCurrentWorkbook above; both must stay on the same path so the
             // snapshot always matches the recorded action.
-            m_UndoUtilities.AttachUndoCurrentWorkbook(UndoAction.删除对象);
+            m_UndoUtilities.AttachUndoCurrentWorkbook(UndoAction.Undo_DeleteObjects);
 
             return true;
+        }
+
+        /// <summary>
+        /// 确定：范围为所有工作表时删除工作簿各表中所选种类的对象，否则只删除当前工作表（选定区域时为左上角在选区内）的对象；
+        /// 整个删除为一步撤销
+        /// </summary>
+        private void btnOK_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (chkSelectedSheet.IsAllSheets)
+                {
+                    if (!isExtDeleteAll())
+                    {
+                        return;
+                    }
+                }
+                else if (KSheet.IsKSheet(g_xlApp.ActiveSheet))
+                {
+                    DeleteActiveSheetObjects();
+                }
+            }
+            catch (Exception ex)
+            {
+                m_Log.Error(ex);
+            }
+            this.Close();
+        }
+
+        private void DeleteActiveSheetObjects()
+        {
+            _Worksheet sht = g_xlApp.ActiveSheet;
+            Range selection = chkSelectedSheet.IsSelectRange ? g_xlApp.Selection as Range : null;
+            if (chkSelectedSheet.IsSelectRange && selection == null)
+            {
+                return;
+            }
+            m_UndoUtilities.SaveCurrentWorkbook();
+            if (selection == null && (chkDeleteAX.Checked || chkAllDelete.Checked))
+            {
+                ((dynamic)sht).OLEObjects.Delete();
+            }
+            deleteNames = new List<string>();
+            QueryParameters(sht);
+            foreach (string deleteName in deleteNames)
+            {
+                dynamic shape = sht.Shapes.Item(deleteName);
+                if (selection == null || g_xlApp.Intersect(selection, shape.TopLeftCell) != null)
+                {
+                    shape.Delete();
+                }
+            }
+            m_UndoUtilities.AttachUndoCurrentWorkbook(UndoAction.Undo_DeleteObjects);
         }
 
         private void btnCancel_Click(object sender, EventArgs e)

@@ -1,5 +1,6 @@
 using LANLAVAN;
 using LANLAVAN.CustomControls;
+using LANLAVAN.Melretro.KLocalhost;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -117,6 +118,97 @@ namespace LANLAVAN.Dlg.CellAndRange
             // Font.Color is shown as the raw number Excel returns, not as a colour name.
             this.chkFontColor.Text = (LANLAVAN.Language.WinFormHelper.GetValue(eFt30YwSFYNtqEDVJD.es1bfhmY2lVdDBEZ2O.PgkV0SyDJ4(43144)) + eFt30YwSFYNtqEDVJD.es1bfhmY2lVdDBEZ2O.PgkV0SyDJ4(43060)) + this.sampleCell.Font.Color;
 		}
+
+        private void FrmFormatGoto_Load(object sender, EventArgs e)
+        {
+            FillHorizontalAlignmentNames();
+            FillVerticalAlignmentNames();
+            // 默认以活动单元格为样本，在已用区域中查找
+            Excel.Range activeCell = g_xlApp.ActiveCell;
+            if (activeCell != null)
+            {
+                refRange.SelectRange = activeCell.Worksheet.UsedRange;
+                refSample.SelectRange = activeCell;
+            }
+        }
+
+        private void refSample_RegionChange(object sender, EventArgs e)
+        {
+            Excel.Range sample = refSample.SelectRange;
+            if (sample != null)
+            {
+                this.sampleCell = (Excel.Range)sample.Cells[1, 1];
+                ShowSampleFormat();
+            }
+        }
+
+        /// <summary>
+        /// 在查找区域中选中与样本单元格的所有勾选格式都相同的单元格
+        /// </summary>
+        private void btnOk_Click(object sender, EventArgs e)
+        {
+            this.searchRange = refRange.SelectRange;
+            if (this.sampleCell == null || this.searchRange == null)
+            {
+                MessageBoxExt.Show("请选择样本单元格和查找区域！", this);
+                return;
+            }
+
+            Excel.Range found = null;
+            foreach (Excel.Range cell in this.searchRange.Cells)
+            {
+                if (SameFormat(cell, this.sampleCell))
+                {
+                    found = found == null ? cell : g_xlApp.Union(found, cell);
+                }
+            }
+            if (found == null)
+            {
+                MessageBoxExt.Show("没有找到格式相同的单元格！", this);
+                return;
+            }
+            found.Select();
+            this.Close();
+        }
+
+        /// <summary>
+        /// 勾选的每项格式上 cell 与 sample 相同（未勾选任何项时所有单元格都相同）
+        /// </summary>
+        private bool SameFormat(Excel.Range cell, Excel.Range sample)
+        {
+            return (!chkNumberFormat.Checked || Equals(cell.NumberFormat, sample.NumberFormat))
+                && (!chkStyle.Checked || ((Excel.Style)cell.Style).NameLocal == ((Excel.Style)sample.Style).NameLocal)
+                && (!chkHorizontalAlignment.Checked || Equals(cell.HorizontalAlignment, sample.HorizontalAlignment))
+                && (!chkVerticalAlignment.Checked || Equals(cell.VerticalAlignment, sample.VerticalAlignment))
+                && (!chkFill.Checked || Equals(cell.Interior.Color, sample.Interior.Color))
+                && (!chkFontName.Checked || Equals(cell.Font.Name, sample.Font.Name))
+                && (!chkFontSize.Checked || Equals(cell.Font.Size, sample.Font.Size))
+                && (!chkFontColor.Checked || Equals(cell.Font.Color, sample.Font.Color))
+                && (!chkFontStyle.Checked || Equals(cell.Font.FontStyle, sample.Font.FontStyle))
+                && (!chkOther1.Checked || Equals(cell.MergeCells, sample.MergeCells))
+                && (!chkOther2.Checked || Equals(cell.Font.Underline, sample.Font.Underline))
+                && (!chkOther3.Checked || Equals(cell.Font.Strikethrough, sample.Font.Strikethrough));
+        }
+
+        /// <summary>
+        /// 在控件集合（含子控件）中按名称找控件，找不到时 currentControl 不变
+        /// </summary>
+        private void GetControl(Control.ControlCollection controls, string name, ref Control currentControl)
+        {
+            foreach (Control control in controls)
+            {
+                if (control.Name == name)
+                {
+                    currentControl = control;
+                    return;
+                }
+                GetControl(control.Controls, name, ref currentControl);
+                if (currentControl != null)
+                {
+                    return;
+                }
+            }
+        }
 
         private void btnCancel_Click(object sender, EventArgs e)
         {

@@ -1,5 +1,6 @@
 #region Using directives
 
+using LANLAVAN.Melretro.KLocalhost;
 using SymeLia.Common;
 using SymeLia.Common.KExtensions;
 using Microsoft.Office.Interop.Excel;
@@ -72,6 +73,70 @@ namespace LANLAVAN.Dlg.CellAndRange
                 bUseFormulaCells.Enabled = true;
                 bUseFormulaCells.Checked = true;
             }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void FrmMaxMinGoto_Load(object sender, EventArgs e)
+        {
+            // 默认在选区中查找；只选了一个单元格时在已用区域中查找
+            Range selection = g_xlApp.Selection as Range;
+            if (selection != null)
+            {
+                refRange.SelectRange = selection.Cells.Count > 1 ? selection : selection.Worksheet.UsedRange;
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void btnOK_Click(object sender, EventArgs e)
+        {
+            Range area = refRange.SelectRange;
+            if (area == null)
+            {
+                MessageBoxExt.Show("请选择查找区域！", this);
+                return;
+            }
+            ShowRangeAndGoto(FindMaxOrMin(area), "区域中没有数值单元格");
+        }
+
+        /// <summary>
+        /// 区域中值最大（cboType 为“最小值”时最小）的数值单元格：radOption1 只看数值常量，radOption2 也看结果为数值的公式；
+        /// useFirstCell 时只返回第一个。没有数值单元格时返回 null。
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private Range FindMaxOrMin(Range area)
+        {
+            Range cells = bHasNumberConstant(area) ? area.SpecialCells(XlCellType.xlCellTypeConstants, XlSpecialCellsValue.xlNumbers) : null;
+            if (radOption2.Checked && bHasNumberFormula(area))
+            {
+                Range formulas = area.Cells.SpecialCells(XlCellType.xlCellTypeFormulas, XlSpecialCellsValue.xlNumbers);
+                cells = cells == null ? formulas : g_xlApp.Union(cells, formulas);
+            }
+            if (cells == null)
+            {
+                return null;
+            }
+
+            bool isMax = cboType.SelectedIndex == 0;
+            double target = isMax ? double.MinValue : double.MaxValue;
+            foreach (Range cell in cells.Cells)
+            {
+                double value = Convert.ToDouble(cell.Value2);
+                target = isMax ? Math.Max(target, value) : Math.Min(target, value);
+            }
+
+            Range result = null;
+            foreach (Range cell in cells.Cells)
+            {
+                if (Convert.ToDouble(cell.Value2) == target)
+                {
+                    result = result == null ? cell : g_xlApp.Union(result, cell);
+                    if (useFirstCell.Checked)
+                    {
+                        break;
+                    }
+                }
+            }
+            return result;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -15,11 +15,6 @@ namespace LANLAVAN.Dlg.CellAndRange
 	public partial class FrmMergeRowOrColumn : FrmBase
 	{
 		
-		public FrmMergeRowOrColumn()
-		{
-			this.InitializeComponent();
-		}
-		
 		private void btnClose_Click(object sender, EventArgs e)
 		{
 			this.Close();
@@ -55,13 +50,13 @@ namespace LANLAVAN.Dlg.CellAndRange
 
 		private void optColumn_CheckedChanged(object sender, EventArgs e)
 		{
-			this.picDemo.Image = (Image)Resources.GetResource(ResourcePathNameDict.RespResMergeColum);
+			this.picDemo.Image = DemoImage(ResourcePathNameDict.merge_to_first_col);
 			this.UpdatePrompt(this.m_UserRange);
 		}
 		
 		private void optRow_CheckedChanged(object sender, EventArgs e)
 		{
-			this.picDemo.Image = (Image)Resources.GetResource(ResourcePathNameDict.RespResMergeRow);
+			this.picDemo.Image = DemoImage(ResourcePathNameDict.merge_to_first_row);
 			this.UpdatePrompt(this.m_UserRange);
 		}
 		
@@ -140,16 +135,6 @@ namespace LANLAVAN.Dlg.CellAndRange
 					}
 				}
 			}
-		}
-
-		public string ColumnName(Microsoft.Office.Interop.Excel.Range rngRange)
-		{
-			// An absolute A1 address such as "$C$5" splits on '$' into "", "C" and "5", so index 1
-			// is the column letters.
-			return rngRange.get_Address(Missing.Value, Missing.Value, XlReferenceStyle.xlA1, Missing.Value, Missing.Value).Split(new char[]
-			{
-				'$'
-			})[1];
 		}
 
 		private void txtSelectArea_regionChangeHandle(object sender, EventArgs e)

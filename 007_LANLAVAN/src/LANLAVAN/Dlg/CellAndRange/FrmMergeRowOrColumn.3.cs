@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using log4net;
-using SymeLia.Common.Logging;
 using SymeLia.Common.Units;
 using SymeLia.Common.KExtensions;
 using Microsoft.VisualBasic;

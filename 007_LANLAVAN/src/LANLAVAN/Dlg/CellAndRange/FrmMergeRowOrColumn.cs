@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using LANLAVAN.CustomControls;
 using LANLAVAN.Language;
 using SymeLia.Common.KExtensions;
-using SymeLia.Common.Properties;
+using SymeLia.Common.KResources;
 using SymeLia.Common.Units;
 using Microsoft.VisualBasic;
 using Range = Microsoft.Office.Interop.Excel.Range;
@@ -64,6 +64,41 @@ namespace LANLAVAN.Dlg.CellAndRange
 
         private RadioButton radioButton9;
 
+        private static readonly log4net.ILog s_log = log4net.LogManager.GetLogger(typeof(FrmMergeRowOrColumn));
+
+        /// <summary>
+        ///     要合并的区域（选区与已用区域的交集，或选区框中的区域）
+        /// </summary>
+        private Range m_UserRange;
+
+        /// <summary>
+        ///     合并时的分隔符
+        /// </summary>
+        private string m_Delimiter = string.Empty;
+
+        /// <summary>
+        ///     打开窗口时的选区（与已用区域的交集）
+        /// </summary>
+        private Range SelectRange
+        {
+            get { return m_UserRange; }
+        }
+
+        /// <summary>
+        ///     示意图；图片文件不在时不显示
+        /// </summary>
+        private static Image DemoImage(ResourcePathNameDict resource)
+        {
+            try
+            {
+                return Resources.GetResource(resource);
+            }
+            catch (System.IO.FileNotFoundException)
+            {
+                return null;
+            }
+        }
+
         public FrmMergeRowOrColumn()
         {
             InitializeComponent();
@@ -82,7 +117,7 @@ namespace LANLAVAN.Dlg.CellAndRange
         /// </summary>
         private void radioButton2_CheckedChanged(object sender, EventArgs e)
         {
-            pictureBox1.Image = Resources.merge_to_first_col;
+            pictureBox1.Image = DemoImage(ResourcePathNameDict.merge_to_first_col);
             RichRange1Changed(range);
         }
 
@@ -91,7 +126,7 @@ namespace LANLAVAN.Dlg.CellAndRange
         /// </summary>
         private void radioButton3_CheckedChanged(object sender, EventArgs e)
         {
-            pictureBox1.Image = Resources.merge_to_first_row;
+            pictureBox1.Image = DemoImage(ResourcePathNameDict.merge_to_first_row);
             RichRange1Changed(range);
         }
 
@@ -156,13 +191,6 @@ namespace LANLAVAN.Dlg.CellAndRange
         ///     运行
         /// </summary>
         private void button1_Click(object sender, EventArgs e)
-        {
-        }
-
-        /// <summary>
-        ///     窗体加载
-        /// </summary>
-        private void FrmMergeRowOrColumn_Load(object sender, EventArgs e)
         {
         }
 

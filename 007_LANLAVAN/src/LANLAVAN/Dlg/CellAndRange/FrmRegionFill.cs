@@ -25,6 +25,19 @@ namespace LANLAVAN.Dlg.CellAndRange
         }
 
         /// <summary>
+        ///     要填充的区域（打开窗口时取选区）
+        /// </summary>
+        public Range SelectRange { get; set; }
+
+        /// <summary>
+        ///     默认填充左侧的值
+        /// </summary>
+        private void Init()
+        {
+            Radio1.Checked = true;
+        }
+
+        /// <summary>
         ///     关闭窗口
         /// </summary>
         /// <param name="sender"> </param>

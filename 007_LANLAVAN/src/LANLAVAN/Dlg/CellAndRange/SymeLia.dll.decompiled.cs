@@ -1,6 +1,7 @@
 using System;
 using SymeLia.Common.KExtensions;
 using SymeLia.Common.Units;
+using LANLAVAN.Units;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.VisualBasic;
 
@@ -13,7 +14,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 		/// cmbSelectionType, or null when none match; vTargetVal1 and vTargetVal2 are the bounds
 		/// for indexes 1 and 2.
 		/// </summary>
-		public Range GetCellCollection(Range rngWorkRange, object vTargetVal, object vTargetVal1, object vTargetVal2)
+		public Range GetCellCollection(Range rngWorkRange, dynamic vTargetVal, dynamic vTargetVal1, dynamic vTargetVal2)
 		{
 			Range result = null;
 			int count = 0;

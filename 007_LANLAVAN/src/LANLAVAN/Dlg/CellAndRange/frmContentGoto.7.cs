@@ -5,10 +5,11 @@ using SymeLia.Common.KExtensions;
 
 using SymeLia.Common;
 using SymeLia.Common.Units;
+using LANLAVAN.Units;
 
 namespace LANLAVAN.Dlg.CellAndRange
 {
-    public class FrmContentGoto : global::LANLAVAN.Dlg.FrmBase
+    public partial class FrmContentGoto : global::LANLAVAN.Dlg.FrmBase
     {
         #region
         /// <summary>

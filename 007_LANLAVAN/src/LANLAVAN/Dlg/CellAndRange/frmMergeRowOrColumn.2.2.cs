@@ -1,6 +1,6 @@
 using LANLAVAN.Dlg;
 using LANLAVAN.Language;
-using EH.Util;
+using LANLAVAN.Melretro.KLocalhost;
 using SymeLia.Common;
 using SymeLia.Common.ApiDiff;
 using SymeLia.Common.KExtensions;
@@ -151,7 +151,7 @@ namespace LANLAVAN.Dlg.CellAndRange
                 // afterwards can restore the original contents.
                 m_UndoUtilities.SaveRangeInfo(null, null);
                 MergeData();
-                m_UndoUtilities.AttachUndoRangeInfo(UndoAction.MergeCells);
+                m_UndoUtilities.AttachUndoRangeInfo(UndoAction.Undo_MergeRowAndColumn);
             }
 
             // The dialog closes whether or not the merge ran.

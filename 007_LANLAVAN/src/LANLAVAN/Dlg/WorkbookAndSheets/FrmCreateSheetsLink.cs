@@ -1,10 +1,7 @@
-using LANLAVAN.Common;
 using LANLAVAN.CustomControls;
 using LANLAVAN.Language;
+using LANLAVAN.Melretro.KLocalhost;
 using SymeLia.Common;
-using SymeLia.Common.Base;
-using SymeLia.Common.Processing;
-using SymeLia.Common.WinFormUI.Base;
 using log4net;
 using Microsoft.Office.Interop.Excel;
 using System;
@@ -134,6 +131,95 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                 label2.Visible = false;
                 kRefEditTitleRows.Visible = false;
             }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void FrmCreateSheetsLink_Load(object i, EventArgs m)
+        {
+            // 目录工作表在活动工作簿的工作表中选，默认为活动工作表
+            _currentSheet = _globalApplication.ActiveSheet as Worksheet;
+            foreach (Worksheet sheet in _globalApplication.ActiveWorkbook.Worksheets)
+            {
+                ComboboxAllExcelSheet.Items.Add(sheet.Name);
+            }
+            if (_currentSheet != null)
+            {
+                ComboboxAllExcelSheet.SelectedItem = _currentSheet.Name;
+            }
+            comboBox1.SelectedIndex = 0;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void btnOK_Click(object i, EventArgs m)
+        {
+            // 正在生成时再次点击不重复执行
+            if (_operationWorking)
+            {
+                return;
+            }
+            if (ComboboxAllExcelSheet.SelectedItem == null)
+            {
+                MessageBoxExt.Show("请选择目录工作表！", this);
+                return;
+            }
+            int row = 1;
+            if (checkBoxTitleRow.Checked)
+            {
+                Range titleRange = kRefEditTitleRows.SelectRange;
+                if (titleRange == null)
+                {
+                    MessageBoxExt.Show("请选择标题区域！", this);
+                    return;
+                }
+                row = titleRange.Row + titleRange.Rows.Count;
+            }
+
+            _operationWorking = true;
+            try
+            {
+                Worksheet target = (Worksheet)_globalApplication.ActiveWorkbook.Worksheets[ComboboxAllExcelSheet.SelectedItem];
+                CreateSheetsLink(target, row);
+            }
+            catch (Exception ex)
+            {
+                _log.Error(ex);
+                MessageBoxExt.Show(ex.Message, this);
+                return;
+            }
+            finally
+            {
+                _operationWorking = false;
+            }
+            Close();
+        }
+
+        /// <summary>
+        /// 在目录工作表的 A 列从 row 行起逐行写入其余工作表的超链接（链接到该表 A1，文字为表名 + 后缀）；
+        /// comboBox1 选“可见工作表”时跳过隐藏的表。返回写入的链接个数。
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private int CreateSheetsLink(Worksheet target, int row)
+        {
+            Style normalStyle = GetNormalStyle();
+            bool visibleOnly = comboBox1.SelectedIndex == 1;
+            int count = 0;
+            foreach (Worksheet sheet in _globalApplication.ActiveWorkbook.Worksheets)
+            {
+                if (sheet.Name == target.Name || (visibleOnly && sheet.Visible != XlSheetVisibility.xlSheetVisible))
+                {
+                    continue;
+                }
+                Range cell = GetSheetRange(target, "A" + row);
+                if (normalStyle != null)
+                {
+                    cell.Style = normalStyle;
+                }
+                // 表名中的单引号在引用里写成两个
+                target.Hyperlinks.Add(cell, "", "'" + sheet.Name.Replace("'", "''") + "'!A1", Type.Missing, sheet.Name + textBoxSpecialSuffix.Text);
+                row++;
+                count++;
+            }
+            return count;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

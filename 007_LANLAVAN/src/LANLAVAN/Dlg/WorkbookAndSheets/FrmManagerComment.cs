@@ -867,6 +867,142 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
         }
         #endregion
 
+        #region "显示批注"
+        //<summary>
+        //显示所有批注（批注和标识符一直显示），或只显示活动单元格的批注
+        //</summary>
+        private void button22_Click(object sender, EventArgs e)
+        {
+            if (radioButton_showallcomment.Checked)
+            {
+                this.SetVisiablity(Excel.XlCommentDisplayMode.xlCommentAndIndicator);
+                return;
+            }
+            dynamic comment = ((dynamic)this.g_xlApp.ActiveCell).Comment;
+            if (comment != null)
+            {
+                comment.Visible = true;
+            }
+        }
+        #endregion
+
+        #region "导出批注"
+        //<summary>
+        //导出：活动工作簿各工作表的批注（工作表、单元格、批注内容）列入新工作簿并保存到所选文件；
+        //勾选“并清除旧的批注”时导出后删除这些批注
+        //</summary>
+        private void button15_Click(object sender, EventArgs e)
+        {
+            Microsoft.Office.Core.FileDialog dialog = this.g_xlApp.FileDialog[Microsoft.Office.Core.MsoFileDialogType.msoFileDialogSaveAs];
+            dialog.Title = label3.Text;
+            if (dialog.Show() != -1)
+            {
+                return;
+            }
+            string path = dialog.SelectedItems.Item(1);
+            Excel.Workbook source = this.g_xlApp.ActiveWorkbook;
+            Excel.Workbook target = this.g_xlApp.Workbooks.Add();
+            Excel._Worksheet list = target.ActiveSheet;
+            list.Cells[1, 1].Value2 = "工作表";
+            list.Cells[1, 2].Value2 = "单元格";
+            list.Cells[1, 3].Value2 = "批注";
+            int row = 1;
+            foreach (object item in source.Worksheets)
+            {
+                Excel._Worksheet sheet = item as Excel._Worksheet;
+                if (sheet == null)
+                {
+                    continue;
+                }
+                foreach (Excel.Comment comment in CommentsOf(sheet))
+                {
+                    Excel.Range cell = ((dynamic)comment).Parent;
+                    row++;
+                    list.Cells[row, 1].Value2 = sheet.Name;
+                    list.Cells[row, 2].Value2 = cell.get_Address(false, false);
+                    list.Cells[row, 3].Value2 = comment.Text();
+                    if (checkBox_export_delcomment.Checked)
+                    {
+                        comment.Delete();
+                    }
+                }
+            }
+            target.SaveAs(path);
+            target.Close(false);
+            source.Activate();
+        }
+        #endregion
+
+        #region "删除批注"
+        //<summary>
+        //删除活动工作表的所有批注
+        //</summary>
+        private void button16_Click(object sender, EventArgs e)
+        {
+            Excel._Worksheet sheet = this.g_xlApp.ActiveSheet as Excel._Worksheet;
+            if (sheet == null)
+            {
+                return;
+            }
+            foreach (Excel.Comment comment in CommentsOf(sheet))
+            {
+                comment.Delete();
+            }
+        }
+        #endregion
+
+        #region "管理批注"
+        //<summary>
+        //设置：在活动工作表各批注前加上“姓名:”（已有的不重复加）；取消：删去批注开头的“姓名:”。
+        //工作表受保护时，设置且勾选“自动解除保护批注”才先解除保护（无密码），否则不处理
+        //</summary>
+        private void button18_Click(object sender, EventArgs e)
+        {
+            Excel._Worksheet sheet = this.g_xlApp.ActiveSheet as Excel._Worksheet;
+            string prefix = textBox7.Text.Trim() + ":";
+            if (sheet == null || prefix.Length == 1)
+            {
+                return;
+            }
+            if (sheet.ProtectContents)
+            {
+                if (!(radioButton42.Checked && checkBox_manage_protectstru.Checked))
+                {
+                    return;
+                }
+                ((dynamic)sheet).Unprotect();
+            }
+            foreach (Excel.Comment comment in CommentsOf(sheet))
+            {
+                string text = comment.Text();
+                if (radioButton42.Checked)
+                {
+                    if (!text.StartsWith(prefix))
+                    {
+                        comment.Text(prefix + "\n" + text);
+                    }
+                }
+                else if (text.StartsWith(prefix))
+                {
+                    comment.Text(text.Substring(prefix.Length).TrimStart('\n'));
+                }
+            }
+        }
+        #endregion
+
+        //<summary>
+        //工作表的批注（先取出，删除时不影响遍历）
+        //</summary>
+        private static List<Excel.Comment> CommentsOf(Excel._Worksheet sheet)
+        {
+            List<Excel.Comment> comments = new List<Excel.Comment>();
+            foreach (Excel.Comment comment in sheet.Comments)
+            {
+                comments.Add(comment);
+            }
+            return comments;
+        }
+
 
 
     }

@@ -1,5 +1,4 @@
 using LANLAVAN.Dlg.View;
-using SymeLia.Common.Helper;
 using SymeLia.Common.IKActions;
 using Microsoft.Office.Interop.Excel;
 

@@ -1,4 +1,5 @@
 using SymeLia.Common;
+using LANLAVAN.Melretro.KLocalhost;
 using SymeLia.Common.IKActions;
 using SymeLia.MainTab.Logic;
 using log4net;

@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using SymeLia.Common;
+using LANLAVAN.Melretro.KLocalhost;
 using SymeLia.Common.KExtensions;
 using SymeLia.Common.Units;
 using log4net;

@@ -29,14 +29,14 @@ namespace SymeLia.ProfessionalTab.Functions.ChangeNumberSymbol
             {
                 if (workbook == null)
                 {
-                    MessageBoxExt.Show(@"没有可操作的工作簿", MessageBoxType.Warn);
+                    MessageBoxExt.Show(@"没有可操作的工作簿", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                     break;
                 }
 
                 Worksheet sheet = app.ActiveSheet;
                 if (sheet == null)
                 {
-                    MessageBoxExt.Show(@"没有可操作的工作表", MessageBoxType.Warn);
+                    MessageBoxExt.Show(@"没有可操作的工作表", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                     break;
                 }
 
@@ -83,7 +83,7 @@ namespace SymeLia.ProfessionalTab.Functions.ChangeNumberSymbol
                         }
                     }
                     ExcelAutoOpt.SetRangeValue(range, objectArray);
-                    MessageBoxExt.Show(@"转化成功", MessageBoxType.Success);
+                    MessageBoxExt.Show(@"转化成功", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                 }
 
                 catch (Exception ex)

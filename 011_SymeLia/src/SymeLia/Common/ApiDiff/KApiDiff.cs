@@ -12,14 +12,18 @@ namespace SymeLia.Common.ApiDiff
         /// 允许取消
         /// </summary>
         /// <param name="xlEnableCancelKey"></param>
-        public static void AdaptEnableCancelKey(XlEnableCancelKey xlEnableCancelKey)
+        /// <returns>原来的设置（宿主不是 Excel 时为 null）</returns>
+        public static object AdaptEnableCancelKey(XlEnableCancelKey xlEnableCancelKey)
         {
             // EnableCancelKey is only set when the host is Excel; on other hosts the call does
             // nothing.
             if (Connect.IsExcel())
             {
+                object old = Connect.ExcelApp.EnableCancelKey;
                 Connect.ExcelApp.EnableCancelKey = xlEnableCancelKey;
+                return old;
             }
+            return null;
         }
 
         /// <summary>

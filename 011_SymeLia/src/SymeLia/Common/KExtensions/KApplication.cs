@@ -63,6 +63,55 @@ namespace SymeLia.Common.KExtensions
             return false;
         }
 
+        /// <summary>
+        /// 批量操作 Excel 前：设置 EnableCancelKey（给出时）、屏幕刷新、事件、警告提示，Calculation 给出时设置计算方式
+        /// </summary>
+        public static void RunExcelApiActionsStart(object EnableCancelKey = null, bool ScreenUpdating = false, bool EnableEvents = false,
+            bool DisplayAlerts = false, object Calculation = null)
+        {
+            Application app = Connect.ExcelApp;
+            if (EnableCancelKey is XlEnableCancelKey)
+            {
+                app.EnableCancelKey = (XlEnableCancelKey)EnableCancelKey;
+            }
+            app.ScreenUpdating = ScreenUpdating;
+            ((dynamic)app).EnableEvents = EnableEvents;
+            app.DisplayAlerts = DisplayAlerts;
+            if (Calculation is XlCalculation)
+            {
+                app.Calculation = (XlCalculation)Calculation;
+            }
+        }
+
+        /// <summary>
+        /// 批量操作 Excel 后：恢复屏幕刷新、事件、警告提示和 Ctrl+Break 中断，Calculation 给出时设置计算方式
+        /// </summary>
+        public static void RunExcelApiActionsEnd(bool ScreenUpdating = true, bool EnableEvents = true, bool DisplayAlerts = true, object Calculation = null)
+        {
+            Application app = Connect.ExcelApp;
+            app.ScreenUpdating = ScreenUpdating;
+            ((dynamic)app).EnableEvents = EnableEvents;
+            app.DisplayAlerts = DisplayAlerts;
+            app.EnableCancelKey = (XlEnableCancelKey)1; // xlInterrupt
+            if (Calculation is XlCalculation)
+            {
+                app.Calculation = (XlCalculation)Calculation;
+            }
+        }
+
+        /// <summary>
+        /// 让宿主处理完积压的消息（如行高设置），并取消宿主的复制状态；isClearSystemClipboard 为 true 时还清空系统剪贴板
+        /// </summary>
+        public static void DoEventsAndClearClipboard(bool isClearSystemClipboard)
+        {
+            System.Windows.Forms.Application.DoEvents();
+            Connect.ExcelApp.CutCopyMode = 0;
+            if (isClearSystemClipboard)
+            {
+                System.Windows.Forms.Clipboard.Clear();
+            }
+        }
+
         private static bool IsOn(object value)
         {
             return value is bool && (bool)value;

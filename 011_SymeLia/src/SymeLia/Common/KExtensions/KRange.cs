@@ -14,5 +14,50 @@ namespace SymeLia.Common.KExtensions
         {
             return Connect.ExcelApp != null && Connect.ExcelApp.Selection is Range;
         }
+
+        /// <summary>
+        /// 把 source 复制到 target：isCopyFormat 复制格式（含单元格内的字符格式），isCopyValue 复制值
+        /// </summary>
+        public void CopyRange(Range source, Range target, bool isCopyFormat, bool isCopyValue)
+        {
+            if (isCopyFormat && isCopyValue)
+            {
+                source.Copy(target);
+                return;
+            }
+            if (isCopyFormat)
+            {
+                source.Copy();
+                target.PasteSpecial(XlPasteType.xlPasteFormats, XlPasteSpecialOperation.xlPasteSpecialOperationNone);
+            }
+            if (isCopyValue)
+            {
+                target.Value2 = source.Value2;
+            }
+        }
+
+        /// <summary>
+        /// 区域中有 cellType 类（及 value 值类型）的单元格；SpecialCells 找不到时宿主抛出异常
+        /// </summary>
+        public static bool HasCells(Range range, object cellType, object value)
+        {
+            try
+            {
+                return range.SpecialCells((XlCellType)cellType, value) != null;
+            }
+            catch (System.Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// 区域（第一个子区域）的起止单元格和行列数
+        /// </summary>
+        public static RangeInfo GetRangeInfo(Range range)
+        {
+            Range area = range.Areas[1];
+            return new RangeInfo(area.Row, area.Column, area.Rows.Count, area.Columns.Count);
+        }
     }
 }

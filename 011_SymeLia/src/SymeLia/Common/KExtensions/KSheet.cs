@@ -14,5 +14,21 @@ namespace SymeLia.Common.KExtensions
         {
             return sheet is _Worksheet;
         }
+
+        /// <summary>
+        /// 插件可以处理的表：普通工作表（图表工作表等不处理）
+        /// </summary>
+        public static bool IsKSheet(object sheet)
+        {
+            return IsWorksheet(sheet);
+        }
+
+        /// <summary>
+        /// 工作表可见（不是隐藏或深度隐藏）
+        /// </summary>
+        public static bool IsVisibleSheet(_Worksheet sheet)
+        {
+            return sheet.Visible == XlSheetVisibility.xlSheetVisible;
+        }
     }
 }

@@ -56,6 +56,79 @@ namespace SymeLia.Common.Units
         }
 
         /// <summary>
+        /// 保存区域（未给出时为 sheet 或活动工作表的已用区域）各单元格的内容（公式或值），供 UndoRangeInfo 恢复
+        /// </summary>
+        public void SaveRangeInfo(object range = null, object sheet = null)
+        {
+            Range target = range as Range;
+            if (target == null)
+            {
+                _Worksheet worksheet = (sheet ?? Connect.ExcelApp.ActiveSheet) as _Worksheet;
+                if (worksheet == null)
+                {
+                    m_undoSteps.Remove("RangeInfo");
+                    return;
+                }
+                target = worksheet.UsedRange;
+            }
+            m_undoSteps["RangeInfo"] = SaveCells(target);
+        }
+
+        public void AttachUndoRangeInfo(object undoText)
+        {
+            AttachUndo(undoText, "RangeInfo");
+        }
+
+        /// <summary>
+        /// 保存活动工作簿每张工作表已用区域的内容，供 UndoCurrentWorkbook 恢复
+        /// </summary>
+        public void SaveCurrentWorkbook()
+        {
+            List<Action> sheets = new List<Action>();
+            foreach (object sheet in Connect.ExcelApp.ActiveWorkbook.Worksheets)
+            {
+                _Worksheet worksheet = sheet as _Worksheet;
+                if (worksheet != null)
+                {
+                    sheets.Add(SaveCells(worksheet.UsedRange));
+                }
+            }
+            m_undoSteps["CurrentWorkbook"] = () => sheets.ForEach(restore => restore());
+        }
+
+        public void AttachUndoCurrentWorkbook(object undoText)
+        {
+            AttachUndo(undoText, "CurrentWorkbook");
+        }
+
+        /// <summary>
+        /// 记下区域各单元格的公式（有公式时）或值，返回写回它们的动作
+        /// </summary>
+        private static Action SaveCells(Range range)
+        {
+            List<Tuple<Range, bool, object>> cells = new List<Tuple<Range, bool, object>>();
+            foreach (Range cell in range.Cells)
+            {
+                bool hasFormula = cell.HasFormula is bool && (bool)cell.HasFormula;
+                cells.Add(Tuple.Create(cell, hasFormula, hasFormula ? (object)cell.Formula : (object)cell.Value2));
+            }
+            return () =>
+            {
+                foreach (Tuple<Range, bool, object> cell in cells)
+                {
+                    if (cell.Item2)
+                    {
+                        cell.Item1.Formula = cell.Item3;
+                    }
+                    else
+                    {
+                        cell.Item1.Value2 = cell.Item3;
+                    }
+                }
+            };
+        }
+
+        /// <summary>
         /// 清除所有未用的撤销步骤
         /// </summary>
         public void Clear()

@@ -6,7 +6,7 @@ using DataTable = System.Data.DataTable;
 
 namespace SymeLia.MainTab.KActions.WorkbookAndSheets
 {
-    [KActionUIAttribute(Id = "btnCreateSheetsLinkList")]
+    [KActionUIAttribute(Ids = "btnCreateSheetsLinkList")]
     public class CreateSheetsLinkListAction : KActionBase, IKAction
     {
 

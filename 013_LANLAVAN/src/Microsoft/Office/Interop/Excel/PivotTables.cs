@@ -10,7 +10,7 @@ namespace Microsoft.Office.Interop.Excel
 	[System.Runtime.InteropServices.ComImport]
 	[System.Runtime.InteropServices.Guid("00020873-0000-0000-C000-000000000046")]
 	[System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-	public  interface PivotTables
+	public  interface PivotTables : IEnumerable
 	{
 	
 		/// <summary>
