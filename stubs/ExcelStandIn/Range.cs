@@ -580,6 +580,19 @@ namespace ExcelStandIn
         /// <summary>Inserts cells: whole rows/columns, or the block's cells shifted down (default) or right (xlShiftToRight).</summary>
         public dynamic Insert([Optional] object Shift, [Optional] object CopyOrigin)
         {
+            // With a copy pending, Excel inserts the copied rows ("Insert Copied Cells") and leaves copy mode;
+            // the range then refers to its own cells, moved down.
+            var copied = App.CutCopyMode == X.XlCutCopyMode.xlCopy ? App.Clipboard : null;
+            if (copied != null && R.FullRows && copied.R.FullRows)
+            {
+                Rect src = copied.R; int n = src.Rows;
+                S.Shift(false, R.R1, n, 1, Addr.MaxCol);
+                if (copied.S == S && src.R1 >= R.R1) copied = new CellRange(S, new Rect(src.R1 + n, src.C1, src.R2 + n, src.C2));
+                PasteFrom(copied, new CellRange(S, new Rect(R.R1, 1, R.R1 + n - 1, Addr.MaxCol)), -4104, false, false);
+                A[0] = new Rect(R.R1 + n, R.C1, R.R2 + n, R.C2);
+                App.CutCopyMode = 0;
+                return true;
+            }
             if (R.FullRows) S.Shift(false, R.R1, R.Rows, 1, Addr.MaxCol);
             else if (R.FullCols) S.Shift(true, R.C1, R.Cols, 1, Addr.MaxRow);
             else if (Arg.Int(Shift, kind == 2 ? -4161 : -4121) == -4161) S.Shift(true, R.C1, R.Cols, R.R1, R.R2);

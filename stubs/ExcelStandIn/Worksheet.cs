@@ -297,6 +297,10 @@ namespace ExcelStandIn
             s.Book.Saved = false;
             return new Shape(s, p);
         }
+
+        /// <summary>Excel's late-bound call converts the numbers: a dynamic caller passes doubles for the position and size.</summary>
+        public X.Shape AddPicture(string Filename, MsoTriState LinkToFile, MsoTriState SaveWithDocument, object Left, object Top, object Width, object Height) =>
+            AddPicture(Filename, LinkToFile, SaveWithDocument, Convert.ToSingle(Left), Convert.ToSingle(Top), Convert.ToSingle(Width), Convert.ToSingle(Height));
     }
 
     public sealed class Shape : X.Shape

@@ -76,8 +76,8 @@ namespace SymeLia.WpfApp.Common.PrintTitle
 
             //计算顶部区域的行数。
             int dataRowCount = printTitleModel.TopEndLineNumber - printTitleModel.TopStartLineNumber + 1;
-            //计算总页数。
-            int pageCount = (int)Math.Ceiling(((newSheet.UsedRange.Rows.Count - currentFooterRowCount - dataRowCount) / (double)(pageRowCount - currentFooterRowCount - dataRowCount)));
+            //计算总页数。每页（顶部由打印标题行重复）放 pageRowCount - 底部行数 行数据。
+            int pageCount = (int)Math.Ceiling(((newSheet.UsedRange.Rows.Count - currentFooterRowCount - dataRowCount) / (double)(pageRowCount - currentFooterRowCount)));
             // Every column of the source sheet is used as the width bound for footer cells.
             int columnCount = activeSheet.Columns.Count;
             //计算每次需要填写的底部区域的行数。

@@ -2,8 +2,8 @@ using System;
 using log4net;
 using System.Reflection;
 
-// WPF
-using Clipboard = System.Windows.Clipboard;
+// 剪贴板
+using Clipboard = System.Windows.Forms.Clipboard;
 
 using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;

@@ -1,4 +1,3 @@
-extern alias XGW;
 using System;
 using System.Windows.Forms;
 using SymeLia.HomePageTab.Group.ExcelTaskPane;
@@ -7,7 +6,6 @@ using SymeLia.Common;
 using SymeLia.Common.ExcelTaskPane;
 using SymeLia.Common.IKActions;
 using Microsoft.Office.Core;
-using XGW::Microsoft.Office.Tools;
 
 namespace SymeLia.MainTab.KActions
 {

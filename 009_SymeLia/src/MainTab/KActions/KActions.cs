@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using log4net;
 
 using SymeLia.Common;
+using LANLAVAN.Melretro.KLocalhost;
 using SymeLia.Common.IKActions;
 
 using SymeLia.ProfessionalTab;

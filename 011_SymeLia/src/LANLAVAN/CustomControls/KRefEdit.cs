@@ -27,16 +27,78 @@ namespace LANLAVAN.CustomControls
             Controls.Add(m_textBox);
             Controls.Add(m_button);
             Height = m_textBox.PreferredHeight;
-            m_textBox.TextChanged += (sender, e) => RegionChange?.Invoke(this, e);
+            m_textBox.TextChanged += (sender, e) =>
+            {
+                ToolTips?.SetToolTip(m_textBox, m_textBox.Text);
+                RegionChange?.Invoke(this, e);
+            };
             m_button.Click += (sender, e) =>
             {
-                Range range = KCommFunc.GetRangeFromInputBox(FindForm(), Title);
+                if (ActiveWindow != null)
+                {
+                    ((dynamic)ActiveWindow).Activate();
+                }
+                Range range = KCommFunc.GetRangeFromInputBox(m_EhForm ?? FindForm(), Title);
                 if (range != null)
                 {
                     SelectRange = range;
                 }
+                if (IsActiveParentForm)
+                {
+                    FindForm()?.Activate();
+                }
             };
         }
+
+        /// <summary>
+        /// 选取区域前先激活的 Excel 窗口（null 时用当前窗口）
+        /// </summary>
+        public object ActiveWindow { get; set; }
+
+        /// <summary>
+        /// 选取区域后重新激活所在窗体
+        /// </summary>
+        public bool IsActiveParentForm { get; set; }
+
+        /// <summary>
+        /// 地址改变时调用（同 RegionChange）
+        /// </summary>
+        public EventHandler m_ChangeSet
+        {
+            set { RegionChange += value; }
+        }
+
+        /// <summary>
+        /// 进入地址框时调用
+        /// </summary>
+        public EventHandler m_ControlEnter
+        {
+            set { m_textBox.Enter += value; }
+        }
+
+        /// <summary>
+        /// 放入的父控件（null 时不变）
+        /// </summary>
+        public Control SetParent
+        {
+            set
+            {
+                if (value != null)
+                {
+                    Parent = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 地址框的提示（显示当前地址）
+        /// </summary>
+        public ToolTip ToolTips { get; set; }
+
+        /// <summary>
+        /// 选取区域时的所属窗体（未设置时为控件所在窗体）
+        /// </summary>
+        public Form m_EhForm { get; set; }
 
         /// <summary>
         /// 区域选择框的提示文字
@@ -88,7 +150,17 @@ namespace LANLAVAN.CustomControls
             set
             {
                 m_textBox.Text = value == null ? string.Empty : value.get_Address(true, true, XlReferenceStyle.xlA1, false, Type.Missing);
+                // 选取后在地址框的提示里显示区域左上单元格的值
+                if (IsShowValue && ToolTips != null && value != null)
+                {
+                    ToolTips.SetToolTip(m_textBox, Convert.ToString(((Range)value.Cells[1, 1]).Text));
+                }
             }
         }
+
+        /// <summary>
+        /// 选取区域后，在地址框的提示（ToolTips）中显示区域左上单元格的值
+        /// </summary>
+        public bool IsShowValue { get; set; } = true;
     }
 }

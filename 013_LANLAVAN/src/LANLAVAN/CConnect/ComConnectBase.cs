@@ -80,6 +80,7 @@ namespace SymeLia.CConnect
                 {
                     SymeLia.MainTab.ExcelEvents.ApplicationEvents.UnInitAppEvents();
                     SymeLia.MountExcelEvents.ApplicationEvents.UnInitAppEvents();
+                    ((Excel.AppEvents_Event)Connect.ExcelApp).WorkbookActivate -= ExcelEventApp_WorkbookActivate;
                 }
             }
             catch (Exception ex)
@@ -103,6 +104,8 @@ namespace SymeLia.CConnect
             log.Info("InitAppEvents");
             SymeLia.MainTab.ExcelEvents.ApplicationEvents.InitAppEvents();
             SymeLia.MountExcelEvents.ApplicationEvents.InitAppEvents();
+            // 切换工作簿时也安装辅助插件（InitAddins 只装一次）
+            ((Excel.AppEvents_Event)Connect.ExcelApp).WorkbookActivate += ExcelEventApp_WorkbookActivate;
             log.Info("InitLoadSaveAppSets");
             Connect.InitLoadSaveAppSets();
             // Settings are loaded only after both event sets are attached.

@@ -1,5 +1,7 @@
-using EH.Cache;
+using LANLAVAN.Melretro.KLocalhost;
 using Microsoft.Office.Interop.Excel;
+using SymeLia.Common;
+using SymeLia.Common.KExtensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,16 +22,16 @@ namespace LANLAVAN.Model
             try
             {
                 var range = Connect.ExcelApp.Selection as Range;
-                int maxRow = Units.CommFunc.GetActiveSheet().Cells.Rows.Count;
-                int maxCol = Units.CommFunc.GetActiveSheet().Cells.Columns.Count;
+                int maxRow = Connect.ExcelApp.GetActiveSheet().Cells.Rows.Count;
+                int maxCol = Connect.ExcelApp.GetActiveSheet().Cells.Columns.Count;
                 List<string> columnSltlist = new List<string>();
                 List<string> rowSltlist = new List<string>();
                 // Returns false before any change when the workbook is not in a usable state.
-                if (!Units.CommFunc.CurrentSatisfyCondition(is_IsInited: true, is_IsSaved: true, is_IsPaste: true, is_IsYmdMacro: false, is_IsSaveAs: false, is_IsAutoPath: false, is_True: true, is_ShowMsg: false))
+                if (!Units.CommFunc.CurrentSatisfyCondition(Units.CommFunc.True, Units.CommFunc.True, Units.CommFunc.True, null, null, null, Units.CommFunc.True, null))
                     return false;
                 // Every path after this call, including early returns and exceptions, reaches the
                 // finally block that ends the action.
-                Units.CommFunc.RunExcelApiActionsStart(XlEnableCancelKey.xlErrorHandler);
+                Units.CommFunc.RunExcelApiActionsStart(XlEnableCancelKey.xlErrorHandler, false, false, false);
 
                 //备份
                 Units.CommFunc.m_UndoUtilities.SaveRangeInfo();
@@ -57,9 +59,9 @@ namespace LANLAVAN.Model
                 // All areas are hidden in one call each for columns and rows; an empty list is
                 // skipped, since an empty address would fail.
                 if (columnSltlist.Count > 0)
-                    Units.CommFunc.GetActiveSheet().Range[String.Join(",", columnSltlist.ToArray())].EntireColumn.Hidden = true;
+                    Connect.ExcelApp.GetActiveSheet().Range[String.Join(",", columnSltlist.ToArray())].EntireColumn.Hidden = true;
                 if (rowSltlist.Count > 0)
-                    Units.CommFunc.GetActiveSheet().Range[String.Join(",", rowSltlist.ToArray())].EntireRow.Hidden = true;
+                    Connect.ExcelApp.GetActiveSheet().Range[String.Join(",", rowSltlist.ToArray())].EntireRow.Hidden = true;
 
                 //附加回退方法
                 Units.CommFunc.m_UndoUtilities.AttachUndoRangeInfo(Language.UndoAction.Undo_HideSelectRegion);
@@ -72,7 +74,7 @@ namespace LANLAVAN.Model
             }
             finally
             {
-                Units.CommFunc.RunExcelApiActionsEnd();
+                Units.CommFunc.RunExcelApiActionsEnd(true, true, true);
             }
             return true;
         }
@@ -85,12 +87,12 @@ namespace LANLAVAN.Model
         {
             try
             {
-                if (!Units.CommFunc.CurrentSatisfyCondition(is_IsInited: true, is_IsSaved: true, is_IsPaste: true, is_IsYmdMacro: false, is_IsSaveAs: false, is_IsAutoPath: false, is_True: true, is_ShowMsg: false))
+                if (!Units.CommFunc.CurrentSatisfyCondition(Units.CommFunc.True, Units.CommFunc.True, Units.CommFunc.True, null, null, null, Units.CommFunc.True, null))
                     return false;
-                Units.CommFunc.RunExcelApiActionsStart(XlEnableCancelKey.xlErrorHandler);
+                Units.CommFunc.RunExcelApiActionsStart(XlEnableCancelKey.xlErrorHandler, false, false, false);
 
                 var range = Connect.ExcelApp.Selection as Range;
-                var shapes = Units.CommFunc.GetActiveSheet().Shapes;
+                var shapes = Connect.ExcelApp.GetActiveSheet().Shapes;
 
                 //判断是否存在非移动和调整大小属性的控件
                 bool isExistsMoveOrSizeControls = false;
@@ -110,7 +112,7 @@ namespace LANLAVAN.Model
                 //如果存在则消息提示
                 if (isExistsMoveOrSizeControls)
                 {
-                    var rst = Dlg.Common.MessageBoxExt.Show("当前表格中存在移动和调整大小属的控件，此操作会使控件变为移动和调整大小属性。\r\n点解“确定”后按指示操作即可。", MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk);
+                    var rst = MessageBoxExt.Show("当前表格中存在移动和调整大小属的控件，此操作会使控件变为移动和调整大小属性。\r\n点解“确定”后按指示操作即可。", MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk);
                     if (rst == DialogResult.OK)
                     {
                         foreach (Shape shape in shapes)
@@ -135,7 +137,7 @@ namespace LANLAVAN.Model
                     rowNames.Add(row.EntireRow.Address[false]);
                     columnNames.Add(row.EntireColumn.Address[Type.Missing, false]);
                 }
-                if (System.Convert.ToDouble(Connect.ExcelVersion) >= 12)
+                if (System.Convert.ToDouble(Connect.ExcelApp.Version) >= 12)
                 {
                     // Hides the selected bands first on Excel 12 or later, so the unhide steps
                     // below always act on hidden rows and columns.
@@ -144,14 +146,14 @@ namespace LANLAVAN.Model
                 }
                 // Hiding every row and then unhiding only the recorded bands leaves just the
                 // selection visible.
-                Units.CommFunc.GetActiveSheet().Cells.EntireRow.Hidden = true;
+                Connect.ExcelApp.GetActiveSheet().Cells.EntireRow.Hidden = true;
                 string rowNamesTxt = string.Join(",", rowNames);
                 // The selected rows are hidden once more before they are unhidden.
-                Units.CommFunc.GetActiveSheet().Range[rowNamesTxt].EntireRow.Hidden = true;
-                Units.CommFunc.GetActiveSheet().Range[rowNamesTxt].EntireRow.Hidden = false;
+                Connect.ExcelApp.GetActiveSheet().Range[rowNamesTxt].EntireRow.Hidden = true;
+                Connect.ExcelApp.GetActiveSheet().Range[rowNamesTxt].EntireRow.Hidden = false;
 
-                Units.CommFunc.GetActiveSheet().Cells.EntireColumn.Hidden = true;
-                Units.CommFunc.GetActiveSheet().Range[String.Join(",", columnNames)].EntireColumn.Hidden = false;
+                Connect.ExcelApp.GetActiveSheet().Cells.EntireColumn.Hidden = true;
+                Connect.ExcelApp.GetActiveSheet().Range[String.Join(",", columnNames)].EntireColumn.Hidden = false;
 
                 // Scrolling to the first row and column brings the visible area into view;
                 // otherwise the window may show only hidden space.
@@ -164,7 +166,7 @@ namespace LANLAVAN.Model
             }
             finally
             {
-                Units.CommFunc.RunExcelApiActionsEnd();
+                Units.CommFunc.RunExcelApiActionsEnd(true, true, true);
             }
             return true;
         }
@@ -177,11 +179,11 @@ namespace LANLAVAN.Model
         {
             try
             {
-                Units.CommFunc.RunExcelApiActionsStart(XlEnableCancelKey.xlErrorHandler);
+                Units.CommFunc.RunExcelApiActionsStart(XlEnableCancelKey.xlErrorHandler, false, false, false);
                 // Unhides every row and column of the active sheet; this action does not check
                 // workbook state and records no undo.
-                Units.CommFunc.GetActiveSheet().Cells.EntireRow.Hidden = false;
-                Units.CommFunc.GetActiveSheet().Cells.EntireColumn.Hidden = false;
+                Connect.ExcelApp.GetActiveSheet().Cells.EntireRow.Hidden = false;
+                Connect.ExcelApp.GetActiveSheet().Cells.EntireColumn.Hidden = false;
             }
             catch
             {
@@ -189,7 +191,7 @@ namespace LANLAVAN.Model
             }
             finally
             {
-                Units.CommFunc.RunExcelApiActionsEnd();
+                Units.CommFunc.RunExcelApiActionsEnd(true, true, true);
             }
             return true;
         }

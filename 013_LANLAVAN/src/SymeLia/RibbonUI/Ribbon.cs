@@ -143,8 +143,16 @@ namespace SymeLia.RibbonUI
         {
             // The control's Tag is the target passed to ShellExecute with the "open" verb. That
             // verb hands it to the default handler for its type.
-            string url = GetTag(ribbonControl);
-            NativeMethods.ShellExecute(IntPtr.Zero, "open", url, "", "", NativeMethods.ShowCommands.SW_NORMAL);
+            // As in onButtonAction, a failure (e.g. no shell to open it) is only logged.
+            try
+            {
+                string url = GetTag(ribbonControl);
+                NativeMethods.ShellExecute(IntPtr.Zero, "open", url, "", "", NativeMethods.ShowCommands.SW_NORMAL);
+            }
+            catch (Exception err)
+            {
+                log.Error(err);
+            }
         }
 
         /// <summary>

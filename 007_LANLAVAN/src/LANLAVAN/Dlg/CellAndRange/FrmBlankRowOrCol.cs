@@ -10,6 +10,7 @@ namespace LANLAVAN.Dlg.CellAndRange
     using System.Windows.Forms;
     using Microsoft.Office.Interop.Excel;
     using LANLAVAN.Language;
+    using SymeLia.Common;
     using SymeLia.Common.Units;
 
     public partial class FrmBlankRowOrCol : FrmBase
@@ -22,6 +23,72 @@ namespace LANLAVAN.Dlg.CellAndRange
             InitializeComponent();
             CurrentClassName = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName;
             Init();
+        }
+
+        /// <summary>
+        /// 初始化：默认插入空白行，区域取当前选区，再恢复上次保存的输入
+        /// </summary>
+        private void Init()
+        {
+            this.radIsBlankRow.Checked = true;
+            if (KRange.SelectionIsRange())
+            {
+                this.xRefSelectRange.SelectRange = (Range)Connect.ExcelApp.Selection;
+            }
+            LoadWinformInfo(CurrentClassName);
+        }
+
+        private void FrmBlankRowOrCol_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            SaveWinformInfo(CurrentClassName);
+        }
+
+        /// <summary>
+        ///     在区域内每隔 numInvert 行（列）插入 numRowCount 个空白行（列），只插在各组之间
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void btnDoIt_Click(object sender, EventArgs e)
+        {
+            Range range = this.xRefSelectRange.SelectRange;
+            if (range == null)
+            {
+                MessageBox.Show(this, "请选择有效的区域。", this.Text);
+                return;
+            }
+            if (!KApplication.CurrentSatisfyCondition(KCommFunc.KTrue, KCommFunc.KTrue, KCommFunc.KFalse, KCommFunc.KFalse, KCommFunc.KTrue, KCommFunc.KFalse, KCommFunc.KFalse, true))
+            {
+                return;
+            }
+
+            bool isRow = this.radIsBlankRow.Checked;
+            int interval = (int)this.numInvert.Value;
+            int count = (int)this.numRowCount.Value;
+            int total = isRow ? range.Rows.Count : range.Columns.Count;
+            int first = isRow ? range.Row : range.Column;
+            Worksheet sheet = range.Worksheet;
+
+            try
+            {
+                KApplication.RunExcelApiActionsStart();
+                // 从后往前插入，前面各组的位置不受影响
+                for (int n = (total - 1) / interval; n >= 1; n--)
+                {
+                    int at = first + n * interval;
+                    if (isRow)
+                    {
+                        sheet.Range[ToShortStr(1) + at, ToShortStr(1) + (at + count - 1)].EntireRow.Insert(XlInsertShiftDirection.xlShiftDown);
+                    }
+                    else
+                    {
+                        sheet.Range[ToShortStr(at) + "1", ToShortStr(at + count - 1) + "1"].EntireColumn.Insert((XlInsertShiftDirection)(-4161)); // xlShiftToRight
+                    }
+                }
+            }
+            finally
+            {
+                KApplication.RunExcelApiActionsEnd();
+            }
+            this.Close();
         }
 
         /// <summary>

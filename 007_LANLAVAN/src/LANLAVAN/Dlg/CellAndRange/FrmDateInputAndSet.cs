@@ -11,6 +11,8 @@ namespace LANLAVAN.Dlg.CellAndRange
 	using Microsoft.Office.Interop.Excel;
 	using LANLAVAN;
 	using LANLAVAN.Language;
+	using LANLAVAN.Melretro.KLocalhost;
+	using LANLAVAN.Units;
 	using log4net;
 
 	public partial class FrmDateInputAndSet : FrmBase
@@ -213,6 +215,35 @@ namespace LANLAVAN.Dlg.CellAndRange
 			this.ShowPreview();
 		}
 
+		private void MonthCalendar1_DateChanged(object sender, DateRangeEventArgs e)
+		{
+			this.ShowPreview();
+		}
+
+		/// <summary>
+		/// 插入日期（目标沿用选区的格式）
+		/// </summary>
+		private void rangeToApply_Click(object sender, EventArgs e)
+		{
+			this.InsertDateWithSelectionFormat();
+		}
+
+		/// <summary>
+		/// 只设置日期格式
+		/// </summary>
+		private void Button2_Click(object sender, EventArgs e)
+		{
+			this.ApplyDateFormat();
+		}
+
+		/// <summary>
+		/// 插入日期并设置所选格式
+		/// </summary>
+		private void Button3_Click(object sender, EventArgs e)
+		{
+			this.InsertDate();
+		}
+
 		/// <summary>
 		/// Formats are copied from the current selection onto the target before the value is
 		/// written, so the inserted date takes the selection's look.
@@ -259,7 +290,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 			range2.set_Value(Type.Missing, this.MonthCalendar1.SelectionStart);
 			range2.Columns.EntireColumn.AutoFit();
 			((Microsoft.Office.Interop.Excel._Application)g_xlApp).CutCopyMode = XlCutCopyMode.xlCopy;
-			this.m_UndoUtilities.AttachUndoRangeInfo(UndoAction.Format);
+			this.m_UndoUtilities.AttachUndoRangeInfo(UndoAction.Undo_btnDateInput);
 		}
 
 		private void ApplyDateFormat()
@@ -306,7 +337,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 				{
 					range.Columns.AutoFit();
 				}
-				this.m_UndoUtilities.AttachUndoRangeInfo(UndoAction.Format);
+				this.m_UndoUtilities.AttachUndoRangeInfo(UndoAction.Undo_btnDateInput);
 			}
 			catch (Exception ex)
 			{
@@ -374,7 +405,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 				}
 			}
 			range.Columns.EntireColumn.AutoFit();
-			this.m_UndoUtilities.AttachUndoRangeInfo(UndoAction.Format);
+			this.m_UndoUtilities.AttachUndoRangeInfo(UndoAction.Undo_btnDateInput);
 		}
 
 		protected override void Dispose(bool disposing)

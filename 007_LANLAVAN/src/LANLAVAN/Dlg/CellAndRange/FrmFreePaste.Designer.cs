@@ -59,7 +59,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.rdoChooseAll.Size = new System.Drawing.Size(101, 16);
             this.rdoChooseAll.TabIndex = 1;
             this.rdoChooseAll.TabStop = true;
-            this.rdoChooseAll.Text = "";
+            this.rdoChooseAll.Text = "选择粘贴内容";
             this.rdoChooseAll.UseVisualStyleBackColor = true;
             this.rdoChooseAll.CheckedChanged += new System.EventHandler(this.rdoChooseAll_CheckedChanged);
             // 
@@ -70,7 +70,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.rdoFormat.Name = "rdoFormat";
             this.rdoFormat.Size = new System.Drawing.Size(89, 16);
             this.rdoFormat.TabIndex = 2;
-            this.rdoFormat.Text = "";
+            this.rdoFormat.Text = "粘贴方式";
             this.rdoFormat.UseVisualStyleBackColor = true;
             this.rdoFormat.CheckedChanged += new System.EventHandler(this.rdoFormat_CheckedChanged);
             // 
@@ -80,7 +80,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(75, 23);
             this.btnCancel.TabIndex = 101;
-            this.btnCancel.Text = "";
+            this.btnCancel.Text = "取消";
             this.btnCancel.UseVisualStyleBackColor = true;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
@@ -90,7 +90,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.btnOK.Name = "btnOK";
             this.btnOK.Size = new System.Drawing.Size(75, 23);
             this.btnOK.TabIndex = 100;
-            this.btnOK.Text = "";
+            this.btnOK.Text = "确定";
             this.btnOK.UseVisualStyleBackColor = true;
             this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             // 
@@ -118,7 +118,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.chkWithComment.Name = "chkWithComment";
             this.chkWithComment.Size = new System.Drawing.Size(90, 16);
             this.chkWithComment.TabIndex = 17;
-            this.chkWithComment.Text = "";
+            this.chkWithComment.Text = "批注";
             this.chkWithComment.UseVisualStyleBackColor = true;
             // 
             // chkWithValidation
@@ -130,7 +130,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.chkWithValidation.Name = "chkWithValidation";
             this.chkWithValidation.Size = new System.Drawing.Size(66, 16);
             this.chkWithValidation.TabIndex = 16;
-            this.chkWithValidation.Text = "";
+            this.chkWithValidation.Text = "有效性";
             this.chkWithValidation.UseVisualStyleBackColor = true;
             this.chkWithValidation.CheckedChanged += new System.EventHandler(this.chkWithValidation_CheckedChanged);
             // 
@@ -141,7 +141,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.chkClear.Name = "chkClear";
             this.chkClear.Size = new System.Drawing.Size(66, 16);
             this.chkClear.TabIndex = 15;
-            this.chkClear.Text = "";
+            this.chkClear.Text = "跳过空单元格";
             this.chkClear.UseVisualStyleBackColor = true;
             this.chkClear.CheckedChanged += new System.EventHandler(this.chkClear_CheckedChanged);
             // 
@@ -154,7 +154,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.chkBackgroundFilter.Name = "chkBackgroundFilter";
             this.chkBackgroundFilter.Size = new System.Drawing.Size(102, 16);
             this.chkBackgroundFilter.TabIndex = 14;
-            this.chkBackgroundFilter.Text = "";
+            this.chkBackgroundFilter.Text = "背景色";
             this.chkBackgroundFilter.UseVisualStyleBackColor = true;
             // 
             // chkFontFilter
@@ -166,7 +166,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.chkFontFilter.Name = "chkFontFilter";
             this.chkFontFilter.Size = new System.Drawing.Size(66, 16);
             this.chkFontFilter.TabIndex = 13;
-            this.chkFontFilter.Text = "";
+            this.chkFontFilter.Text = "字体";
             this.chkFontFilter.UseVisualStyleBackColor = true;
             // 
             // chkFormulaFilter
@@ -178,7 +178,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.chkFormulaFilter.Name = "chkFormulaFilter";
             this.chkFormulaFilter.Size = new System.Drawing.Size(66, 16);
             this.chkFormulaFilter.TabIndex = 12;
-            this.chkFormulaFilter.Text = "";
+            this.chkFormulaFilter.Text = "公式";
             this.chkFormulaFilter.UseVisualStyleBackColor = true;
             // 
             // chkValueFilter
@@ -190,7 +190,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.chkValueFilter.Name = "chkValueFilter";
             this.chkValueFilter.Size = new System.Drawing.Size(66, 16);
             this.chkValueFilter.TabIndex = 11;
-            this.chkValueFilter.Text = "";
+            this.chkValueFilter.Text = "数值";
             this.chkValueFilter.UseVisualStyleBackColor = true;
             // 
             // lblFormat
@@ -223,7 +223,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.rdoOption3.Name = "rdoOption3";
             this.rdoOption3.Size = new System.Drawing.Size(71, 16);
             this.rdoOption3.TabIndex = 13;
-            this.rdoOption3.Text = "";
+            this.rdoOption3.Text = "公式和数字格式";
             this.rdoOption3.UseVisualStyleBackColor = true;
             // 
             // rdoOption2
@@ -233,7 +233,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.rdoOption2.Name = "rdoOption2";
             this.rdoOption2.Size = new System.Drawing.Size(95, 16);
             this.rdoOption2.TabIndex = 12;
-            this.rdoOption2.Text = "";
+            this.rdoOption2.Text = "值和数字格式";
             this.rdoOption2.UseVisualStyleBackColor = true;
             // 
             // rdoOption6
@@ -243,7 +243,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.rdoOption6.Name = "rdoOption6";
             this.rdoOption6.Size = new System.Drawing.Size(83, 16);
             this.rdoOption6.TabIndex = 16;
-            this.rdoOption6.Text = "";
+            this.rdoOption6.Text = "格式";
             this.rdoOption6.UseVisualStyleBackColor = true;
             // 
             // rdoOption5
@@ -253,7 +253,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.rdoOption5.Name = "rdoOption5";
             this.rdoOption5.Size = new System.Drawing.Size(83, 16);
             this.rdoOption5.TabIndex = 15;
-            this.rdoOption5.Text = "";
+            this.rdoOption5.Text = "列宽";
             this.rdoOption5.UseVisualStyleBackColor = true;
             // 
             // rdoOption4
@@ -263,7 +263,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.rdoOption4.Name = "rdoOption4";
             this.rdoOption4.Size = new System.Drawing.Size(83, 16);
             this.rdoOption4.TabIndex = 14;
-            this.rdoOption4.Text = "";
+            this.rdoOption4.Text = "除边框外全部";
             this.rdoOption4.UseVisualStyleBackColor = true;
             // 
             // rdoOption1
@@ -275,7 +275,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.rdoOption1.Size = new System.Drawing.Size(107, 16);
             this.rdoOption1.TabIndex = 11;
             this.rdoOption1.TabStop = true;
-            this.rdoOption1.Text = "";
+            this.rdoOption1.Text = "全部";
             this.rdoOption1.UseVisualStyleBackColor = true;
             // 
             // lblFilter
@@ -300,7 +300,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             this.Controls.Add(this.rdoChooseAll);
             this.Controls.Add(this.lblPasteType);
             this.Name = "FrmFreePaste";
-            this.Text = "";
+            this.Text = "选择性粘贴";
             this.Load += new System.EventHandler(this.Form_FreePaste_Load);
             this.pnlFormat.ResumeLayout(false);
             this.pnlFormat.PerformLayout();

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
+using Microsoft.Office.Interop.Excel;
 
 namespace LANLAVAN.Dlg.CellAndRange
 {
@@ -35,6 +37,68 @@ namespace LANLAVAN.Dlg.CellAndRange
             // rdoChooseAll_CheckedChanged yields null and the cast fails.
             this.allItemNames = new string[] { "chkValueFilter", "chkFormulaFilter","chkFontFilter", "chkBackgroundFilter",
                 "chkWithValidation","chkWithComment"};
+        }
+
+        /// <summary>
+        /// 把复制的单元格按选定的内容粘贴到选区：
+        /// “选择粘贴内容”时依次粘贴数值/公式、格式（字体、背景）、有效性、批注；“粘贴方式”时按所选方式粘贴一次
+        /// </summary>
+        private void btnOK_Click(object sender, EventArgs e)
+        {
+            Range target = SymeLia.Common.Connect.ExcelApp.Selection as Range;
+            if (target == null || SymeLia.Common.Connect.ExcelApp.CutCopyMode == 0)
+            {
+                MessageBox.Show(this, "请先复制要粘贴的单元格，再选中目标区域。", this.Text);
+                return;
+            }
+
+            List<XlPasteType> pastes = new List<XlPasteType>();
+            if (this.rdoChooseAll.Checked)
+            {
+                if (this.chkFormulaFilter.Checked)
+                {
+                    pastes.Add((XlPasteType)(-4123)); // xlPasteFormulas（含常量）
+                }
+                else if (this.chkValueFilter.Checked)
+                {
+                    pastes.Add(XlPasteType.xlPasteValues);
+                }
+                if (this.chkFontFilter.Checked || this.chkBackgroundFilter.Checked)
+                {
+                    pastes.Add(XlPasteType.xlPasteFormats);
+                }
+                if (this.chkWithValidation.Checked)
+                {
+                    pastes.Add((XlPasteType)6); // xlPasteValidation
+                }
+                if (this.chkWithComment.Checked)
+                {
+                    pastes.Add((XlPasteType)(-4144)); // xlPasteComments
+                }
+            }
+            else
+            {
+                pastes.Add(this.rdoOption2.Checked ? XlPasteType.xlPasteValuesAndNumberFormats
+                    : this.rdoOption3.Checked ? (XlPasteType)11 // xlPasteFormulasAndNumberFormats
+                    : this.rdoOption4.Checked ? (XlPasteType)7 // xlPasteAllExceptBorders
+                    : this.rdoOption5.Checked ? XlPasteType.xlPasteColumnWidths
+                    : this.rdoOption6.Checked ? XlPasteType.xlPasteFormats
+                    : XlPasteType.xlPasteAll);
+            }
+
+            try
+            {
+                SymeLia.Common.KExtensions.KApplication.RunExcelApiActionsStart();
+                foreach (XlPasteType paste in pastes)
+                {
+                    target.PasteSpecial(paste, XlPasteSpecialOperation.xlPasteSpecialOperationNone, this.chkClear.Checked, false);
+                }
+            }
+            finally
+            {
+                SymeLia.Common.KExtensions.KApplication.RunExcelApiActionsEnd();
+            }
+            this.Close();
         }
 
         private void rdoChooseAll_CheckedChanged(object sender, EventArgs e)

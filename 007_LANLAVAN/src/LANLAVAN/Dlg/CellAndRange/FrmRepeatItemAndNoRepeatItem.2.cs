@@ -2,15 +2,12 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 
-using Message = SymeLia.Common.MessageBoxExt;
+using Message = LANLAVAN.Melretro.KLocalhost.MessageBoxExt;
 using Microsoft.Office.Interop.Excel;
-using LANLAVAN.Common;
-using LANLAVAN.XlCommon;
 
 
 using LANLAVAN.Language;
 using SymeLia.Common.Units;
-using SymeLia.Config;
 using SymeLia.Common.KExtensions;
 namespace LANLAVAN.Dlg.CellAndRange
 {
@@ -39,9 +36,8 @@ namespace LANLAVAN.Dlg.CellAndRange
             // including the early returns.
             KApplication.RunExcelApiActionsStart(
                 XlEnableCancelKey.xlErrorHandler,
-                updateScreen: false,
-                displayAlert: false,
-                calculation: false);
+                ScreenUpdating: false,
+                DisplayAlerts: false);
             try
             {
                 // An empty list writes nothing and never opens the input box.
@@ -112,7 +108,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 
                 rng.EntireColumn.AutoFit();
 
-                m_UndoUtilities.AttachUndoRangeInfo(UndoAction.KmInsert);
+                m_UndoUtilities.AttachUndoRangeInfo(UndoAction.Undo_btnSameAndDifferentItems);
                 return;
             }
             catch (Exception ex)
@@ -131,9 +127,8 @@ namespace LANLAVAN.Dlg.CellAndRange
             {
                 KApplication.RunExcelApiActionsStart(
                     XlEnableCancelKey.xlErrorHandler,
-                    updateScreen: false,
-                    displayAlert: false,
-                    calculation: false);
+                    ScreenUpdating: false,
+                    DisplayAlerts: false);
 
                 this.ExportDiffItems();
                 return;
@@ -231,7 +226,7 @@ namespace LANLAVAN.Dlg.CellAndRange
                             rng.Offset[1].Resize[i].Value = values;
                         }
                         rng.EntireColumn.AutoFit();
-                        m_UndoUtilities.AttachUndoRangeInfo(UndoAction.KmInsert);
+                        m_UndoUtilities.AttachUndoRangeInfo(UndoAction.Undo_btnSameAndDifferentItems);
 
                     }
                 }
@@ -266,7 +261,7 @@ namespace LANLAVAN.Dlg.CellAndRange
                         }
                         // AutoFit is applied to range two's column, not the anchor column.
                         rng.Offset[1, pos].EntireColumn.AutoFit();
-                        m_UndoUtilities.AttachUndoRangeInfo(UndoAction.KmInsert);
+                        m_UndoUtilities.AttachUndoRangeInfo(UndoAction.Undo_btnSameAndDifferentItems);
                     }
                 }
             }
@@ -278,9 +273,8 @@ namespace LANLAVAN.Dlg.CellAndRange
             {
                 KApplication.RunExcelApiActionsStart(
                     XlEnableCancelKey.xlErrorHandler,
-                    updateScreen: false,
-                    displayAlert: false,
-                    calculation: false);
+                    ScreenUpdating: false,
+                    DisplayAlerts: false);
 
                 this.SignDifferentColor();
                 return;

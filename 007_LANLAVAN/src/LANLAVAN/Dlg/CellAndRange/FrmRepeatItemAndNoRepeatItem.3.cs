@@ -8,6 +8,7 @@ using SymeLia;
 using SymeLia.Common;
 using SymeLia.Common.KExtensions;
 using SymeLia.Common.Units;
+using LANLAVAN.Melretro.KLocalhost;
 
 namespace LANLAVAN.Dlg.CellAndRange
 {
@@ -82,7 +83,7 @@ namespace LANLAVAN.Dlg.CellAndRange
                 rangeOne.Interior.ColorIndex = s_Color;
                 if (count > 0)
                 {
-                    union.Interior.Color = colorSelect.SelectedColor;
+                    union.Interior.Color = ColorTranslator.ToOle(colorSelect.SelectedColor);
                     // Resetting count and union here matters because the second range reuses both
                     // and relies on count starting at zero.
                     count = 0;
@@ -146,7 +147,7 @@ namespace LANLAVAN.Dlg.CellAndRange
                 rangeTwo.Interior.ColorIndex = s_Color;
                 if (count > 0)
                 {
-                    union.Interior.Color = colorSelect.SelectedColor;
+                    union.Interior.Color = ColorTranslator.ToOle(colorSelect.SelectedColor);
 
                     btnClearIds.Enabled = true;
                 }

@@ -6,6 +6,8 @@ using System.Windows.Forms;
 
 using Microsoft.Office.Interop.Excel;
 using SymeLia.Common;
+using SymeLia.Common.KExtensions;
+using SymeLia.Common.Units;
 
 namespace LANLAVAN.Dlg.CellAndRange
 {
@@ -90,11 +92,11 @@ namespace LANLAVAN.Dlg.CellAndRange
 			this.lblDecimal.Name = "lblDecimal";
 			this.lblDecimal.Size = new System.Drawing.Size(83, 12);
 			this.lblDecimal.TabIndex = 0;
-			this.lblDecimal.Text = "";
+			this.lblDecimal.Text = "保留小数位数：";
 			// 
 			// kLabelMode
 			// 
-			this.kLabelMode.Caption = "";
+			this.kLabelMode.Caption = "舍入方式";
 			this.kLabelMode.Location = new System.Drawing.Point(14, 16);
 			this.kLabelMode.Name = "kLabelMode";
 			this.kLabelMode.Size = new System.Drawing.Size(167, 14);
@@ -138,7 +140,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 			this.rbnAuto.Name = "rbnAuto";
 			this.rbnAuto.Size = new System.Drawing.Size(125, 16);
 			this.rbnAuto.TabIndex = 5;
-			this.rbnAuto.Text = "";
+			this.rbnAuto.Text = "四舍六入五成双";
 			this.rbnAuto.UseVisualStyleBackColor = true;
 			this.rbnAuto.CheckedChanged += new System.EventHandler(this.rbnAuto_CheckedChanged);
 			// 
@@ -149,7 +151,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 			this.rbnRoundDown.Name = "rbnRoundDown";
 			this.rbnRoundDown.Size = new System.Drawing.Size(89, 16);
 			this.rbnRoundDown.TabIndex = 4;
-			this.rbnRoundDown.Text = "";
+			this.rbnRoundDown.Text = "向下舍入";
 			this.rbnRoundDown.UseVisualStyleBackColor = true;
 			this.rbnRoundDown.CheckedChanged += new System.EventHandler(this.rbnRoundDown_CheckedChanged);
 			// 
@@ -160,7 +162,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 			this.rbnRoundUp.Name = "rbnRoundUp";
 			this.rbnRoundUp.Size = new System.Drawing.Size(89, 16);
 			this.rbnRoundUp.TabIndex = 3;
-			this.rbnRoundUp.Text = "";
+			this.rbnRoundUp.Text = "向上舍入";
 			this.rbnRoundUp.UseVisualStyleBackColor = true;
 			this.rbnRoundUp.CheckedChanged += new System.EventHandler(this.rbnRoundUp_CheckedChanged);
 			// 
@@ -173,7 +175,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 			this.rbnRoundOff.Size = new System.Drawing.Size(89, 16);
 			this.rbnRoundOff.TabIndex = 2;
 			this.rbnRoundOff.TabStop = true;
-			this.rbnRoundOff.Text = "";
+			this.rbnRoundOff.Text = "四舍五入";
 			this.rbnRoundOff.UseVisualStyleBackColor = true;
 			this.rbnRoundOff.CheckedChanged += new System.EventHandler(this.rbnRoundOff_CheckedChanged);
 			// 
@@ -235,7 +237,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 			// 
 			// kLabelPreview
 			// 
-			this.kLabelPreview.Caption = "";
+			this.kLabelPreview.Caption = "预览";
 			this.kLabelPreview.Location = new System.Drawing.Point(19, 16);
 			this.kLabelPreview.Name = "kLabelPreview";
 			this.kLabelPreview.Size = new System.Drawing.Size(166, 15);
@@ -257,7 +259,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 			this.btnCancel.Name = "btnCancel";
 			this.btnCancel.Size = new System.Drawing.Size(75, 23);
 			this.btnCancel.TabIndex = 8;
-			this.btnCancel.Text = "";
+			this.btnCancel.Text = "取消";
 			this.btnCancel.UseVisualStyleBackColor = true;
 			this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
 			// 
@@ -267,7 +269,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 			this.btnOK.Name = "btnOK";
 			this.btnOK.Size = new System.Drawing.Size(75, 23);
 			this.btnOK.TabIndex = 7;
-			this.btnOK.Text = "";
+			this.btnOK.Text = "确定";
 			this.btnOK.UseVisualStyleBackColor = true;
 			this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
 			// 
@@ -281,7 +283,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 			this.Controls.Add(this.pnlMode);
 			this.Controls.Add(this.pnlDecimal);
 			this.Name = "FrmRounding";
-			this.Text = "";
+			this.Text = "四舍五入";
 			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FrmRounding_FormClosing);
 			this.Load += new System.EventHandler(this.FrmRounding_Load);
 			this.Controls.SetChildIndex(this.pnlDecimal, 0);
@@ -453,7 +455,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 				if( numericUpDown1.Value<0 || numericUpDown1.Value>15 )
 				{//如果精度值小于0或者大于15，则全部清空
 					
-					for (int i = 1; i <= this.mColCount; i++)        //7行
+					for (int i = 0; i < this.mColCount; i++)        //7行
 					{
 						this.dataGridView1.Rows[i].Cells[0].Value = "";
 					}
@@ -461,6 +463,92 @@ namespace LANLAVAN.Dlg.CellAndRange
 				}
 			}
 			RefreshTable(null, null);
+		}
+
+		/// <summary>
+		/// 选区中的常量数字单元格（公式、文本、空单元格不参与舍入）
+		/// </summary>
+		private List<Range> GetNumberCells()
+		{
+			List<Range> cells = new List<Range>();
+			Range selection = Connect.ExcelApp.Selection as Range;
+			if (selection == null)
+			{
+				return cells;
+			}
+			Range used = Connect.ExcelApp.Intersect(selection, selection.Worksheet.UsedRange);
+			if (used == null)
+			{
+				return cells;
+			}
+			foreach (Range cell in used.Cells)
+			{
+				if (cell.Value2 is double && !true.Equals(cell.HasFormula))
+				{
+					cells.Add(cell);
+				}
+			}
+			return cells;
+		}
+
+		/// <summary>
+		/// 自动舍入（Math.Round）只接受 0 到 15 位小数
+		/// </summary>
+		private bool DecimalIsValid()
+		{
+			return !rbnAuto.Checked || (numericUpDown1.Value >= 0 && numericUpDown1.Value <= 15);
+		}
+
+		/// <summary>
+		/// 预览：选区中前几个数字按当前设置舍入的结果（原值 → 结果）
+		/// </summary>
+		private void RefreshTable(object sender, EventArgs e)
+		{
+			if (this.dataGridView1.Rows.Count < this.mColCount)
+			{
+				return;
+			}
+			List<Range> cells = DecimalIsValid() ? GetNumberCells() : new List<Range>();
+			for (int i = 0; i < this.mColCount; i++)
+			{
+				string text = "";
+				if (i < cells.Count)
+				{
+					double value = (double)cells[i].Value2;
+					text = value + " → " + GetRoundValue(value, (int)numericUpDown1.Value);
+				}
+				this.dataGridView1.Rows[i].Cells[0].Value = text;
+			}
+		}
+
+		/// <summary>
+		/// 按设置舍入选区中的数字；条件不满足或位数无效时提示并返回 false（对话框不关闭）
+		/// </summary>
+		private bool IsValueOK()
+		{
+			if (!KApplication.CurrentSatisfyCondition(KCommFunc.KTrue, KCommFunc.KTrue, KCommFunc.KTrue, KCommFunc.KFalse, KCommFunc.KTrue, KCommFunc.KFalse, KCommFunc.KFalse, true))
+			{
+				return false;
+			}
+			if (!DecimalIsValid())
+			{
+				MessageBox.Show(this, "自动舍入时小数位数须在 0 到 15 之间。", this.Text);
+				return false;
+			}
+			int digits = (int)numericUpDown1.Value;
+			try
+			{
+				KApplication.RunExcelApiActionsStart();
+				foreach (Range cell in GetNumberCells())
+				{
+					cell.Value2 = GetRoundValue((double)cell.Value2, digits);
+				}
+			}
+			finally
+			{
+				KApplication.RunExcelApiActionsEnd();
+			}
+			return true;
 		}
 
 		/// <summary>

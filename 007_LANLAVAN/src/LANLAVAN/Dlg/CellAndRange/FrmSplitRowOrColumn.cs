@@ -139,6 +139,97 @@ namespace LANLAVAN.Dlg.CellAndRange
 		}
 
 		/// <summary>
+		/// 源区域取当前选区，目标默认为源区域右侧隔一列的单元格
+		/// </summary>
+		private void FrmSplitRowOrColumn_Load(object sender, EventArgs e)
+		{
+			this.mRangeSrc = Connect.ExcelApp.Selection as Range;
+			if (this.mRangeSrc != null)
+			{
+				this.refSource.SelectRange = this.mRangeSrc;
+				this.refDest.SelectRange = (Range)this.mRangeSrc.Worksheet.Cells[this.mRangeSrc.Row, this.mRangeSrc.Column + this.mRangeSrc.Columns.Count + 1];
+			}
+			SetPreview();
+		}
+
+		/// <summary>
+		/// 把源区域的值（按行依次取）重排到目标单元格起的区域：
+		/// 转置时行变列、列变行；否则每组 numCutSource 个，按行排列时每组占一行，按列排列时每组占一列
+		/// </summary>
+		private void btnOK_Click(object sender, EventArgs e)
+		{
+			this.mRangeSrc = this.refSource.SelectRange;
+			this.mRangeDest = this.refDest.SelectRange;
+			if (this.mRangeSrc == null || this.mRangeDest == null)
+			{
+				MessageBox.Show(this, "请选择源区域和目标单元格。", this.Text);
+				return;
+			}
+
+			int srcRows = this.mRangeSrc.Rows.Count;
+			int srcCols = this.mRangeSrc.Columns.Count;
+			object value = this.mRangeSrc.Value2;
+			object[] items = new object[srcRows * srcCols];
+			if (value is object[,])
+			{
+				object[,] values = (object[,])value;
+				int k = 0;
+				for (int i = values.GetLowerBound(0); i <= values.GetUpperBound(0); i++)
+				{
+					for (int j = values.GetLowerBound(1); j <= values.GetUpperBound(1); j++)
+					{
+						items[k++] = values[i, j];
+					}
+				}
+			}
+			else
+			{
+				items[0] = value;
+			}
+
+			int rows, cols;
+			object[,] result;
+			if (this.rbnSpecView2.Checked)
+			{
+				object[,] source = value as object[,];
+				rows = srcCols;
+				cols = srcRows;
+				result = new object[rows, cols];
+				for (int i = 0; i < srcRows; i++)
+				{
+					for (int j = 0; j < srcCols; j++)
+					{
+						result[j, i] = source == null ? value : source[source.GetLowerBound(0) + i, source.GetLowerBound(1) + j];
+					}
+				}
+			}
+			else
+			{
+				int size = (int)this.numCutSource.Value;
+				int groups = (items.Length + size - 1) / size;
+				bool byRow = this.rbnPKCA.Checked;
+				rows = byRow ? groups : size;
+				cols = byRow ? size : groups;
+				result = new object[rows, cols];
+				for (int k = 0; k < items.Length; k++)
+				{
+					if (byRow)
+					{
+						result[k / size, k % size] = items[k];
+					}
+					else
+					{
+						result[k % size, k / size] = items[k];
+					}
+				}
+			}
+
+			Range target = ((Range)this.mRangeDest.Cells[1, 1]).get_Resize(rows, cols);
+			target.Value2 = result;
+			this.Close();
+		}
+
+		/// <summary>
 		/// 释放用到的资源
 		/// </summary>
 		protected override void Dispose(bool disposing)

@@ -6,9 +6,9 @@ using System.Drawing;
 using System.Security.Permissions;
 using System.Windows.Forms;
 using LANLAVAN.Language;
-using LANLAVAN.Logic;
 using LANLAVAN.Model;
 using SymeLia.Common.Units;
+using LANLAVAN.Units;
 using Microsoft.VisualBasic;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -101,6 +101,44 @@ namespace LANLAVAN.Dlg.FormulaAndCalc
         private void cmdClose_Click(object sender, EventArgs e)
         {
             this.Close();
+        }
+
+        /// <summary>
+        /// 存储的数（MS 写入、MR 读出），显示格式同 lblResult
+        /// </summary>
+        private string _memoryValue = "0.";
+
+        /// <summary>
+        /// MS：记下当前显示的数（显示为错误提示时不记）
+        /// </summary>
+        private void Dt4F6OSkKP(object sender, EventArgs e)
+        {
+            if (!this._didClickButton)
+            {
+                this.cmdEqual.Focus();
+                this.Compute("=");
+                return;
+            }
+            if (Strings.Left(this.lblResult.Text, 2) != CommonHelper.GetValue("不正确的输入"))
+            {
+                this._memoryValue = this.lblResult.Text;
+            }
+        }
+
+        /// <summary>
+        /// MR：把存储的数放到显示中，作为当前输入的数（下一个数字重新开始输入）
+        /// </summary>
+        private void q8pF3ZR2h6(object sender, EventArgs e)
+        {
+            if (!this._didClickButton)
+            {
+                this.cmdEqual.Focus();
+                this.Compute("=");
+                return;
+            }
+            this.lblResult.Text = this._memoryValue;
+            this._didLastTimeInputContainsDot = false;
+            this._lastTimePressText = "MR";
         }
 
         /// <summary>
@@ -1239,14 +1277,14 @@ namespace LANLAVAN.Dlg.FormulaAndCalc
             this.cmdMemWriteIn.Name = "cmdMemWriteIn";
             this.cmdMemWriteIn.Size = new Size(60, 33);
             this.cmdMemWriteIn.TabIndex = 23;
-            this.cmdMemWriteIn.Text = "State";
+            this.cmdMemWriteIn.Text = "MS";
             this.cmdMemWriteIn.UseVisualStyleBackColor = true;
             this.cmdMemWriteIn.Click += this.Dt4F6OSkKP;
             this.cmdMemRead.Location = new Point(83, 278);
             this.cmdMemRead.Name = "cmdMemRead";
             this.cmdMemRead.Size = new Size(60, 33);
             this.cmdMemRead.TabIndex = 24;
-            this.cmdMemRead.Text = "回家";
+            this.cmdMemRead.Text = "MR";
             this.cmdMemRead.UseVisualStyleBackColor = true;
             this.cmdMemRead.Click += this.q8pF3ZR2h6;
             this.cmdClose.Location = new Point(151, 278);

@@ -2,8 +2,11 @@
 
 using System;
 using System.Drawing;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using Microsoft.Office.Interop.Excel;
 using SymeLia.Common;
+using SymeLia.Common.KExtensions;
 
 #endregion
 
@@ -34,6 +37,76 @@ namespace LANLAVAN.Dlg.FormulaAndCalc
         {
             this.Close();
         }
+
+        /// <summary>
+        /// 区域默认为当前选区
+        /// </summary>
+        private void FrmTransformQuote_Load(object sender, EventArgs e)
+        {
+            Range selection = Connect.ExcelApp.Selection as Range;
+            if (selection != null)
+            {
+                this.refRange.SelectRange = selection;
+            }
+        }
+
+        /// <summary>
+        /// 把区域中各公式的 A1 引用改为所选的引用方式（选项 1–4 同 XlReferenceType：绝对、行绝对、列绝对、相对）
+        /// </summary>
+        private void btnOK_Click(object sender, EventArgs e)
+        {
+            Range range = this.refRange.SelectRange;
+            if (range == null)
+            {
+                MessageBox.Show(this, "请选择有效的区域。", this.Text);
+                return;
+            }
+            if (!KApplication.CurrentSatisfyCondition(true, true, false, false, true, false, false, true))
+            {
+                return;
+            }
+            int mode = this.radOption1.Checked ? 1 : this.radOption2.Checked ? 2 : this.radOption3.Checked ? 3 : 4;
+            Range used = Connect.ExcelApp.Intersect(range, range.Worksheet.UsedRange);
+            try
+            {
+                KApplication.RunExcelApiActionsStart();
+                if (used != null)
+                {
+                    foreach (Range cell in used.Cells)
+                    {
+                        if (true.Equals(cell.HasFormula))
+                        {
+                            cell.Formula = ConvertReference((string)cell.Formula, mode);
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                KApplication.RunExcelApiActionsEnd();
+            }
+            this.Close();
+        }
+
+        /// <summary>
+        /// 公式中（引号内的文字除外）的 A1 单元格引用改写为：1 $A$1，2 A$1，3 $A1，4 A1
+        /// </summary>
+        public static string ConvertReference(string formula, int mode)
+        {
+            string[] parts = formula.Split('"');
+            for (int i = 0; i < parts.Length; i += 2)
+            {
+                parts[i] = s_reference.Replace(parts[i], m =>
+                {
+                    string col = (mode == 1 || mode == 3 ? "$" : "") + m.Groups[2].Value;
+                    string row = (mode == 1 || mode == 2 ? "$" : "") + m.Groups[4].Value;
+                    return col + row;
+                });
+            }
+            return string.Join("\"", parts);
+        }
+
+        private static readonly Regex s_reference = new Regex(@"(?<![A-Za-z0-9_.$])(\$?)([A-Za-z]{1,3})(\$?)([0-9]{1,7})(?![A-Za-z0-9_(])");
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
@@ -77,7 +150,7 @@ namespace LANLAVAN.Dlg.FormulaAndCalc
             this.lblRange.Name = "lblRange";
             this.lblRange.Size = new Size(71, 12);
             this.lblRange.TabIndex = 1;
-            this.lblRange.Text = "";
+            this.lblRange.Text = "区域：";
             // 
             // lblDescription
             // 
@@ -86,7 +159,7 @@ namespace LANLAVAN.Dlg.FormulaAndCalc
             this.lblDescription.Name = "lblDescription";
             this.lblDescription.Size = new Size(185, 12);
             this.lblDescription.TabIndex = 1;
-            this.lblDescription.Text = "";
+            this.lblDescription.Text = "转换区域中公式的单元格引用方式";
             // 
             // lblLine
             // 
@@ -103,7 +176,7 @@ namespace LANLAVAN.Dlg.FormulaAndCalc
             this.lblOption.Name = "lblOption";
             this.lblOption.Size = new Size(53, 12);
             this.lblOption.TabIndex = 9;
-            this.lblOption.Text = "";
+            this.lblOption.Text = "转换为";
             // 
             // radOption1
             // 
@@ -114,7 +187,7 @@ namespace LANLAVAN.Dlg.FormulaAndCalc
             this.radOption1.Size = new Size(149, 16);
             this.radOption1.TabIndex = 2;
             this.radOption1.TabStop = true;
-            this.radOption1.Text = "";
+            this.radOption1.Text = "绝对引用（$A$1）";
             this.radOption1.UseVisualStyleBackColor = true;
             // 
             // radOption2
@@ -124,7 +197,7 @@ namespace LANLAVAN.Dlg.FormulaAndCalc
             this.radOption2.Name = "radOption2";
             this.radOption2.Size = new Size(137, 16);
             this.radOption2.TabIndex = 3;
-            this.radOption2.Text = "";
+            this.radOption2.Text = "行绝对列相对（A$1）";
             this.radOption2.UseVisualStyleBackColor = true;
             // 
             // radOption3
@@ -134,7 +207,7 @@ namespace LANLAVAN.Dlg.FormulaAndCalc
             this.radOption3.Name = "radOption3";
             this.radOption3.Size = new Size(143, 16);
             this.radOption3.TabIndex = 4;
-            this.radOption3.Text = "";
+            this.radOption3.Text = "行相对列绝对（$A1）";
             this.radOption3.UseVisualStyleBackColor = true;
             // 
             // radOption4
@@ -144,7 +217,7 @@ namespace LANLAVAN.Dlg.FormulaAndCalc
             this.radOption4.Name = "radOption4";
             this.radOption4.Size = new Size(143, 16);
             this.radOption4.TabIndex = 5;
-            this.radOption4.Text = "";
+            this.radOption4.Text = "相对引用（A1）";
             this.radOption4.UseVisualStyleBackColor = true;
             // 
             // btnOK
@@ -153,7 +226,7 @@ namespace LANLAVAN.Dlg.FormulaAndCalc
             this.btnOK.Name = "btnOK";
             this.btnOK.Size = new Size(75, 23);
             this.btnOK.TabIndex = 6;
-            this.btnOK.Text = "";
+            this.btnOK.Text = "确定";
             this.btnOK.UseVisualStyleBackColor = true;
             this.btnOK.Click += new EventHandler(this.btnOK_Click);
             // 
@@ -163,7 +236,7 @@ namespace LANLAVAN.Dlg.FormulaAndCalc
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new Size(75, 23);
             this.btnCancel.TabIndex = 7;
-            this.btnCancel.Text = "";
+            this.btnCancel.Text = "取消";
             this.btnCancel.UseVisualStyleBackColor = true;
             this.btnCancel.Click += new EventHandler(this.cancel_Click);
             // 
@@ -184,7 +257,7 @@ namespace LANLAVAN.Dlg.FormulaAndCalc
             this.Controls.Add(this.lblRange);
             this.Controls.Add(this.refRange);
             this.Name = "FrmTransformQuote";
-            this.Text = "";
+            this.Text = "转换引用";
             this.Load += new EventHandler(this.FrmTransformQuote_Load);
             this.ResumeLayout(false);
             this.PerformLayout();

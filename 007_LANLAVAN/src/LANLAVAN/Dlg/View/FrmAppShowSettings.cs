@@ -11,7 +11,7 @@ using LANLAVAN.Language;
 
 namespace LANLAVAN.Dlg.View
 {
-	public partial class FrmAppShowSettings : LANLAVAN.Dlg.View.FrmBase
+	public partial class FrmAppShowSettings : FrmBase
 	{
 		
 		System.ComponentModel.IContainer components = null ;
@@ -60,7 +60,7 @@ namespace LANLAVAN.Dlg.View
             catch{}
             // Records the view settings for undo before the form closes, the same way the apply
             // buttons do.
-            m_UndoUtilities.AttachUndoViewSetInfo(UndoAction.Alter);	
+            m_UndoUtilities.AttachUndoViewSetInfo(UndoAction.Undo_ShowSetting);	
             Close();
 		}
 
@@ -176,7 +176,7 @@ namespace LANLAVAN.Dlg.View
             UndoUtilities.IsApplyAllSheets = true;
             UndoUtilities.IsApplyAllBooks = false;
             SetDisplay(Connect.ExcelApp.ActiveWorkbook);
-            m_UndoUtilities.AttachUndoViewSetInfo(UndoAction.Alter);     
+            m_UndoUtilities.AttachUndoViewSetInfo(UndoAction.Undo_ShowSetting);     
 		}
 
 		private void btnWindowBook_Click(object sender, System.EventArgs e)
@@ -203,7 +203,7 @@ namespace LANLAVAN.Dlg.View
             oWorkbook.Activate();
             Connect.ExcelApp.ScreenUpdating = true;
             oWorkbook = null; 
-            m_UndoUtilities.AttachUndoViewSetInfo(UndoAction.Alter);   		
+            m_UndoUtilities.AttachUndoViewSetInfo(UndoAction.Undo_ShowSetting);   		
 		}
 
 

@@ -5,13 +5,15 @@ using SymeLia.Common.Units;
 using Microsoft.Office.Interop.Excel;
 using System;
 using System.Windows.Forms;
+using LANLAVAN.Units;
+using LANLAVAN.Melretro.KLocalhost;
 
 namespace LANLAVAN.Dlg.View
 {
     /// <summary>
     /// 显示隐藏工作簿工作表窗体
     /// </summary>
-    public class FrmWorkbookSheetShowHide : FrmBase
+    public partial class FrmWorkbookSheetShowHide : FrmBase
     {
         #region 显示所有工作表
         private void btnShowAllSheets_Click(object sender, EventArgs e)

@@ -2,12 +2,13 @@ using System;
 using Microsoft.Office.Interop.Excel;
 using log4net;
 using SymeLia.Common.Units;
-using SymeLia.Common.Connect;
 using System.Windows.Forms;
 using SymeLia.Common.KExtensions;
+using static SymeLia.Common.Connect;
 using System.Data;
 
 using LANLAVAN.Language;
+using LANLAVAN.Units;
 
 namespace LANLAVAN.Dlg.View
 {

@@ -9,6 +9,9 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
+using LANLAVAN.Units;
+using LANLAVAN.Melretro.KLocalhost;
+using KExtensions = SymeLia.Common.KExtensions;
 
 namespace LANLAVAN.Dlg.View
 {
@@ -115,7 +118,7 @@ namespace LANLAVAN.Dlg.View
             }
             catch (Exception ex)
             {
-                this.log.Error(ex);
+                log.Error(ex);
             }
             finally
             {

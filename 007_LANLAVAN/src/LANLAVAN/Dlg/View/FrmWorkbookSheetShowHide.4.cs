@@ -1,11 +1,11 @@
 using SymeLia.Common;
-using SymeLia.Common.Commons;
 using SymeLia.Common.KExtensions;
-using SymeLia.Common.Models;
 using SymeLia.Common.Units;
 using Microsoft.Office.Interop.Excel;
 using System;
 using System.Windows.Forms;
+using LANLAVAN.Units;
+using LANLAVAN.Melretro.KLocalhost;
 
 namespace LANLAVAN.Dlg.View
 {

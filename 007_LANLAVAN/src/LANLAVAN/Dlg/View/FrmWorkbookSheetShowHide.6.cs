@@ -5,9 +5,10 @@ using LANLAVAN.Dlg;
 using Microsoft.Office.Interop.Excel;
 using SymeLia.Common.Units;
 using SymeLia.Common.KExtensions;
-using static SymeLia.Common.KExtensions.KApplicationExtensions;
 using static SymeLia.Common.KExtensions.KWindow;
 using static SymeLia.Common.KExtensions.KApplication;
+using LANLAVAN.Units;
+using LANLAVAN.Melretro.KLocalhost;
 
 namespace LANLAVAN.Dlg.View
 {

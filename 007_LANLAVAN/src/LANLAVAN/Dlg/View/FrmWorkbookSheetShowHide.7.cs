@@ -10,6 +10,8 @@ using Microsoft.Office.Interop;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.VisualBasic.CompilerServices;
 using Microsoft.VisualBasic;
+using LANLAVAN.Units;
+using LANLAVAN.Melretro.KLocalhost;
 
 namespace LANLAVAN.Dlg.View
 {

@@ -9,6 +9,8 @@ using Microsoft.VisualBasic;
 using Newtonsoft.Json;
 using Microsoft.VisualBasic.CompilerServices;
 using SymeLia.Common.KExtensions;
+using LANLAVAN.Units;
+using LANLAVAN.Melretro.KLocalhost;
 
 namespace LANLAVAN.Dlg.View
 {
@@ -23,7 +25,7 @@ namespace LANLAVAN.Dlg.View
         private void btnQuit_Click(object sender, EventArgs e)
         {
             // This unblocks the undo of the workbook states saved at load.
-            m_UndoUtilities.AttachUndoWorkbooksStatus(UndoAction.Unblock);
+            m_UndoUtilities.AttachUndoWorkbooksStatus(UndoAction.Undo_ShowOrHide);
             Close();
         }
 

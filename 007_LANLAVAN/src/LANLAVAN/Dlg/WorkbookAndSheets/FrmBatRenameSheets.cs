@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using SymeLia.Common;
 using LANLAVAN.Language;
+using SymeLia.Common.Units;
 
 namespace LANLAVAN.Dlg.WorkbookAndSheets
 {
@@ -23,8 +24,18 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             Close();
         }
 
+        /// <summary>
+        /// 打开本对话框的帮助页（帮助中心地址 + HelpFileName）
+        /// </summary>
+        private void BtnHelp_Click(object sender, EventArgs e)
+        {
+            NativeMethods.ShellExecute(IntPtr.Zero, "open", RibbonUIObjectHelper.GetHelpUrl(HelpFileName), "", "", NativeMethods.ShowCommands.SW_SHOWNORMAL);
+        }
+
         private void FrmBatRenameSheets_Load(object sender, EventArgs e)
         {
+            // ChkVisibleOnly starts checked before its handler is wired, so the lists are filled here.
+            SheetsList();
             Preview(null, null);
         }
 
@@ -52,7 +63,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                 {
                     // A Visible value of -1 is a visible sheet; all other values are left out when
                     // only visible sheets are shown.
-                    if (sheet.Visible == -1)
+                    if ((int)sheet.Visible == -1)
                     {
                         LstSheets.Items.Add(sheet.Name);
                         LstNewSheets.Items.Add(sheet.Name);
@@ -318,7 +329,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             // The undo information is saved before any Name is written, so it must stay ahead of
             // both rename loops.
             m_UndoUtilities.SaveBatRenameSheetsInfo();
-            m_UndoUtilities.AttachUndoBatRenameSheetsInfo(UndoAction.Batch_rename_worksheets);
+            m_UndoUtilities.AttachUndoBatRenameSheetsInfo(UndoAction.Undo_btnBatRenameSheets);
 
             if (RdoText.Checked == true && !string.IsNullOrEmpty(TxtPrefix.Text))
             {

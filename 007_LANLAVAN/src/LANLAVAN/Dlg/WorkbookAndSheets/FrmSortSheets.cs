@@ -5,9 +5,7 @@ using Microsoft.Office.Interop.Excel;
 using Microsoft.VisualBasic;
 
 using SymeLia.Common.Units;
-using LANLAVAN.Dlg.WorkbookAndSheets.Exts;
-
-using LANLAVAN.Dlg.WorkbookAndSheets.Constans;
+using LANLAVAN.Units;
 
 namespace LANLAVAN.Dlg.WorkbookAndSheets
 {

@@ -6,13 +6,11 @@ namespace SymeLia.MainTab.KActionsImpl
     /// <summary>
     /// Command that inverts the current selection; behavior comes from the KCommFunc base.
     /// </summary>
-    public class ReverseSelectActionImpl : KCommFunc
+    public partial class ReverseSelectActionImpl : KCommFunc
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ReverseSelectActionImpl()
         {
-            // Prepares runtime support each time an instance is constructed.
-            Confuser.Runtime.Initialize();
         }
     }
 }

@@ -4,13 +4,14 @@ using Microsoft.Office.Interop.Excel;
 using System;
 using System.Collections.Generic;
 using SymeLia.Common.Units;
+using LANLAVAN.Melretro.KLocalhost;
 
 namespace SymeLia.MainTab.KActionsImpl
 {
     /// <summary>
     /// 反选
     /// </summary>
-    public class ReverseSelectActionImpl : KCommFunc
+    public partial class ReverseSelectActionImpl : KCommFunc
     {
         /// <summary>
         /// 反选

@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using Microsoft.Office.Interop.Excel;
 
 using SymeLia.Common;
-using SymeLia.Common.Helpers;
 using SymeLia.Common.KExtensions;
 using SymeLia.Common.Units;
 using LANLAVAN.Language;
@@ -39,17 +38,17 @@ namespace SymeLia.MainTab.KActionsImpl
                 m_UndoUtilities.SaveSelectSheets();
 				foreach(dynamic sheet in Connect.ExcelApp.ActiveWorkbook.Sheets)
 				{
-					if(sheet.Selected())
+					// Hidden sheets cannot be selected; passing false to Select adds the sheet to the
+					// existing group instead of replacing the selection.
+					if((int)sheet.Visible == (int)XlSheetVisibility.xlSheetVisible)
 					{
-						// Passing false to Select adds the sheet to the existing group instead of
-						// replacing the selection.
 						sheet.Select(false);
 					}
 				}
 				
 				// The undo entry is attached only after every sheet has been processed without an
 				// exception.
-				m_UndoUtilities.AttachUndoSelectSheets(UndoAction.SelectAllSheets);    					
+				m_UndoUtilities.AttachUndoSelectSheets(UndoAction.Undo_btnSelectAllSheets);    					
 		    }
             catch
             {

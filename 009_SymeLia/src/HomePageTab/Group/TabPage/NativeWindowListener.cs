@@ -1,4 +1,3 @@
-using SymeLia.Common.Basic;
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;

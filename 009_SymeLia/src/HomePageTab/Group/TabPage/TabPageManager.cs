@@ -1,4 +1,3 @@
-using SymeLia.Common.Basic;
 using SymeLia.Common.ExcelMainWindow;
 using SymeLia.ProfessionalTab.Group.TabPage;
 using SymeLia.ProfessionalTab.Group.TabPage.MountExcelEvents;

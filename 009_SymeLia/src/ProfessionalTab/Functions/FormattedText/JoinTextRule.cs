@@ -18,7 +18,7 @@ namespace SymeLia.ProfessionalTab.Functions.FormattedText
         /// </summary>
         static JoinTextRule()
         {
-            s_config_file = @"Functions\FormattedText\FormattedTextRule.xml";
+            s_config_file = System.IO.Path.Combine("Functions", "FormattedText", "FormattedTextRule.xml");
             ReInit();
         }
         public static string StartString { get; set; }

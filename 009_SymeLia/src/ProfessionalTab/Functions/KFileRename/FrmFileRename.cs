@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using SymeLia.ProfessionalTab.Properties;
 using SymeLia.Common;
 using SymeLia.Common.ExcelTaskPane;
 using System.Reflection;

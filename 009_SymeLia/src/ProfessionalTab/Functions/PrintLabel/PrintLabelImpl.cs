@@ -7,20 +7,17 @@ namespace SymeLia.ProfessionalTab.Functions.PrintLabel
     using System.Reflection;
     using System.IO;
     using System.Text;
-    using SymeLia.Classes;
     using SymeLia.Common;
     using SymeLia.Common.Authority;
     using SymeLia.Common.KExtensions;
-    using SymeLia.Common.KExtensions.KExcel;
     using SymeLia.Common.KIO;
-    using SymeLia.Common.Parser;
     using SymeLia.Common.Units;
-    using SymeLia.ProfessionalTab.Group.ExcelTaskPane.QRCode;
     using SymeLia.ProfessionalTab.Group.PrintLabel.PrintLabelOption;
+    using LANLAVAN.Melretro.KLocalhost;
+    using SymeLia.ProfessionalTab.Group.ExcelTaskPane.QRCode;
     using log4net;
     using log4net.Util;
     using Microsoft.Office.Interop.Excel;
-    using Microsoft.Office.Interop.Excel.KExtension;
     using Microsoft.VisualBasic.ApplicationServices;
     using ZXing;
     using File = System.IO.File;
@@ -146,7 +143,7 @@ namespace SymeLia.ProfessionalTab.Functions.PrintLabel
 
         private void InitCircleOuput()
         {
-            if (m_inputDataAndTempletTableModel.CircleOutput.OutputOptionType == OutputOptionType.Default)
+            if (m_inputDataAndTempletTableModel.CircleOutput.OutputOptionType == OutputOptionType.Single)
             {
                 return;
             }
@@ -158,7 +155,7 @@ namespace SymeLia.ProfessionalTab.Functions.PrintLabel
         /// </summary>
         private void InitOutputModel()
         {
-            if (m_inputDataAndTempletTableModel.CircleOutput.OutputOptionType == OutputOptionType.Default)
+            if (m_inputDataAndTempletTableModel.CircleOutput.OutputOptionType == OutputOptionType.Single)
             {
                 m_outputModel = OutputModel.WorkCard_Scene;
             }
@@ -540,7 +537,7 @@ namespace SymeLia.ProfessionalTab.Functions.PrintLabel
                 // the next label.
                 Connect.ExcelApp.CutCopyMode = XlCutCopyMode.xlCut;
                 new WindowsFormsApplicationBase().DoEvents();
-                System.Windows.Clipboard.Clear();
+                System.Windows.Forms.Clipboard.Clear();
             }
 
             // Errors while filling one label are logged and swallowed, so one bad record does not

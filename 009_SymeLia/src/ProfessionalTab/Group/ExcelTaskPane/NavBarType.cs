@@ -1,5 +1,4 @@
 using SymeLia.Common;
-using SymeLia.Common.ExtendClass;
 using Microsoft.Office.Interop.Excel;
 using System.Windows.Forms;
 

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
 using SymeLia.Common;
 using SymeLia.Common.ExcelTaskPane;
-using SymeLia.Common.Connect;
+using static SymeLia.Common.Connect;
 using System.Diagnostics;
 
 namespace SymeLia.ProfessionalTab.Group.ExcelTaskPane
@@ -31,16 +31,50 @@ namespace SymeLia.ProfessionalTab.Group.ExcelTaskPane
             dgvShowInfos.MultiSelect = false;
 
             SetHelpButtonVisible(false);
+            LoadingOfficeMonitor();
+            Disposed += (s, args) => UnLoadingOfficeMointor();
         }
 
+
+        /// <summary>
+        /// 是否已挂接宿主事件（挂接一次，解除一次）
+        /// </summary>
+        private bool m_officeMonitoring;
 
         public void UnLoadingOfficeMointor()
         {
+            if (!m_officeMonitoring || ExcelApp == null)
+            {
+                return;
+            }
+            Excel.AppEvents_Event appEvents = ExcelApp;
+            appEvents.SheetActivate -= ActiveWorkBook_SheetActivate;
+            appEvents.WorkbookActivate -= Application_WorkbookChanged;
+            appEvents.WorkbookOpen -= Application_WorkbookChanged;
+            appEvents.NewWorkbook -= Application_WorkbookChanged;
+            m_officeMonitoring = false;
         }
 
-
+        /// <summary>
+        /// 宿主切换工作表、激活/打开/新建工作簿时重建列表
+        /// </summary>
         public void LoadingOfficeMonitor()
         {
+            if (m_officeMonitoring || ExcelApp == null)
+            {
+                return;
+            }
+            Excel.AppEvents_Event appEvents = ExcelApp;
+            appEvents.SheetActivate += ActiveWorkBook_SheetActivate;
+            appEvents.WorkbookActivate += Application_WorkbookChanged;
+            appEvents.WorkbookOpen += Application_WorkbookChanged;
+            appEvents.NewWorkbook += Application_WorkbookChanged;
+            m_officeMonitoring = true;
+        }
+
+        private void Application_WorkbookChanged(Excel.Workbook wb)
+        {
+            ActiveWorkBook_Open();
         }
 
 
@@ -443,27 +477,22 @@ namespace SymeLia.ProfessionalTab.Group.ExcelTaskPane
                 Tag = fullData
             };
             dataGridViewRow.CreateCells(dgvShowInfos);
-            DataGridViewTextBoxCell sheetNameTextBoxCell = new DataGridViewTextBoxCell
-            {
-                Value = sheetName,
-                Tag = detailData
-            };
+            // The cells made by CreateCells are filled in place (replacing them through the Cells
+            // indexer adds cells under Mono's WinForms).
             // Cell 0's Tag carries the individual object. The row's Tag carries the sheet-level
             // container. ClickRowData2Worksheet reads both.
-            dataGridViewRow.Cells[0] = sheetNameTextBoxCell;
+            dataGridViewRow.Cells[0].Value = sheetName;
+            dataGridViewRow.Cells[0].Tag = detailData;
 
-            DataGridViewTextBoxCell nameValueTextBoxCell = new DataGridViewTextBoxCell();
             if (detailData is WorksheetShowInfo worksheetShowInfo)
             {
-                nameValueTextBoxCell.Value = worksheetShowInfo.Visible ? "显示" : "隐藏";
+                dataGridViewRow.Cells[1].Value = worksheetShowInfo.Visible ? "显示" : "隐藏";
             }
             else if (detailData is MiniShowInfo miniShowInfo)
             {
-                nameValueTextBoxCell.Value = miniShowInfo.Name; //对象名称
-                DataGridViewTextBoxCell addressTextBoxCell = new DataGridViewTextBoxCell() { Value = miniShowInfo.Address };//数据区域
-                dataGridViewRow.Cells[2] = addressTextBoxCell;
+                dataGridViewRow.Cells[1].Value = miniShowInfo.Name; //对象名称
+                dataGridViewRow.Cells[2].Value = miniShowInfo.Address;//数据区域
             }
-            dataGridViewRow.Cells[1] = nameValueTextBoxCell;
 
             dgvShowInfos.Rows.Add(dataGridViewRow);
         }

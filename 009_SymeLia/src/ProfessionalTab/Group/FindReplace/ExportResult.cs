@@ -13,8 +13,6 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
             // The file name is a fresh GUID under the user's documents folder, so each export
             // creates a new file and never overwrites an earlier one.
             string filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), Guid.NewGuid().ToString()) + ".xlsx";
-            // EPPlus requires a license context to be set before any package is created.
-            ExcelPackage.LicenseContext = LicenseContext.Commercial;
             using (var package = new ExcelPackage(new FileInfo(filePath)))
             {
                 var sheet = package.Workbook.Worksheets.Add("result");

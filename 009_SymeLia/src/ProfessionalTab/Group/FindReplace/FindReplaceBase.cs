@@ -23,7 +23,7 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
             {
                 if (string.IsNullOrEmpty(findReplaceOption.FindWhat.What))
                 {
-                    Common.MessageBoxExt.Show("查找内容不能为空", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+                    LANLAVAN.Melretro.KLocalhost.MessageBoxExt.Show("查找内容不能为空", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                     return false;
                 }
             }

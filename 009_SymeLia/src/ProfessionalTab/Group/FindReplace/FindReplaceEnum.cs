@@ -1,4 +1,3 @@
-using SymeLia.Common.Attribute;
 
 namespace SymeLia.ProfessionalTab.Group.FindReplace
 {

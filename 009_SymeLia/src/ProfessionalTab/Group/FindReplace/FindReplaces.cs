@@ -1,6 +1,5 @@
 using SymeLia.Common;
 using SymeLia.Common.Units;
-using SymeLia.Common.Units.OfficeWrapper;
 using SymeLia.ProfessionalTab.Group.FindReplace;
 using log4net;
 using Microsoft.Office.Interop.Excel;
@@ -133,7 +132,7 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
             // UpdateLinks is off so opening for replacement does not refresh external links before
             // the file is saved.
             Microsoft.Office.Interop.Excel.Workbook workbook = KOfficeFallibleApi.OpenNotThrowException(
-                filePath, para);
+                filePath, para, Connect.ExcelApp);
 
             // A file that could not be opened counts as zero replacements and is neither saved nor
             // closed.
@@ -313,7 +312,7 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
             para[Workbook_Open_Args_Type.UpdateLinks] = true;
 
             Microsoft.Office.Interop.Excel.Workbook workbook = KOfficeFallibleApi.OpenNotThrowException(
-                filePath, para);
+                filePath, para, Connect.ExcelApp);
 
             try
             {

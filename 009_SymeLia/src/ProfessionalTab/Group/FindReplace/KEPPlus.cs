@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using SymeLia.Common.Framework;
 using log4net;
 
 using OfficeOpenXml;

@@ -1,4 +1,5 @@
 using LANLAVAN.Dlg;
+using LANLAVAN.Melretro.KLocalhost;
 using SymeLia.Common;
 using SymeLia.ProfessionalTab.Functions.PrintLabel;
 using Microsoft.Office.Interop.Excel;
@@ -15,6 +16,36 @@ namespace SymeLia.ProfessionalTab.Group.PrintLabel
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// 新建（Add）还是修改（Change）规则
+        /// </summary>
+        public Status Status { get; set; }
+
+        /// <summary>
+        /// 标签模板区域
+        /// </summary>
+        public Range TemplateSelectRange { get; set; }
+
+        /// <summary>
+        /// 数据源的字段名
+        /// </summary>
+        public List<string> Fields { get; set; }
+
+        /// <summary>
+        /// 修改时传入的规则（新建时为 null）
+        /// </summary>
+        public OutputRule OutputRule { get; set; }
+
+        /// <summary>
+        /// 规则所在单元格在模板区域中的序号（从 1 开始，按行）
+        /// </summary>
+        public int CurrentPos { get; set; }
+
+        /// <summary>
+        /// 按“确定”关闭
+        /// </summary>
+        public bool IsOk { get; private set; }
 
         /// <summary>
         /// All option groups are stacked on grpQrCode's position. Only one is visible at a time, so
@@ -175,7 +206,7 @@ namespace SymeLia.ProfessionalTab.Group.PrintLabel
         {
             // Only a new rule takes its position from the picked cell. When an existing rule is
             // edited, refEdit is disabled and CurrentPos keeps its earlier value.
-            if (this.Status == LANLAVAN.Reg.Settings.BaseUserControl.EditorStatus.Create)
+            if (this.Status == Status.Add)
             {
                 Range range = null;
                 // Only the first cell of the picked range is used, even if the user selects
@@ -193,8 +224,8 @@ namespace SymeLia.ProfessionalTab.Group.PrintLabel
                 foreach (Range cell in TemplateSelectRange.Cells)
                 {
                     index++;
-                    if (cell[Type.Missing, Type.Missing, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing]
-                        == range[Type.Missing, Type.Missing, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing])
+                    if (cell.get_Address(Type.Missing, Type.Missing, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing)
+                        == range.get_Address(Type.Missing, Type.Missing, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing))
                     {
                         break;
                     }

@@ -646,5 +646,8 @@ namespace SymeLia.ProfessionalTab.Group.PrintLabel
         private System.Windows.Forms.Button btnOption;
         private System.Windows.Forms.Panel panOption;
         private System.Windows.Forms.Label label9;
+        private LANLAVAN.CustomControls.KRefEdit refSourceSelectRegion;
+        private LANLAVAN.CustomControls.KRefEdit refTemplateRegion;
+        private LANLAVAN.CustomControls.KRefEdit refOption;
     }
 }

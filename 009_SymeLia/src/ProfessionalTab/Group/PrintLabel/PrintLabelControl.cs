@@ -6,11 +6,11 @@ using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
 using SymeLia.ProfessionalTab.Functions.PrintLabel;
 
-using SymeLia.Common.Excel;
 using SymeLia.Common.ExcelTaskPane;
+using static SymeLia.Common.Connect;
+using LANLAVAN.Melretro.KLocalhost;
 using log4net;
 using SymeLia.Common;
-using SymeLia.Common.Connect;
 
 namespace SymeLia.ProfessionalTab.Group.PrintLabel
 {
@@ -40,7 +40,7 @@ namespace SymeLia.ProfessionalTab.Group.PrintLabel
         /// </summary>
         private OutputRules m_outputRules;
 
-        private Workbook m_sourceWorkbook;// 源工作簿
+        private Microsoft.Office.Interop.Excel.Workbook m_sourceWorkbook;// 源工作簿
         
         /// <summary>
         /// 判断是否初始化列表头部

@@ -45,7 +45,9 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
             try
             {
                 UpdateProgress updateProgress = null;
-                m_formatConvertOutPut = new FormatConvertResult();
+                // The chosen options (conversion type, delete-source flag) are reported with the
+                // per-file rows, so the results are gathered in the input's own output object.
+                m_formatConvertOutPut = input.FormatConvertOutPut;
                 if (showProgress)
                 {
                     // Cancelling closes the progress window and still writes the results gathered
@@ -102,7 +104,7 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
 
         private OutputDetail ConvertFormat(string scrRootpath, string scrFile, FormatConvertOption inputOption)
         {
-            // The Result starts as UnProcessed and is set to Skip, Fail or Pass by the conversion
+            // The Result starts as Unkown and is set to Skip, Fail or Pass by the conversion
             // step.
             OutputDetail outputDetail = new OutputDetail(){ SrcFullName = scrFile  };
             // Only one of the two branches below applies, since ConvertType has a single value.
@@ -137,10 +139,10 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
             Dictionary<Workbook_Open_Args_Type, object> openArgsDict = KOfficeFallibleApi.CreateDefaultWorkbooksOpenArgs();
             // The file is opened writable with links updated so SaveAs can write a different
             // format.
-            openArgsDict[Workbook_Open_Args_Type.ReadOnlyType] = false;
-            openArgsDict[Workbook_Open_Args_Type.UpdateLinksType] = true;
-            openArgsDict[Workbook_Open_Args_Type.PasswordType] = false;
-            openArgsDict[Workbook_Open_Args_Type.OpenAsReadOnlyRecommendedType] = false;
+            openArgsDict[Workbook_Open_Args_Type.ReadOnly] = false;
+            openArgsDict[Workbook_Open_Args_Type.UpdateLinks] = true;
+            openArgsDict[Workbook_Open_Args_Type.Password] = false;
+            openArgsDict[Workbook_Open_Args_Type.IgnoreReadOnlyRecommended] = true;
             // This returns null instead of throwing, and callers treat null as Fail.
             return KOfficeFallibleApi.OpenNotThrowException(scrFile, openArgsDict, null);
         }
@@ -171,7 +173,7 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
             }
             // Every rule listed here leads to a save. When Skip reaches this point the target did
             // not exist before.
-            if (inputOption.FormatConvertOutPut.SameFileReplaceRule == SameFileReplaceRule.Replace
+            if (inputOption.FormatConvertOutPut.SameFileReplaceRule == SameFileReplaceRule.ForceReplace
                 || inputOption.FormatConvertOutPut.SameFileReplaceRule == SameFileReplaceRule.ReplaceAndKeepDstFile
                 || inputOption.FormatConvertOutPut.SameFileReplaceRule == SameFileReplaceRule.Skip
                 )
@@ -192,7 +194,7 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
             ModifyDatime(scrFile, inputOption, dstFile);
             // Pass is set only if nothing else was recorded, so a Skip written inside DoSaveAs is
             // kept.
-            if (outputDetail.Result == OutputResultType.UnProcessed)
+            if (outputDetail.Result == OutputResultType.Unkown)
             {
                 outputDetail.Result = OutputResultType.Pass;
             }
@@ -216,7 +218,7 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
             }
             workbook.Close(false);
             ModifyDatime(scrFile, inputOption, dstFile);
-            if (outputDetail.Result == OutputResultType.UnProcessed)
+            if (outputDetail.Result == OutputResultType.Unkown)
             {
                 outputDetail.Result = OutputResultType.Pass;
             }
@@ -542,7 +544,7 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
             }
             else
             {
-                // Every result that is not Pass or Fail, including UnProcessed, is shown as
+                // Every result that is not Pass or Fail, including Unkown, is shown as
                 // skipped.
                 return skip;
             }

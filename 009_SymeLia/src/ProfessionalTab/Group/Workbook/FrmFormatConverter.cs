@@ -2,8 +2,7 @@ using Microsoft.Office.Core;
 
 using SymeLia.ProfessionalTab.Group.TabPage;
 using SymeLia.Common;
-using SymeLia.Common.Connect;
-using SymeLia.Common.Logger;
+using LANLAVAN.Melretro.KLocalhost;
 using SymeLia.Common.Units;
 using System;
 using System.Collections.Generic;
@@ -42,11 +41,11 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
         /// The order of these three entries in cmbFormat decides the indices 0, 1 and 2 that
         /// SelectConvertType and AddFiles switch on. Keep all three in step.
         /// </summary>
-        private static readonly string Excel2003To2007 = "Excel 2003（.xls） =》 Excel2007或更高 (.xlsx; .xlsm)";
+        public static readonly string Excel2003To2007 = "Excel 2003（.xls） =》 Excel2007或更高 (.xlsx; .xlsm)";
 
-        private static readonly string Excel2007To2003 = "Excel2007或更高 (.xlsx; .xlsm) =》 Excel 2003（.xls）";
+        public static readonly string Excel2007To2003 = "Excel2007或更高 (.xlsx; .xlsm) =》 Excel 2003（.xls）";
 
-        private static readonly string Excel2Pdf = "Excel =》 PDF";
+        public static readonly string Excel2Pdf = "Excel =》 PDF";
 
         private bool m_runMethod;
 
@@ -370,7 +369,7 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
         /// </summary>
         private string SelectDirs()
         {
-            Microsoft.Office.Core.FileDialog fileDialog = ExcelApp.FileDialog[MsoFileDialogType.msoFileDialogFolderPicker];
+            Microsoft.Office.Core.FileDialog fileDialog = Connect.ExcelApp.FileDialog[MsoFileDialogType.msoFileDialogFolderPicker];
             fileDialog.AllowMultiSelect = false;
             fileDialog.ButtonName = @"选择要转化的目录";
             fileDialog.Title = cmbFormat.SelectedText;

@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 using Microsoft.Office.Core;
 
 namespace SymeLia.Common.ExcelTaskPane
@@ -34,6 +35,21 @@ namespace SymeLia.Common.ExcelTaskPane
                 }
                 CustomTaskPane.Visible = value;
                 VisibleChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// 窗格内容（插件控件）超出时是否显示滚动条
+        /// </summary>
+        public bool AutoScroll
+        {
+            get { return Control is ScrollableControl scrollable && scrollable.AutoScroll; }
+            set
+            {
+                if (Control is ScrollableControl scrollable)
+                {
+                    scrollable.AutoScroll = value;
+                }
             }
         }
 

@@ -13,6 +13,17 @@ namespace SymeLia.Common.IKActions
         private static readonly ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
+        /// 切换按钮打开的任务窗格（按下时创建，弹起时移除），各窗格一个
+        /// </summary>
+        protected static ExcelTaskPane.KCustomTaskPane s_customTaskPane;
+
+        protected static ExcelTaskPane.KCustomTaskPane s_worksheetBarTaskPane;
+
+        protected static ExcelTaskPane.KCustomTaskPane s_barCodeUserControl;
+
+        protected static ExcelTaskPane.KCustomTaskPane s_barCodeCustomTaskPane;
+
+        /// <summary>
         /// 环境检查：上下文要求检查时，宿主须已打开工作簿
         /// </summary>
         public virtual bool Invoke(ActionContext actionContext)

@@ -10,6 +10,15 @@ namespace SymeLia.Common.KExtensions
     public static class KApplication
     {
         /// <summary>
+        /// 活动窗口存在且可见
+        /// </summary>
+        public static bool HasVisibleWindow()
+        {
+            Window window = Connect.ExcelApp.ActiveWindow;
+            return window != null && window.Visible;
+        }
+
+        /// <summary>
         /// 宿主有活动工作簿
         /// </summary>
         public static bool HasOpenedWorkbook()

@@ -13,10 +13,10 @@ namespace SymeLia.Common.KExtensions
         private bool? m_activeWorkbookProtect;
         private bool m_checkVisibleWindow;
 
-        /// <summary>要有活动工作簿</summary>
-        public KCondition CheckCurrentWorkbook()
+        /// <summary>要有活动工作簿（check 为 false 时不检查）</summary>
+        public KCondition CheckCurrentWorkbook(bool check = true)
         {
-            m_checkCurrentWorkbook = true;
+            m_checkCurrentWorkbook = check;
             return this;
         }
 
@@ -28,16 +28,16 @@ namespace SymeLia.Common.KExtensions
         }
 
         /// <summary>活动工作簿结构的保护状态要等于 isProtect（false：未保护）</summary>
-        public KCondition CheckActiveWorkbookProtect(bool isProtect)
+        public KCondition CheckActiveWorkbookProtect(bool isProtect = false)
         {
             m_activeWorkbookProtect = isProtect;
             return this;
         }
 
-        /// <summary>要有可见的工作簿窗口</summary>
-        public KCondition CheckVisibleWindow()
+        /// <summary>要有可见的工作簿窗口（check 为 false 时不检查）</summary>
+        public KCondition CheckVisibleWindow(bool check = true)
         {
-            m_checkVisibleWindow = true;
+            m_checkVisibleWindow = check;
             return this;
         }
 

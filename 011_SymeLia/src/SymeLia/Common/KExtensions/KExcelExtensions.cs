@@ -8,6 +8,14 @@ namespace SymeLia.Common.KExtensions
     public static class KExcelExtensions
     {
         /// <summary>
+        /// 窗口所属的工作簿（同 KWindow.GetWorkbookFromWindow）
+        /// </summary>
+        public static Workbook GetWorkbookFromWindow(this Window window)
+        {
+            return KWindow.GetWorkbookFromWindow(window);
+        }
+
+        /// <summary>
         /// 活动工作表；活动表不是工作表（如图表）或没有打开的工作簿时为 null
         /// </summary>
         public static _Worksheet GetActiveSheet(this _Application application)
@@ -53,6 +61,14 @@ namespace SymeLia.Common.KExtensions
             {
                 return false;
             }
+        }
+
+        /// <summary>
+        /// 区域的绝对地址（不带工作表名）；区域为 null 时为空字符串
+        /// </summary>
+        public static string GetAddress(this Range range)
+        {
+            return range == null ? string.Empty : range.get_Address(true, true, XlReferenceStyle.xlA1, false, System.Type.Missing);
         }
 
         /// <summary>

@@ -16,6 +16,14 @@ namespace SymeLia.Common.KExtensions
         }
 
         /// <summary>
+        /// obj 是单元格区域（而不是图形、图表等）
+        /// </summary>
+        public static bool IsRange(object obj)
+        {
+            return obj is Range;
+        }
+
+        /// <summary>
         /// 把 source 复制到 target：isCopyFormat 复制格式（含单元格内的字符格式），isCopyValue 复制值
         /// </summary>
         public void CopyRange(Range source, Range target, bool isCopyFormat, bool isCopyValue)

@@ -26,9 +26,17 @@ namespace SymeLia.Common.KExtensions
         /// <summary>
         /// 工作表可见（不是隐藏或深度隐藏）
         /// </summary>
-        public static bool IsVisibleSheet(_Worksheet sheet)
+        public static bool IsVisibleSheet(this _Worksheet sheet)
         {
             return sheet.Visible == XlSheetVisibility.xlSheetVisible;
+        }
+
+        /// <summary>
+        /// 设为可见时赋给 Visible 的值
+        /// </summary>
+        public static XlSheetVisibility GetSheetVisible
+        {
+            get { return XlSheetVisibility.xlSheetVisible; }
         }
     }
 }

@@ -5,6 +5,15 @@ namespace SymeLia.Common.KExtensions
     /// </summary>
     public class RangeInfo
     {
+        /// <summary>
+        /// 位置待填（StartCell、EndCell 为 0 行 0 列）
+        /// </summary>
+        public RangeInfo()
+        {
+            StartCell = new CellIndex(0, 0);
+            EndCell = new CellIndex(0, 0);
+        }
+
         public RangeInfo(int startRow, int startColumn, int rowCount, int columnCount)
         {
             StartCell = new CellIndex(startRow, startColumn);

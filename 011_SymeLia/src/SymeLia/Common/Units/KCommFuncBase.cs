@@ -36,5 +36,25 @@ namespace SymeLia.Common.Units
             }
             return name;
         }
+
+        /// <summary>
+        /// 窗体（句柄 handle）是否总在最前
+        /// </summary>
+        public static void SetFormOnTop(int handle, bool onTop)
+        {
+            System.Windows.Forms.Form form = System.Windows.Forms.Control.FromHandle(new System.IntPtr(handle)) as System.Windows.Forms.Form;
+            if (form != null)
+            {
+                form.TopMost = onTop;
+            }
+        }
+
+        /// <summary>
+        /// VB 的 Like 运算（* 任意串，? 任一字符，# 任一数字，[...] 字符组），区分大小写
+        /// </summary>
+        public static bool VBLike(this string source, string pattern)
+        {
+            return Microsoft.VisualBasic.CompilerServices.LikeOperator.LikeString(source, pattern, Microsoft.VisualBasic.CompareMethod.Binary);
+        }
     }
 }

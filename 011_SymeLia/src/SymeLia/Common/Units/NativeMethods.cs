@@ -25,5 +25,8 @@ namespace SymeLia.Common.Units
         /// </summary>
         [DllImport("user32.dll")]
         public static extern bool SetForegroundWindow(int hWnd);
+
+        [DllImport("user32.dll", CharSet = CharSet.Auto)]
+        public static extern int GetWindowTextLength(IntPtr hWnd);
     }
 }

@@ -102,6 +102,180 @@ namespace SymeLia.Common.Units
         }
 
         /// <summary>
+        /// 保存活动窗口中选定的工作表（工作组）和活动表，供 UndoSelectSheets 恢复
+        /// </summary>
+        public void SaveSelectSheets()
+        {
+            List<object> sheets = new List<object>();
+            foreach (object sheet in Connect.ExcelApp.ActiveWindow.SelectedSheets)
+            {
+                sheets.Add(sheet);
+            }
+            object active = Connect.ExcelApp.ActiveSheet;
+            m_undoSteps["SelectSheets"] = () =>
+            {
+                bool replace = true;
+                foreach (dynamic sheet in sheets)
+                {
+                    sheet.Select(replace);
+                    replace = false;
+                }
+                ((dynamic)active).Activate();
+            };
+        }
+
+        public void AttachUndoSelectSheets(object undoText)
+        {
+            AttachUndo(undoText, "SelectSheets");
+        }
+
+        /// <summary>
+        /// 保存活动工作簿各表的名称，供 UndoBatRenameSheetsInfo 恢复
+        /// </summary>
+        public void SaveBatRenameSheetsInfo()
+        {
+            List<Tuple<object, string>> names = new List<Tuple<object, string>>();
+            foreach (dynamic sheet in Connect.ExcelApp.ActiveWorkbook.Sheets)
+            {
+                names.Add(Tuple.Create((object)sheet, (string)sheet.Name));
+            }
+            m_undoSteps["BatRenameSheetsInfo"] = () =>
+            {
+                // 先改为临时名，避免恢复时与其他表的新名重名
+                foreach (Tuple<object, string> name in names)
+                {
+                    ((dynamic)name.Item1).Name = Guid.NewGuid().ToString("N").Substring(0, 30);
+                }
+                foreach (Tuple<object, string> name in names)
+                {
+                    ((dynamic)name.Item1).Name = name.Item2;
+                }
+            };
+        }
+
+        public void AttachUndoBatRenameSheetsInfo(object undoText)
+        {
+            AttachUndo(undoText, "BatRenameSheetsInfo");
+        }
+
+        /// <summary>
+        /// 保存工作簿中工作表的顺序，供 UndoSortSheetsInfo 恢复
+        /// </summary>
+        public void SaveSortSheetsInfo(object workbook)
+        {
+            dynamic book = workbook;
+            List<object> sheets = new List<object>();
+            foreach (object sheet in book.Sheets)
+            {
+                sheets.Add(sheet);
+            }
+            m_undoSteps["SortSheetsInfo"] = () =>
+            {
+                for (int i = sheets.Count - 1; i >= 0; i--)
+                {
+                    ((dynamic)sheets[i]).Move(book.Sheets[1], Type.Missing);
+                }
+            };
+        }
+
+        public void AttachUndoSortSheetsInfo(object undoText)
+        {
+            AttachUndo(undoText, "SortSheetsInfo");
+        }
+
+        /// <summary>
+        /// 显示设置应用到活动工作簿的所有工作表（撤销时恢复活动工作簿的窗口）
+        /// </summary>
+        public static bool IsApplyAllSheets { get; set; }
+
+        /// <summary>
+        /// 显示设置应用到所有打开的工作簿（撤销时恢复每个工作簿的窗口）
+        /// </summary>
+        public static bool IsApplyAllBooks { get; set; }
+
+        /// <summary>
+        /// 保存 Excel 的显示设置（程序级设置、各工作簿的对象显示和第一个窗口的显示项），供撤销“ViewSetInfo”恢复
+        /// </summary>
+        public void SaveViewSetInfo()
+        {
+            Application app = Connect.ExcelApp;
+            bool statusBar = app.DisplayStatusBar, formulaBar = app.DisplayFormulaBar, fullScreen = app.DisplayFullScreen;
+            XlCommentDisplayMode commentIndicator = app.DisplayCommentIndicator;
+            Workbook activeBook = app.ActiveWorkbook;
+            List<Action> books = new List<Action>();
+            foreach (Workbook book in app.Workbooks)
+            {
+                Workbook current = book;
+                Window w = book.Windows[1];
+                XlDisplayDrawingObjects drawingObjects = book.DisplayDrawingObjects;
+                bool gridlines = w.DisplayGridlines, headings = w.DisplayHeadings, formulas = w.DisplayFormulas, zeros = w.DisplayZeros,
+                    hScroll = w.DisplayHorizontalScrollBar, vScroll = w.DisplayVerticalScrollBar, tabs = w.DisplayWorkbookTabs;
+                books.Add(() =>
+                {
+                    if (!IsApplyAllBooks && current != activeBook)
+                    {
+                        return;
+                    }
+                    current.DisplayDrawingObjects = drawingObjects;
+                    w.DisplayGridlines = gridlines;
+                    w.DisplayHeadings = headings;
+                    w.DisplayFormulas = formulas;
+                    w.DisplayZeros = zeros;
+                    w.DisplayHorizontalScrollBar = hScroll;
+                    w.DisplayVerticalScrollBar = vScroll;
+                    w.DisplayWorkbookTabs = tabs;
+                });
+            }
+            m_undoSteps["ActiveCellInfo"] = () =>
+            {
+                app.DisplayStatusBar = statusBar;
+                app.DisplayFormulaBar = formulaBar;
+                app.DisplayFullScreen = fullScreen;
+                app.DisplayCommentIndicator = commentIndicator;
+                books.ForEach(restore => restore());
+            };
+        }
+
+        /// <summary>
+        /// 登记显示设置的撤销（宏命令 ViewSetInfo，由 UndoActiveCellInfo 恢复）
+        /// </summary>
+        public void AttachUndoViewSetInfo(object undoText)
+        {
+            AttachUndo(undoText, "ViewSetInfo");
+        }
+
+        /// <summary>
+        /// 保存各工作簿窗口和工作表的可见状态，供 UndoWorkbooksStatus 恢复
+        /// </summary>
+        public void SaveWorkbooksStatus()
+        {
+            List<Action> states = new List<Action>();
+            foreach (Window window in Connect.ExcelApp.Windows)
+            {
+                Window w = window;
+                bool visible = window.Visible;
+                states.Add(() => w.Visible = visible);
+            }
+            foreach (Workbook book in Connect.ExcelApp.Workbooks)
+            {
+                foreach (object sheet in book.Sheets)
+                {
+                    dynamic s = sheet;
+                    int visible = (int)s.Visible;
+                    // 先恢复可见的表，避免隐藏时工作簿里没有可见表
+                    states.Insert(visible == (int)XlSheetVisibility.xlSheetVisible ? 0 : states.Count,
+                        () => s.Visible = (XlSheetVisibility)visible);
+                }
+            }
+            m_undoSteps["WorkbooksStatus"] = () => states.ForEach(restore => restore());
+        }
+
+        public void AttachUndoWorkbooksStatus(object undoText)
+        {
+            AttachUndo(undoText, "WorkbooksStatus");
+        }
+
+        /// <summary>
         /// 记下区域各单元格的公式（有公式时）或值，返回写回它们的动作
         /// </summary>
         private static Action SaveCells(Range range)

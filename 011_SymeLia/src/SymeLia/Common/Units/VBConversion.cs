@@ -27,5 +27,13 @@ namespace SymeLia.Common.Units
             double result;
             return double.TryParse(text.Substring(0, end), NumberStyles.Float, CultureInfo.InvariantCulture, out result) ? result : 0;
         }
+
+        /// <summary>
+        /// VB CInt：转为整数（银行家舍入，同 VB）；不能转为数字时抛出异常
+        /// </summary>
+        public static int CInt(object value)
+        {
+            return System.Convert.ToInt32(System.Math.Round(System.Convert.ToDouble(value, CultureInfo.CurrentCulture), System.MidpointRounding.ToEven));
+        }
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using LANLAVAN.Units;
+using SymeLia.Common.Units;
 
 namespace LANLAVAN.Dlg.Help
 {

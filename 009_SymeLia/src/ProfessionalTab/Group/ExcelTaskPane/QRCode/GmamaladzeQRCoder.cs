@@ -40,8 +40,9 @@ namespace SymeLia.ProfessionalTab.Group.ExcelTaskPane.QRCode
                     using (QRCoder.QRCode qrCode = new QRCoder.QRCode(qrCodeData))
                     {
                         // The bitmap's real size depends on the data length and pixelsPerModule,
-                        // not on size, so it is resized later when it is returned.
-                        using (Bitmap initBitmap = qrCode.GetGraphic(pixelsPerModule, backgroundColor, foregroundColor, true))
+                        // not on size, so it is resized later when it is returned. QRCoder takes the
+                        // dark (module) colour first, then the light one.
+                        using (Bitmap initBitmap = qrCode.GetGraphic(pixelsPerModule, foregroundColor, backgroundColor, true))
                         {
                             // Every stage here is disposed at the end of its using block, so
                             // anything handed back has to be a separate bitmap.

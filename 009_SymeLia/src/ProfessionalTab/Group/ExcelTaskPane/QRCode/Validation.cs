@@ -10,11 +10,11 @@ namespace SymeLia.ProfessionalTab.Group.ExcelTaskPane.QRCode
     /// </summary>
     internal enum Validation
     {
-        /// <summary>不验证(文本类型不需要验证)</summary>
-        None,
-        /// <summary>验证数值合法性(不合法时修正)</summary>
-        InvalidRepair,
-        /// <summary>验证数值合法性(不合法时留空)</summary>
-        InvalidBlank
+        /// <summary>忽略(不合法时不生成图片)</summary>
+        No,
+        /// <summary>不合法时留空</summary>
+        InvalidBlank,
+        /// <summary>不合法时红字错误提示</summary>
+        InvalidTip
     }
 }

@@ -130,9 +130,7 @@ namespace SymeLia.ProfessionalTab.Group.ExcelTaskPane.QRCode
                 // 如果字符串大于0
                 if (fontSize > 0)
                 {
-                    // TextFont is static on BitmapRenderer, so this setting stays in place for
-                    // later writes that pass fontSize 0 or less.
-                    BitmapRenderer.TextFont = new Font("Arial", fontSize, FontStyle.Regular);
+                    ((BitmapRenderer)writer.Renderer).TextFont = new Font("Arial", fontSize, FontStyle.Regular);
                 }
 
                 return writer.Write(code);

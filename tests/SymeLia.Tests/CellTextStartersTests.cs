@@ -1,0 +1,286 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Application = ExcelStandIn.Application;
+using Extensibility;
+using LANLAVAN.Dlg.CellAndRange;
+using SymeLia.ActionContainer;
+using Xunit;
+
+namespace SymeLia.Tests
+{
+    /// <summary>
+    /// Ribbon ids that had no action (K3): each id opens its dialog or worker; the dialog's run path on the stand-in
+    /// (J-CELL-08, -12, -16, -17, -18, -19, -23, -24, -27, -28, J-TEXT-01, -02, J-PIC-02).
+    /// </summary>
+    public class CellTextStartersTests
+    {
+        private static SymeLia32.ComConnect s_addin;
+
+        private static void Click(string id)
+        {
+            s_addin.onButtonAction(new ExcelStandIn.RibbonControl(id));
+        }
+
+        private static void WithAddIn(Action<Application> test)
+        {
+            var app = new Application();
+            app.Workbooks.Add();
+            var addin = s_addin = new SymeLia32.ComConnect();
+            Array custom = new object[0];
+            addin.OnConnection(app, ext_ConnectMode.ext_cm_AfterStartup, new StartPathTests.AddInInst(), ref custom);
+            try
+            {
+                test(app);
+            }
+            finally
+            {
+                addin.OnBeginShutdown(ref custom);
+                addin.OnDisconnection(ext_DisconnectMode.ext_dm_UserClosed, ref custom);
+            }
+        }
+
+        private static void ActionIs(string id, string name)
+        {
+            Assert.Equal(name, KActionContainer.GetActionInstance(id).GetType().Name);
+        }
+
+        private static T Field<T>(object form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        }
+
+        private static void Press(Form form, string handler)
+        {
+            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
+        }
+
+        [Fact]
+        public void Cell08_InsertBlankRows_BetweenEveryTwoRowsOfTheRange()
+        {
+            WithAddIn(app =>
+            {
+                ActionIs("btnInsertBlankRowOrColumn", "InsertBlankRowOrColumnAction");
+                for (int i = 1; i <= 5; i++)
+                {
+                    app.Range["A" + i].Value2 = i;
+                }
+                app.Range["A1:A5"].Select();
+                using (var form = new FrmBlankRowOrCol())
+                {
+                    Field<NumericUpDown>(form, "numInvert").Value = 2;
+                    Field<NumericUpDown>(form, "numRowCount").Value = 1;
+                    Press(form, "btnDoIt_Click");
+                }
+                Assert.Equal(new object[] { 1.0, 2.0, null, 3.0, 4.0, null, 5.0 }, new object[] {
+                    app.Range["A1"].Value2, app.Range["A2"].Value2, app.Range["A3"].Value2, app.Range["A4"].Value2,
+                    app.Range["A5"].Value2, app.Range["A6"].Value2, app.Range["A7"].Value2 });
+            });
+        }
+        [Fact]
+        public void Cell12_SplitColumn_IntoRowsOfThree()
+        {
+            WithAddIn(app =>
+            {
+                ActionIs("btnSplitRowOrColumn", "SplitRowOrColumnAction");
+                for (int i = 1; i <= 7; i++)
+                {
+                    app.Range["A" + i].Value2 = i;
+                }
+                app.Range["A1:A7"].Select();
+                using (var form = new FrmSplitRowOrColumn())
+                {
+                    Press(form, "FrmSplitRowOrColumn_Load");
+                    Assert.Equal("$C$1", Field<LANLAVAN.CustomControls.KRefEdit>(form, "refDest").Text);
+                    Field<NumericUpDown>(form, "numCutSource").Value = 3;
+                    Press(form, "btnOK_Click");
+                }
+                Assert.Equal(new object[] { 1.0, 2.0, 3.0, 4.0, 7.0, null }, new object[] {
+                    app.Range["C1"].Value2, app.Range["D1"].Value2, app.Range["E1"].Value2, app.Range["C2"].Value2,
+                    app.Range["C3"].Value2, app.Range["D3"].Value2 });
+            });
+        }
+
+        [Fact]
+        public void Cell16_Rounding_RoundsConstantsUp_LeavesFormulasAndText()
+        {
+            WithAddIn(app =>
+            {
+                ActionIs("btnRounding", "RoundingAction");
+                app.Range["A1"].Value2 = 1.234;
+                app.Range["A2"].Value2 = "n/a";
+                app.Range["A3"].Formula = "=A1*2";
+                app.Range["A1:A3"].Select();
+                using (var form = new FrmRounding())
+                {
+                    Press(form, "FrmRounding_Load");
+                    Field<RadioButton>(form, "rbnRoundUp").Checked = true;
+                    Field<NumericUpDown>(form, "numericUpDown1").Value = 1;
+                    Assert.Equal("1.234 → 1.3", Field<DataGridView>(form, "dataGridView1").Rows[0].Cells[0].Value);
+                    Press(form, "btnOK_Click");
+                }
+                Assert.Equal(1.3, (double)app.Range["A1"].Value2, 10);
+                Assert.Equal("n/a", (string)app.Range["A2"].Value2);
+                Assert.Equal("=A1*2", (string)app.Range["A3"].Formula);
+            });
+        }
+        [Fact]
+        public void Cell17_DateInput_WritesTheCalendarDateWithTheChosenFormat_Undoable()
+        {
+            WithAddIn(app =>
+            {
+                ActionIs("btnDateInput", "DateInputAction");
+                // blank targets inside the used range: no "overwrite?" question
+                app.Range["A1"].Value2 = "x";
+                app.Range["C4"].Value2 = "x";
+                app.Range["B2:B3"].Select();
+                using (var form = new FrmDateInputAndSet())
+                {
+                    Press(form, "FrmDateInput_Load");
+                    Field<RadioButton>(form, "RadioButton1").Checked = true;
+                    Field<ComboBox>(form, "ComboBox1").SelectedIndex = 5;
+                    Field<MonthCalendar>(form, "MonthCalendar1").SetDate(new DateTime(2024, 3, 5));
+                    Press(form, "Button3_Click");
+                }
+                Assert.Equal(45356.0, (double)app.Range["B3"].Value2);
+                Assert.Equal("2024-03-05", (string)app.Range["B2"].Text);
+                Assert.EndsWith("!UndoRangeInfo", app.UndoEntry.Procedure);
+                Assert.Equal("yyyy-MM-dd", SymeLia.Common.Units.KCommFunc.FormatDate("[DBNum1]YYYY-MM-DD"));
+                Assert.Equal("H:mm:ss", SymeLia.Common.Units.KCommFunc.FormatDate("h:mm:ss"));
+            });
+        }
+        [Fact]
+        public void Cell18_FreePaste_ValuesOnly_LeavesTheTargetFormat()
+        {
+            WithAddIn(app =>
+            {
+                ActionIs("btnFreePaste", "FreePasteAction");
+                app.Range["A1"].Value2 = 5;
+                app.Range["A1"].Font.Bold = true;
+                app.Range["A1"].Copy();
+                app.Range["C1"].Select();
+                using (var form = new FrmFreePaste())
+                {
+                    Press(form, "Form_FreePaste_Load");
+                    foreach (var name in new[] { "chkFormulaFilter", "chkFontFilter", "chkBackgroundFilter", "chkWithValidation", "chkWithComment" })
+                    {
+                        Field<CheckBox>(form, name).Checked = false;
+                    }
+                    Press(form, "btnOK_Click");
+                }
+                Assert.Equal(5.0, (double)app.Range["C1"].Value2);
+                Assert.False((bool)app.Range["C1"].Font.Bold);
+            });
+        }
+
+        [Fact]
+        public void Cell19_SameAndDifferentItems_ListsThem_AndMarksTheDifferentOnes()
+        {
+            WithAddIn(app =>
+            {
+                ActionIs("btnSameAndDifferentItems", "SameAndDifferentItemsAction");
+                app.Range["A1:A3"].Value2 = new object[,] { { "a" }, { "b" }, { "c" } };
+                app.Range["C1:C3"].Value2 = new object[,] { { "b" }, { "c" }, { "d" } };
+                using (var form = new FrmRepeatItemAndNoRepeatItem())
+                {
+                    Press(form, "FrmRepeatItemAndNoRepeatItem_Load");
+                    Field<LANLAVAN.CustomControls.KRefEdit>(form, "refRangeOne").Text = "A1:A3";
+                    Field<LANLAVAN.CustomControls.KRefEdit>(form, "refRangeTwo").Text = "C1:C3";
+                    Press(form, "btnOK_Click");
+                    Assert.Equal(new object[] { "b", "c" }, Field<ListBox>(form, "lstSameItem").Items.Cast<object>());
+                    Assert.Equal(new object[] { "a" }, Field<ListBox>(form, "lstRangeOneUnique").Items.Cast<object>());
+                    Assert.Equal(new object[] { "d" }, Field<ListBox>(form, "lstlstRangeTowUnique").Items.Cast<object>());
+                    Press(form, "cmdIdentificateDifferentItem_Click");
+                }
+                int yellow = System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.Yellow);
+                Assert.Equal(yellow, (int)app.Range["A1"].Interior.Color);
+                Assert.Equal(yellow, (int)app.Range["C3"].Interior.Color);
+                Assert.NotEqual(yellow, (int)app.Range["A2"].Interior.Color);
+            });
+        }
+        [Fact]
+        public void Cell23_TransformQuote_MakesReferencesAbsolute_NotInsideText()
+        {
+            WithAddIn(app =>
+            {
+                ActionIs("btnTransformationRef", "TransformationRefAction");
+                app.Range["A1"].Value2 = 1;
+                app.Range["A2"].Formula = "=A1*2+SUM(A1:A$1)&\"B2\"";
+                using (var form = new LANLAVAN.Dlg.FormulaAndCalc.FrmTransformQuote())
+                {
+                    Field<LANLAVAN.CustomControls.KRefEdit>(form, "refRange").Text = "A1:A2";
+                    Press(form, "btnOK_Click");
+                }
+                Assert.Equal("=$A$1*2+SUM($A$1:$A$1)&\"B2\"", (string)app.Range["A2"].Formula);
+                Assert.Equal("=$A1+LOG10($B2)", LANLAVAN.Dlg.FormulaAndCalc.FrmTransformQuote.ConvertReference("=$A$1+LOG10(B2)", 3));
+            });
+        }
+        [Fact]
+        public void Cell24_Calc_AddsOnTheKeypad_AndRecallsTheStoredNumber()
+        {
+            WithAddIn(app =>
+            {
+                ActionIs("btnCalc", "CalcAction");
+                using (var form = new LANLAVAN.Dlg.FormulaAndCalc.FrmCalc())
+                {
+                    Press(form, "FrmCalc_Load");
+                    // the keypad handlers act only while a mouse button is down on them
+                    form.GetType().GetField("_didClickButton", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, true);
+                    foreach (var key in new[] { "cmdNum1", "cmdNum2", "cmdPlus", "cmdNum3", "cmdEqual", "Dt4F6OSkKP", "cmdCls", "q8pF3ZR2h6" })
+                    {
+                        Press(form, key.StartsWith("cmd") ? key + "_Click" : key);
+                        if (key == "cmdEqual")
+                        {
+                            Assert.Equal("15.", Field<Label>(form, "lblResult").Text);
+                        }
+                        if (key == "cmdCls")
+                        {
+                            Assert.Equal("0.", Field<Label>(form, "lblResult").Text);
+                        }
+                    }
+                    Assert.Equal("15.", Field<Label>(form, "lblResult").Text);
+                }
+            });
+        }
+        [Fact]
+        public void Cell27_Text2Number_ConvertsTextNumbers_NotWordsOrFormulas()
+        {
+            WithAddIn(app =>
+            {
+                app.Range["A1:A3"].NumberFormat = "@";
+                app.Range["A1"].Value2 = " 1,234.5 ";
+                app.Range["A2"].Value2 = "12abc";
+                app.Range["A3"].Formula = "=\"7\"";
+                app.Range["A1:A3"].Select();
+                Click("btnText2Number");
+                Assert.Equal(1234.5, (double)app.Range["A1"].Value2);
+                Assert.Equal("General", (string)app.Range["A1"].NumberFormat);
+                Assert.Equal("12abc", (string)app.Range["A2"].Value2);
+                Assert.Equal("=\"7\"", (string)app.Range["A3"].Formula);
+                Assert.EndsWith("!UndoRangeInfo", app.UndoEntry.Procedure);
+            });
+        }
+
+        [Fact]
+        public void Cell28_MergeSameCell_MergesRunsPerColumn_ThenUnmergeFillsThemBack()
+        {
+            WithAddIn(app =>
+            {
+                app.Range["A1:B4"].Value2 = new object[,] { { "x", 1 }, { "x", 2 }, { "y", 2 }, { "y", 2 } };
+                app.Range["A1:B4"].Select();
+                Click("btnMergeSameCell");
+                Assert.Equal("$A$1:$A$2", app.Range["A2"].MergeArea.get_Address());
+                Assert.Equal("$A$3:$A$4", app.Range["A3"].MergeArea.get_Address());
+                Assert.Equal("$B$2:$B$4", app.Range["B4"].MergeArea.get_Address());
+                Assert.Equal("$B$1", app.Range["B1"].MergeArea.get_Address());
+                Assert.Null(app.Range["A2"].Value2);
+
+                Click("btnUnMergeSameCell");
+                Assert.False((bool)app.Range["A1"].MergeCells);
+                Assert.Equal("x", (string)app.Range["A2"].Value2);
+                Assert.Equal(2.0, (double)app.Range["B4"].Value2);
+            });
+        }
+    }
+}

@@ -1,0 +1,275 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Extensibility;
+using ExcelStandIn;
+using SymeLia.ProfessionalTab.Functions.ChangeNumberSymbol;
+using SymeLia.ProfessionalTab.Functions.OnlineTranslator;
+using SymeLia.WpfApp.Common.FileReName;
+using SymeLia.WpfApp.Common.ImportPicture;
+using SymeLia.WpfApp.Common.PrintTitle;
+using SymeLia.WpfApp.Common.SplitWorksheet;
+using Xunit;
+using Application = ExcelStandIn.Application;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace SymeLia.Tests
+{
+    /// <summary>
+    /// 009 professional-tab actions (J1) and the logic under their windows, on the Excel stand-in
+    /// (J-TEXT-07, J-TEXT-06, J-CELL-21, J-FILE-01, J-PIC-03, J-PIC-04, J-PRINT-02, J-SHEET-08).
+    /// </summary>
+    public class ProTab1Tests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+
+        public ProTab1Tests() { Directory.CreateDirectory(_dir); }
+
+        public void Dispose() { Directory.Delete(_dir, true); }
+
+        /// <summary>Loads the add-in (as FirstActionsTests) with a task-pane factory, runs the test, unloads it.</summary>
+        private static void WithAddIn(Application app, CTPFactory panes, Action<SymeLia32.ComConnect> test)
+        {
+            var addin = new SymeLia32.ComConnect();
+            Array custom = new object[0];
+            addin.OnConnection(app, ext_ConnectMode.ext_cm_AfterStartup, new StartPathTests.AddInInst(), ref custom);
+            addin.CTPFactoryAvailable(panes);
+            try
+            {
+                test(addin);
+            }
+            finally
+            {
+                addin.OnBeginShutdown(ref custom);
+                addin.OnDisconnection(ext_DisconnectMode.ext_dm_UserClosed, ref custom);
+            }
+        }
+
+        /// <summary>The add-in's host is the stand-in (Connect.ExcelApp) for logic called directly, as a window would.</summary>
+        private static Application Host()
+        {
+            var app = new Application();
+            app.Workbooks.Add();
+            SymeLia.Common.Connect.InitEnv(app);
+            return app;
+        }
+
+        /// <summary>Runs action, closing (and counting) the modal forms and message boxes it shows, as a user would; seen gets each first.</summary>
+        private static int DismissingModals(Action action, Action<Form> seen = null)
+        {
+            int shown = 0;
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+                    {
+                        shown++;
+                        seen?.Invoke(f);
+                        f.Close();
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return shown;
+        }
+
+        private string Png(string name, int width, int height)
+        {
+            string path = Path.Combine(_dir, name);
+            using (var bmp = new Bitmap(width, height))
+            {
+                bmp.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            return path;
+        }
+
+        private static string TopLeft(Excel.Shape shape)
+        {
+            return shape.TopLeftCell.Address[false, false];
+        }
+
+        [Fact]
+        public void Text07_Translator_TogglesPaneListingSites()
+        {
+            var app = new Application();
+            app.Workbooks.Add();
+            var factory = new CTPFactory();
+            WithAddIn(app, factory, addin =>
+            {
+                addin.onToggleButtonAction(new RibbonControl("btn_translator"), true);
+                var pane = Assert.Single(factory.Panes);
+                Assert.Equal("常用翻译网", pane.Title);
+                Assert.True(pane.Visible);
+                var control = ((Control)pane.ContentControl).Controls.OfType<KOnlineTranslatorControl>().Single();
+                var sites = control.Controls.OfType<ListBox>().Single();
+                Assert.Equal(KOnlineTranslatorControl.Sites.GetLength(0), sites.Items.Count);
+                Assert.Equal("百度翻译", sites.Items[0]);
+
+                addin.onToggleButtonAction(new RibbonControl("btn_translator"), false);
+                Assert.Empty(factory.Panes);
+            });
+        }
+
+        [Fact]
+        public void Text06_Markdown_TableOfTheSelection_FirstRowIsHeader()
+        {
+            var app = new Application();
+            app.Workbooks.Add();
+            WithAddIn(app, new CTPFactory(), addin =>
+            {
+                app.Range["A1"].Value2 = "名称";
+                app.Range["B1"].Value2 = "数量";
+                app.Range["A2"].Value2 = "a|b";
+                app.Range["B2"].Value2 = 3;
+                app.Range["A:B"].Select(); // whole columns: only the used part
+                string text = null;
+                DismissingModals(() => addin.onButtonAction(new RibbonControl("btn_create_markwon")),
+                    form => text = form.Controls.OfType<TextBox>().Single().Text);
+                Assert.Equal("| 名称 | 数量 |\r\n| --- | --- |\r\n| a\\|b | 3 |\r\n", text);
+            });
+        }
+
+        [Fact]
+        public void Cell21_NumberSymbol_ChangesNumbersOnly()
+        {
+            var app = Host();
+            app.Range["A1"].Value2 = -3.5;
+            app.Range["A2"].Value2 = 2;
+            app.Range["A3"].Value2 = "abc";
+            int boxes = DismissingModals(() => new NumberSymbol().DoOk(app.Range["A1:A3"], CovnertType.Flip_positive_negative_number));
+            Assert.Equal(1, boxes); // "转化成功"
+            Assert.Equal(3.5, (double)app.Range["A1"].Value2);
+            Assert.Equal(-2.0, (double)app.Range["A2"].Value2);
+            Assert.Equal("abc", (string)app.Range["A3"].Value2);
+
+            DismissingModals(() => new NumberSymbol().DoOk(app.Range["A1:A2"], CovnertType.Correct_the_final_negative_number));
+            Assert.Equal(3.5, (double)app.Range["A1"].Value2);
+            Assert.Equal(0.0, (double)app.Range["A2"].Value2);
+        }
+
+        [Fact]
+        public void File01_ListFiles_EditNames_Rename_WritesResults()
+        {
+            var app = Host();
+            File.WriteAllText(Path.Combine(_dir, "a.txt"), "a");
+            File.WriteAllText(Path.Combine(_dir, "b.txt"), "b");
+            File.WriteAllText(Path.Combine(_dir, "c.log"), "c");
+            Excel.Workbook book = FileReNameImpl.Invoke(new OutputFileListInfo { Path = _dir, ExtName = "txt", OutputType = SymeLia.WpfApp.Common.FileReName.OutputType.SplitField });
+            Excel.Worksheet sheet = book.ActiveSheet;
+            Assert.Equal("目录", (string)sheet.Range["A1"].Value2);
+            Assert.Equal(new[] { "a", "b" }, new[] { (string)sheet.Range["B2"].Value2, (string)sheet.Range["B3"].Value2 }.OrderBy(n => n));
+            Assert.Null(sheet.Range["B4"].Value2);
+            int a = (string)sheet.Range["B2"].Value2 == "a" ? 2 : 3, b = 5 - a;
+
+            sheet.Range["C" + a].Value2 = "x";
+            FileReNameImpl.Invoke(new ReNameRule { SelectRange = sheet.Range["A1:D3"] });
+            Assert.True(File.Exists(Path.Combine(_dir, "x.txt")));
+            Assert.False(File.Exists(Path.Combine(_dir, "a.txt")));
+            Assert.True(File.Exists(Path.Combine(_dir, "b.txt")));
+            // results beside the list: source, target, result, note
+            Assert.Equal("结果", (string)sheet.Range["G1"].Value2);
+            Assert.True((bool)sheet.Range["G" + a].Value2);
+            Assert.False((bool)sheet.Range["G" + b].Value2);
+            Assert.Equal("文件名相同 或 新文件名为空！", (string)sheet.Range["H" + b].Value2);
+        }
+
+        [Fact]
+        public void Pic03_ImportPictures_FillsGridRowByRow()
+        {
+            var app = Host();
+            var files = new List<string> { Png("1.png", 20, 20), Png("2.png", 20, 20), Png("3.png", 20, 20) };
+            new ImportPictureCoreLogic().Invoke(new ImportPictureInfo
+            {
+                Files = files,
+                ImportFirstRange = app.Range["B2"],
+                TypoRule = new TypoRule { PerLinePictureCount = 2, RowInterval = 1, ColumnInterval = 1 },
+                PictureOption = new PictureOption { PictureSize = PictureSizeType.CellSize },
+                MarkInfo = new MarkInfo { IsWriteMark = true, MarkContent = MarkContentType.OnlyPicName, MarkPosition = MarkPositionType.Bottom }
+            });
+            Excel.Worksheet sheet = app.ActiveSheet;
+            Assert.Equal(new[] { "B2", "D2", "B4" }, sheet.Shapes.Cast<Excel.Shape>().Select(TopLeft).ToArray());
+            Assert.Equal("3", (string)app.Range["B5"].Value2);
+        }
+
+        [Fact]
+        public void Pic04_ImportByFileNames_PlacesPicturesFromTargetCell()
+        {
+            var app = Host();
+            Png("p1.png", 20, 20);
+            Png("p2.png", 20, 20);
+            app.Range["A1"].Value2 = "p1";
+            app.Range["A2"].Value2 = "p2";
+            ImportPicture4FileNameCoreLogic.Invoke(new ImportPicture4FileNameInfo
+            {
+                SourceRange = app.Range["A1:A2"],
+                IsAddDir = true,
+                RootDirPath = _dir,
+                IsAddExtName = true,
+                ExtName = ".png",
+                PictureOption = new PictureOption { PictureSize = PictureSizeType.CellSize },
+                OutputType = SymeLia.WpfApp.Common.ImportPicture.OutputType.TargetRegion,
+                OutputRange = app.Range["D5"]
+            });
+            Excel.Worksheet sheet = app.ActiveSheet;
+            Assert.Equal(new[] { "D5", "D6" }, sheet.Shapes.Cast<Excel.Shape>().Select(TopLeft).ToArray());
+        }
+
+        [Fact]
+        public void Print02_PrintTitle_RepeatsFooterOnEveryPage()
+        {
+            var app = Host();
+            app.Range["A1"].Value2 = "标题";
+            for (int row = 2; row <= 9; row++)
+            {
+                app.Range["A" + row].Value2 = row;
+            }
+            app.Range["A10"].Value2 = "合计";
+            app.Range["B10"].Formula = "=SUM(A2:A9)";
+            Excel.Worksheet source = app.ActiveSheet;
+
+            // header row 1, footer row 10, first page ends at row 5: 3 data rows + footer per page, the header printed as title
+            Excel.Worksheet copy = new PrintTitleImpl().Invoke(new PrintTitleModel
+            {
+                TopStartLineNumber = 1, TopEndLineNumber = 1, BottomStartLineNumber = 10, BottomEndLineNumber = 10, FirstPageEndLineNumber = 5
+            });
+            Assert.NotSame(source, copy);
+            Assert.Equal("$1:$1", copy.PageSetup.PrintTitleRows);
+            Assert.Equal(2, copy.HPageBreaks.Count);
+            var footers = Enumerable.Range(1, 20).Where(r => (string)Convert.ToString(copy.Range["A" + r].Value2) == "合计").ToArray();
+            Assert.Equal(new[] { 5, 9, 12 }, footers); // 8 data rows: 3 + 3 + 2
+            Assert.Equal("44", (string)Convert.ToString(copy.Range["B9"].Value2)); // the footer's shown total, frozen
+            Assert.Equal("合计", (string)source.Range["A10"].Value2);
+            Assert.Null(source.Range["A11"].Value2);
+        }
+
+        [Fact]
+        public void Sheet08_SplitByLines_RepeatsHeaderAndFooter()
+        {
+            var app = Host();
+            app.Range["A1"].Value2 = "H";
+            for (int row = 2; row <= 7; row++)
+            {
+                app.Range["A" + row].Value2 = row - 1;
+            }
+            app.Range["A8"].Value2 = "F";
+            new SplitWorksheetImpl().Invoke(new SplitWorksheetInfo
+            {
+                TargetRange = app.Range["A1:A8"],
+                TableHeader = 1,
+                TableFooter = 1,
+                SplitOption = new SplitOption { SplitOrientation = SplitOrientation.Line, LineOrColumnPerPage = 4 },
+                SaveAsOption = new SaveAsOption { Prefix = "P", Suffix = "" }
+            }, null, null);
+            Excel.Workbook book = app.ActiveWorkbook;
+            Excel.Worksheet p1 = book.Worksheets["P1"];
+            Excel.Worksheet p2 = book.Worksheets["P2"];
+            Assert.Equal(new object[] { "H", 1.0, 2.0, 3.0, 4.0, "F" }, Enumerable.Range(1, 6).Select(r => (object)p1.Range["A" + r].Value2).ToArray());
+            Assert.Equal(new object[] { "H", 5.0, 6.0, "F" }, Enumerable.Range(1, 4).Select(r => (object)p2.Range["A" + r].Value2).ToArray());
+        }
+    }
+}

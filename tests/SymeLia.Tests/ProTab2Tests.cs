@@ -1,0 +1,440 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System;
+using Extensibility;
+using NPOI.HSSF.UserModel;
+using NPOI.XSSF.UserModel;
+using SymeLia.ProfessionalTab.Group.Security;
+using SymeLia.ProfessionalTab.Group.Workbook;
+using System.Windows.Forms;
+using SymeLia.HomePageTab.Group.ExcelTaskPane;
+using SymeLia.ProfessionalTab.Group.ExcelTaskPane;
+using SymeLia.ProfessionalTab.Group.ExcelTaskPane.QRCode;
+using SymeLia.ProfessionalTab.Functions.FormattedText;
+using SymeLia.ProfessionalTab.Functions.KFillSequence;
+using SymeLia.ProfessionalTab.Functions.PrintLabel;
+using SymeLia.ProfessionalTab.Functions.TextFileFormatConvert;
+using SymeLia.ProfessionalTab.Group.FindReplace;
+using SymeLia.WpfApp.Common.Bardecode;
+using Xunit;
+
+namespace SymeLia.Tests
+{
+    /// <summary>
+    /// J2's part of the professional tab (009): file find/replace, format conversion, cell encryption,
+    /// QR/bar codes, label printing, formula helper, workbook tabs.
+    /// </summary>
+    public class ProTab2Tests
+    {
+        /// <summary>Loads the add-in on the stand-in (as FirstActionsTests), runs the test, unloads it.</summary>
+        private static void WithAddIn(ExcelStandIn.Application app, Action<SymeLia32.ComConnect> test, ExcelStandIn.CTPFactory panes = null)
+        {
+            var addin = new SymeLia32.ComConnect();
+            Array custom = new object[0];
+            addin.OnConnection(app, ext_ConnectMode.ext_cm_AfterStartup, new StartPathTests.AddInInst(), ref custom);
+            if (panes != null)
+            {
+                addin.CTPFactoryAvailable(panes);
+            }
+            try
+            {
+                test(addin);
+            }
+            finally
+            {
+                addin.OnBeginShutdown(ref custom);
+                addin.OnDisconnection(ext_DisconnectMode.ext_dm_UserClosed, ref custom);
+            }
+        }
+
+        private static string NewXlsx(params string[] values)
+        {
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xlsx");
+            var wb = new XSSFWorkbook();
+            var sheet = wb.CreateSheet("S1");
+            for (int i = 0; i < values.Length; i++)
+            {
+                sheet.CreateRow(i).CreateCell(0).SetCellValue(values[i]);
+            }
+            using (var fs = File.Create(path))
+            {
+                wb.Write(fs);
+            }
+            return path;
+        }
+
+        private static string ReadA(string path, int row)
+        {
+            using (var fs = File.OpenRead(path))
+            {
+                return new XSSFWorkbook(fs).GetSheetAt(0).GetRow(row).GetCell(0).StringCellValue;
+            }
+        }
+
+        private static FindReplaceOption Option(FindOrReplace type, string find, string replace, WorkbookFindModel mode)
+        {
+            FindReplaceOption.LookIn = LookInOption.xlValues;
+            FindReplaceOption.LookAt = LookAtOption.xlPart;
+            var option = new FindReplaceOption { FindOrReplaceType = type, FindOrReplaceUI = type, WorkbookFindMode = mode };
+            option.FindWhat.What = find;
+            option.ReplacementWhat.What = replace;
+            return option;
+        }
+
+        [Fact]
+        public void Text05_FindReplaceInFiles_NpoiReplaces_OoxmlFinds()
+        {
+            string file = NewXlsx("apple pie", "banana", "apple tart");
+            try
+            {
+                // the form picks the engine from the preference (POI, OOXML)
+                var npoi = FrmFindReplace.GetFileEngine(WorkbookFindModel.POI);
+                Assert.IsType<KNPOI>(npoi);
+                Assert.True(npoi.SetFindReplaceOption(Option(FindOrReplace.Replace, "apple", "pear", WorkbookFindModel.POI)));
+                Assert.Equal(2, npoi.ReplaceFiles(new List<string> { file }));
+                Assert.Equal("pear pie", ReadA(file, 0));
+                Assert.Equal("banana", ReadA(file, 1));
+
+                var ooxml = FrmFindReplace.GetFileEngine(WorkbookFindModel.OOXML_DOM);
+                Assert.True(ooxml.SetFindReplaceOption(Option(FindOrReplace.Find, "pear", null, WorkbookFindModel.OOXML_DOM)));
+                var found = ooxml.FindFiles(new List<string> { file });
+                var lines = found.Single().GetWorksheetResult().SelectMany(s => s.DetailLineResultTable.GetDetailLineResult()).ToList();
+                Assert.Equal(new[] { "pear pie", "pear tart" }, lines.Select(l => l.CellValue).OrderBy(v => v).ToArray());
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+    
+        [Fact]
+        public void File05_ConvertFormat_XlsxToXls_WritesFileAndResultSheet()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            string src = NewXlsx("apple");
+            File.Move(src, Path.Combine(dir, "a.xlsx"));
+            string outDir = Path.Combine(dir, "out");
+            Directory.CreateDirectory(outDir);
+            var app = new ExcelStandIn.Application();
+            app.Workbooks.Add();
+            try
+            {
+                WithAddIn(app, addin =>
+                {
+                    // what FrmFormatConverter.btnOK_Click hands over for one ticked file
+                    var option = new FormatConvertOption
+                    {
+                        ConvertFormatFiles = new List<ConvertFormatFile> { new ConvertFormatFile { Checked = true, SrcRootpath = dir, FullName = Path.Combine(dir, "a.xlsx"), Name = "a.xlsx" } },
+                        FormatConvertOutPut = new FormatConvertResult { ConvertType = ConvertType.Xlsm2Xls, DestDir = outDir, SameFileReplaceRule = SameFileReplaceRule.ForceReplace },
+                    };
+                    new FormatConvertCore().Invoke(option, false);
+
+                    string xls = Path.Combine(outDir, "a.xls");
+                    using (var fs = File.OpenRead(xls))
+                    {
+                        Assert.Equal("apple", new HSSFWorkbook(fs).GetSheetAt(0).GetRow(0).GetCell(0).StringCellValue);
+                    }
+                    var result = (Microsoft.Office.Interop.Excel.Worksheet)app.ActiveWorkbook.ActiveSheet;
+                    Assert.Equal("格式转化", result.Name);
+                    Assert.Equal(FrmFormatConverter.Excel2007To2003, (string)result.Range["A2"].Value2);
+                    Assert.Equal(xls, (string)result.Range["D2"].Value2);
+                    Assert.Equal("成功", (string)result.Range["E2"].Value2);
+                });
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    
+        [Fact]
+        public void Cell25_EncryptThenDecrypt_WrongPasswordLeavesCipher()
+        {
+            var app = new ExcelStandIn.Application();
+            app.Workbooks.Add();
+            app.Range["A1"].Value2 = "secret";
+            app.Range["A2"].Formula = "=1+2";
+            app.Range["A2"].NumberFormatLocal = "0.00";
+            var range = (Microsoft.Office.Interop.Excel.Range)app.Range["A1:A2"];
+
+            Assert.Equal(2, FrmEncryption.EncryptCells(range, "pw"));
+            string cipher = (string)app.Range["A1"].Value2;
+            Assert.NotEqual("secret", cipher);
+            Assert.Equal("@", (string)app.Range["A2"].NumberFormatLocal);
+
+            Assert.Equal(2, FrmDecrypt.DecryptCells(range, "other"));
+            Assert.Equal(cipher, (string)app.Range["A1"].Value2);
+
+            Assert.Equal(0, FrmDecrypt.DecryptCells(range, "pw"));
+            Assert.Equal("secret", (string)app.Range["A1"].Value2);
+            Assert.Equal("=1+2", (string)app.Range["A2"].Formula);
+            Assert.Equal("0.00", (string)app.Range["A2"].NumberFormatLocal);
+        }
+    
+        [Fact]
+        public void View11_NavigatorPane_ListsSheets_FollowsSheetActivation()
+        {
+            var app = new ExcelStandIn.Application();
+            var book = app.Workbooks.Add();
+            book.Worksheets.Add(After: book.Worksheets[1]);
+            var factory = new ExcelStandIn.CTPFactory();
+            WithAddIn(app, addin =>
+            {
+                addin.onToggleButtonAction(new ExcelStandIn.RibbonControl("show_worksheet_bar"), true);
+                var pane = Assert.Single(factory.Panes);
+                Assert.Equal("导航仪", pane.Title);
+                var content = (Control)pane.ContentControl;
+                var navigator = content.Controls.OfType<ObjectsNavBarControl>().Single();
+                // Excel shows the pane: the control loads
+                var host = new Form();
+                host.Controls.Add(content);
+                host.Show();
+                var grid = (DataGridView)navigator.Controls.Find("dgvShowInfos", true).Single();
+                Assert.Equal(2, grid.Rows.Count);
+
+                // a sheet activated in Excel is selected in the list
+                ((Microsoft.Office.Interop.Excel.Worksheet)book.Worksheets[1]).Activate();
+                Assert.True(grid.Rows[0].Selected);
+
+                addin.onToggleButtonAction(new ExcelStandIn.RibbonControl("show_worksheet_bar"), false);
+                Assert.Empty(factory.Panes);
+                host.Close();
+            }, factory);
+        }
+
+        [Fact]
+        public void Code01_02_PanesDrawCodesNextToCells_AndTheImagesDecode()
+        {
+            var app = new ExcelStandIn.Application();
+            app.Workbooks.Add();
+            app.Range["A1"].Value2 = "https://example.org/a";
+            app.Range["A2"].Value2 = "";
+            var sheet = (Microsoft.Office.Interop.Excel.Worksheet)app.ActiveSheet;
+
+            var qr = new QRCodeUserControl();
+            Assert.Equal(1, qr.CreateCodes((Microsoft.Office.Interop.Excel.Range)app.Range["A1:A2"]));
+            var shape = sheet.Shapes.Item(1);
+            Assert.Equal("B1", shape.TopLeftCell.get_Address(false, false));
+            using (var image = qr.MakeImage("https://example.org/a", "A1"))
+            {
+                Assert.Equal("https://example.org/a", new GmamaladzeQRCoder().IdentifyQRCode(image));
+            }
+
+            var bar = new BarCodeUserControl { Format = ZXing.BarcodeFormat.CODE_128 };
+            using (var image = bar.MakeImage("DEMO-128", "A3"))
+            {
+                Assert.Equal("DEMO-128", ZxingBarCode.IdentifyBarCode(image));
+            }
+            // EAN-13 takes digits only: the red hint replaces the code and nothing decodes
+            bar.Format = ZXing.BarcodeFormat.EAN_13;
+            using (var image = bar.MakeImage("ABC", "A4"))
+            {
+                Assert.Null(ZxingBarCode.IdentifyBarCode(image));
+            }
+        }
+    
+        [Fact]
+        public void Cell20_LongNumberSeries_KeepsPrefixAndAllDigits()
+        {
+            // what RequenceWPFControl reads from the seed cell and writes to the next cells
+            var seed = BigIntegerFillSequence.GetSplitData("NO12345678901234567890");
+            Assert.Equal("NO", seed.Prefix);
+            var series = BigIntegerFillSequence.ArithmeticProgression(seed, 5, 2);
+            Assert.Equal(new[] { "NO12345678901234567895", "NO12345678901234567900" }, series.Select(v => v.ToValue()).ToArray());
+
+            var digits = BigIntegerFillSequence.GetSplitData("99999999999999999999");
+            Assert.True(digits.IsPureNumber);
+            Assert.Equal("199999999999999999998", BigIntegerFillSequence.GeometricProgression(digits, 2, 1).Single().ToValue());
+        }
+
+        [Fact]
+        public void File07_ConvertEncoding_Utf16FileToUtf8WithoutBom_MissingFileReported()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            string src = Path.Combine(dir, "in");
+            Directory.CreateDirectory(Path.Combine(src, "sub"));
+            string file = Path.Combine(src, "sub", "a.txt");
+            File.WriteAllText(file, "中文\nabc", System.Text.Encoding.Unicode);
+            try
+            {
+                var results = new TextFileEncodeConvertManager().Converter(src, new List<string> { file, Path.Combine(src, "none.txt") },
+                    Path.Combine(dir, "out"), System.Text.Encoding.UTF8);
+
+                Assert.True(results[0].Result);
+                byte[] bytes = File.ReadAllBytes(Path.Combine(dir, "out", "sub", "a.txt"));
+                Assert.Equal("中文" + Environment.NewLine + "abc" + Environment.NewLine, new System.Text.UTF8Encoding(false).GetString(bytes));
+                Assert.NotEqual(0xEF, bytes[0]);
+                Assert.False(results[1].Result);
+                Assert.False(string.IsNullOrEmpty(results[1].Note));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void Code03_BatchDecode_ImageFilesIntoOutputCells()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            string qrFile = Path.Combine(dir, "a.png");
+            string blank = Path.Combine(dir, "b.png");
+            System.Drawing.Bitmap none = null;
+            new GmamaladzeQRCoder().GenerateQR("batch-1", 0, 200, System.Drawing.Color.White, System.Drawing.Color.Black, qrFile, 1, ref none);
+            using (var white = new System.Drawing.Bitmap(50, 50))
+            {
+                white.Save(blank);
+            }
+            var app = new ExcelStandIn.Application();
+            app.Workbooks.Add();
+            app.Range["C2"].Value2 = "old";
+            try
+            {
+                uint max = 0;
+                new DecodeQRImpl().Invoke(null, new List<string> { qrFile, blank }, true, (Microsoft.Office.Interop.Excel.Range)app.Range["C1:C2"],
+                    CodeType.QRCode, v => max = v, () => { });
+                Assert.Equal(2u, max);
+                Assert.Equal("batch-1", (string)app.Range["C1"].Value2);
+                Assert.Null(app.Range["C2"].Value2);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    
+        [Fact]
+        public void Print01_Labels_FromDataAndTemplate_OnNewSheet()
+        {
+            var app = new ExcelStandIn.Application();
+            var book = app.Workbooks.Add();
+            book.Worksheets.Add(After: book.Worksheets[1]);
+            var data = (Microsoft.Office.Interop.Excel.Worksheet)book.Worksheets[1];
+            var template = (Microsoft.Office.Interop.Excel.Worksheet)book.Worksheets[2];
+            string[,] rows = { { "Name", "Code" }, { "Ann", "1" }, { "Bob", "2" }, { "Cy", "3" } };
+            for (int r = 0; r < 4; r++)
+            {
+                data.Cells[r + 1, 1].Value2 = rows[r, 0];
+                data.Cells[r + 1, 2].Value2 = rows[r, 1];
+            }
+            template.Range["A1"].Value2 = "{Name}";
+            template.Range["A2"].Value2 = "{Code}";
+            WithAddIn(app, addin =>
+            {
+                // what PrintLabelControl (btn_print_label pane) builds from its two ranges and layout
+                var model = new InputDataAndTemplet
+                {
+                    DataSource = new DataSource { Workbook = book, HeaderLine = 1 },
+                    TemplateTable = new TemplateTable { WorksheetName = template.Name, SelectRangeAddress = "$A$1:$A$2" },
+                    TemplateActiveWindow = app.ActiveWindow,
+                };
+                model.DataSource.SourceWorkbook.SelectRange = data.Range["A1:B4"];
+                model.DataSource.SourceWorkbook.SelectRangeAddress = "$A$1:$B$4";
+                model.DataSource.SourceWorkbook.WorkbookName = book.Name;
+                model.DataSource.SourceWorkbook.WorksheetName = data.Name;
+                model.CircleOutput.OutputOptionType = OutputOptionType.Single;
+
+                // Debug: no progress window and no closing message box
+                Assert.True(new PrintLabelImpl { Debug = true }.DoTypo(app, model, new TypoPageSet { OneLineLabelCount = 2, PerPageOfLabelCount = 10 }));
+
+                var labels = (Microsoft.Office.Interop.Excel.Worksheet)book.Worksheets[3];
+                Assert.Equal("Ann", (string)labels.Range["A1"].Value2);
+                Assert.Equal("1", Convert.ToString(labels.Range["A2"].Value2));
+                Assert.Equal("Bob", (string)labels.Range["C1"].Value2);
+                Assert.Equal("2", Convert.ToString(labels.Range["C2"].Value2));
+                Assert.Contains("Cy", ((object[,])labels.UsedRange.Value2).Cast<object>());
+            });
+        }
+    
+        [Fact]
+        public void Cell22_FormulaHelper_WritesTemplateWithArgumentRangesAndFormat()
+        {
+            // the template list ships as func_index.xml in the language folder (not in the repository): a one-item list
+            string dir = LANLAVAN.Language.LanguageBaseHelperInfo.GetCurrentLanguageDir();
+            Directory.CreateDirectory(dir);
+            string index = Path.Combine(dir, "func_index.xml");
+            string shipped = File.Exists(index) ? File.ReadAllText(index) : null;
+            File.WriteAllText(index, "<SymeLia_func_set><Item category=\"文本\" desc=\"连接\" detail=\"\"><Args><Item desc=\"文本1\" detail=\"\"/><Item desc=\"文本2\" detail=\"\"/></Args>"
+                + "<Formula>CONCATENATE({0},{1})</Formula><IsArray>false</IsArray><NumberFormatIndex>-1</NumberFormatIndex><DefaultNumberFormat>@</DefaultNumberFormat></Item></SymeLia_func_set>");
+            var app = new ExcelStandIn.Application();
+            app.Workbooks.Add();
+            app.Range["A1"].Value2 = "ab";
+            app.Range["B1"].Value2 = "cd";
+            app.Range["C1"].Select();
+            try
+            {
+                WithAddIn(app, addin =>
+                {
+                    addin.onButtonAction(new ExcelStandIn.RibbonControl("formula_helper"));
+                    var form = Application.OpenForms.OfType<SymeLia.ProfessionalTab.Group.Formula.FormulaHelper.FrmFormulaHelper>().Single();
+                    var args = AllControls(form).OfType<LANLAVAN.CustomControls.KRefEdit>().ToList();
+                    Assert.Equal(2, args.Count);
+                    args[0].Text = "$A$1";
+                    args[1].Text = "$B$1";
+                    ((Button)form.Controls.Find("btnOK", true).Single()).PerformClick();
+
+                    Assert.Equal("=CONCATENATE($A$1,$B$1)", (string)app.Range["C1"].Formula);
+                    Assert.Equal("abcd", (string)app.Range["C1"].Text);
+                    Assert.Equal("@", (string)app.Range["C1"].NumberFormatLocal);
+                    Assert.True(form.IsDisposed);
+                });
+            }
+            finally
+            {
+                if (shipped == null)
+                {
+                    File.Delete(index);
+                }
+                else
+                {
+                    File.WriteAllText(index, shipped);
+                }
+            }
+        }
+
+        [Fact]
+        public void Text04_JoinFormattedText_FillsMarkersKeepingSourceFont()
+        {
+            // the marker rule ships as Functions/FormattedText/FormattedTextRule.xml (not in the repository)
+            string rule = Path.Combine(SymeLia.Common.KAssemblyInfo.KDllHelper.GetDllPath(), "Functions", "FormattedText", "FormattedTextRule.xml");
+            bool shipped = File.Exists(rule);
+            if (!shipped)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(rule));
+                File.WriteAllText(rule, "<config><mark start=\"{\" end=\"}\"/></config>");
+            }
+            var app = new ExcelStandIn.Application();
+            app.Workbooks.Add();
+            app.Range["A1"].Value2 = "Hi {B1}!";
+            app.Range["B1"].Value2 = "Bob";
+            app.Range["B1"].Font.Bold = true;
+            try
+            {
+                WithAddIn(app, addin =>
+                {
+                    // what MainControl (b_join_formatted_text) runs for a single template
+                    Assert.True(new JoinText4Formatted().SingleJoin((Microsoft.Office.Interop.Excel.Range)app.Range["A1"], (Microsoft.Office.Interop.Excel.Range)app.Range["C1"]));
+                    var target = (Microsoft.Office.Interop.Excel.Range)app.Range["C1"];
+                    Assert.Equal("Hi Bob!", (string)target.Text);
+                    Assert.True((bool)target.Characters[4, 3].Font.Bold);
+                    Assert.False((bool)target.Characters[1, 3].Font.Bold);
+                });
+            }
+            finally
+            {
+                if (!shipped)
+                {
+                    File.Delete(rule);
+                }
+            }
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
+        }
+    }
+}
