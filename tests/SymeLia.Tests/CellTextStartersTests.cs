@@ -282,5 +282,36 @@ namespace SymeLia.Tests
                 Assert.Equal(2.0, (double)app.Range["B4"].Value2);
             });
         }
+        [Fact]
+        public void Text02_LastCharSubscript_AndTheSubscriptEditorSetsSuperscript()
+        {
+            WithAddIn(app =>
+            {
+                app.Range["A1"].Value2 = "H2";
+                app.Range["A2"].Value2 = "x2y";
+                app.Range["A1"].Select();
+                Click("btnLastCharSubscript");
+                Assert.True((bool)app.Range["A1"].Characters[2, 1].Font.Subscript);
+                Assert.False((bool)app.Range["A1"].Characters[1, 1].Font.Subscript);
+
+                ActionIs("btnAdanceSubscript", "AdanceSubscriptAction");
+                app.Range["A2"].Select();
+                bool converted = false;
+                using (var command = new LANLAVAN.Dlg.FrmAdvancedSubOrSuperScript())
+                {
+                    Assert.True(command.LoadData(ref converted));
+                }
+                Assert.False(converted);
+                using (var form = new FrmSetSubscript())
+                {
+                    Press(form, "FrmSetSubscript_Load");
+                    Field<RichTextBox>(form, "rtbText").Select(1, 1);
+                    Press(form, "btnSuperscript_Click");
+                    Press(form, "btnOK_Click");
+                }
+                Assert.True((bool)app.Range["A2"].Characters[2, 1].Font.Superscript);
+                Assert.False((bool)app.Range["A2"].Characters[3, 1].Font.Superscript);
+            });
+        }
     }
 }

@@ -352,84 +352,45 @@ namespace SymeLia.Tests
         [Fact]
         public void Cell22_FormulaHelper_WritesTemplateWithArgumentRangesAndFormat()
         {
-            // the template list ships as func_index.xml in the language folder (not in the repository): a one-item list
-            string dir = LANLAVAN.Language.LanguageBaseHelperInfo.GetCurrentLanguageDir();
-            Directory.CreateDirectory(dir);
-            string index = Path.Combine(dir, "func_index.xml");
-            string shipped = File.Exists(index) ? File.ReadAllText(index) : null;
-            File.WriteAllText(index, "<SymeLia_func_set><Item category=\"文本\" desc=\"连接\" detail=\"\"><Args><Item desc=\"文本1\" detail=\"\"/><Item desc=\"文本2\" detail=\"\"/></Args>"
-                + "<Formula>CONCATENATE({0},{1})</Formula><IsArray>false</IsArray><NumberFormatIndex>-1</NumberFormatIndex><DefaultNumberFormat>@</DefaultNumberFormat></Item></SymeLia_func_set>");
             var app = new ExcelStandIn.Application();
             app.Workbooks.Add();
             app.Range["A1"].Value2 = "ab";
             app.Range["B1"].Value2 = "cd";
             app.Range["C1"].Select();
-            try
+            WithAddIn(app, addin =>
             {
-                WithAddIn(app, addin =>
-                {
-                    addin.onButtonAction(new ExcelStandIn.RibbonControl("formula_helper"));
-                    var form = Application.OpenForms.OfType<SymeLia.ProfessionalTab.Group.Formula.FormulaHelper.FrmFormulaHelper>().Single();
-                    var args = AllControls(form).OfType<LANLAVAN.CustomControls.KRefEdit>().ToList();
-                    Assert.Equal(2, args.Count);
-                    args[0].Text = "$A$1";
-                    args[1].Text = "$B$1";
-                    ((Button)form.Controls.Find("btnOK", true).Single()).PerformClick();
+                addin.onButtonAction(new ExcelStandIn.RibbonControl("formula_helper"));
+                var form = Application.OpenForms.OfType<SymeLia.ProfessionalTab.Group.Formula.FormulaHelper.FrmFormulaHelper>().Single();
+                var args = AllControls(form).OfType<LANLAVAN.CustomControls.KRefEdit>().ToList();
+                Assert.Equal(2, args.Count);
+                args[0].Text = "$A$1";
+                args[1].Text = "$B$1";
+                ((Button)form.Controls.Find("btnOK", true).Single()).PerformClick();
 
-                    Assert.Equal("=CONCATENATE($A$1,$B$1)", (string)app.Range["C1"].Formula);
-                    Assert.Equal("abcd", (string)app.Range["C1"].Text);
-                    Assert.Equal("@", (string)app.Range["C1"].NumberFormatLocal);
-                    Assert.True(form.IsDisposed);
-                });
-            }
-            finally
-            {
-                if (shipped == null)
-                {
-                    File.Delete(index);
-                }
-                else
-                {
-                    File.WriteAllText(index, shipped);
-                }
-            }
+                Assert.Equal("=CONCATENATE($A$1,$B$1)", (string)app.Range["C1"].Formula);
+                Assert.Equal("abcd", (string)app.Range["C1"].Text);
+                Assert.Equal("@", (string)app.Range["C1"].NumberFormatLocal);
+                Assert.True(form.IsDisposed);
+            });
         }
 
         [Fact]
         public void Text04_JoinFormattedText_FillsMarkersKeepingSourceFont()
         {
-            // the marker rule ships as Functions/FormattedText/FormattedTextRule.xml (not in the repository)
-            string rule = Path.Combine(SymeLia.Common.KAssemblyInfo.KDllHelper.GetDllPath(), "Functions", "FormattedText", "FormattedTextRule.xml");
-            bool shipped = File.Exists(rule);
-            if (!shipped)
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(rule));
-                File.WriteAllText(rule, "<config><mark start=\"{\" end=\"}\"/></config>");
-            }
             var app = new ExcelStandIn.Application();
             app.Workbooks.Add();
             app.Range["A1"].Value2 = "Hi {B1}!";
             app.Range["B1"].Value2 = "Bob";
             app.Range["B1"].Font.Bold = true;
-            try
+            WithAddIn(app, addin =>
             {
-                WithAddIn(app, addin =>
-                {
-                    // what MainControl (b_join_formatted_text) runs for a single template
-                    Assert.True(new JoinText4Formatted().SingleJoin((Microsoft.Office.Interop.Excel.Range)app.Range["A1"], (Microsoft.Office.Interop.Excel.Range)app.Range["C1"]));
-                    var target = (Microsoft.Office.Interop.Excel.Range)app.Range["C1"];
-                    Assert.Equal("Hi Bob!", (string)target.Text);
-                    Assert.True((bool)target.Characters[4, 3].Font.Bold);
-                    Assert.False((bool)target.Characters[1, 3].Font.Bold);
-                });
-            }
-            finally
-            {
-                if (!shipped)
-                {
-                    File.Delete(rule);
-                }
-            }
+                // what MainControl (b_join_formatted_text) runs for a single template
+                Assert.True(new JoinText4Formatted().SingleJoin((Microsoft.Office.Interop.Excel.Range)app.Range["A1"], (Microsoft.Office.Interop.Excel.Range)app.Range["C1"]));
+                var target = (Microsoft.Office.Interop.Excel.Range)app.Range["C1"];
+                Assert.Equal("Hi Bob!", (string)target.Text);
+                Assert.True((bool)target.Characters[4, 3].Font.Bold);
+                Assert.False((bool)target.Characters[1, 3].Font.Bold);
+            });
         }
 
         private static IEnumerable<Control> AllControls(Control parent)

@@ -6,13 +6,13 @@ using System.Windows.Forms;
 using LANLAVAN.Dlg.CellAndRange;
 using System.Drawing.Printing;
 using SymeLia.Common.Units;
-using LANLAVAN.TabDialog;
+using LANLAVAN.Melretro.KLocalhost;
 using SymeLia.Common.IKActions;
 using LANLAVAN.Language;
 
 namespace LANLAVAN.Dlg
 {
-    public class FrmAdvancedSubOrSuperScript : FrmBase
+    public partial class FrmAdvancedSubOrSuperScript : FrmBase
     {
         public bool Do()
         {
@@ -40,7 +40,7 @@ namespace LANLAVAN.Dlg
                     frm.ShowDialog();
                     // Attached after the dialog closes, so the undo entry covers both the
                     // conversion and the editor's changes.
-                    m_UndoUtilities.AttachUndoRangeInfo(UndoAction.SetThreeTeamTable);
+                    m_UndoUtilities.AttachUndoRangeInfo(UndoAction.Undo_btnAdanceSubscript);
                 }
             }
             return true;

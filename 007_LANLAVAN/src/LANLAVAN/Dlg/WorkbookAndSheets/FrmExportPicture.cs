@@ -7,6 +7,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Drawing;
 using LANLAVAN.Language;
+using LANLAVAN.Melretro.KLocalhost;
 
 namespace LANLAVAN.Dlg.WorkbookAndSheets
 {
@@ -53,7 +54,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             // Lets a Ctrl+Break during the copy raise an error instead of stopping the code
             // silently.
             g_xlApp.EnableCancelKey = Excel.XlEnableCancelKey.xlErrorHandler;
-            ((dynamic)objTarget).Copy(1, 2);
+            ((dynamic)objTarget).CopyPicture(1, 2); // xlScreen, xlBitmap
             // The copy can leave the clipboard empty, for example when shapes or charts are
             // selected along with cells.
             if (Clipboard.GetDataObject() != null)
@@ -128,6 +129,62 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                 }
             }
             this.groupBox2.Enabled = false;
+        }
+
+        /// <summary>
+        /// 导出：Excel 选择的区域（或选中的粘贴图片）按所选格式存为“导出位置\导出文件名.格式”
+        /// </summary>
+        private void Btn_Ok_Click(object sender, EventArgs e)
+        {
+            string director = this.ksd.TextBox.Text.Trim();
+            string nume = this.Txt_exportName.Text.Trim();
+            if (director.Length == 0 || !Directory.Exists(director))
+            {
+                MessageBoxExt.Show("请选择存在的导出位置。", this);
+                return;
+            }
+            if (nume.Length == 0 || nume.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
+            {
+                MessageBoxExt.Show("请输入有效的导出文件名。", this);
+                return;
+            }
+            object target = g_xlApp.Selection;
+            if (target == null || (this.Rad_XlCute.Checked && !(target is Excel.Range)))
+            {
+                MessageBoxExt.Show("请先选中要导出的单元格区域或图片。", this);
+                return;
+            }
+
+            string format;
+            if (this.Rad_Picture.Checked)
+            {
+                format = this.Rad_Jpg.Checked || this.Rad_MemJpg.Checked ? ".jpg" : this.Rad_XlEmf.Checked ? ".emf" : ".png";
+            }
+            else
+            {
+                format = this.Rad_MemGif.Checked ? ".gif" : this.Rad_MemEmf.Checked ? ".emf" : this.Rad_MemBmp.Checked ? ".bmp" : ".png";
+            }
+            this.SaveToPicture(target, director, nume, format);
+        }
+
+        /// <summary>
+        /// 在 controls 及其子控件中按名称找控件，找到时放入 currentControl
+        /// </summary>
+        private void GetControl(Control.ControlCollection controls, string name, ref Control currentControl)
+        {
+            foreach (Control control in controls)
+            {
+                if (control.Name == name)
+                {
+                    currentControl = control;
+                    return;
+                }
+                this.GetControl(control.Controls, name, ref currentControl);
+                if (currentControl != null)
+                {
+                    return;
+                }
+            }
         }
 
         private void FrmExportPicture_Load(object sender, EventArgs e)

@@ -12,6 +12,8 @@ namespace SymeLia.Common.KExtensions
         private bool? m_activeSheetProtect;
         private bool? m_activeWorkbookProtect;
         private bool m_checkVisibleWindow;
+        private bool m_checkActiveSheet;
+        private bool m_checkSelectRange;
 
         /// <summary>要有活动工作簿（check 为 false 时不检查）</summary>
         public KCondition CheckCurrentWorkbook(bool check = true)
@@ -34,6 +36,20 @@ namespace SymeLia.Common.KExtensions
             return this;
         }
 
+        /// <summary>活动表要是工作表（check 为 false 时不检查）</summary>
+        public KCondition CheckActiveSheet(bool check = true)
+        {
+            m_checkActiveSheet = check;
+            return this;
+        }
+
+        /// <summary>选中的要是单元格区域（check 为 false 时不检查）</summary>
+        public KCondition CheckSelectRange(bool check = true)
+        {
+            m_checkSelectRange = check;
+            return this;
+        }
+
         /// <summary>要有可见的工作簿窗口（check 为 false 时不检查）</summary>
         public KCondition CheckVisibleWindow(bool check = true)
         {
@@ -49,6 +65,14 @@ namespace SymeLia.Common.KExtensions
             if (m_checkCurrentWorkbook && workbook == null)
             {
                 msg = "请先打开或新建一个工作簿。";
+            }
+            else if (m_checkActiveSheet && !KSheet.IsWorksheet(app.ActiveSheet))
+            {
+                msg = "当前活动表不是工作表。";
+            }
+            else if (m_checkSelectRange && !KRange.SelectionIsRange())
+            {
+                msg = "请先选中单元格区域。";
             }
             else if (m_activeSheetProtect.HasValue && workbook != null && app.GetActiveSheet() != null
                 && app.GetActiveSheet().ProtectContents != m_activeSheetProtect.Value)

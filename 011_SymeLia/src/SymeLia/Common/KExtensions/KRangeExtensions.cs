@@ -32,7 +32,7 @@ namespace SymeLia.Common.KExtensions
         /// <summary>
         /// 区域中有公式（全部或部分单元格）
         /// </summary>
-        public static bool HasFormula2(Range range)
+        public static bool HasFormula2(this Range range)
         {
             object hasFormula = range.HasFormula;
             return hasFormula == null || (hasFormula is bool && (bool)hasFormula);
