@@ -8,6 +8,7 @@ using LANLAVAN.Dlg.CellAndRange;
 using NPOI.XSSF.UserModel;
 using ExcelStandIn;
 using Xunit;
+using static SymeLia.Tests.AddInHost;
 
 namespace SymeLia.Tests
 {
@@ -17,41 +18,6 @@ namespace SymeLia.Tests
     /// </summary>
     public class CellJobsTests
     {
-        private static void WithAddIn(Application app, Action<SymeLia32.ComConnect> test)
-        {
-            var addin = new SymeLia32.ComConnect();
-            Array custom = new object[0];
-            addin.OnConnection(app, ext_ConnectMode.ext_cm_AfterStartup, new StartPathTests.AddInInst(), ref custom);
-            try
-            {
-                test(addin);
-            }
-            finally
-            {
-                addin.OnBeginShutdown(ref custom);
-                addin.OnDisconnection(ext_DisconnectMode.ext_dm_UserClosed, ref custom);
-            }
-        }
-
-        private static Application NewBook()
-        {
-            var app = new Application();
-            app.Workbooks.Add();
-            return app;
-        }
-
-        /// <summary>A dialog's control (private field) by name.</summary>
-        private static T Field<T>(Form form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-        }
-
-        /// <summary>Runs a dialog's private handler as its button would.</summary>
-        private static void Press(Form form, string handler)
-        {
-            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
-        }
-
         /// <summary>Addresses of the hyperlinks of the first sheet, read back from the saved book.</summary>
         private static string LinkedCells(Application app)
         {
@@ -92,7 +58,7 @@ namespace SymeLia.Tests
                 {
                     // the selection is taken as the region
                     Assert.True(Field<RadioButton>(form, "optSelectRegion").Checked);
-                    Press(form, "btnOK_Click");
+                    Call(form, "btnOK_Click");
                 }
                 Assert.Equal("C1", LinkedCells(app));
                 Assert.EndsWith("!UndoRangeInfo", app.UndoEntry.Procedure);
@@ -100,7 +66,7 @@ namespace SymeLia.Tests
                 using (var form = new FrmCancelLink())
                 {
                     Field<RadioButton>(form, "optCurrentWorkbook").Checked = true;
-                    Press(form, "btnOK_Click");
+                    Call(form, "btnOK_Click");
                 }
                 Assert.Equal("", LinkedCells(app));
                 Assert.EndsWith("!UndoCurrentWorkbook", app.UndoEntry.Procedure);
@@ -121,7 +87,7 @@ namespace SymeLia.Tests
                 app.Range["A1:C3"].Select();
                 using (var form = new FrmDeleteBlankRowOrColumn())
                 {
-                    Press(form, "okBut_Click");
+                    Call(form, "okBut_Click");
                     Assert.Equal(1, (int)form.GetType().GetField("deleteRowNum", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form));
                     Assert.Equal(1, (int)form.GetType().GetField("deleteColNum", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form));
                 }
@@ -151,7 +117,7 @@ namespace SymeLia.Tests
                 app.Range["A1:B2"].Select();
                 using (var form = new FrmDeleteObject())
                 {
-                    Press(form, "btnOK_Click");
+                    Call(form, "btnOK_Click");
                 }
                 Assert.Equal(1, first.Shapes.Count);
                 Assert.Equal(1, second.Shapes.Count);
@@ -159,7 +125,7 @@ namespace SymeLia.Tests
                 using (var form = new FrmDeleteObject())
                 {
                     Field<LANLAVAN.CustomControls.KRegion>(form, "chkSelectedSheet").IsAllSheets = true;
-                    Press(form, "btnOK_Click");
+                    Call(form, "btnOK_Click");
                 }
                 Assert.Equal(0, first.Shapes.Count);
                 Assert.Equal(0, second.Shapes.Count);
@@ -180,9 +146,9 @@ namespace SymeLia.Tests
                 app.Range["A1:B4"].Select();
                 using (var form = new FrmRegionFill())
                 {
-                    Press(form, "AllBlackRegionFill_Load");
+                    Call(form, "AllBlackRegionFill_Load");
                     Field<RadioButton>(form, "Radio2").Checked = true;
-                    Press(form, "btnDoIt_Click");
+                    Call(form, "btnDoIt_Click");
                 }
                 Assert.Equal("a", (string)app.Range["A3"].Value2);
                 Assert.Equal("b", (string)app.Range["A4"].Value2);
@@ -203,7 +169,7 @@ namespace SymeLia.Tests
                 app.Range["A1:B6"].Select();
                 using (var form = new LANLAVAN.Dlg.View.FrmIntervalColOrRowSetColor())
                 {
-                    Press(form, "btnOK_Click");
+                    Call(form, "btnOK_Click");
                 }
                 Assert.Equal(-4142, (int)app.Range["A1"].Interior.ColorIndex);
                 Assert.Equal(14599344.0, (double)app.Range["B2"].Interior.Color); // LightSteelBlue, BGR
@@ -213,7 +179,7 @@ namespace SymeLia.Tests
                 using (var form = new LANLAVAN.Dlg.View.FrmIntervalColOrRowSetColor())
                 {
                     Field<RadioButton>(form, "m_radRemoveExistShading").Checked = true;
-                    Press(form, "btnOK_Click");
+                    Call(form, "btnOK_Click");
                 }
                 Assert.Equal(-4142, (int)app.Range["A1:B6"].Interior.ColorIndex);
             });
@@ -233,9 +199,9 @@ namespace SymeLia.Tests
                 app.Range["A1:C2"].Select();
                 using (var form = new FrmMergeRowOrColumn())
                 {
-                    Press(form, "FrmMergeRowOrColumn_Load");
+                    Call(form, "FrmMergeRowOrColumn_Load");
                     Field<TextBox>(form, "txtDelimiter").Text = "-";
-                    Press(form, "btnOK_Click");
+                    Call(form, "btnOK_Click");
                 }
                 Assert.Equal("a-b-1", (string)app.Range["A1"].Value2);
                 Assert.Equal("c-d", (string)app.Range["A2"].Value2);
@@ -271,16 +237,16 @@ namespace SymeLia.Tests
                 {
                     Field<TextBox>(form, "textBox7").Text = "Tom";
                     Field<RadioButton>(form, "radioButton42").Checked = true;
-                    Press(form, "button18_Click");
+                    Call(form, "button18_Click");
                     Assert.Equal("Tom:\nnote0", (string)sheet.Comments[1].Text());
-                    Press(form, "button18_Click"); // not added twice
+                    Call(form, "button18_Click"); // not added twice
 
                     Field<RadioButton>(form, "radioButton43").Checked = true;
-                    Press(form, "button18_Click");
+                    Call(form, "button18_Click");
                     Assert.Equal("note1", (string)sheet.Comments[2].Text());
 
                     app.Answers.Enqueue(export);
-                    Press(form, "button15_Click");
+                    Call(form, "button15_Click");
                 }
                 Assert.Equal(0, sheet.Comments.Count);
             });

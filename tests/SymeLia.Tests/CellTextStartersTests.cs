@@ -7,6 +7,7 @@ using Extensibility;
 using LANLAVAN.Dlg.CellAndRange;
 using SymeLia.ActionContainer;
 using Xunit;
+using static SymeLia.Tests.AddInHost;
 
 namespace SymeLia.Tests
 {
@@ -46,16 +47,6 @@ namespace SymeLia.Tests
             Assert.Equal(name, KActionContainer.GetActionInstance(id).GetType().Name);
         }
 
-        private static T Field<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-        }
-
-        private static void Press(Form form, string handler)
-        {
-            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
-        }
-
         [Fact]
         public void Cell08_InsertBlankRows_BetweenEveryTwoRowsOfTheRange()
         {
@@ -71,7 +62,7 @@ namespace SymeLia.Tests
                 {
                     Field<NumericUpDown>(form, "numInvert").Value = 2;
                     Field<NumericUpDown>(form, "numRowCount").Value = 1;
-                    Press(form, "btnDoIt_Click");
+                    Call(form, "btnDoIt_Click");
                 }
                 Assert.Equal(new object[] { 1.0, 2.0, null, 3.0, 4.0, null, 5.0 }, new object[] {
                     app.Range["A1"].Value2, app.Range["A2"].Value2, app.Range["A3"].Value2, app.Range["A4"].Value2,
@@ -91,10 +82,10 @@ namespace SymeLia.Tests
                 app.Range["A1:A7"].Select();
                 using (var form = new FrmSplitRowOrColumn())
                 {
-                    Press(form, "FrmSplitRowOrColumn_Load");
+                    Call(form, "FrmSplitRowOrColumn_Load");
                     Assert.Equal("$C$1", Field<LANLAVAN.CustomControls.KRefEdit>(form, "refDest").Text);
                     Field<NumericUpDown>(form, "numCutSource").Value = 3;
-                    Press(form, "btnOK_Click");
+                    Call(form, "btnOK_Click");
                 }
                 Assert.Equal(new object[] { 1.0, 2.0, 3.0, 4.0, 7.0, null }, new object[] {
                     app.Range["C1"].Value2, app.Range["D1"].Value2, app.Range["E1"].Value2, app.Range["C2"].Value2,
@@ -114,11 +105,11 @@ namespace SymeLia.Tests
                 app.Range["A1:A3"].Select();
                 using (var form = new FrmRounding())
                 {
-                    Press(form, "FrmRounding_Load");
+                    Call(form, "FrmRounding_Load");
                     Field<RadioButton>(form, "rbnRoundUp").Checked = true;
                     Field<NumericUpDown>(form, "numericUpDown1").Value = 1;
                     Assert.Equal("1.234 → 1.3", Field<DataGridView>(form, "dataGridView1").Rows[0].Cells[0].Value);
-                    Press(form, "btnOK_Click");
+                    Call(form, "btnOK_Click");
                 }
                 Assert.Equal(1.3, (double)app.Range["A1"].Value2, 10);
                 Assert.Equal("n/a", (string)app.Range["A2"].Value2);
@@ -137,11 +128,11 @@ namespace SymeLia.Tests
                 app.Range["B2:B3"].Select();
                 using (var form = new FrmDateInputAndSet())
                 {
-                    Press(form, "FrmDateInput_Load");
+                    Call(form, "FrmDateInput_Load");
                     Field<RadioButton>(form, "RadioButton1").Checked = true;
                     Field<ComboBox>(form, "ComboBox1").SelectedIndex = 5;
                     Field<MonthCalendar>(form, "MonthCalendar1").SetDate(new DateTime(2024, 3, 5));
-                    Press(form, "Button3_Click");
+                    Call(form, "Button3_Click");
                 }
                 Assert.Equal(45356.0, (double)app.Range["B3"].Value2);
                 Assert.Equal("2024-03-05", (string)app.Range["B2"].Text);
@@ -162,12 +153,12 @@ namespace SymeLia.Tests
                 app.Range["C1"].Select();
                 using (var form = new FrmFreePaste())
                 {
-                    Press(form, "Form_FreePaste_Load");
+                    Call(form, "Form_FreePaste_Load");
                     foreach (var name in new[] { "chkFormulaFilter", "chkFontFilter", "chkBackgroundFilter", "chkWithValidation", "chkWithComment" })
                     {
                         Field<CheckBox>(form, name).Checked = false;
                     }
-                    Press(form, "btnOK_Click");
+                    Call(form, "btnOK_Click");
                 }
                 Assert.Equal(5.0, (double)app.Range["C1"].Value2);
                 Assert.False((bool)app.Range["C1"].Font.Bold);
@@ -184,14 +175,14 @@ namespace SymeLia.Tests
                 app.Range["C1:C3"].Value2 = new object[,] { { "b" }, { "c" }, { "d" } };
                 using (var form = new FrmRepeatItemAndNoRepeatItem())
                 {
-                    Press(form, "FrmRepeatItemAndNoRepeatItem_Load");
+                    Call(form, "FrmRepeatItemAndNoRepeatItem_Load");
                     Field<LANLAVAN.CustomControls.KRefEdit>(form, "refRangeOne").Text = "A1:A3";
                     Field<LANLAVAN.CustomControls.KRefEdit>(form, "refRangeTwo").Text = "C1:C3";
-                    Press(form, "btnOK_Click");
+                    Call(form, "btnOK_Click");
                     Assert.Equal(new object[] { "b", "c" }, Field<ListBox>(form, "lstSameItem").Items.Cast<object>());
                     Assert.Equal(new object[] { "a" }, Field<ListBox>(form, "lstRangeOneUnique").Items.Cast<object>());
                     Assert.Equal(new object[] { "d" }, Field<ListBox>(form, "lstlstRangeTowUnique").Items.Cast<object>());
-                    Press(form, "cmdIdentificateDifferentItem_Click");
+                    Call(form, "cmdIdentificateDifferentItem_Click");
                 }
                 int yellow = System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.Yellow);
                 Assert.Equal(yellow, (int)app.Range["A1"].Interior.Color);
@@ -210,7 +201,7 @@ namespace SymeLia.Tests
                 using (var form = new LANLAVAN.Dlg.FormulaAndCalc.FrmTransformQuote())
                 {
                     Field<LANLAVAN.CustomControls.KRefEdit>(form, "refRange").Text = "A1:A2";
-                    Press(form, "btnOK_Click");
+                    Call(form, "btnOK_Click");
                 }
                 Assert.Equal("=$A$1*2+SUM($A$1:$A$1)&\"B2\"", (string)app.Range["A2"].Formula);
                 Assert.Equal("=$A1+LOG10($B2)", LANLAVAN.Dlg.FormulaAndCalc.FrmTransformQuote.ConvertReference("=$A$1+LOG10(B2)", 3));
@@ -224,12 +215,12 @@ namespace SymeLia.Tests
                 ActionIs("btnCalc", "CalcAction");
                 using (var form = new LANLAVAN.Dlg.FormulaAndCalc.FrmCalc())
                 {
-                    Press(form, "FrmCalc_Load");
+                    Call(form, "FrmCalc_Load");
                     // the keypad handlers act only while a mouse button is down on them
                     form.GetType().GetField("_didClickButton", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, true);
                     foreach (var key in new[] { "cmdNum1", "cmdNum2", "cmdPlus", "cmdNum3", "cmdEqual", "Dt4F6OSkKP", "cmdCls", "q8pF3ZR2h6" })
                     {
-                        Press(form, key.StartsWith("cmd") ? key + "_Click" : key);
+                        Call(form, key.StartsWith("cmd") ? key + "_Click" : key);
                         if (key == "cmdEqual")
                         {
                             Assert.Equal("15.", Field<Label>(form, "lblResult").Text);
@@ -304,10 +295,10 @@ namespace SymeLia.Tests
                 Assert.False(converted);
                 using (var form = new FrmSetSubscript())
                 {
-                    Press(form, "FrmSetSubscript_Load");
+                    Call(form, "FrmSetSubscript_Load");
                     Field<RichTextBox>(form, "rtbText").Select(1, 1);
-                    Press(form, "btnSuperscript_Click");
-                    Press(form, "btnOK_Click");
+                    Call(form, "btnSuperscript_Click");
+                    Call(form, "btnOK_Click");
                 }
                 Assert.True((bool)app.Range["A2"].Characters[2, 1].Font.Superscript);
                 Assert.False((bool)app.Range["A2"].Characters[3, 1].Font.Superscript);

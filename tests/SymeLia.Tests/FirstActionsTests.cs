@@ -4,6 +4,7 @@ using Extensibility;
 using ExcelStandIn;
 using NPOI.XSSF.UserModel;
 using Xunit;
+using static SymeLia.Tests.AddInHost;
 
 // The add-in keeps its host in statics (Connect.ExcelApp, timers): test classes that load it must not run side by side.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -16,35 +17,6 @@ namespace SymeLia.Tests
     /// </summary>
     public class FirstActionsTests
     {
-        /// <summary>Loads the add-in as Excel does (as StartPathTests), runs the test, unloads it.</summary>
-        private static void WithAddIn(Application app, Action<SymeLia32.ComConnect> test)
-        {
-            var addin = new SymeLia32.ComConnect();
-            Array custom = new object[0];
-            addin.OnConnection(app, ext_ConnectMode.ext_cm_AfterStartup, new StartPathTests.AddInInst(), ref custom);
-            try
-            {
-                test(addin);
-            }
-            finally
-            {
-                addin.OnBeginShutdown(ref custom);
-                addin.OnDisconnection(ext_DisconnectMode.ext_dm_UserClosed, ref custom);
-            }
-        }
-
-        private static Application NewBook()
-        {
-            var app = new Application();
-            app.Workbooks.Add();
-            return app;
-        }
-
-        private static void Click(SymeLia32.ComConnect addin, string id)
-        {
-            addin.onButtonAction(new RibbonControl(id));
-        }
-
         [Fact]
         public void View04_GotoLast_SelectsLastUsedCell()
         {

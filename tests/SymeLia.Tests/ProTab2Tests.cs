@@ -18,6 +18,7 @@ using SymeLia.ProfessionalTab.Functions.TextFileFormatConvert;
 using SymeLia.ProfessionalTab.Group.FindReplace;
 using SymeLia.WpfApp.Common.Bardecode;
 using Xunit;
+using static SymeLia.Tests.AddInHost;
 
 namespace SymeLia.Tests
 {
@@ -27,27 +28,6 @@ namespace SymeLia.Tests
     /// </summary>
     public class ProTab2Tests
     {
-        /// <summary>Loads the add-in on the stand-in (as FirstActionsTests), runs the test, unloads it.</summary>
-        private static void WithAddIn(ExcelStandIn.Application app, Action<SymeLia32.ComConnect> test, ExcelStandIn.CTPFactory panes = null)
-        {
-            var addin = new SymeLia32.ComConnect();
-            Array custom = new object[0];
-            addin.OnConnection(app, ext_ConnectMode.ext_cm_AfterStartup, new StartPathTests.AddInInst(), ref custom);
-            if (panes != null)
-            {
-                addin.CTPFactoryAvailable(panes);
-            }
-            try
-            {
-                test(addin);
-            }
-            finally
-            {
-                addin.OnBeginShutdown(ref custom);
-                addin.OnDisconnection(ext_DisconnectMode.ext_dm_UserClosed, ref custom);
-            }
-        }
-
         private static string NewXlsx(params string[] values)
         {
             string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xlsx");

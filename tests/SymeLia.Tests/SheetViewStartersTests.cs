@@ -3,6 +3,7 @@ using System.Reflection;
 using Extensibility;
 using ExcelStandIn;
 using Xunit;
+using static SymeLia.Tests.AddInHost;
 
 namespace SymeLia.Tests
 {
@@ -12,41 +13,6 @@ namespace SymeLia.Tests
     /// </summary>
     public class SheetViewStartersTests
     {
-        private static void WithAddIn(Application app, Action<SymeLia32.ComConnect> test)
-        {
-            var addin = new SymeLia32.ComConnect();
-            Array custom = new object[0];
-            addin.OnConnection(app, ext_ConnectMode.ext_cm_AfterStartup, new StartPathTests.AddInInst(), ref custom);
-            try
-            {
-                test(addin);
-            }
-            finally
-            {
-                addin.OnBeginShutdown(ref custom);
-                addin.OnDisconnection(ext_DisconnectMode.ext_dm_UserClosed, ref custom);
-            }
-        }
-
-        private static Application NewBook()
-        {
-            var app = new Application();
-            app.Workbooks.Add();
-            return app;
-        }
-
-        private static void Click(SymeLia32.ComConnect addin, string id)
-        {
-            addin.onButtonAction(new RibbonControl(id));
-        }
-
-        private static T Field<T>(object form, string name) =>
-            (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-
-        /// <summary>Calls a private handler of a dialog, as its button/event would.</summary>
-        private static void Call(object form, string handler) =>
-            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
-
         private static string SheetNames(Application app)
         {
             var names = new System.Collections.Generic.List<string>();

@@ -5,6 +5,7 @@ using Extensibility;
 using ExcelStandIn;
 using NPOI.XSSF.UserModel;
 using Xunit;
+using static SymeLia.Tests.AddInHost;
 
 namespace SymeLia.Tests
 {
@@ -14,51 +15,6 @@ namespace SymeLia.Tests
     /// </summary>
     public class ViewSheetJobsTests
     {
-        private static void WithAddIn(Application app, Action<SymeLia32.ComConnect> test)
-        {
-            var addin = new SymeLia32.ComConnect();
-            Array custom = new object[0];
-            addin.OnConnection(app, ext_ConnectMode.ext_cm_AfterStartup, new StartPathTests.AddInInst(), ref custom);
-            try
-            {
-                test(addin);
-            }
-            finally
-            {
-                addin.OnBeginShutdown(ref custom);
-                addin.OnDisconnection(ext_DisconnectMode.ext_dm_UserClosed, ref custom);
-            }
-        }
-
-        private static Application NewBook()
-        {
-            var app = new Application();
-            app.Workbooks.Add();
-            return app;
-        }
-
-        /// <summary>A private control of a dialog (to set it as the user would), looked up through its base classes.</summary>
-        private static T Field<T>(object form, string name)
-        {
-            FieldInfo field = null;
-            for (Type t = form.GetType(); field == null; t = t.BaseType)
-            {
-                field = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-            }
-            return (T)field.GetValue(form);
-        }
-
-        /// <summary>Calls a private event handler of a dialog, as its button would.</summary>
-        private static void Call(object form, string handler)
-        {
-            MethodInfo method = null;
-            for (Type t = form.GetType(); method == null; t = t.BaseType)
-            {
-                method = t.GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-            }
-            method.Invoke(form, new object[] { null, EventArgs.Empty });
-        }
-
         [Fact]
         public void Set02_OnlineHelp_UrlIsHelpRootPlusPageKey()
         {
