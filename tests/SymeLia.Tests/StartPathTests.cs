@@ -51,6 +51,22 @@ namespace SymeLia.Tests
         }
 
         [Fact]
+        public void Host01_64BitEntry_ConnectsAndKeepsTheHostsVbe()
+        {
+            var app = new Application();
+            app.Workbooks.Add();
+            var inst = new AddInInst();
+            var addin = new SymeLia64.ComConnect();
+            Array custom = new object[0];
+            addin.OnConnection(app, ext_ConnectMode.ext_cm_AfterStartup, inst, ref custom);
+            Assert.Same(addin, inst.Object);
+            Assert.Same(app.VBE, SymeLia64.HookInFunction.VBE);
+            addin.OnBeginShutdown(ref custom);
+            addin.OnDisconnection(ext_DisconnectMode.ext_dm_UserClosed, ref custom);
+            Assert.False(KTimer.ActiveTimer.Enabled);
+        }
+
+        [Fact]
         public void Host01_NonExcelHost_StartsNothing()
         {
             var app = new Application();
