@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 
 namespace LANLAVAN.CustomControls
@@ -46,6 +47,13 @@ namespace LANLAVAN.CustomControls
             get { return m_textBox; }
         }
 
+        public delegate void BtnClickHandler(object sender, EventArgs e);
+
+        /// <summary>
+        /// 在对话框中选定目录之后
+        /// </summary>
+        public event BtnClickHandler UserControlBtnClicked;
+
         private void SelectDir()
         {
             using (var dialog = new FolderBrowserDialog())
@@ -60,6 +68,7 @@ namespace LANLAVAN.CustomControls
                     ? m_textBox.Text + ";" + dialog.SelectedPath
                     : dialog.SelectedPath;
             }
+            UserControlBtnClicked?.Invoke(this, EventArgs.Empty);
         }
     }
 }

@@ -45,6 +45,15 @@ namespace LANLAVAN.Language
         }
 
         /// <summary>
+        /// 取配置值，没有该键（或为空）时返回 defaultValue
+        /// </summary>
+        public static string TryGetValue(string key, string defaultValue)
+        {
+            string value = GetValue(key);
+            return string.IsNullOrEmpty(value) ? defaultValue : value;
+        }
+
+        /// <summary>
         /// 设置配置值（没有该键时添加）并保存
         /// </summary>
         public static bool SetValue(string key, string value)

@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using SymeLia.Common;
 using Microsoft.VisualBasic;
 using System.Windows.Forms;
+using LANLAVAN.Units;
 using URange = Microsoft.Office.Interop.Excel.Range;
 
 namespace LANLAVAN.Dlg.CellAndRange
@@ -49,7 +50,7 @@ public partial class FrmTextManager : FrmBase
                         {
                             resultString = "";
                             matchPosition = 1;
-                            firstChar = match.Value.Left(1);
+                            firstChar = VBString.Left(match.Value, 1);
                             // Character codes 34 and 39 are the double and single quote. A
                             // sentence that opens with a quote has its second character
                             // capitalised instead, keeping the quote in front.
@@ -60,7 +61,7 @@ public partial class FrmTextManager : FrmBase
                             }
                             // Mid is 1-based. For example, "hi there." becomes "Hi there.", and
                             // "'ok.'" becomes "'Ok.'".
-                            resultString += match.Value.Mid(matchPosition, 1).ToUpper() + match.Value.Mid(matchPosition + 1);
+                            resultString += VBString.Mid(match.Value, matchPosition, 1).ToUpper() + VBString.Mid(match.Value, matchPosition + 1);
 
                             // A count of -1 replaces every occurrence from position 1. The Text
                             // comparison ignores case, so identical sentences elsewhere in the
@@ -91,13 +92,13 @@ public partial class FrmTextManager : FrmBase
                                 {
                                     resultString = "";
                                     matchPosition = 1;
-                                    firstChar = match.Value.Left(1);
+                                    firstChar = VBString.Left(match.Value, 1);
                                     if (Strings.Asc(firstChar) == 34 || Strings.Asc(firstChar) == 39)
                                     {
                                         matchPosition = 2;
                                         resultString = firstChar;
                                     }
-                                    resultString += match.Value.Mid(matchPosition, 1).ToUpper() + match.Value.Mid(matchPosition + 1);
+                                    resultString += VBString.Mid(match.Value, matchPosition, 1).ToUpper() + VBString.Mid(match.Value, matchPosition + 1);
 
                                     xx[i, j] = Strings.Replace(xx[i, j], match.Value, resultString, 1, -1, Microsoft.VisualBasic.CompareMethod.Text);
                                 }

@@ -5,9 +5,8 @@ using SymeLia.Common;
 using SymeLia.Common.Units;
 using SymeLia.Common.KExtensions;
 using System.Windows.Forms;
-using KApplicationExtensions = SymeLia.Common.KExtensions.KApplicationExtensions;
 using KRangeExtensions = SymeLia.Common.KExtensions.KRangeExtensions;
-using MessageBoxExt = SymeLia.Common.MessageBoxExt;
+using MessageBoxExt = LANLAVAN.Melretro.KLocalhost.MessageBoxExt;
 using SymeLia.Common.ApiDiff;
 
 namespace LANLAVAN.Dlg.CellAndRange
@@ -17,14 +16,6 @@ namespace LANLAVAN.Dlg.CellAndRange
     /// </summary>
     public partial class FrmTextManager : FrmBase
     {
-        /// <summary>
-        /// 默认构造函数
-        /// </summary>
-        public FrmTextManager()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// 退出按钮单击
         /// </summary>
@@ -241,7 +232,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             // selecting whole columns does not walk every empty row. The blank check below runs on
             // this intersection rather than on the raw selection.
             Range selectRange = g_xlApp.Intersect(g_xlApp.Selection as Range, Connect.ExcelApp.GetActiveSheet().UsedRange) as Range;
-            if (selectRange.SelectionIsBlank())
+            if (SelectionIsBlank(selectRange))
             {
                 MessageBoxExt.Show("select_regions_all_blank_cells_unable_perform_operation", this);
                 return;
@@ -252,7 +243,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             {
                 if (Connect.ExcelApp.GetActiveSheet().FilterMode)
                 {
-                    if (selectRange.HasVisibleCell())
+                    if (HasVisibleCells(selectRange))
                     {
                         if (MessageBoxExt.Show("sheet_is_filter_this_tool_ignore_hide_cells_contiue", MessageBoxButtons.YesNo, MessageBoxIcon.Question, this) == DialogResult.Yes)
                         {
@@ -325,7 +316,7 @@ namespace LANLAVAN.Dlg.CellAndRange
                 }
                 // This names the undo entry opened above. It is reached only when an edit branch
                 // ran.
-                m_UndoUtilities.AttachUndoRangeInfo(Language.UndoAction.ProcessText);
+                m_UndoUtilities.AttachUndoRangeInfo(Language.UndoAction.Undo_btnTextHandle);
             }
              else
             {

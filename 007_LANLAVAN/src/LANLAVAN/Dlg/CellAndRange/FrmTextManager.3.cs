@@ -3,8 +3,6 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
-using SymeLia.Common.Entity;
-using SymeLia.Common.Extention;
 using log4net;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
@@ -19,7 +17,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 		public void DelExtraSpace(Microsoft.Office.Interop.Excel.Range rngSource)
 		{
 			string str2;
-			this.App.RunExcelApiActionsStart(XlEnableCancelKey.xlErrorHandler, false, false, false);
+			KApplication.RunExcelApiActionsStart(XlEnableCancelKey.xlErrorHandler, false, false, false);
 			try
 			{
 				string str = Strings.Chr(0x20)
@@ -77,7 +75,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 			{
 				// Runs even on failure, so the settings from RunExcelApiActionsStart are always
 				// ended.
-				this.App.RunExcelApiActionsEnd(true, true, true);
+				KApplication.RunExcelApiActionsEnd(true, true, true);
 			}
 		}
 	}

@@ -3,21 +3,10 @@ using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
 
 using SymeLia.Common.Units;
-using SymeLia.Common.CSCommon;
-using SymeLia.Common.CWGC;
-using SymeLia.Common.Office.Excel;
 using SymeLia.Common.KExtensions;
-using SymeLia.Common.LogTrace;
-using Ribbon1.Comm;
-using Infragistics.Win.UltraWinGrid;
-using Infragistics.Win;
-using Infragistics.Win.UltraWinTree;
-using Infragistics.Win.Misc;
 using System.Windows;
 using System.Windows.Interop;
 using Microsoft.Win32;
-using Infragistics.Win.UltraWinTabControl;
-using Infragistics.CalcEngine;
 using Microsoft.VisualBasic;
 
 namespace LANLAVAN.Dlg.CellAndRange

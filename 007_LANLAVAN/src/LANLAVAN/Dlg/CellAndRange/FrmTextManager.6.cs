@@ -3,13 +3,12 @@ using SymeLia.Common.Units;
 using Microsoft.VisualBasic.FileIO;
 using Strings = Microsoft.VisualBasic.Strings;
 using Information = Microsoft.VisualBasic.Information;
-using SymeLia.Common.WForm;
 using Microsoft.Office.Interop.Excel;
 using SymeLia.Common.KExtensions;
 
 namespace LANLAVAN.Dlg.CellAndRange
 {
-	public class FrmTextManager : FrmBase
+	public partial class FrmTextManager : FrmBase
 	{
 		public void DelAllSpaces(Microsoft.Office.Interop.Excel.Range rngSource)
 		{

@@ -3,9 +3,9 @@ using System.Data;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.VisualBasic;
-using SymeLia.Common.Core;
 using SymeLia.Common.Units;
 using SymeLia.Common.KExtensions;
+using LANLAVAN.Melretro.KLocalhost;
 using Units = SymeLia.Common.Units;
 
 namespace LANLAVAN.Dlg.CellAndRange
@@ -25,12 +25,12 @@ namespace LANLAVAN.Dlg.CellAndRange
                 iDeletePosition = cmbDeletePosition.SelectedIndex;
                 if (iDeletePosition == -1)
                 {
-                    Language.LanguageHelper.GetValue("please_intsert_pos");
+                    MessageBoxExt.Show("please_intsert_pos", this);
                     return;
                 }
                 else if (cmbCharCount.SelectedIndex == -1)
                 {
-                    Language.LanguageHelper.GetValue("please_select_chart_count");
+                    MessageBoxExt.Show("please_select_chart_count", this);
                     return;
                 }
                 WorksheetFunction xlApp_w = g_xlApp.WorksheetFunction;

@@ -2,11 +2,12 @@ using System;
 using System.Windows.Forms;
 using SymeLia.Common.Units;
 using SymeLia.Common;
-using SymeLia.Common.NETTools;
 using log4net;
 using Microsoft.VisualBasic;
 using Microsoft.Office.Interop.Excel;
 using SymeLia.Common.KExtensions;
+using LANLAVAN.Melretro.KLocalhost;
+using LANLAVAN.Units;
 
 namespace LANLAVAN.Dlg.CellAndRange
 {

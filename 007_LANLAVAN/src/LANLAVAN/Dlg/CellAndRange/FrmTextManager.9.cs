@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using LANLAVAN.Office;
 
 namespace LANLAVAN.Dlg.CellAndRange
 {

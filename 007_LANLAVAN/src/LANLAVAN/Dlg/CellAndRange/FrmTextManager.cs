@@ -3,10 +3,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using SymeLia.Common.Env;
+using SymeLia.Common;
+using SymeLia.Common.KExtensions;
 using SymeLia.Common.Units;
+using LANLAVAN.Units;
 using Microsoft.VisualBasic;
-using SymeLia.Common.Ext;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace LANLAVAN.Dlg.CellAndRange
@@ -57,29 +58,6 @@ namespace LANLAVAN.Dlg.CellAndRange
 			{
 				rngTarget.Select();
 			}
-		}
-
-		private void FrmTextManager_Load(object eventSender, EventArgs eventArgs)
-		{
-			pnlProcessSubOne.Visible = true;
-			pnlProcessSubTwo.Visible = false;
-			// All five sub-panels are moved onto the first panel's position. They share one slot,
-			// and the handlers below keep exactly one visible.
-			pnlProcessSubTwo.Top = pnlProcessSubOne.Top;
-			pnlProcessSubTwo.Left = pnlProcessSubOne.Left;
-			pnlProcessSubThree.Visible = false;
-			pnlProcessSubThree.Top = pnlProcessSubOne.Top;
-			pnlProcessSubThree.Left = pnlProcessSubOne.Left;
-			pnlProcessSubFour.Visible = false;
-			pnlProcessSubFour.Top = pnlProcessSubOne.Top;
-			pnlProcessSubFour.Left = pnlProcessSubOne.Left;
-			pnlProcessSubFive.Visible = false;
-			pnlProcessSubFive.Top = pnlProcessSubOne.Top;
-			pnlProcessSubFive.Left = pnlProcessSubOne.Left;
-			// These match the designer defaults, where rdoSubProcessStd and optStdExtra start
-			// checked.
-			nSubject = 1;
-			nDelType = 1;
 		}
 
 		private void OnRdoSubProcessStd(object eventSender, EventArgs eventArgs)
@@ -203,7 +181,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 			}
 			else if (rngSource.Count == 1)
 			{
-				string strValue = KCommFunc.CStr(rngSource.get_Value(Type.Missing));
+				string strValue = KCommFunc.ExcelValueToString(rngSource.get_Value(Type.Missing));
 				if (string.IsNullOrEmpty(strValue.Trim()))
 				{
 					bBlank = true;
@@ -257,27 +235,6 @@ namespace LANLAVAN.Dlg.CellAndRange
 			catch
 			{
 				return false;
-			}
-		}
-
-		public void DelSpace(Excel.Range rngSource)
-		{
-			// Any value outside 1 to 4, such as those the case and capitalise options set, matches
-			// no case and leaves the range untouched.
-			switch (nDelType)
-			{
-				case 1:
-					DelExtraSpace(rngSource);
-					break;
-				case 2:
-					DelLeadingSpace(rngSource);
-					break;
-				case 3:
-					DelTrailingSpace(rngSource);
-					break;
-				case 4:
-					DelAllSpaces(rngSource);
-					break;
 			}
 		}
 
@@ -382,11 +339,6 @@ namespace LANLAVAN.Dlg.CellAndRange
 			return true;
 		} 
 
-		private void OnDropDow1(object sender, System.EventArgs e)
-		{
-			ChkDropDown(sender, e);
-		}
-
 		private void OnOptSubPlaceBothEnds(object eventSender, EventArgs eventArgs)
 		{
 			nDelType = 4;
@@ -418,6 +370,168 @@ namespace LANLAVAN.Dlg.CellAndRange
 		}
 		#endregion
 
+		#region 新版界面
+		private readonly log4net.ILog s_log = logger;
+		private Regex m_RegEx;
+
+		/// <summary>
+		/// 以 strPattern 建立 m_RegEx；模式无效时记日志并返回 false
+		/// </summary>
+		private bool CreateRegEx(string strPattern)
+		{
+			try
+			{
+				m_RegEx = new Regex(strPattern);
+				return true;
+			}
+			catch (ArgumentException ex)
+			{
+				s_log.Error(ex);
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// 全部大写、全部小写或单词首字母大写（按 m_changeTheCaseOption）
+		/// </summary>
+		public void ChangeCase(Excel.Range rngSource)
+		{
+			VbStrConv conv = m_changeTheCaseOption == ChangeTheCaseOption.All_caps ? VbStrConv.Uppercase
+				: m_changeTheCaseOption == ChangeTheCaseOption.All_lowercase ? VbStrConv.Lowercase : VbStrConv.ProperCase;
+			ChangeTexts(rngSource, txt => Strings.StrConv(txt, conv));
+		}
+
+		/// <summary>
+		/// 大小写互换
+		/// </summary>
+		public void ToggleCase(Excel.Range rngSource)
+		{
+			ChangeTexts(rngSource, GetChangeCase);
+		}
+
+		/// <summary>
+		/// 把区域各块中的文本值逐个换成 change 的结果；数字、空单元格和错误值不变
+		/// </summary>
+		private void ChangeTexts(Excel.Range rngSource, Func<string, string> change)
+		{
+			KApplication.RunExcelApiActionsStart(Excel.XlEnableCancelKey.xlErrorHandler);
+			try
+			{
+				foreach (Excel.Range rng in rngSource.Areas)
+				{
+					object value = rng.Value;
+					object[,] values = value as object[,];
+					if (values == null)
+					{
+						if (value is string)
+						{
+							rng.Value = change((string)value);
+						}
+						continue;
+					}
+					for (int i = values.GetLowerBound(0); i <= values.GetUpperBound(0); i++)
+					{
+						for (int j = values.GetLowerBound(1); j <= values.GetUpperBound(1); j++)
+						{
+							if (values[i, j] is string)
+							{
+								values[i, j] = change((string)values[i, j]);
+							}
+						}
+					}
+					rng.Value = values;
+				}
+			}
+			catch (Exception ex)
+			{
+				s_log.Error(ex);
+			}
+			finally
+			{
+				KApplication.RunExcelApiActionsEnd();
+			}
+		}
+
+		/// <summary>
+		/// 选中区域（与已用区域相交）中最长文本的长度
+		/// </summary>
+		private int SelectionMaxLen()
+		{
+			Excel.Range rng = g_xlApp.Selection as Excel.Range;
+			rng = rng == null ? null : g_xlApp.Intersect(rng, Connect.ExcelApp.GetActiveSheet().UsedRange);
+			int maxLen = 0;
+			if (rng != null)
+			{
+				foreach (Excel.Range area in rng.Areas)
+				{
+					object value = area.Value;
+					foreach (object v in (System.Collections.IEnumerable)(value as object[,]) ?? new[] { value })
+					{
+						maxLen = Math.Max(maxLen, KCommFunc.ExcelValueToString(v).Length);
+					}
+				}
+			}
+			return maxLen;
+		}
+
+		// 插入位置：0 开头，1 末尾，n（≥2）第 n-1 个字符之后
+		private void cbxPosizition_DropDown(object sender, EventArgs e)
+		{
+			if (cbxPosizition.Items.Count == 0)
+			{
+				cbxPosizition.Items.AddRange(new object[] { "开头", "末尾" });
+				for (int n = 1; n < SelectionMaxLen(); n++)
+				{
+					cbxPosizition.Items.Add("第" + n + "个字符之后");
+				}
+			}
+		}
+
+		// 删除位置：0 从开头，1 从末尾，n（≥2）从第 n 个字符起
+		private void cmbDeletePosition_DropDown(object sender, EventArgs e)
+		{
+			if (cmbDeletePosition.Items.Count == 0)
+			{
+				cmbDeletePosition.Items.AddRange(new object[] { "从开头", "从末尾" });
+				for (int n = 2; n <= SelectionMaxLen(); n++)
+				{
+					cmbDeletePosition.Items.Add("从第" + n + "个字符起");
+				}
+			}
+		}
+
+		private void cmbCharCount_DropDown(object sender, EventArgs e)
+		{
+			if (cmbCharCount.Items.Count == 0)
+			{
+				for (int n = 1; n <= SelectionMaxLen(); n++)
+				{
+					cmbCharCount.Items.Add(n + Language.LanguageHelper.GetValue("cells_count"));
+				}
+			}
+		}
+
+		private void radExcessSpace_CheckedChanged(object sender, EventArgs e)
+		{
+			m_deleteSpaceOption = DeleteSpaceOption.Excess_space;
+		}
+
+		private void radLeadingSpace_CheckedChanged(object sender, EventArgs e)
+		{
+			m_deleteSpaceOption = DeleteSpaceOption.The_leading_space;
+		}
+
+		private void radTailSpace_CheckedChanged(object sender, EventArgs e)
+		{
+			m_deleteSpaceOption = DeleteSpaceOption.Tail_space;
+		}
+
+		private void radAllSpace_CheckedChanged(object sender, EventArgs e)
+		{
+			m_deleteSpaceOption = DeleteSpaceOption.All_space;
+		}
+		#endregion
+
 		#region Dispose
 
 		/// <summary>
@@ -438,7 +552,8 @@ namespace LANLAVAN.Dlg.CellAndRange
 		#endregion
 
 		#region Designer
-		private void InitializeComponent()
+		// 旧版界面的布局，不再调用（新版界面见 FrmTextManager.Designer.cs）
+		private void InitializeOldComponent()
 		{
 			this.pnlProcessSubOne = new Panel();
 			this.optStdAll = new RadioButton();
@@ -647,7 +762,6 @@ namespace LANLAVAN.Dlg.CellAndRange
 			this.btnProcess.TabIndex = 13;
 			this.btnProcess.Text = "选择区域(&R)";
 			this.btnProcess.UseVisualStyleBackColor = true;
-			this.btnProcess.Click += new EventHandler(this.BtnProcess_Click);
 			// 
 			// btnPickupSource
 			// 
@@ -724,7 +838,6 @@ namespace LANLAVAN.Dlg.CellAndRange
 			this.cmbSubPrefix.Name = "cmbSubPrefix";
 			this.cmbSubPrefix.Size = new Size(114, 20);
 			this.cmbSubPrefix.TabIndex = 1;
-			this.cmbSubPrefix.DropDown += new EventHandler(this.ChkDropDown);
 			// 
 			// labSubPrefixInput
 			// 
@@ -764,7 +877,6 @@ namespace LANLAVAN.Dlg.CellAndRange
 			this.txtsSubCapitalizeOptions.Name = "txtsSubCapitalizeOptions";
 			this.txtsSubCapitalizeOptions.Size = new Size(114, 20);
 			this.txtsSubCapitalizeOptions.TabIndex = 2;
-			this.txtsSubCapitalizeOptions.DropDown += new EventHandler(this.OnDropDow2);
 			// 
 			// txtsSubStopDelimiterOptions
 			// 
@@ -774,7 +886,6 @@ namespace LANLAVAN.Dlg.CellAndRange
 			this.txtsSubStopDelimiterOptions.Name = "txtsSubStopDelimiterOptions";
 			this.txtsSubStopDelimiterOptions.Size = new Size(114, 20);
 			this.txtsSubStopDelimiterOptions.TabIndex = 1;
-			this.txtsSubStopDelimiterOptions.DropDown += new EventHandler(this.OnDropDow1);
 			// 
 			// chkSubStopDelimiter
 			// 
@@ -985,7 +1096,6 @@ namespace LANLAVAN.Dlg.CellAndRange
 			this.Controls.Add(this.labFrameProcessSubGroup);
 			this.Name = "FrmTextManager";
 			this.Text = "FrmTextManager";
-			this.Load += new EventHandler(this.FrmTextManager_Load);
 			this.pnlProcessSubOne.ResumeLayout(false);
 			this.pnlProcessSubOne.PerformLayout();
 			this.pnlSubjectType.ResumeLayout(false);

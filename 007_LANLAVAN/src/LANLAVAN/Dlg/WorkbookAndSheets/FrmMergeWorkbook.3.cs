@@ -2,6 +2,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
 {
     using LANLAVAN.CustomControls;
     using LANLAVAN.Language;
+    using LANLAVAN.Melretro.KLocalhost;
     using SymeLia.Common;
     using SymeLia.Common.Units;
     using log4net;
@@ -854,7 +855,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             base.Controls.Add(this.label4);
             base.Controls.Add(this.label3);
             base.Name = "FrmMergeWorkbook";
-            this.Text = "";
+            this.Text = "合并工作簿";
             this.Load += new EventHandler(this.FrmMergeWorkbook_Load);
             this.mm_GroupBox.ResumeLayout(false);
             this.mm_GroupBox.PerformLayout();

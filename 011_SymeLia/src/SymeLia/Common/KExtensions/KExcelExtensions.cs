@@ -122,6 +122,14 @@ namespace SymeLia.Common.KExtensions
         }
 
         /// <summary>
+        /// 区域所在的工作簿
+        /// </summary>
+        public static Workbook GetWorkbookFromRange(this Range range)
+        {
+            return (Workbook)range.Worksheet.Parent;
+        }
+
+        /// <summary>
         /// 区域（第一个子区域）的起止单元格和行列数
         /// </summary>
         public static RangeInfo GetRangeInfo(this Range range)

@@ -1,0 +1,58 @@
+using System.Windows.Forms;
+using LANLAVAN.Dlg.CellAndRange;
+using Xunit;
+using static SymeLia.Tests.AddInHost;
+
+namespace SymeLia.Tests
+{
+    /// <summary>
+    /// J-TEXT-01: the text toolbox (btnTextHandle → FrmTextManager), worked through its OK handler on the Excel stand-in.
+    /// </summary>
+    public class TextManagerTests
+    {
+        [Fact]
+        public void Text01_TextManager_ChangesCase_AddsAndDeletesText_TrimsSpaces_DeletesDigits_AndUndoes()
+        {
+            var app = NewBook();
+            WithAddIn(app, addin =>
+            {
+                app.Range["A1"].Value2 = "hello world";
+                app.Range["A2"].Value2 = "a1 b2";
+                app.Range["A1:A2"].Select();
+                using (var form = new FrmTextManager())
+                {
+                    Call(form, "btnOK_Click"); // 默认：全部大写
+                    Assert.Equal("HELLO WORLD", (string)app.Range["A1"].Value2);
+
+                    Field<RadioButton>(form, "radAddText").Checked = true;
+                    Field<TextBox>(form, "txtInputText").Text = "X";
+                    Call(form, "cbxPosizition_DropDown");
+                    Field<ComboBox>(form, "cbxPosizition").SelectedIndex = 3; // 第 2 个字符之后
+                    Call(form, "btnOK_Click");
+                    Assert.Equal("HEXLLO WORLD", (string)app.Range["A1"].Value2);
+
+                    Field<RadioButton>(form, "radDeleteText").Checked = true;
+                    Call(form, "cmbDeletePosition_DropDown");
+                    Field<ComboBox>(form, "cmbDeletePosition").SelectedIndex = 1; // 从末尾
+                    Call(form, "cmbCharCount_DropDown");
+                    Field<ComboBox>(form, "cmbCharCount").SelectedIndex = 1; // 2 个
+                    Call(form, "btnOK_Click");
+                    Assert.Equal("HEXLLO WOR", (string)app.Range["A1"].Value2);
+
+                    Field<RadioButton>(form, "radDeleteBlank").Checked = true;
+                    Field<RadioButton>(form, "radAllSpace").Checked = true;
+                    Call(form, "btnOK_Click");
+                    Assert.Equal("HEXLLOWOR", (string)app.Range["A1"].Value2);
+
+                    Field<RadioButton>(form, "radDeleteSpecChar").Checked = true;
+                    Field<RadioButton>(form, "radNumberic").Checked = true;
+                    Call(form, "btnOK_Click");
+                    Assert.Equal("HEXLLOWOR", (string)app.Range["A1"].Value2);
+                    Assert.Equal("AX", (string)app.Range["A2"].Value2); // a1 b2 → A1 B2 → A1X B2 → "A1X " → A1X → AX
+                }
+                addin.Undo("RangeInfo");
+                Assert.Equal("A1X", (string)app.Range["A2"].Value2);
+            });
+        }
+    }
+}
