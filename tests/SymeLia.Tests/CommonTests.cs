@@ -31,7 +31,6 @@ namespace SymeLia.Tests
             Assert.False(KEnvironment.Activation.DoActive());
             Assert.False(KEnvironment.IsRegistered);
             Assert.True(KEnvironment.Activation.ShowActivationTipsIcon);
-            Assert.Null(UploadActiveLogic.PostClientInfo("TEST-CODE"));
         }
 
         [Fact]

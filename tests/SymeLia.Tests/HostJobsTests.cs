@@ -11,7 +11,7 @@ namespace SymeLia.Tests
 {
     /// <summary>
     /// Host integration through SymeLia32.ComConnect on the Excel stand-in: undo, repeat, function search,
-    /// AppShare menu, helper add-ins (J-HOST-05, J-HOST-06, J-SET-05, J-SET-08, J-SET-09).
+    /// helper add-ins (J-HOST-05, J-HOST-06, J-SET-05, J-SET-09); the AppShare menu is in WebServiceTests.
     /// </summary>
     public class HostJobsTests
     {
@@ -98,20 +98,6 @@ namespace SymeLia.Tests
                 app.Range["A2"].Select();
                 addin.onChange(box, "转中");
                 Assert.Equal("三", (string)app.Range["A2"].Value2);
-            });
-        }
-
-        [Fact]
-        public void Set08_AppShareMenu_EmptyWithoutServer_OpenLinkOnlyLogs()
-        {
-            var app = NewBook();
-            WithAddIn(app, (addin, inst) =>
-            {
-                XElement menu = XElement.Parse(addin.getDynamicMenu(new RibbonControl("AppShare")));
-                Assert.Equal(XName.Get("menu", "http://schemas.microsoft.com/office/2006/01/customui"), menu.Name);
-                Assert.Empty(menu.Elements());
-                Assert.Equal("", addin.getDynamicMenu(new RibbonControl("history_open_documents")));
-                addin.getOpenLink(new RibbonControl("eh1", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".none")));
             });
         }
 
