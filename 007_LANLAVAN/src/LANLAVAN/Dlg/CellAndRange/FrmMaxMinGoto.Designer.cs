@@ -47,11 +47,15 @@ namespace LANLAVAN.Dlg.CellAndRange
             lblMode.SetBounds(10, 54, 75, 20);
             radOption1.Text = "数值常量";
             radOption1.Checked = true;
-            radOption1.SetBounds(88, 52, 110, 22);
+            radOption1.SetBounds(0, 0, 110, 22);
             radOption1.CheckedChanged += radForConstValueFirstCell_CheckedChanged;
             radOption2.Text = "常量和公式";
-            radOption2.SetBounds(200, 52, 120, 22);
+            radOption2.SetBounds(112, 0, 120, 22);
             radOption2.CheckedChanged += radForConstValueLastCells_CheckedChanged;
+            // 单元格类型的两个选项自成一组，不与下面的匹配选项互斥
+            var pnlMode = new Panel();
+            pnlMode.SetBounds(88, 52, 232, 22);
+            pnlMode.Controls.AddRange(new Control[] { radOption1, radOption2 });
             useDefRange.Text = "所有匹配单元格";
             useDefRange.Checked = true;
             useDefRange.SetBounds(88, 80, 110, 22);
@@ -68,7 +72,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             bGetRange.Text = "选中结果单元格";
             bGetRange.Checked = true;
             bGetRange.SetBounds(88, 136, 230, 22);
-            grpOptions.Controls.AddRange(new Control[] { lblType, cboType, lblMode, radOption1, radOption2, useDefRange, useFirstCell, bUseFormulaCells, bGetRange });
+            grpOptions.Controls.AddRange(new Control[] { lblType, cboType, lblMode, pnlMode, useDefRange, useFirstCell, bUseFormulaCells, bGetRange });
             lblTip.Text = "在区域的数值单元格中查找最大值或最小值";
             lblTip.SetBounds(12, 252, 330, 18);
             del_Lbl.SetBounds(12, 275, 160, 20);
