@@ -149,6 +149,10 @@ namespace SymeLia.Tests
                     Call(form, "AllBlackRegionFill_Load");
                     Field<RadioButton>(form, "Radio2").Checked = true;
                     Call(form, "btnDoIt_Click");
+                    // the result line is a sentence with the count of the 5 filled blanks (A2:B4), not its language key
+                    string result = Field<Label>(form, "toolTip").Text;
+                    Assert.Contains("5", result);
+                    Assert.DoesNotContain("region_fill", result);
                 }
                 Assert.Equal("a", (string)app.Range["A3"].Value2);
                 Assert.Equal("b", (string)app.Range["A4"].Value2);

@@ -139,6 +139,8 @@ namespace SymeLia.CConnect
             LanguageBaseHelperInfo.Init();
             UserConfigHelper.InitUserConfigHelper();
             LanguageHelper.InitCommonHelper();
+            // 消息框按 id 取当前语言的文字（Common.xml），没有该 id 时显示原文
+            LANLAVAN.Melretro.KLocalhost.MessageBoxExt.GetStringMethod = CommonHelper.GetValue;
             UndoHelper.InitUndoHelper();
         }
     }
