@@ -157,6 +157,14 @@ namespace LANLAVAN.Dlg
         }
 
         /// <summary>
+        /// 数字输入框的按键：只接受数字和控制键（退格等）
+        /// </summary>
+        protected void NumberControl_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            e.Handled = !char.IsDigit(e.KeyChar) && !char.IsControl(e.KeyChar);
+        }
+
+        /// <summary>
         /// 宿主 Application（同 Connect.ExcelApp）
         /// </summary>
         protected Microsoft.Office.Interop.Excel.Application g_xlApp

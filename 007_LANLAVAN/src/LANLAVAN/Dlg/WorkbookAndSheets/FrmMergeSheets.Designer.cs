@@ -77,7 +77,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.groupBox1.Size = new System.Drawing.Size(533, 426);
             this.groupBox1.TabIndex = 0;
             this.groupBox1.TabStop = false;
-            this.groupBox1.Text = "";
+            this.groupBox1.Text = "选择要合并的工作表";
             // 
             // tabControl1
             // 
@@ -106,7 +106,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.curWorkbookSheet.Padding = new System.Windows.Forms.Padding(3);
             this.curWorkbookSheet.Size = new System.Drawing.Size(513, 374);
             this.curWorkbookSheet.TabIndex = 0;
-            this.curWorkbookSheet.Text = "";
+            this.curWorkbookSheet.Text = "当前工作簿";
             this.curWorkbookSheet.UseVisualStyleBackColor = true;
             // 
             // btnMoveRowDown
@@ -115,7 +115,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.btnMoveRowDown.Name = "btnMoveRowDown";
             this.btnMoveRowDown.Size = new System.Drawing.Size(45, 23);
             this.btnMoveRowDown.TabIndex = 20;
-            this.btnMoveRowDown.Text = "";
+            this.btnMoveRowDown.Text = "下移";
             this.btnMoveRowDown.UseVisualStyleBackColor = true;
             this.btnMoveRowDown.Click += new System.EventHandler(this.btnRemoveSelMoveDown_Click);
             // 
@@ -125,7 +125,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.btnMoveRowUp.Name = "btnMoveRowUp";
             this.btnMoveRowUp.Size = new System.Drawing.Size(45, 23);
             this.btnMoveRowUp.TabIndex = 19;
-            this.btnMoveRowUp.Text = "";
+            this.btnMoveRowUp.Text = "上移";
             this.btnMoveRowUp.UseVisualStyleBackColor = true;
             this.btnMoveRowUp.Click += new System.EventHandler(this.btnRemovedMoveUp_Click);
             // 
@@ -135,7 +135,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.btnSheetRemoveAll.Name = "btnSheetRemoveAll";
             this.btnSheetRemoveAll.Size = new System.Drawing.Size(45, 23);
             this.btnSheetRemoveAll.TabIndex = 18;
-            this.btnSheetRemoveAll.Text = "";
+            this.btnSheetRemoveAll.Text = "<<";
             this.btnSheetRemoveAll.UseVisualStyleBackColor = true;
             this.btnSheetRemoveAll.Click += new System.EventHandler(this.btnMergeSheetRemoveAll_Click);
             // 
@@ -145,7 +145,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.btnSheetAddAll.Name = "btnSheetAddAll";
             this.btnSheetAddAll.Size = new System.Drawing.Size(45, 23);
             this.btnSheetAddAll.TabIndex = 17;
-            this.btnSheetAddAll.Text = "";
+            this.btnSheetAddAll.Text = ">>";
             this.btnSheetAddAll.UseVisualStyleBackColor = true;
             this.btnSheetAddAll.Click += new System.EventHandler(this.btnMergeSheetFileMoveRightAll_Click);
             // 
@@ -155,7 +155,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.btnSheetRemove.Name = "btnSheetRemove";
             this.btnSheetRemove.Size = new System.Drawing.Size(45, 23);
             this.btnSheetRemove.TabIndex = 16;
-            this.btnSheetRemove.Text = "";
+            this.btnSheetRemove.Text = "<";
             this.btnSheetRemove.UseVisualStyleBackColor = true;
             this.btnSheetRemove.Click += new System.EventHandler(this.btnMergeSheetRemoveSelected_Click);
             // 
@@ -165,7 +165,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.btnSheetAdd.Name = "btnSheetAdd";
             this.btnSheetAdd.Size = new System.Drawing.Size(45, 23);
             this.btnSheetAdd.TabIndex = 15;
-            this.btnSheetAdd.Text = "";
+            this.btnSheetAdd.Text = ">";
             this.btnSheetAdd.UseVisualStyleBackColor = true;
             this.btnSheetAdd.Click += new System.EventHandler(this.btnAddMergeSheets_Click);
             // 
@@ -198,7 +198,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.lblSelectedSheets.Name = "lblSelectedSheets";
             this.lblSelectedSheets.Size = new System.Drawing.Size(77, 12);
             this.lblSelectedSheets.TabIndex = 13;
-            this.lblSelectedSheets.Text = "";
+            this.lblSelectedSheets.Text = "要合并的工作表";
             // 
             // lblAllSheets
             // 
@@ -207,7 +207,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.lblAllSheets.Name = "lblAllSheets";
             this.lblAllSheets.Size = new System.Drawing.Size(65, 12);
             this.lblAllSheets.TabIndex = 12;
-            this.lblAllSheets.Text = "";
+            this.lblAllSheets.Text = "所有工作表";
             // 
             // otherWorkbooks
             // 
@@ -232,7 +232,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.otherWorkbooks.Padding = new System.Windows.Forms.Padding(3);
             this.otherWorkbooks.Size = new System.Drawing.Size(513, 374);
             this.otherWorkbooks.TabIndex = 1;
-            this.otherWorkbooks.Text = "";
+            this.otherWorkbooks.Text = "其他工作簿";
             this.otherWorkbooks.UseVisualStyleBackColor = true;
             // 
             // btnWBMoveDown
@@ -241,7 +241,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.btnWBMoveDown.Name = "btnWBMoveDown";
             this.btnWBMoveDown.Size = new System.Drawing.Size(45, 23);
             this.btnWBMoveDown.TabIndex = 31;
-            this.btnWBMoveDown.Text = "";
+            this.btnWBMoveDown.Text = "下移";
             this.btnWBMoveDown.UseVisualStyleBackColor = true;
             this.btnWBMoveDown.Click += new System.EventHandler(this.btnWBMoveDown_Click);
             // 
@@ -251,7 +251,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.btnWBMoveUp.Name = "btnWBMoveUp";
             this.btnWBMoveUp.Size = new System.Drawing.Size(45, 23);
             this.btnWBMoveUp.TabIndex = 30;
-            this.btnWBMoveUp.Text = "";
+            this.btnWBMoveUp.Text = "上移";
             this.btnWBMoveUp.UseVisualStyleBackColor = true;
             this.btnWBMoveUp.Click += new System.EventHandler(this.btnWBMoveUp_Click);
             // 
@@ -261,7 +261,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.btnWBRemoveAll.Name = "btnWBRemoveAll";
             this.btnWBRemoveAll.Size = new System.Drawing.Size(45, 23);
             this.btnWBRemoveAll.TabIndex = 29;
-            this.btnWBRemoveAll.Text = "";
+            this.btnWBRemoveAll.Text = "<<";
             this.btnWBRemoveAll.UseVisualStyleBackColor = true;
             this.btnWBRemoveAll.Click += new System.EventHandler(this.btnWBRemoveAllSelected_Click);
             // 
@@ -271,7 +271,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.btnWBAddAll.Name = "btnWBAddAll";
             this.btnWBAddAll.Size = new System.Drawing.Size(45, 23);
             this.btnWBAddAll.TabIndex = 28;
-            this.btnWBAddAll.Text = "";
+            this.btnWBAddAll.Text = ">>";
             this.btnWBAddAll.UseVisualStyleBackColor = true;
             this.btnWBAddAll.Click += new System.EventHandler(this.btnWBAddAll_Click);
             // 
@@ -281,7 +281,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.btnWBRemove.Name = "btnWBRemove";
             this.btnWBRemove.Size = new System.Drawing.Size(45, 23);
             this.btnWBRemove.TabIndex = 27;
-            this.btnWBRemove.Text = "";
+            this.btnWBRemove.Text = "<";
             this.btnWBRemove.UseVisualStyleBackColor = true;
             this.btnWBRemove.Click += new System.EventHandler(this.btnWBRemoveSelected_Click);
             // 
@@ -291,7 +291,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.btnWBAdd.Name = "btnWBAdd";
             this.btnWBAdd.Size = new System.Drawing.Size(45, 23);
             this.btnWBAdd.TabIndex = 26;
-            this.btnWBAdd.Text = "";
+            this.btnWBAdd.Text = ">";
             this.btnWBAdd.UseVisualStyleBackColor = true;
             this.btnWBAdd.Click += new System.EventHandler(this.btnWBAddSelected_Click);
             // 
@@ -328,7 +328,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.lblSelectedWorkbooks.Name = "lblSelectedWorkbooks";
             this.lblSelectedWorkbooks.Size = new System.Drawing.Size(77, 12);
             this.lblSelectedWorkbooks.TabIndex = 24;
-            this.lblSelectedWorkbooks.Text = "";
+            this.lblSelectedWorkbooks.Text = "要合并的工作簿";
             // 
             // lblAllWorkbooks
             // 
@@ -337,7 +337,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.lblAllWorkbooks.Name = "lblAllWorkbooks";
             this.lblAllWorkbooks.Size = new System.Drawing.Size(65, 12);
             this.lblAllWorkbooks.TabIndex = 23;
-            this.lblAllWorkbooks.Text = "";
+            this.lblAllWorkbooks.Text = "所有工作簿";
             // 
             // txtCotains
             // 
@@ -353,7 +353,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.chKCotainName.Name = "chKCotainName";
             this.chKCotainName.Size = new System.Drawing.Size(204, 16);
             this.chKCotainName.TabIndex = 21;
-            this.chKCotainName.Text = "";
+            this.chKCotainName.Text = "只要文件名包含以下文字的";
             this.chKCotainName.UseVisualStyleBackColor = true;
             // 
             // chkIgnoreHidden
@@ -365,7 +365,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.chkIgnoreHidden.Name = "chkIgnoreHidden";
             this.chkIgnoreHidden.Size = new System.Drawing.Size(96, 16);
             this.chkIgnoreHidden.TabIndex = 20;
-            this.chkIgnoreHidden.Text = "";
+            this.chkIgnoreHidden.Text = "忽略隐藏文件";
             this.chkIgnoreHidden.UseVisualStyleBackColor = true;
             this.chkIgnoreHidden.CheckedChanged += new System.EventHandler(this.btnAddWBSheets_Click);
             // 
@@ -376,7 +376,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.chkAll.Name = "chkAll";
             this.chkAll.Size = new System.Drawing.Size(96, 16);
             this.chkAll.TabIndex = 19;
-            this.chkAll.Text = "";
+            this.chkAll.Text = "包含子文件夹";
             this.chkAll.UseVisualStyleBackColor = true;
             this.chkAll.CheckedChanged += new System.EventHandler(this.btnAdd_Click);
             // 
@@ -387,7 +387,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.lblSourceFolder.Name = "lblSourceFolder";
             this.lblSourceFolder.Size = new System.Drawing.Size(65, 12);
             this.lblSourceFolder.TabIndex = 17;
-            this.lblSourceFolder.Text = "";
+            this.lblSourceFolder.Text = "源文件夹：";
             // 
             // SelDir
             // 
@@ -416,7 +416,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.groupBox2.Size = new System.Drawing.Size(244, 361);
             this.groupBox2.TabIndex = 50;
             this.groupBox2.TabStop = false;
-            this.groupBox2.Text = "";
+            this.groupBox2.Text = "选项";
             // 
             // lblKeyWordsUnit
             // 
@@ -425,7 +425,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.lblKeyWordsUnit.Name = "lblKeyWordsUnit";
             this.lblKeyWordsUnit.Size = new System.Drawing.Size(17, 12);
             this.lblKeyWordsUnit.TabIndex = 4;
-            this.lblKeyWordsUnit.Text = "";
+            this.lblKeyWordsUnit.Text = "行";
             // 
             // lblOperatorUnit
             // 
@@ -434,7 +434,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.lblOperatorUnit.Name = "lblOperatorUnit";
             this.lblOperatorUnit.Size = new System.Drawing.Size(17, 12);
             this.lblOperatorUnit.TabIndex = 4;
-            this.lblOperatorUnit.Text = "";
+            this.lblOperatorUnit.Text = "行";
             // 
             // lblKeyWords
             // 
@@ -443,7 +443,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.lblKeyWords.Name = "lblKeyWords";
             this.lblKeyWords.Size = new System.Drawing.Size(65, 12);
             this.lblKeyWords.TabIndex = 3;
-            this.lblKeyWords.Text = "";
+            this.lblKeyWords.Text = "忽略表尾：";
             // 
             // lblOperator
             // 
@@ -452,7 +452,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.lblOperator.Name = "lblOperator";
             this.lblOperator.Size = new System.Drawing.Size(65, 12);
             this.lblOperator.TabIndex = 3;
-            this.lblOperator.Text = "";
+            this.lblOperator.Text = "忽略表头：";
             // 
             // txtContainsKeyWords
             // 
@@ -479,7 +479,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.chkOption1.Name = "chkOption1";
             this.chkOption1.Size = new System.Drawing.Size(84, 16);
             this.chkOption1.TabIndex = 20;
-            this.chkOption1.Text = "";
+            this.chkOption1.Text = "公式转数值";
             this.chkOption1.UseVisualStyleBackColor = true;
             // 
             // chkVisible
@@ -491,7 +491,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.chkVisible.Name = "chkVisible";
             this.chkVisible.Size = new System.Drawing.Size(108, 16);
             this.chkVisible.TabIndex = 24;
-            this.chkVisible.Text = "";
+            this.chkVisible.Text = "只合并可见工作表";
             this.chkVisible.UseVisualStyleBackColor = true;
             this.chkVisible.CheckedChanged += new System.EventHandler(this.tabControl1_SelectedIndexChanged);
             // 
@@ -502,7 +502,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.chkOption4.Name = "chkOption4";
             this.chkOption4.Size = new System.Drawing.Size(132, 16);
             this.chkOption4.TabIndex = 23;
-            this.chkOption4.Text = "";
+            this.chkOption4.Text = "增加数据来源列";
             this.chkOption4.UseVisualStyleBackColor = true;
             // 
             // chkOption3
@@ -512,7 +512,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.chkOption3.Name = "chkOption3";
             this.chkOption3.Size = new System.Drawing.Size(84, 16);
             this.chkOption3.TabIndex = 22;
-            this.chkOption3.Text = "";
+            this.chkOption3.Text = "忽略隐藏行";
             this.chkOption3.UseVisualStyleBackColor = true;
             // 
             // chkOption2
@@ -522,7 +522,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.chkOption2.Name = "chkOption2";
             this.chkOption2.Size = new System.Drawing.Size(72, 16);
             this.chkOption2.TabIndex = 21;
-            this.chkOption2.Text = "";
+            this.chkOption2.Text = "忽略格式";
             this.chkOption2.UseVisualStyleBackColor = true;
             // 
             // chKTerms
@@ -532,7 +532,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.chKTerms.Name = "chKTerms";
             this.chKTerms.Size = new System.Drawing.Size(192, 16);
             this.chKTerms.TabIndex = 17;
-            this.chKTerms.Text = "";
+            this.chKTerms.Text = "忽略各表的表头和表尾行";
             this.chKTerms.UseVisualStyleBackColor = true;
             this.chKTerms.Click += new System.EventHandler(this.chKTerms_CheckedChanged);
             // 
@@ -542,7 +542,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.btnSelectOK.Name = "btnSelectOK";
             this.btnSelectOK.Size = new System.Drawing.Size(75, 33);
             this.btnSelectOK.TabIndex = 100;
-            this.btnSelectOK.Text = "";
+            this.btnSelectOK.Text = "确定";
             this.btnSelectOK.UseVisualStyleBackColor = true;
             this.btnSelectOK.Click += new System.EventHandler(this.btnSelectOK_Click);
             // 
@@ -552,7 +552,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(75, 33);
             this.btnCancel.TabIndex = 101;
-            this.btnCancel.Text = "";
+            this.btnCancel.Text = "取消";
             this.btnCancel.UseVisualStyleBackColor = true;
             this.btnCancel.Click += new System.EventHandler(this.button1_Click);
             // 
@@ -586,7 +586,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.Controls.Add(this.groupBox2);
             this.Controls.Add(this.groupBox1);
             this.Name = "FrmMergeSheets";
-            this.Text = "";
+            this.Text = "合并工作表";
             this.Load += new System.EventHandler(this.chkVisible_CheckedChanged);
             this.groupBox1.ResumeLayout(false);
             this.tabControl1.ResumeLayout(false);

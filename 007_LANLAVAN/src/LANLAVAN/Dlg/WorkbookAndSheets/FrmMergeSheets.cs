@@ -11,7 +11,6 @@ using LANLAVAN.Lib;
 
 using SymeLia.Common.KExtensions;
 using SymeLia.Common.Units;
-using SymeLia.Common.VstoBase;
 using System.Linq;
 
 namespace LANLAVAN.Dlg.WorkbookAndSheets
@@ -229,10 +228,10 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
         {
             curXLBook.Name = WinFormHelper.GetValue(TableKeys.MergeInfo);
             const int colCount = 4;
-            // One data row is reserved per worksheet across all workbooks, plus one header row.
-            // For example, two workbooks with 3 and 2 sheets give 5 rows plus the header, which
-            // fills A1:D6.
-            int lstCount = mergeWBInfo.Sum(i => i.Worksheets.Count);
+            // One data row is reserved per worksheet across all workbooks (one per failed workbook),
+            // plus one header row. For example, two workbooks with 3 and 2 sheets give 5 rows plus
+            // the header, which fills A1:D6.
+            int lstCount = mergeWBInfo.Sum(i => i.WorkbookResult ? i.Worksheets.Count : 1);
             //save result to xls
             object[,] arr = new object[lstCount + 1, colCount];
             arr[0, 0] = WinFormHelper.GetValue(TableKeys.Workbook);
@@ -255,7 +254,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                 }
                 for (int k = 0; k < mergeWBInfo[i].Worksheets.Count; k++)
                 {
-                    arr[j, 0] = CommonHelper.GetValue(LocalKeys.Workbook) + mergeWBInfo[i].WorkbookName + CommonHelper.GetValue(LocalKeys.Fail);
+                    arr[j, 0] = CommonHelper.GetValue(LocalKeys.Workbook) + mergeWBInfo[i].WorkbookName;
                     arr[j, 1] = mergeWBInfo[i].WorkbookResult;
                     arr[j, 2] = mergeWBInfo[i].Worksheets[k].WorksheetName;
                     arr[j, 3] = mergeWBInfo[i].Worksheets[k].WorksheetResult;
