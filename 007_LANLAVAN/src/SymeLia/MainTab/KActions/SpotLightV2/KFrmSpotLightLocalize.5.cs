@@ -138,7 +138,7 @@ namespace SymeLia.MainTab.KActions.SpotLightV2
             return value != 0;
         }
 
-        private int GetInt4BoolUseVbRule(bool value)
+        private static int GetInt4BoolUseVbRule(bool value)
         {
             // VB convention: true is -1, so it can be added as an offset in array indexes.
             return value ? -1 : 0;
@@ -176,8 +176,8 @@ namespace SymeLia.MainTab.KActions.SpotLightV2
                 this.m_selection = (null);
                 this.LocalizeEndtime();
                 // Assigned only on change to avoid a repaint when the colour is the same.
-                if (this.BackColor != KSpotLightMain.Logic.SpotLightInfo.CurrentColor)
-                    this.BackColor = KSpotLightMain.Logic.SpotLightInfo.CurrentColor;
+                if (this.BackColor != LANLAVAN.Model.SpotLightInfo.CurrentColor)
+                    this.BackColor = LANLAVAN.Model.SpotLightInfo.CurrentColor;
 
                 // Fixed opacity of 40 is applied on every reposition.
                 this.opacity = 40;

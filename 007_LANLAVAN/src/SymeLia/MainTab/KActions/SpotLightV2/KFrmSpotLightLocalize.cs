@@ -1,11 +1,8 @@
 using System;
 using System.Windows.Forms;
-using SymeLia.Common.Log;
 using SymeLia.Common;
 using SymeLia.Common.ExcelMainWindow;
-using static SymeLia.Common.KAPIWin32.KAPIWin32;
 using Newtonsoft.Json;
-using SymeLia.Common.KAddinInit;
 
 namespace SymeLia.MainTab.KActions.SpotLightV2
 {
@@ -15,7 +12,7 @@ namespace SymeLia.MainTab.KActions.SpotLightV2
         /// Fills th with the first title in the list that yields a handle. If th already holds a
         /// non-zero handle on entry, the loop exits at once and th is left unchanged.
         /// </summary>
-        private void DoOtherWindowHandle(WindowHandle th)
+        private void DoOtherWindowHandle(ref WindowHandle th)
         {
             foreach (string strCaption in new string[]
             {

@@ -79,7 +79,7 @@ namespace SymeLia.MainTab.KActions.SpotLightV2
 
         private Range r;
 
-        private object m_selection;
+        private dynamic m_selection;
 
         private WindowHandle HCSTimeID;
 
@@ -188,7 +188,7 @@ namespace SymeLia.MainTab.KActions.SpotLightV2
                     // whatever that leaves in otherWindow2 decides whether hXL7 is replaced.
                     if (otherWindow2.Long == System.IntPtr.Zero)
                     {
-                        DoOtherWindowHandle(otherWindow2);
+                        DoOtherWindowHandle(ref otherWindow2);
                     }
 
                     if (otherWindow2.Long != hXL7.Long)
