@@ -205,6 +205,61 @@ namespace SymeLia.WpfApp.Common.MergeWorksheet
             Connect.ExcelApp.CutCopyMode = m.XlCutCopyMode.xlCut;
         }
 
+        /// <summary>
+        /// Places the source sheet to the right of what the result sheet holds (column A, or B with the data-source
+        /// column, for the first sheet): its rows StartHeadeLine + 1 to sourceLastRow - EndFooterLine and its columns
+        /// StartColumnIndex + 1 to sourceColumnCount. Hidden columns are dropped with IgnoreHideColumn, and KeepLinker
+        /// pastes links to the source cells instead of their contents.
+        /// </summary>
+        public void SetBodyContent4WorkbookPosition4Columns(m.Workbook resultWorkbook, ref m.Worksheet mergeResultSheet,
+            ref int resultRowsCount, int ignoreStartingRows, m.Worksheet sourceSheet, int sourceLastRow, int sourceColumnCount, MergeSheetType mergeSheetType)
+        {
+            MergeWorksheetOption option = m_workbookModel.MergeWorksheetOption;
+            int firstRow = option.StartHeadeLine + 1;
+            int firstColumn = option.StartColumnIndex + 1;
+            int lastRow = sourceLastRow - option.EndFooterLine;
+            if (lastRow < firstRow || sourceColumnCount < firstColumn)
+            {
+                return;
+            }
+            m.Range used = mergeResultSheet.UsedRange;
+            int resultColumn = Connect.ExcelApp.WorksheetFunction.CountA(used) > 0 ? used.Column + used.Columns.Count : (option.IsAddDataSourceColumn ? 2 : 1);
+            m.Range soureRange = sourceSheet.Range[sourceSheet.Cells[firstRow, firstColumn], sourceSheet.Cells[lastRow, sourceColumnCount]];
+            m.Range mergeResult = mergeResultSheet.Cells[1, resultColumn];
+            soureRange.Copy();
+            if (option.KeepLinker)
+            {
+                mergeResultSheet.Activate();
+                mergeResult.Select();
+                ((dynamic)mergeResultSheet).Paste(Link: true);
+            }
+            else if (option.FormulaConvertValue == false)
+            {
+                mergeResult.PasteSpecial(m.XlPasteType.xlPasteAll, m.XlPasteSpecialOperation.xlPasteSpecialOperationNone, false, false);
+            }
+            else
+            {
+                mergeResult.PasteSpecial(m.XlPasteType.xlPasteValues, m.XlPasteSpecialOperation.xlPasteSpecialOperationNone, false, false);
+            }
+            if (option.IgnoreFormat == false && option.KeepLinker == false)
+            {
+                mergeResult.PasteSpecial(m.XlPasteType.xlPasteFormats, m.XlPasteSpecialOperation.xlPasteSpecialOperationNone, false, false);
+            }
+            if (option.IgnoreRowHeightColumnWidth == false)
+            {
+                mergeResult.PasteSpecial(m.XlPasteType.xlPasteColumnWidths, m.XlPasteSpecialOperation.xlPasteSpecialOperationNone, false, false);
+            }
+            Connect.ExcelApp.CutCopyMode = m.XlCutCopyMode.xlCut;
+            // Hidden source columns are removed from the right, so the columns still to check keep their place.
+            for (int column = sourceColumnCount; column >= firstColumn && option.IgnoreHideColumn; column--)
+            {
+                if ((bool)((m.Range)sourceSheet.Columns[column]).Hidden)
+                {
+                    ((m.Range)mergeResultSheet.Columns[resultColumn + column - firstColumn]).Delete();
+                }
+            }
+        }
+
         private void InitRange(m.Workbook resultWorkbook, ref m.Worksheet mergeResultSheet,
             ref int resultRowsCount, int ignoreStartingRows, m.Worksheet sourceSheet,
             int sourceLastRow, int sourceColumnCount, out m.Range soureRange, out m.Range mergeResult, MergeWorksheetOption mergeWorksheetOption)

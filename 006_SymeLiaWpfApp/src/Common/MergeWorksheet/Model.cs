@@ -59,6 +59,7 @@ namespace SymeLia.WpfApp.Common.MergeWorksheet {
 
         public List<MergeWorksheetInfo> MergeWorksheetInfos { get; set; }
         public MergeWorksheetOption MergeWorksheetOption { get; set; }
+        public MergeSheet4WorkbookType MergeSheet4WorkbookType { get; set; }
     }
 
     /// <summary>
@@ -75,6 +76,13 @@ namespace SymeLia.WpfApp.Common.MergeWorksheet {
         public Boolean IsAddDataSourceColumn { get; set; }
         public Boolean IgnoreHideWorksheet { get; set; }
         public Boolean FirstColumnHasBlankCell { get; set; }
+        // side-by-side merge (Merge4Columns): rows to skip at the top, columns at the left and rows at the bottom of each sheet
+        public Int32 StartHeadeLine { get; set; }
+        public Int32 StartColumnIndex { get; set; }
+        public Int32 EndFooterLine { get; set; }
+        public Boolean KeepLinker { get; set; }
+        public Boolean IgnoreHideColumn { get; set; }
+        public Boolean Merge2NewWorkbook { get; set; }
     }
 
     public class MergeWorkbookInfo {

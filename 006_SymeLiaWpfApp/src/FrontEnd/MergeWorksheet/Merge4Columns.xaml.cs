@@ -162,7 +162,7 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
                 this.txt_state.Visibility = Visibility.Hidden;
                 this.progressbar.Visibility = Visibility.Visible;
                 MergeWorkbookImpl mergeWorkbookImpl = new MergeWorkbookImpl();
-                mergeWorkbookImpl.Invoke4Workbook(Connect.ActiveWorkBook, mergeSheet4Workbook, this.progressbar, false, new SetBodyContent4Workbook(mergeWorkbookImpl.SetBodyContent4WorkbookPosition4Columns), MergeSheetType.Workbook_Position);
+                mergeWorkbookImpl.Invoke4Workbook(Connect.ActiveWorkBook, mergeSheet4Workbook, this.progressbar, mergeSheet4Workbook.MergeWorksheetOption.Merge2NewWorkbook, new SetBodyContent4Workbook(mergeWorkbookImpl.SetBodyContent4WorkbookPosition4Columns), MergeSheetType.Workbook_Position);
                 this.progressbar.Visibility = Visibility.Collapsed;
                 this.txt_state.Visibility = Visibility.Visible;
                 this.txt_state.Text = "合并完成！";
