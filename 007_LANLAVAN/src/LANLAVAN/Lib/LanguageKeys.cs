@@ -1,7 +1,7 @@
 namespace LANLAVAN.Lib
 {
     /// <summary>
-    /// 合并结果表（WinForm.xml）的键；没有该键时 GetValue 返回键本身
+    /// 合并结果表（WinForm.xml）的键
     /// </summary>
     public static class TableKeys
     {
