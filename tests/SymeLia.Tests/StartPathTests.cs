@@ -123,7 +123,8 @@ namespace SymeLia.Tests
             {
                 app.Range["A1"].Value2 = 123;
                 app.Range["A2"].Value2 = "abc";
-                app.Range["A1:A2"].Select();
+                app.Range["A3"].Value2 = -42.5;
+                app.Range["A1:A3"].Select();
 
                 Assert.Equal("Number2ChineseAction", KActionContainer.GetActionInstance("number_2_chinese").GetType().Name);
                 addin.onButtonAction(new RibbonControl("no_such_id"));
@@ -132,6 +133,7 @@ namespace SymeLia.Tests
                 addin.onButtonAction(new RibbonControl("number_2_chinese"));
                 Assert.Equal("一百二十三", (string)app.Range["A1"].Value2);
                 Assert.Equal("abc", (string)app.Range["A2"].Value2);
+                Assert.Equal("负四十二点五", (string)app.Range["A3"].Value2);
             }
             finally
             {

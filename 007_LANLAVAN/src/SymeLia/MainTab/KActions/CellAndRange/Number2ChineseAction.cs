@@ -53,6 +53,8 @@ namespace SymeLia.MainTab.KActions.CellAndRange
             string[] chineseDigits = { "零", "一", "二", "三", "四", "五", "六", "七", "八", "九" };
             string[] bigUnits = { "", "万", "亿", "兆" };
             string[] smallUnits = { "", "十", "百", "千" };
+            if (num < 0)
+                return "负" + NumberToChinese(-num);
 
             // The cast truncates, so the fraction is what remains after subtraction. For example,
             // 12.34 splits into 12 and 0.34.
