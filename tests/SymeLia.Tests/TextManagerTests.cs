@@ -54,5 +54,30 @@ namespace SymeLia.Tests
                 Assert.Equal("A1X", (string)app.Range["A2"].Value2);
             });
         }
+
+        [Fact]
+        public void Text01_TextManager_SkipsBlankCells_KeepsFormulas()
+        {
+            var app = NewBook();
+            WithAddIn(app, addin =>
+            {
+                app.Range["A1"].Value2 = "ab1";
+                app.Range["A3"].Formula = "=A1";
+                app.Range["A1:A3"].Select();
+                using (var form = new FrmTextManager())
+                {
+                    Call(form, "btnOK_Click"); // 默认：全部大写
+                    Assert.Equal("AB1", (string)app.Range["A1"].Value2);
+                    Assert.Equal("=A1", (string)app.Range["A3"].Formula);
+
+                    Field<RadioButton>(form, "radDeleteSpecChar").Checked = true;
+                    Field<RadioButton>(form, "radNumberic").Checked = true;
+                    Call(form, "btnOK_Click");
+                    Assert.Equal("AB", (string)app.Range["A1"].Value2);
+                    Assert.Null(app.Range["A2"].Value2);
+                    Assert.Equal("=A1", (string)app.Range["A3"].Formula);
+                }
+            });
+        }
     }
 }

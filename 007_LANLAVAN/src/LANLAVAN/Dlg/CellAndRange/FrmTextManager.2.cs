@@ -43,18 +43,19 @@ namespace LANLAVAN.Dlg.CellAndRange
                 {
                     string sTemp;
 
-                    // A single cell's Value is a scalar rather than an array, so it needs its own
+                    // A single cell's Formula is a scalar rather than an array, so it needs its own
                     // path.
                     if (rng.Cells.Count == 1)
                     {
-                        sTemp = KCommFunc.ExcelValueToString((rng.Value));
-                        rng.Value = m_RegEx.Replace(sTemp, "");
+                        sTemp = KCommFunc.ExcelValueToString((rng.Formula));
+                        if (!sTemp.StartsWith("="))
+                            rng.Value = m_RegEx.Replace(sTemp, "");
                     }
                     else
                     {
-                        // For several cells Value is a 2-D array with 1-based bounds, so the loops
+                        // For several cells Formula is a 2-D array with 1-based bounds, so the loops
                         // run from 1 to UBound inclusive.
-                        var v = (rng.Value);
+                        var v = (rng.Formula);
 
                         int i = 1;
                         while (i <= Information.UBound(v))
@@ -62,11 +63,12 @@ namespace LANLAVAN.Dlg.CellAndRange
                             int j = 1;
                             while (j <= Information.UBound(v, 2))
                             {
-                                // Every cell is turned into text and written back as text, so
-                                // numbers, dates and formulas in the range become their string
-                                // form.
+                                // Every cell is read as its formula text: a blank cell reads "" and
+                                // stays blank, a formula is written back unchanged, and numbers and
+                                // dates are written back as their changed text.
                                 sTemp = Convert.ToString(v[i, j]);
-                                v[i, j] = m_RegEx.Replace(sTemp, "");
+                                if (!sTemp.StartsWith("="))
+                                    v[i, j] = m_RegEx.Replace(sTemp, "");
                                 j = j + 1;
                             }
                             i = i + 1;
@@ -74,7 +76,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 
                         // The whole array is written back in one call, which is much faster than
                         // writing cell by cell.
-                        rng.Value = v;
+                        rng.Formula = v;
                     }
                 }
 

@@ -410,7 +410,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 		}
 
 		/// <summary>
-		/// 把区域各块中的文本值逐个换成 change 的结果；数字、空单元格和错误值不变
+		/// 把区域各块中的文本值逐个换成 change 的结果；数字、空单元格、错误值和公式不变
 		/// </summary>
 		private void ChangeTexts(Excel.Range rngSource, Func<string, string> change)
 		{
@@ -421,9 +421,10 @@ namespace LANLAVAN.Dlg.CellAndRange
 				{
 					object value = rng.Value;
 					object[,] values = value as object[,];
+					object[,] formulas = rng.Formula as object[,];
 					if (values == null)
 					{
-						if (value is string)
+						if (value is string && !(bool)rng.HasFormula)
 						{
 							rng.Value = change((string)value);
 						}
@@ -433,7 +434,11 @@ namespace LANLAVAN.Dlg.CellAndRange
 					{
 						for (int j = values.GetLowerBound(1); j <= values.GetUpperBound(1); j++)
 						{
-							if (values[i, j] is string)
+							if (((string)formulas[i, j]).StartsWith("="))
+							{
+								values[i, j] = formulas[i, j];
+							}
+							else if (values[i, j] is string)
 							{
 								values[i, j] = change((string)values[i, j]);
 							}
