@@ -121,6 +121,11 @@ namespace SymeLia.Tests
                     Assert.Equal(FrmFormatConverter.Excel2007To2003, (string)result.Range["A2"].Value2);
                     Assert.Equal(xls, (string)result.Range["D2"].Value2);
                     Assert.Equal("成功", (string)result.Range["E2"].Value2);
+
+                    // to PDF, into a folder that does not exist yet
+                    option.FormatConvertOutPut = new FormatConvertResult { ConvertType = ConvertType.File2Pdf, DestDir = Path.Combine(dir, "pdf"), SameFileReplaceRule = SameFileReplaceRule.ForceReplace };
+                    new FormatConvertCore().Invoke(option, false);
+                    Assert.True(File.Exists(Path.Combine(dir, "pdf", "a.pdf")));
                 });
             }
             finally
@@ -137,20 +142,22 @@ namespace SymeLia.Tests
             app.Range["A1"].Value2 = "secret";
             app.Range["A2"].Formula = "=1+2";
             app.Range["A2"].NumberFormatLocal = "0.00";
-            var range = (Microsoft.Office.Interop.Excel.Range)app.Range["A1:A2"];
+            app.Range["A3"].Value2 = 123.5;
+            var range = (Microsoft.Office.Interop.Excel.Range)app.Range["A1:A3"];
 
-            Assert.Equal(2, FrmEncryption.EncryptCells(range, "pw"));
+            Assert.Equal(3, FrmEncryption.EncryptCells(range, "pw"));
             string cipher = (string)app.Range["A1"].Value2;
             Assert.NotEqual("secret", cipher);
             Assert.Equal("@", (string)app.Range["A2"].NumberFormatLocal);
 
-            Assert.Equal(2, FrmDecrypt.DecryptCells(range, "other"));
+            Assert.Equal(3, FrmDecrypt.DecryptCells(range, "other"));
             Assert.Equal(cipher, (string)app.Range["A1"].Value2);
 
             Assert.Equal(0, FrmDecrypt.DecryptCells(range, "pw"));
             Assert.Equal("secret", (string)app.Range["A1"].Value2);
             Assert.Equal("=1+2", (string)app.Range["A2"].Formula);
             Assert.Equal("0.00", (string)app.Range["A2"].NumberFormatLocal);
+            Assert.Equal(123.5, (double)app.Range["A3"].Value2);
         }
     
         [Fact]
@@ -370,6 +377,22 @@ namespace SymeLia.Tests
                 Assert.Equal("Hi Bob!", (string)target.Text);
                 Assert.True((bool)target.Characters[4, 3].Font.Bold);
                 Assert.False((bool)target.Characters[1, 3].Font.Bold);
+            });
+        }
+
+        [Fact]
+        public void View10_WorkbookTabs_ToggleShowsPressed()
+        {
+            var app = new ExcelStandIn.Application();
+            app.Workbooks.Add();
+            WithAddIn(app, addin =>
+            {
+                // the tab bar itself is parented to Excel's window (SetParent), which Mono lacks
+                var toggle = new ExcelStandIn.RibbonControl("workbook_tab_window");
+                addin.onToggleButtonAction(toggle, true);
+                Assert.True(addin.getPressed(toggle));
+                addin.onToggleButtonAction(toggle, false);
+                Assert.False(addin.getPressed(toggle));
             });
         }
 

@@ -110,8 +110,8 @@ namespace SymeLia.ProfessionalTab.Group.Security
                 int len = Convert.ToInt32(m_content.Substring(0, index));
                 string oldNumberFormatLocal = m_content.Substring(index + 1, len);
                 string formula = m_content.Substring(index + 1 + len);
-                m_range.Formula = formula;
                 m_range.NumberFormatLocal = oldNumberFormatLocal;
+                m_range.Formula = formula;
                 return true;
             }
 

@@ -348,6 +348,7 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
             try
             {
                 // Export failures are logged and turned into false, so the caller records Fail.
+                CreateDir(dstFile);
                 workbook.ExportAsFixedFormat(XlFixedFormatType.xlTypePDF,
                 dstFile,
                 Type.Missing,
