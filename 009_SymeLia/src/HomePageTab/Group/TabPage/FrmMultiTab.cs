@@ -336,8 +336,15 @@ namespace SymeLia.HomePageTab.Group.TabPage
             }
         }
 
+        /// <summary>
+        /// 激活选中标签的工作簿窗口；由代码选中（SelectPage）时窗口已是活动的
+        /// </summary>
         private void ShowSelectTab()
         {
+            if (TradeWright.UI.Forms.TabControlExtra.RespondSelectedIndexChanged && this.m_TabControlExtra.SelectedTab != null)
+            {
+                FrmMultiTabManager.UpdateTabPage((Microsoft.Office.Interop.Excel.Window)this.m_TabControlExtra.SelectedTab.Tag);
+            }
         }
         #endregion 辅助类
 
@@ -356,14 +363,19 @@ namespace SymeLia.HomePageTab.Group.TabPage
 
         private void UpdateSelectTab4ActiveWork()
         {
+            // Hiding dropped the tabs: a tab per open workbook again, the active one selected.
+            this.UpdateTabs4Workbooks();
         }
 
         private void tabControlExtraWorkbooks_Selecting(object sender, TabControlCancelEventArgs e)
         {
+            // Only a page that holds a workbook window (not the designer's placeholder) can be selected.
+            e.Cancel = !(e.TabPage?.Tag is Microsoft.Office.Interop.Excel.Window);
         }
 
         private void tabControlExtraWorkbooks_Selected(object sender, TabControlEventArgs e)
         {
+            this.ShowSelectTab();
         }
     }
 }

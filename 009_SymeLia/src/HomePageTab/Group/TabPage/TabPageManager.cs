@@ -89,6 +89,8 @@ namespace SymeLia.HomePageTab.Group.TabPage
 
         public void UpdateTabPages()
         {
+            // A tab per open workbook, the active one selected.
+            FrmMultiTabManager.RefreshTabs();
         }
 
         private int GetActiveWindowHwnd()

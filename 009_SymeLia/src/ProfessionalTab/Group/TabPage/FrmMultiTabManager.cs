@@ -34,6 +34,7 @@ namespace SymeLia.ProfessionalTab.Group.TabPage
         public static void DoDisplayWorkbookTabs(bool isPress)
         {
             s_displayWorkbookTabs = isPress;
+            Connect.SetInvalidate("workbook_tab_window", isPress);
             if (!isPress)
             {
                 if (s_frmMultiTab != null)
