@@ -250,6 +250,11 @@ namespace SymeLia.Tests
                 Assert.Equal("12abc", (string)app.Range["A2"].Value2);
                 Assert.Equal("=\"7\"", (string)app.Range["A3"].Formula);
                 Assert.EndsWith("!UndoRangeInfo", app.UndoEntry.Procedure);
+
+                s_addin.Undo("RangeInfo");
+                Assert.Equal(" 1,234.5 ", (string)app.Range["A1"].Value2);
+                Assert.Equal("@", (string)app.Range["A1"].NumberFormat);
+                Assert.Equal("=\"7\"", (string)app.Range["A3"].Formula);
             });
         }
 

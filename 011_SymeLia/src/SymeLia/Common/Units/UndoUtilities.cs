@@ -276,20 +276,22 @@ namespace SymeLia.Common.Units
         }
 
         /// <summary>
-        /// 记下区域各单元格的公式（有公式时）或值，返回写回它们的动作
+        /// 记下区域各单元格的数字格式和公式（有公式时）或值，返回先写回格式、再写回它们的动作（文本仍写成文本）
         /// </summary>
         private static Action SaveCells(Range range)
         {
-            List<Tuple<Range, bool, object>> cells = new List<Tuple<Range, bool, object>>();
+            List<Tuple<Range, bool, object, object>> cells = new List<Tuple<Range, bool, object, object>>();
             foreach (Range cell in range.Cells)
             {
                 bool hasFormula = cell.HasFormula is bool && (bool)cell.HasFormula;
-                cells.Add(Tuple.Create(cell, hasFormula, hasFormula ? (object)cell.Formula : (object)cell.Value2));
+                object value = cell.Value2, format = cell.NumberFormat;
+                cells.Add(Tuple.Create(cell, hasFormula, hasFormula ? (object)cell.Formula : value is string && !"@".Equals(format) ? "'" + value : value, format));
             }
             return () =>
             {
-                foreach (Tuple<Range, bool, object> cell in cells)
+                foreach (Tuple<Range, bool, object, object> cell in cells)
                 {
+                    cell.Item1.NumberFormat = cell.Item4;
                     if (cell.Item2)
                     {
                         cell.Item1.Formula = cell.Item3;
