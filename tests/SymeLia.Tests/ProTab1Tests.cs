@@ -204,9 +204,11 @@ namespace SymeLia.Tests
             Png("p2.png", 20, 20);
             app.Range["A1"].Value2 = "p1";
             app.Range["A2"].Value2 = "p2";
+            app.Range["A3"].Value2 = "none";
+            Excel.Worksheet sheet = app.ActiveSheet;
             ImportPicture4FileNameCoreLogic.Invoke(new ImportPicture4FileNameInfo
             {
-                SourceRange = app.Range["A1:A2"],
+                SourceRange = app.Range["A1:A3"],
                 IsAddDir = true,
                 RootDirPath = _dir,
                 IsAddExtName = true,
@@ -215,8 +217,10 @@ namespace SymeLia.Tests
                 OutputType = SymeLia.WpfApp.Common.ImportPicture.OutputType.TargetRegion,
                 OutputRange = app.Range["D5"]
             });
-            Excel.Worksheet sheet = app.ActiveSheet;
             Assert.Equal(new[] { "D5", "D6" }, sheet.Shapes.Cast<Excel.Shape>().Select(TopLeft).ToArray());
+            // the missing file is listed in a new workbook
+            Assert.Equal(Path.Combine(_dir, "none.png"), (string)app.Range["A4"].Value2);
+            Assert.Equal("文件存不在！", (string)app.Range["C4"].Value2);
         }
 
         [Fact]

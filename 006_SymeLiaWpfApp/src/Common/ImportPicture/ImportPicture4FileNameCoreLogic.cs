@@ -64,7 +64,24 @@ namespace SymeLia.WpfApp.Common.ImportPicture {
              }
          }
 
+        /// <summary>
+        /// As the sibling jobs do, lists the results in a new workbook, one row per file from row
+        /// 2; a run in which every picture was inserted lists nothing.
+        /// </summary>
         private static void WriteReuslt(List<ImportPicture4FileNameInfoResult>  results) {
+            if (results.TrueForAll(r => r.Result))
+                return;
+            Excel.Worksheet sheet = SymeLia.Common.Connect.ExcelApp.Workbooks.Add().ActiveSheet;
+            sheet.Cells[1, 1].Value2 = "文件名";
+            sheet.Cells[1, 2].Value2 = "导入结果";
+            sheet.Cells[1, 3].Value2 = "备注";
+            int row = 2;
+            foreach (var r in results) {
+                sheet.Cells[row, 1].Value2 = r.FileName;
+                sheet.Cells[row, 2].Value2 = r.Result;
+                sheet.Cells[row++, 3].Value2 = r.Note;
+            }
+            sheet.UsedRange.EntireColumn.AutoFit();
         }
 
         #region 根据文件名批量导入图片
