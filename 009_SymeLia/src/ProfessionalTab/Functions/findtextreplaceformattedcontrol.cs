@@ -145,7 +145,7 @@ namespace SymeLia.ProfessionalTab.Functions
                 {
                     // Offsets come from the displayed Text, which for a string cell matches its
                     // stored characters.
-                    int numPos = foundCell.Text.IndexOf(findText);
+                    int numPos = foundCell.Text.IndexOf((string)findText);
                     while(numPos >=0 )
                     {
                         // A null or empty font name leaves the name unchanged.
@@ -190,7 +190,7 @@ namespace SymeLia.ProfessionalTab.Functions
                         // The next search starts one past the previous match start, not past its
                         // end, so overlapping matches are formatted too. In "aaa", "aa" is matched
                         // at 0 and then at 1.
-                        numPos = foundCell.Text.IndexOf(findText, numPos+1);
+                        numPos = foundCell.Text.IndexOf((string)findText, numPos+1);
                     }
                 }
                 foundCell = optRange.FindNext(foundCell);

@@ -129,7 +129,7 @@ namespace SymeLia.ProfessionalTab.Functions.FormattedText
                 int replaceLength = replaceText.Length;  //替换后的长度
                 // Regex indices are 0-based and Excel Characters are 1-based, so one is added.
                 targetRange.Characters[startIndex+1,length].Text = replaceText;
-                Excel.Font ori_font = replaceRange.Font;
+                Excel.Font ori_font = replaceRange?.Font;
                 // Empty replacement text is skipped, because there is no span to style.
                 if (replaceRange != null && ori_font != null && replaceLength>0)
                 {

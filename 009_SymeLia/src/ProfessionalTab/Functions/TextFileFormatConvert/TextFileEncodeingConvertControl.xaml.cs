@@ -29,7 +29,7 @@ namespace SymeLia.ProfessionalTab.Functions.TextFileFormatConvert
         /// The key is the SelectedIndex of cbxScrEncoding. Index 0 is the auto-detect entry, so its
         /// encoding is passed along together with the unknown-encoding flag.
         /// </summary>
-        private Dictionary<int, Encoding> scrEncodingDirt = new Dictionary<int, Encoding>() { { 0, Encoding.Unicode }, { 1, Encoding.UTF8 }, { 2, Encoding.Default } };
+        private Dictionary<int, Encoding> scrEncodingDirt = new Dictionary<int, Encoding>() { { 0, Encoding.Unicode }, { 1, Encoding.Default }, { 2, Encoding.UTF8 } };
 
         public TextFileEncodeingConvert()
         {
@@ -114,8 +114,8 @@ namespace SymeLia.ProfessionalTab.Functions.TextFileFormatConvert
                 var j = 1;
                 sheet.Cells[i, j++].Value2 = r.ScrFilePath;
                 sheet.Cells[i, j++].Value2 = r.DstFilePath;
-                sheet.Cells[i, j++].Value2 = r.ScrEncoding.ToString();
-                sheet.Cells[i, j++].Value2 = r.DstEncoding.ToString();
+                sheet.Cells[i, j++].Value2 = r.ScrEncoding?.ToString();
+                sheet.Cells[i, j++].Value2 = r.DstEncoding?.ToString();
                 sheet.Cells[i, j++].Value2 = r.Result;               
                 sheet.Cells[i, j++].Value2 = r.Note;
 
