@@ -243,7 +243,8 @@ namespace SymeLia.Tests
                 app.Range["A1"].Value2 = " 1,234.5 ";
                 app.Range["A2"].Value2 = "12abc";
                 app.Range["A3"].Formula = "=\"7\"";
-                app.Range["A1:A3"].Select();
+                app.Range["A4"].Value2 = "'0012";
+                app.Range["A1:A4"].Select();
                 Click("btnText2Number");
                 Assert.Equal(1234.5, (double)app.Range["A1"].Value2);
                 Assert.Equal("General", (string)app.Range["A1"].NumberFormat);
@@ -255,6 +256,7 @@ namespace SymeLia.Tests
                 Assert.Equal(" 1,234.5 ", (string)app.Range["A1"].Value2);
                 Assert.Equal("@", (string)app.Range["A1"].NumberFormat);
                 Assert.Equal("=\"7\"", (string)app.Range["A3"].Formula);
+                Assert.Equal("0012", (string)app.Range["A4"].Value2); // a text in a General cell stays text
             });
         }
 
