@@ -16,7 +16,7 @@ namespace SymeLia.Tests
     public class SplitMergeTests
     {
         /// <summary>Runs action, closing the modal forms and message boxes it shows; returns their titles/texts.</summary>
-        private static string[] Dismissing(Action action)
+        internal static string[] Dismissing(Action action)
         {
             var shown = new System.Collections.Generic.List<string>();
             using (var timer = new Timer { Interval = 50 })

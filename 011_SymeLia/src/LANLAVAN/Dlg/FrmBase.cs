@@ -157,6 +157,14 @@ namespace LANLAVAN.Dlg
         }
 
         /// <summary>
+        /// 只能输入数字的控件（如表头行数）的按键处理：数字和退格以外的键不输入
+        /// </summary>
+        protected void NumberControl_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            e.Handled = !char.IsDigit(e.KeyChar) && e.KeyChar != '\b';
+        }
+
+        /// <summary>
         /// 宿主 Application（同 Connect.ExcelApp）
         /// </summary>
         protected Microsoft.Office.Interop.Excel.Application g_xlApp

@@ -1,4 +1,5 @@
 using LANLAVAN.Language;
+using LANLAVAN.Melretro.KLocalhost;
 using SymeLia.Common;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.VisualBasic;
@@ -64,7 +65,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                                     // range; the used range alone can include formatted but empty
                                     // rows.
                                     Range item = (Range)worksheet.Cells[worksheet.UsedRange.Find("*", Type.Missing, XlFindLookIn.xlFormulas, Type.Missing, XlSearchOrder.xlByRows, XlSearchDirection.xlPrevious, Type.Missing, Type.Missing, Type.Missing).Row + 1, 1];
-                                    item.Resize[value.GetLength(0) + 1, this.m_lastColumn].Value2 = value;
+                                    item.Resize[value.GetLength(0), this.m_lastColumn].Value2 = value;
                                 }
                                 else if (num3 == DialogResult.No)
                                 {

@@ -2,6 +2,8 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
 {
     using LANLAVAN.Dlg;
     using LANLAVAN.Language;
+    using LANLAVAN.Melretro.KLocalhost;
+    using LANLAVAN.Units;
     using SymeLia.Common;
     using SymeLia.Common.Units;
     using SymeLia.MainTab.Dlg.WorkbookAndSheets.Model;

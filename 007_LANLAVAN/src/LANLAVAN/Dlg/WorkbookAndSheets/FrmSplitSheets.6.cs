@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using LANLAVAN.Melretro.KLocalhost;
 using SymeLia.Common;
 using SymeLia.Common.KExtensions;
 using Microsoft.Office.Interop.Excel;

@@ -6,10 +6,9 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using LANLAVAN.Common;
-using LANLAVAN.Common.WinForm;
 using LANLAVAN.Dlg;
 using LANLAVAN.Language;
+using LANLAVAN.Melretro.KLocalhost;
 using SymeLia.Common;
 using SymeLia.Common.KExtensions;
 using SymeLia.Common.Units;
@@ -306,7 +305,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                             csheet.UsedRange.ClearFormats();
                         }
 
-                        ((Range)csheet.Cells[model.HeaderLineCount + 1, 1]).Resize[(tempArray.GetLength(0) + 1), m_lastColumn].Value2 = tempArray;
+                        ((Range)csheet.Cells[model.HeaderLineCount + 1, 1]).Resize[tempArray.GetLength(0), m_lastColumn].Value2 = tempArray;
 
                         // Each sheet is saved as soon as it is filled, so finished sheets are on
                         // disk even if a later key fails.
@@ -514,5 +513,103 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.lblSummary.Text = LanguageHelper.GetValue("split_done_readme");
 
         }
+
+        #region 字段和辅助方法
+
+        private static log4net.ILog s_log = log4net.LogManager.GetLogger(typeof(FrmSplitSheets));
+
+        /// <summary>
+        /// 拆分项多于此数时显示进度条
+        /// </summary>
+        private static int s_showProgress = 10;
+
+        /// <summary>
+        /// 保留公式或格式时，数据行数、新工作表数超过这两个数就建议公式转值并忽略格式
+        /// </summary>
+        private static int s_max_line = 2000;
+        private static int s_max_sheet_count = 20;
+
+        /// <summary>
+        /// 日期型拆分值显示（作为拆分项）的格式
+        /// </summary>
+        private static string m_dateFormat = "yyyy-MM-dd";
+
+        /// <summary>
+        /// 数据区域及其值（下标从 1 起的二维数组）、列数、表头行区域
+        /// </summary>
+        private Range m_sourceRange;
+        private object[,] m_arrayData;
+        private int m_lastColumn;
+        private Range m_headingRowsRange;
+
+        /// <summary>
+        /// 拆分项 → 它在数据数组中的各行号；已选（待拆分）拆分项（值不用）
+        /// </summary>
+        private Dictionary<string, List<int>> m_splitDict = new Dictionary<string, List<int>>();
+        private Dictionary<string, string> m_expectantSplitItemsDict = new Dictionary<string, string>();
+
+        /// <summary>
+        /// 进度条显示进度（0～1）
+        /// </summary>
+        private void UpdateProgress(double progress)
+        {
+            this.fraProgress.Value = (int)(progress * 100);
+        }
+
+        /// <summary>
+        /// 待选拆分项重新列出：全部拆分项中尚未选入待拆分的
+        /// </summary>
+        private void ReFillList()
+        {
+            this.lstChoiceSplitItems.Items.Clear();
+            foreach (string key in this.m_splitDict.Keys)
+            {
+                if (!this.m_expectantSplitItemsDict.ContainsKey(key))
+                {
+                    this.lstChoiceSplitItems.Items.Add(key);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 保存到当前工作簿时不用选结果文件夹
+        /// </summary>
+        private void optCurrenWorkbook_CheckedChanged(object sender, EventArgs e)
+        {
+            this.txtDirectory.Enabled = !this.optCurrenWorkbook.Checked;
+        }
+
+        /// <summary>
+        /// 拆分项排序，主字段值相同的排在一起
+        /// </summary>
+        private void ExpectantSplitItemsSortEx(List<string> items)
+        {
+            items.Sort((t1, t2) => t1.CompareTo(t2));
+        }
+
+        /// <summary>
+        /// 把数据区域中 rows 所列的各行（逗号分隔的行号）依次复制到工作表已有内容之下（空表从第 1 行起）；
+        /// 勾选“公式转为值”时只留值，勾选“忽略格式”时清除格式
+        /// </summary>
+        private void CopyRange(string rows, _Worksheet sheet)
+        {
+            int next = this.g_xlApp.WorksheetFunction.CountA(sheet.UsedRange) > 0
+                ? sheet.UsedRange.Find("*", Missing.Value, XlFindLookIn.xlFormulas, Missing.Value, XlSearchOrder.xlByRows, XlSearchDirection.xlPrevious).Row + 1 : 1;
+            foreach (string row in rows.Split(','))
+            {
+                Range target = ((Range)sheet.Cells[next++, 1]).Resize[1, this.m_lastColumn];
+                this.m_sourceRange.Range["a" + row].Resize[Missing.Value, this.m_lastColumn].Copy(target);
+                if (this.chkFormulaTransformationValue.Checked)
+                {
+                    target.Value2 = target.Value2;
+                }
+            }
+            if (this.chkIgnoreFormat.Checked)
+            {
+                sheet.UsedRange.ClearFormats();
+            }
+        }
+
+        #endregion
     }
 }

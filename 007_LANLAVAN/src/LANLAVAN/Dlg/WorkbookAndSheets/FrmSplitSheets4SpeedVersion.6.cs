@@ -9,6 +9,7 @@ using log4net;
 using LANLAVAN.CustomControls;
 using System.Collections.Generic;
 using LANLAVAN.Language;
+using LANLAVAN.Melretro.KLocalhost;
 using Microsoft.VisualBasic.ApplicationServices;
 using SymeLia.Common;
 using SymeLia.Common.Units;
@@ -40,6 +41,26 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
         /// </summary>
         /// <remarks></remarks>
         private static int s_speedversion_split_item_count = 20;
+
+        /// <summary>
+        /// 待选拆分项、已选（待拆分）拆分项：Load 时新建，不放在窗体上
+        /// </summary>
+        private ListBox lstChoiceSplitItems;
+        private ListBox lstExpectantSplitItems;
+
+        /// <summary>
+        /// 数据区域及其值（下标从 1 起的二维数组）、列数、表头行区域
+        /// </summary>
+        private Range m_sourceRange;
+        private object[,] m_arrayData;
+        private int m_lastColumn;
+        private Range m_headingRowsRange;
+
+        /// <summary>
+        /// 拆分项 → 它在数据数组中的各行号；已选拆分项（值不用）
+        /// </summary>
+        private Dictionary<string, List<int>> m_splitDict;
+        private Dictionary<string, string> m_expectantSplitItemsDict;
         #endregion
 
         public FrmSplitSheets4SpeedVersion()
@@ -59,9 +80,9 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             fraProgress.Value = 0;
             // A used range of a single cell is not taken as data, so the dialog opens with no
             // preset range.
-            if (SymeLia.Common.KExtensions.KApplicationExtensions.GetActiveSheet(SymeLia.Common.Connect.ExcelApp).UsedRange.Cells.Count > 1)
+            if (SymeLia.Common.KExtensions.KExcelExtensions.GetActiveSheet(SymeLia.Common.Connect.ExcelApp).UsedRange.Cells.Count > 1)
             {
-                m_sourceRange = SymeLia.Common.KExtensions.KApplicationExtensions.GetActiveSheet(SymeLia.Common.Connect.ExcelApp).UsedRange;
+                m_sourceRange = SymeLia.Common.KExtensions.KExcelExtensions.GetActiveSheet(SymeLia.Common.Connect.ExcelApp).UsedRange;
                 SymeLia.Common.KExtensions.KRangeExtensions.DeleteBlank(m_sourceRange);
                 this.txtSelectedRange.SelectRange = m_sourceRange;
                 // The values are cached once, and every split reads from this array rather than
@@ -879,7 +900,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
 
             // Intersecting with the used range trims whole-column or whole-row selections down to
             // cells that hold data.
-            m_sourceRange =g_xlApp.Intersect(myRng, SymeLia.Common.KExtensions.KRangeExtensions.GetWorksheetFromRange(myRng).UsedRange);
+            m_sourceRange =g_xlApp.Intersect(myRng, SymeLia.Common.KExtensions.KExcelExtensions.GetWorksheetFromRange(myRng).UsedRange);
             //分析提取数据的有效范围
             if (m_sourceRange != null)
             {

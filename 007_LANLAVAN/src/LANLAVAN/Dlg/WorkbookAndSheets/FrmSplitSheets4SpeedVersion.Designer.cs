@@ -212,7 +212,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             this.txtSelectedRange.SelectRange = null;
             this.txtSelectedRange.Size = new System.Drawing.Size(143, 23);
             this.txtSelectedRange.TabIndex = 1;
-            this.txtSelectedRange.RegionChange += new LANLAVAN.CustomControls.KRefEdit.RegionChangeHandle(this.txtSelectedRange_RegionChange);
+            this.txtSelectedRange.RegionChange += new System.EventHandler(this.txtSelectedRange_RegionChange);
             // 
             // label1
             // 

@@ -37,5 +37,20 @@ namespace SymeLia.Common.KExtensions
             object hasFormula = range.HasFormula;
             return hasFormula == null || (hasFormula is bool && (bool)hasFormula);
         }
+
+        /// <summary>
+        /// 删除区域内的空行（行内没有任何内容），从下往上删，下方单元格上移
+        /// </summary>
+        public static void DeleteBlank(this Range range)
+        {
+            for (int i = range.Rows.Count; i >= 1; i--)
+            {
+                Range row = (Range)range.Rows[i];
+                if (Connect.ExcelApp.WorksheetFunction.CountA(row) == 0)
+                {
+                    row.Delete(XlDirection.xlUp);
+                }
+            }
+        }
     }
 }

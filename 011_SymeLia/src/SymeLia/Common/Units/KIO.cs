@@ -58,6 +58,18 @@ namespace SymeLia.Common.Units
                 && Path.GetFileName(path).IndexOfAny(Path.GetInvalidFileNameChars()) < 0;
         }
 
+        /// <summary>
+        /// 可用作文件名的名称：文件名中不允许的字符（含 Windows 的 \ / : * ? " &lt; &gt; |）换成下划线
+        /// </summary>
+        public static string ValidFilename(this string name)
+        {
+            foreach (char c in Path.GetInvalidFileNameChars().Concat("\\/:*?\"<>|"))
+            {
+                name = name.Replace(c, '_');
+            }
+            return name;
+        }
+
         private static string ToPattern(string extension)
         {
             string ext = extension.Trim();

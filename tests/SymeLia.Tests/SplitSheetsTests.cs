@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Application = ExcelStandIn.Application;
+using LANLAVAN.CustomControls;
+using LANLAVAN.Dlg.WorkbookAndSheets;
+using Xunit;
+using static SymeLia.Tests.AddInHost;
+
+namespace SymeLia.Tests
+{
+    /// <summary>
+    /// Splitting a sheet by the values of one or two columns (J-SHEET-07's WinForms dialogs FrmSplitSheets and
+    /// FrmSplitSheets4SpeedVersion), on the Excel stand-in.
+    /// </summary>
+    public class SplitSheetsTests
+    {
+        /// <summary>Sheet1: a header row and five rows of region, fruit, quantity.</summary>
+        private static Application Book()
+        {
+            var app = NewBook();
+            var sheet = app.ActiveSheet;
+            sheet.Name = "Data";
+            object[,] rows = { { "Region", "Fruit", "Qty" }, { "East", "Apple", 1 }, { "West", "Pear", 2 }, { "East", "Pear", 3 }, { "East", "Apple", 4 }, { "West", "Pear", 5 } };
+            sheet.Range["A1:C6"].Value2 = rows;
+            return app;
+        }
+
+        /// <summary>Column A of a sheet down to its first empty cell.</summary>
+        private static string[] ColumnA(dynamic sheet)
+        {
+            return Enumerable.Range(1, 10).Select(r => (string)Convert.ToString(sheet.Cells[r, 1].Value2)).TakeWhile(v => !string.IsNullOrEmpty(v)).ToArray();
+        }
+
+        /// <summary>Opens the dialog as its Load does, picks the key columns (second key -1 for none), queues every item.</summary>
+        private static T Prepared<T>(int mainKey, int secondKey) where T : Form, new()
+        {
+            var form = new T();
+            Call(form, "FrmMergeSheets_Load");
+            Field<ComboBox>(form, "cmbMainSplitFields").SelectedIndex = mainKey;
+            if (secondKey >= 0)
+            {
+                Field<ComboBox>(form, "cmbSecondarySplitFields").SelectedIndex = secondKey;
+            }
+            Call(form, "cmdAddAll_Click");
+            return form;
+        }
+
+        [Fact]
+        public void Sheet07_SplitWorkbook_TwoKeys_OneSheetPerPairInTheCurrentWorkbook()
+        {
+            var app = Book();
+            WithAddIn(app, addin =>
+            {
+                Assert.Single(SplitMergeTests.Dismissing(() => Click(addin, "btnSplitWorkbook")), s => s.StartsWith("FrmSplitSheets"));
+
+                using (var form = Prepared<FrmSplitSheets>(0, 0))
+                {
+                    Assert.Empty(SplitMergeTests.Dismissing(() => Call(form, "cmdOk_Click")));
+                }
+
+                var book = app.ActiveWorkbook;
+                Assert.Equal(new[] { "Data", "East-Apple", "West-Pear", "East-Pear" }, Enumerable.Range(1, book.Worksheets.Count).Select(i => (string)book.Worksheets[i].Name));
+                Assert.Equal(new[] { "Region", "East", "East" }, ColumnA(book.Worksheets["East-Apple"]));
+                Assert.Equal(new[] { 1.0, 4.0 }, new[] { 2, 3 }.Select(r => (double)book.Worksheets["East-Apple"].Cells[r, 3].Value2));
+                Assert.Equal(new[] { 2.0, 5.0 }, new[] { 2, 3 }.Select(r => (double)book.Worksheets["West-Pear"].Cells[r, 3].Value2));
+                Assert.Equal(3.0, (double)book.Worksheets["East-Pear"].Cells[2, 3].Value2);
+            });
+        }
+
+        [Fact]
+        public void Sheet07_SplitWorkbook_MainKeyToWorkbook_SecondKeyToSheet()
+        {
+            var app = Book();
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(dir);
+            try
+            {
+                WithAddIn(app, addin =>
+                {
+                    using (var form = Prepared<FrmSplitSheets>(0, 0))
+                    {
+                        Field<RadioButton>(form, "optMainSplitFieldsNewWorkbook").Checked = true;
+                        Field<CheckBox>(form, "chkFormulaTransformationValue").Checked = true;
+                        Field<CheckBox>(form, "chkIgnoreFormat").Checked = true;
+                        Field<KSelectDir>(form, "txtDirectory").TextBox.Text = dir;
+                        Call(form, "cmdOk_Click");
+                    }
+                });
+                Assert.Equal(new[] { "East.xlsx", "West.xlsx" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n));
+                var east = new Application().Workbooks.Open(Path.Combine(dir, "East.xlsx"));
+                Assert.Equal(new[] { "Apple", "Pear" }, Enumerable.Range(1, east.Worksheets.Count).Select(i => (string)east.Worksheets[i].Name));
+                Assert.Equal(new[] { "Region", "East", "East" }, ColumnA(east.Worksheets["Apple"]));
+                Assert.Equal(3.0, (double)east.Worksheets["Pear"].Cells[2, 3].Value2);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void Sheet07_SplitSheetSpeedVersion_OneSheetPerValueInTheCurrentWorkbook()
+        {
+            var app = Book();
+            WithAddIn(app, addin =>
+            {
+                Assert.Single(SplitMergeTests.Dismissing(() => Click(addin, "btnSplitSheet_speedversion")), s => s.StartsWith("FrmSplitSheets4SpeedVersion"));
+
+                using (var form = Prepared<FrmSplitSheets4SpeedVersion>(0, -1))
+                {
+                    Assert.Empty(SplitMergeTests.Dismissing(() => Call(form, "cmdOk_Click")));
+                }
+
+                var book = app.ActiveWorkbook;
+                Assert.Equal(new[] { "Data", "East", "West" }, Enumerable.Range(1, book.Worksheets.Count).Select(i => (string)book.Worksheets[i].Name));
+                Assert.Equal(new[] { "Region", "East", "East", "East" }, ColumnA(book.Worksheets["East"]));
+                Assert.Equal(new[] { 2.0, 5.0 }, new[] { 2, 3 }.Select(r => (double)book.Worksheets["West"].Cells[r, 3].Value2));
+            });
+        }
+    }
+}
