@@ -67,7 +67,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             var fraMergeOptions = new GroupBox { Text = "拆分选项", Location = new Point(14, 262), Size = new Size(556, 94) };
             fraMergeOptions.Controls.AddRange(new Control[] { this.optCurrenWorkbook, this.optNewWorkbook, this.optMainSplitFieldsNewWorkbook, this.chkFormulaTransformationValue, this.chkIgnoreFormat });
 
-            this.txtDirectory = new KSelectDir { Location = new Point(140, 362), Size = new Size(430, 26), Title = "please_dir" };
+            this.txtDirectory = new KSelectDir { Location = new Point(140, 362), Size = new Size(430, 26) };
             this.fraProgress = new ProgressBar { Location = new Point(14, 402), Size = new Size(300, 13), Visible = false };
             this.lblSummary = new Label { Text = "数据较多，需要较长时间，请耐心等待！", Location = new Point(14, 420), AutoSize = true, Visible = false };
             this.cmdOk = Btn("分拆", 400, 400, this.cmdOk_Click);
