@@ -70,7 +70,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Sheet07_SplitWorkbook_MainKeyToWorkbook_SecondKeyToSheet()
+        public void Sheet07_SplitWorkbook_MainKeyToWorkbook_SecondKeyToSheet_OnlyQueuedItems()
         {
             var app = Book();
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
@@ -81,6 +81,10 @@ namespace SymeLia.Tests
                 {
                     using (var form = Prepared<FrmSplitSheets>(0, 0))
                     {
+                        var queued = Field<ListBox>(form, "lstExpectantSplitItems");
+                        queued.SetSelected(queued.Items.IndexOf("West-Pear"), true);
+                        Call(form, "cmdRemove_Click");
+                        Assert.Equal(new[] { "West-Pear" }, Field<ListBox>(form, "lstChoiceSplitItems").Items.Cast<string>());
                         Field<RadioButton>(form, "optMainSplitFieldsNewWorkbook").Checked = true;
                         Field<CheckBox>(form, "chkFormulaTransformationValue").Checked = true;
                         Field<CheckBox>(form, "chkIgnoreFormat").Checked = true;
@@ -88,7 +92,7 @@ namespace SymeLia.Tests
                         Call(form, "cmdOk_Click");
                     }
                 });
-                Assert.Equal(new[] { "East.xlsx", "West.xlsx" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n));
+                Assert.Equal(new[] { "East.xlsx" }, Directory.GetFiles(dir).Select(Path.GetFileName));
                 var east = new Application().Workbooks.Open(Path.Combine(dir, "East.xlsx"));
                 Assert.Equal(new[] { "Apple", "Pear" }, Enumerable.Range(1, east.Worksheets.Count).Select(i => (string)east.Worksheets[i].Name));
                 Assert.Equal(new[] { "Region", "East", "East" }, ColumnA(east.Worksheets["Apple"]));
