@@ -23,6 +23,8 @@ namespace SymeLia.Update
         static int Main(string[] args)
         {
             log4net.Config.XmlConfigurator.Configure();
+            // 消息框按 id 取当前语言的文字（Common.xml），没有该 id 时显示原文
+            LANLAVAN.Melretro.KLocalhost.MessageBoxExt.GetStringMethod = CommonHelper.GetValue;
             // With no arguments, this only opens the feature page and exits with 0.
             if (args.Count() == 0)
             {

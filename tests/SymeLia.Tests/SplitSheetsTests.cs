@@ -58,6 +58,7 @@ namespace SymeLia.Tests
                 using (var form = Prepared<FrmSplitSheets>(0, 0))
                 {
                     Assert.Empty(SplitMergeTests.Dismissing(() => Call(form, "cmdOk_Click")));
+                    Assert.NotEqual("split_done_readme", Field<Label>(form, "lblSummary").Text);
                 }
 
                 var book = app.ActiveWorkbook;
