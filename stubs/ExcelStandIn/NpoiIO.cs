@@ -72,7 +72,7 @@ namespace ExcelStandIn
         {
             var book = new XBook { FullName = Path.GetFullPath(path), Name = Path.GetFileName(path) };
             var ext = Path.GetExtension(path).ToLowerInvariant();
-            if (ext == ".csv" || ext == ".txt") { book.LoadCsv(path, ext == ".txt" ? '\t' : ','); return book; }
+            if (ext == ".csv" || ext == ".txt") { book.LoadCsv(path, ext == ".txt" ? '\t' : ','); book.Active = book.Sheets[0]; return book; }
             byte[] bytes = File.ReadAllBytes(path);
             IWorkbook wb;
             using (var ms = new MemoryStream(bytes)) wb = WorkbookFactory.Create(ms);
@@ -136,7 +136,10 @@ namespace ExcelStandIn
                         img.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
                         bool xls = d is HSSFPatriarch;
                         float l = (float)(s.Left(a.Col1 + 1) + Pts(s, xls, true, a.Col1 + 1, a.Dx1)), t = (float)(s.Top(a.Row1 + 1) + Pts(s, xls, false, a.Row1 + 1, a.Dy1));
-                        float r = (float)(s.Left(a.Col2 + 1) + Pts(s, xls, true, a.Col2 + 1, a.Dx2)), b = (float)(s.Top(a.Row2 + 1) + Pts(s, xls, false, a.Row2 + 1, a.Dy2));
+                        // a picture anchored to one cell (oneCellAnchor) has its size, not a second cell
+                        var one = (d as XSSFDrawing)?.GetCTDrawing().CellAnchors.OfType<NPOI.OpenXmlFormats.Dml.Spreadsheet.CT_OneCellAnchor>().FirstOrDefault(o => o.picture == ((XSSFPicture)p).GetCTPicture());
+                        float r = one != null ? l + one.ext.cx / 12700f : (float)(s.Left(a.Col2 + 1) + Pts(s, xls, true, a.Col2 + 1, a.Dx2));
+                        float b = one != null ? t + one.ext.cy / 12700f : (float)(s.Top(a.Row2 + 1) + Pts(s, xls, false, a.Row2 + 1, a.Dy2));
                         s.Shapes.Add(new XShape
                         {
                             Name = (p as XSSFPicture)?.Name ?? "Picture " + (s.Shapes.Count + 1), Image = ms.ToArray(), Left = l, Top = t,
@@ -195,7 +198,9 @@ namespace ExcelStandIn
                 VAlign = VAligns[(int)ns.VerticalAlignment < VAligns.Length ? (int)ns.VerticalAlignment : 2],
             };
             ReadFont(st, ns.GetFont(wb), wb);
-            if (ns.FillPattern == FillPattern.SolidForeground)
+            FillPattern fill;
+            try { fill = ns.FillPattern; } catch (InvalidOperationException) { fill = FillPattern.NoFill; } // <patternFill/> without a patternType (as openpyxl writes it) is no fill
+            if (fill == FillPattern.SolidForeground)
             {
                 var rgb = ns.FillForegroundColorColor is ExtendedColor ec ? ec.RGB : (ns.FillForegroundColorColor as NPOI.HSSF.Util.HSSFColor)?.RGB;
                 if (rgb != null) st.Fill = rgb[0] | rgb[1] << 8 | rgb[2] << 16;
