@@ -33,7 +33,10 @@ namespace ExcelHost
                 else files.Add(Path.GetFullPath(a));
             }
             System.Windows.Forms.Application.EnableVisualStyles();
-            var app = new ExcelStandIn.Application();
+            // as Excel, the host outlives an exception that escapes an add-in's window: it is reported and the host goes on
+            System.Windows.Forms.Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+            System.Windows.Forms.Application.ThreadException += (s, e) => Console.Error.WriteLine("error in an add-in window: " + e.Exception);
+            var app = new ExcelStandIn.Application { UserControl = true }; // a person started it, as when Excel is started by its user
             foreach (string f in files) app.Workbooks.Open(f);
             if (files.Count == 0) app.Workbooks.Add();
             var form = new HostForm(app);
@@ -257,9 +260,9 @@ namespace ExcelHost
         /// <summary>The job from the command line: select, click in order, save and exit.</summary>
         public void RunJob(string select, List<string> clicks, string save)
         {
-            RefreshGrid();
             try
             {
+                RefreshGrid();
                 if (select != null)
                 {
                     int bang = select.LastIndexOf('!');
