@@ -271,7 +271,7 @@ namespace ExcelStandIn
         public X.XlWindowState WindowState { get => state; set { state = value; wb.App.RaiseResize(wb); } }
         public double UsableWidth => Math.Max(0, width - 30);
         public double UsableHeight => Math.Max(0, height - 60);
-        public X.Sheets SelectedSheets => new Sheets(wb, () => new[] { wb.B.Active });
+        public X.Sheets SelectedSheets => new Sheets(wb, () => wb.B.Group.Count > 0 ? wb.B.Sheets.Where(wb.B.Group.Contains) : new[] { wb.B.Active });
 
         public X.Range VisibleRange
         {

@@ -84,6 +84,8 @@ namespace ExcelStandIn
                 var s = book.AddSheet(ns.SheetName, i);
                 s.Visible = wb.IsSheetVeryHidden(i) ? 2 : wb.IsSheetHidden(i) ? 0 : -1;
                 s.Protected = ns.Protect;
+                if (ns is XSSFSheet xs) s.PasswordOk = pw => xs.ValidateSheetPassword(pw) || string.IsNullOrEmpty(pw) && xs.ValidateSheetPassword(null);
+                else if (ns is HSSFSheet hs && hs.Password is short h) s.PasswordOk = pw => h == 0 ? string.IsNullOrEmpty(pw) : (short)NPOI.POIFS.Crypt.CryptoFunctions.CreateXorVerifier1(pw ?? "") == h;
                 for (int r = ns.FirstRowNum; r <= ns.LastRowNum; r++)
                 {
                     var row = ns.GetRow(r);
@@ -143,7 +145,8 @@ namespace ExcelStandIn
                         s.Shapes.Add(new XShape
                         {
                             Name = (p as XSSFPicture)?.Name ?? "Picture " + (s.Shapes.Count + 1), Image = ms.ToArray(), Left = l, Top = t,
-                            Width = Math.Max(1, r - l), Height = Math.Max(1, b - t),
+                            Width = Math.Max(1, r - l), Height = Math.Max(1, b - t), // xlMove for one cell, else as the anchor says (xlMoveAndSize by default)
+                            Placement = one != null || a.AnchorType == AnchorType.MoveDontResize ? 2 : a.AnchorType == AnchorType.DontMoveAndResize ? 3 : 1,
                             Natural = new System.Drawing.SizeF(img.Width * 72f / Math.Max(1, img.HorizontalResolution), img.Height * 72f / Math.Max(1, img.VerticalResolution)),
                         });
                     }

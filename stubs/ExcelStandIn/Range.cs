@@ -118,8 +118,9 @@ namespace ExcelStandIn
         public X.Range Cells => new CellRange(S, A, 0);
         public X.Range Rows => new CellRange(S, A, 1);
         public X.Range Columns => new CellRange(S, A, 2);
-        public X.Range EntireRow => new CellRange(S, A.Select(a => new Rect(a.R1, 1, a.R2, Addr.MaxCol)));
-        public X.Range EntireColumn => new CellRange(S, A.Select(a => new Rect(1, a.C1, Addr.MaxRow, a.C2)));
+        /// <summary>Whole rows / whole columns, counted and hidden as rows / columns (also those of a whole-sheet range).</summary>
+        public X.Range EntireRow => new CellRange(S, A.Select(a => new Rect(a.R1, 1, a.R2, Addr.MaxCol)), 1);
+        public X.Range EntireColumn => new CellRange(S, A.Select(a => new Rect(1, a.C1, Addr.MaxRow, a.C2)), 2);
         public X.RangeAccessor Offset => new Accessor((a, b) => get_Offset(a, b));
         public dynamic Resize => new Accessor((a, b) => get_Resize(a, b));
         X.RangeAccessor X.Range.End => End;
@@ -278,8 +279,8 @@ namespace ExcelStandIn
             set { for (int r = R.R1; r <= R.R2; r++) S.RowHeights[r] = (double)value; Touch(); }
         }
 
-        bool ByRows => kind == 1 || R.FullRows;
-        bool ByCols => kind == 2 || R.FullCols;
+        bool ByRows => kind == 1 || kind != 2 && R.FullRows;
+        bool ByCols => kind == 2 || kind != 1 && R.FullCols;
 
         /// <summary>Hidden rows (for rows) or columns (for columns); Excel refuses it on a block that is neither.</summary>
         public dynamic Hidden

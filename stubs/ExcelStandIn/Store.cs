@@ -56,6 +56,7 @@ namespace ExcelStandIn
         public string Name;
         public int Visible = -1;  // XlSheetVisibility: -1 visible, 0 hidden, 2 very hidden
         public bool Protected; public string Password;
+        public Func<string, bool> PasswordOk = x => true; // Unprotect's check: the password given to Protect, or a file's stored hash
         public readonly Dictionary<long, XCell> Cells = new Dictionary<long, XCell>();
         public readonly HashSet<int> HiddenRows = new HashSet<int>(), HiddenCols = new HashSet<int>();
         public readonly Dictionary<int, double> RowHeights = new Dictionary<int, double>(), ColWidths = new Dictionary<int, double>();
@@ -158,6 +159,7 @@ namespace ExcelStandIn
         public readonly List<XName> Names = new List<XName>();
         public bool ProtectStructure, Saved = true, Dirty;
         public XSheet Active;
+        public readonly List<XSheet> Group = new List<XSheet>(); // the window's selected sheets when grouped (Select(false)); empty: the active one
         public object Wrapper;        // the one Workbook object that stands for this book
 
         public XSheet AddSheet(string name, int index)

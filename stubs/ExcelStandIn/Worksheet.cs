@@ -66,18 +66,44 @@ namespace ExcelStandIn
             }
         }
 
-        /// <summary>Hiding the last visible sheet fails as in Excel; hiding the active sheet activates the next visible one.</summary>
-        public X.XlSheetVisibility Visible
+        /// <summary>
+        /// Hiding the last visible sheet fails as in Excel; hiding the active sheet activates the next visible one.
+        /// Read late-bound it compares with an int (as Excel's late-bound int) and with XlSheetVisibility.
+        /// </summary>
+        public dynamic Visible
         {
-            get => (X.XlSheetVisibility)S.Visible;
+            get => new SheetVisibility(S.Visible);
             set
             {
-                int v = (int)value == 1 ? -1 : (int)value;
+                int v = value is SheetVisibility w ? w.V : value is bool b ? (b ? -1 : 0) : Convert.ToInt32(value);
+                if (v == 1) v = -1;
                 if (v != -1 && S.Visible == -1 && S.Book.Sheets.Count(x => x.Visible == -1) == 1) throw Arg.Fail("Unable to set the Visible property of the Worksheet class");
                 S.Visible = v;
                 S.Book.Saved = false;
                 if (v != -1 && S.Book.Active == S) Worksheet.Of(Neighbour(S)).Activate();
             }
+        }
+
+        X.XlSheetVisibility X._Worksheet.Visible { get => (X.XlSheetVisibility)S.Visible; set => Visible = value; }
+
+        /// <summary>Page break marks shown on the sheet (a view setting; the stand-in has no screen to draw them).</summary>
+        public bool DisplayPageBreaks { get; set; }
+
+        /// <summary>Protects the sheet's locked cells, with a password or none.</summary>
+        public void Protect([Optional] object Password, [Optional] object DrawingObjects, [Optional] object Contents, [Optional] object Scenarios, [Optional] object UserInterfaceOnly)
+        {
+            var pw = Arg.Str(Password) ?? "";
+            S.Protected = true; S.Password = pw; S.PasswordOk = x => (x ?? "") == pw;
+            S.Book.Saved = false;
+        }
+
+        /// <summary>Lifts the protection; a wrong password fails as in Excel.</summary>
+        public void Unprotect([Optional] object Password)
+        {
+            if (!S.Protected) return;
+            if (!S.PasswordOk(Arg.Str(Password))) throw Arg.Fail("The password you supplied is not correct. Verify that the CAPS LOCK key is off and be sure to use the correct capitalization.");
+            S.Protected = false; S.Password = null; S.PasswordOk = x => true;
+            S.Book.Saved = false;
         }
 
         static XSheet Neighbour(XSheet s)
@@ -92,12 +118,21 @@ namespace ExcelStandIn
             if (S.Visible != -1) throw Arg.Fail("Activate method of Worksheet class failed");
             Book.Activate();
             if (S.Book.Active == S) return;
+            if (!S.Book.Group.Contains(S)) S.Book.Group.Clear(); // a sheet outside the group ends the grouping
             S.Book.Active = S;
             Book.App.SelectedObject = null;
             Book.App.RaiseSheetActivate(S);
         }
 
-        public void Select([Optional] object Replace) => Activate();
+        /// <summary>Select(false) adds the sheet to the window's selected sheets (a group); otherwise it is the one selected sheet.</summary>
+        public void Select([Optional] object Replace)
+        {
+            if (Arg.Bool(Replace, true)) { S.Book.Group.Clear(); Activate(); return; }
+            if (S.Visible != -1) throw Arg.Fail("Select method of Worksheet class failed");
+            var g = S.Book.Group;
+            if (g.Count == 0 && S.Book.Active != null) g.Add(S.Book.Active);
+            if (!g.Contains(S)) g.Add(S);
+        }
 
         /// <summary>Deletes the sheet (no confirmation here); the last visible sheet cannot go.</summary>
         public void Delete()
@@ -128,7 +163,7 @@ namespace ExcelStandIn
             c.HiddenRows.UnionWith(S.HiddenRows); c.HiddenCols.UnionWith(S.HiddenCols); c.RowBreaks.UnionWith(S.RowBreaks);
             c.Merged.AddRange(S.Merged);
             c.Shapes.AddRange(S.Shapes.Select(p => new XShape { Name = p.Name, Type = p.Type, Left = p.Left, Top = p.Top, Width = p.Width, Height = p.Height, Image = p.Image, Placement = p.Placement }));
-            c.Protected = S.Protected; c.Password = S.Password;
+            c.Protected = S.Protected; c.Password = S.Password; c.PasswordOk = S.PasswordOk;
             if (target == null) book.Sheets.RemoveAll(x => x != c);
             book.Dirty = true; book.Saved = false;
             Worksheet.Of(c).Activate();
@@ -366,5 +401,21 @@ namespace ExcelStandIn
     {
         public int Count => 0;
         public IEnumerator GetEnumerator() => Enumerable.Empty<object>().GetEnumerator();
+    }
+
+    /// <summary>Worksheet.Visible read late-bound: equal to the int (-1, 0, 2) and to the XlSheetVisibility it stands for.</summary>
+    public sealed class SheetVisibility
+    {
+        internal readonly int V;
+        internal SheetVisibility(int v) { V = v; }
+        public static implicit operator int(SheetVisibility s) => s.V;
+        public static implicit operator X.XlSheetVisibility(SheetVisibility s) => (X.XlSheetVisibility)s.V;
+        public static bool operator ==(SheetVisibility a, int b) => a?.V == b;
+        public static bool operator !=(SheetVisibility a, int b) => a?.V != b;
+        public static bool operator ==(SheetVisibility a, X.XlSheetVisibility b) => a?.V == (int)b;
+        public static bool operator !=(SheetVisibility a, X.XlSheetVisibility b) => a?.V != (int)b;
+        public override bool Equals(object o) => o is SheetVisibility s ? s.V == V : o != null && (o is int || o is Enum) && Convert.ToInt32(o) == V;
+        public override int GetHashCode() => V;
+        public override string ToString() => ((X.XlSheetVisibility)V).ToString();
     }
 }

@@ -262,6 +262,8 @@ namespace Microsoft.Office.Interop.Excel
         int Count { get; }
 
         Shape AddPicture(string Filename, MsoTriState LinkToFile, MsoTriState SaveWithDocument, float Left, float Top, float Width, float Height);
+        /// <summary>Excel converts a late-bound call's numbers (e.g. the doubles of Range.Left/Top through dynamic) to its float parameters.</summary>
+        Shape AddPicture(string Filename, MsoTriState LinkToFile, MsoTriState SaveWithDocument, object Left, object Top, object Width, object Height);
         Shape Item(object Index);
     }
 
