@@ -14,6 +14,7 @@ using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using Microsoft.Office.Core;
 using X = Microsoft.Office.Interop.Excel;
+using WF = System.Windows.Forms;
 
 namespace ExcelStandIn
 {
@@ -156,6 +157,38 @@ namespace ExcelStandIn
             Active = wb;
             opened?.Invoke();
             if (EnableEvents && wb != null) { WorkbookActivate?.Invoke(wb); WindowActivate?.Invoke(wb, wb.Window); }
+        }
+
+        /// <summary>
+        /// Excel's InputBox: the next app.Answers entry (a text, a Range, or null for Cancel), else a small WinForms prompt.
+        /// Type 8 gives a Range (the answer is an address; the selection's is offered), 1 a number, others the text; Cancel gives false.
+        /// An answer that is not of the type asked for is asked again, as Excel does.
+        /// </summary>
+        public dynamic InputBox(string Prompt, [Optional] object Title, [Optional] object Default, [Optional] object Left, [Optional] object Top, [Optional] object HelpFile, [Optional] object HelpContextID, [Optional] object Type)
+        {
+            int type = Arg.Int(Type, 2);
+            var initial = Arg.Str(Default) ?? (type == 8 && Selection is CellRange sel ? sel.ToString() : "");
+            for (;;)
+            {
+                object a = Answers.Count > 0 ? Answers.Dequeue() : AskText(Prompt, Arg.Str(Title) ?? "Input", initial);
+                if (a == null) return false;
+                if (type == 8 && (a is CellRange || Addr.TryParse(a.ToString(), out _, out _))) return a as CellRange ?? Evaluate(a.ToString());
+                if (type == 1 && double.TryParse(a.ToString(), NumberStyles.Float, CultureInfo.CurrentCulture, out var d)) return d;
+                if (type != 8 && type != 1) return a.ToString();
+            }
+        }
+
+        static string AskText(string prompt, string title, string initial)
+        {
+            using (var f = new WF.Form { Text = title, FormBorderStyle = WF.FormBorderStyle.FixedDialog, ClientSize = new System.Drawing.Size(360, 120), StartPosition = WF.FormStartPosition.CenterScreen, MinimizeBox = false, MaximizeBox = false })
+            {
+                var box = new WF.TextBox { Text = initial, Left = 10, Top = 58, Width = 340 };
+                var ok = new WF.Button { Text = "OK", DialogResult = WF.DialogResult.OK, Left = 190, Top = 88 };
+                var cancel = new WF.Button { Text = "Cancel", DialogResult = WF.DialogResult.Cancel, Left = 275, Top = 88 };
+                f.Controls.AddRange(new WF.Control[] { new WF.Label { Text = prompt ?? "", Left = 10, Top = 10, Width = 340, Height = 44 }, box, ok, cancel });
+                f.AcceptButton = ok; f.CancelButton = cancel;
+                return f.ShowDialog() == WF.DialogResult.OK ? box.Text : null;
+            }
         }
 
         /// <summary>What the user would answer: the next queued answer, else a WinForms dialog. Null is Cancel.</summary>

@@ -1,8 +1,8 @@
 // Stands in for the Excel primary interop assembly (Microsoft.Office.Interop.Excel), which no package
 // registry here serves. Only the types and members the add-in calls are declared, in the forms it calls
 // them (PIA semantics: VARIANT results are dynamic, optional parameters are [Optional] object).
-// C# source cannot declare the PIA's indexed properties, so a property used as X[...] returns a type with
-// an indexer: Range/Cells/Rows/Columns return Range (its indexer is the PIA's _Default), the others
+// C# source cannot declare the PIA's indexed properties: Range.Value is declared in VB (RangeValue/), the
+// others used as X[...] return a type with an indexer: Range/Cells/Rows/Columns return Range (its indexer is the PIA's _Default), the others
 // return the small *Accessor interfaces at the end of this file.
 // The types the project declares itself are under 006/007/013 src/Microsoft/** and compile alongside.
 namespace Microsoft.Office.Interop.Excel
@@ -161,7 +161,7 @@ namespace Microsoft.Office.Interop.Excel
     /// (reached through the Range property: sheet.Range["A1"], sheet.Range[c1, c2]) give the block they name.
     /// </summary>
     [ComImport, Guid("00020846-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    public interface Range : IEnumerable
+    public interface Range : RangeValue, IEnumerable
     {
         [IndexerName("Item")]
         dynamic this[object RowIndex, [Optional] object ColumnIndex] { get; set; }
@@ -206,7 +206,6 @@ namespace Microsoft.Office.Interop.Excel
         dynamic Style { get; set; }
         dynamic Text { get; }
         dynamic Top { get; }
-        dynamic Value { get; set; }
         dynamic Value2 { get; set; }
         dynamic VerticalAlignment { get; set; }
         dynamic Width { get; }

@@ -39,7 +39,12 @@ namespace SymeLia.Tests
                     Call(form, "btnOK_Click");
                     Assert.Equal("HEXLLO WOR", (string)app.Range["A1"].Value2);
 
+                    app.Range["A1"].Value2 = "HEXLLO \u3000  WOR";
                     Field<RadioButton>(form, "radDeleteBlank").Checked = true;
+                    Field<RadioButton>(form, "radExcessSpace").Checked = true; // through Range.Value[XlRangeValueDataType]
+                    Call(form, "btnOK_Click");
+                    Assert.Equal("HEXLLO WOR", (string)app.Range["A1"].Value2);
+
                     Field<RadioButton>(form, "radAllSpace").Checked = true;
                     Call(form, "btnOK_Click");
                     Assert.Equal("HEXLLOWOR", (string)app.Range["A1"].Value2);
