@@ -26,10 +26,21 @@ namespace ExcelStandIn
     public sealed class CellRange : X.Range
     {
         internal readonly XSheet S;
-        internal readonly List<Rect> A;
+        readonly List<Rect> areas;
+        int seen; // how many of the sheet's row/column shifts the areas follow
         readonly int kind; // 0 cells, 1 rows (Rows), 2 columns (Columns), 3 the Range[...] accessor
 
-        internal CellRange(XSheet s, IEnumerable<Rect> areas, int kind = 0) { S = s; A = areas.ToList(); this.kind = kind; }
+        internal CellRange(XSheet s, IEnumerable<Rect> areas, int kind = 0) { S = s; this.areas = areas.ToList(); seen = s.Shifts.Count; this.kind = kind; }
+
+        /// <summary>The blocks, moved with the rows/columns inserted or deleted since (as an Excel Range keeps pointing at its cells).</summary>
+        internal List<Rect> A
+        {
+            get
+            {
+                while (seen < S.Shifts.Count) { var m = S.Shifts[seen++]; for (int i = 0; i < areas.Count; i++) areas[i] = XSheet.Follow(areas[i], m); }
+                return areas;
+            }
+        }
         internal CellRange(XSheet s, Rect r, int kind = 0) : this(s, new[] { r }, kind) { }
         internal Rect R => A[0];
         internal Application App => Workbook.Of(S.Book).App;
@@ -548,7 +559,10 @@ namespace ExcelStandIn
             return true;
         }
 
-        /// <summary>Pastes `from` at the top-left of `to`: everything, values, formats, values and number formats, or column widths.</summary>
+        /// <summary>
+        /// Pastes `from` at the top-left of `to` as the XlPasteType says: everything (also all except borders: the stand-in has none),
+        /// formulas, values, formats, comments, formulas or values with number formats, column widths; validation: the stand-in holds none.
+        /// </summary>
         internal static void PasteFrom(CellRange from, CellRange to, int what, bool skipBlanks, bool transpose)
         {
             from.S.Book.Recalc();
@@ -560,19 +574,23 @@ namespace ExcelStandIn
                 if (transpose) { var t = di; di = dj; dj = t; }
                 copies.Add((to.R.R1 + di, to.R.C1 + dj, from.S.Get(i, j)?.Clone(), i, j));
             }
-            bool values = what == -4104 || what == -4163 || what == 12, formats = what == -4104 || what == -4122;
+            bool all = what == -4104 || what == 7 || what == 13 || what == 14, formulas = all || what == -4123 || what == 11;
+            bool values = formulas || what == -4163 || what == 12, formats = all || what == -4122, numberFormats = what == 11 || what == 12;
             foreach (var (r, c, x, i, j) in copies)
             {
                 if (skipBlanks && (x == null || x.IsEmpty)) continue;
                 to.Writable(r, c);
+                if (all || what == -4144)
+                    if (from.S.Comments.TryGetValue(XSheet.Key(i, j), out var note)) to.S.Comments[XSheet.Key(r, c)] = note; else if (all) to.S.Comments.Remove(XSheet.Key(r, c));
+                if (!values && !formats) continue;
                 var d = to.S.At(r, c);
-                if (values) { d.Value = x?.Value; d.Formula = what == -4104 && x?.Formula != null ? XBook.MoveFormula(x.Formula, r - i, c - j) : null; }
+                if (values) { d.Value = x?.Value; d.Formula = formulas && x?.Formula != null ? XBook.MoveFormula(x.Formula, r - i, c - j) : null; }
                 if (formats) d.Style = x?.Style.Clone() ?? new XStyle();
-                else if (what == 12 && x != null) d.Style.NumberFormat = x.Style.NumberFormat;
+                else if (numberFormats && x != null) d.Style.NumberFormat = x.Style.NumberFormat;
             }
-            if (what == 8 || what == -4104 && from.R.FullCols)
+            if (what == 8 || all && from.R.FullCols)
                 for (int j = src.C1; j <= src.C2; j++) to.S.ColWidths[to.R.C1 + j - src.C1] = from.S.ColWidth(j);
-            if (what == -4104 || what == -4122)
+            if (formats)
                 foreach (var m in from.S.Merged.Where(m => src.Contains(m.R1, m.C1) && src.Contains(m.R2, m.C2)).ToList())
                     to.S.Merged.Add(new Rect(to.R.R1 + m.R1 - src.R1, to.R.C1 + m.C1 - src.C1, to.R.R1 + m.R2 - src.R1, to.R.C1 + m.C2 - src.C1));
             to.Touch();
@@ -586,11 +604,9 @@ namespace ExcelStandIn
             var copied = App.CutCopyMode == X.XlCutCopyMode.xlCopy ? App.Clipboard : null;
             if (copied != null && R.FullRows && copied.R.FullRows)
             {
-                Rect src = copied.R; int n = src.Rows;
-                S.Shift(false, R.R1, n, 1, Addr.MaxCol);
-                if (copied.S == S && src.R1 >= R.R1) copied = new CellRange(S, new Rect(src.R1 + n, src.C1, src.R2 + n, src.C2));
-                PasteFrom(copied, new CellRange(S, new Rect(R.R1, 1, R.R1 + n - 1, Addr.MaxCol)), -4104, false, false);
-                A[0] = new Rect(R.R1 + n, R.C1, R.R2 + n, R.C2);
+                int n = copied.R.Rows, at = R.R1;
+                S.Shift(false, at, n, 1, Addr.MaxCol); // the copied block and this range follow their cells
+                PasteFrom(copied, new CellRange(S, new Rect(at, 1, at + n - 1, Addr.MaxCol)), -4104, false, false);
                 App.CutCopyMode = 0;
                 return true;
             }

@@ -68,6 +68,7 @@ namespace ExcelStandIn
         public object Wrapper;    // the one Worksheet object that stands for this sheet
         public List<Rect> Selection = new List<Rect> { new Rect(1, 1, 1, 1) }; public int ActiveRow = 1, ActiveCol = 1;
         public readonly SortedSet<int> RowBreaks = new SortedSet<int>(); // manual page breaks above these rows
+        public readonly List<(bool byCols, int at, int n, int lo, int hi)> Shifts = new List<(bool, int, int, int, int)>(); // every Shift, for the ranges to follow
 
         public const double DefaultRowHeight = 15, DefaultColWidth = 8.43;
         public static long Key(int r, int c) => ((long)r << 16) | (uint)c;
@@ -133,7 +134,20 @@ namespace ExcelStandIn
                 sizes.Clear(); ss.ForEach(kv => sizes[kv.Key] = kv.Value);
             }
             Book.ShiftRefs(this, byCols, at, n, lo, hi);
+            Shifts.Add((byCols, at, n, lo, hi));
             Book.Dirty = true;
+        }
+
+        /// <summary>Where a block is after a Shift: moved when it lies at or past the moved cells, grown or shrunk when they go through it.</summary>
+        public static Rect Follow(Rect r, (bool byCols, int at, int n, int lo, int hi) m)
+        {
+            int p1 = m.byCols ? r.C1 : r.R1, p2 = m.byCols ? r.C2 : r.R2, q1 = m.byCols ? r.R1 : r.C1, q2 = m.byCols ? r.R2 : r.C2, end = m.at - m.n - 1;
+            if (q1 < m.lo || q2 > m.hi || p2 < m.at || m.n < 0 && p1 >= m.at && p2 <= end) return r; // beside or before them, or deleted with them
+            if (m.n > 0) { if (p1 >= m.at) p1 += m.n; p2 += m.n; }
+            else { p1 = p1 < m.at ? p1 : p1 > end ? p1 + m.n : m.at; p2 = p2 > end ? p2 + m.n : m.at - 1; }
+            int max = m.byCols ? Addr.MaxCol : Addr.MaxRow;
+            p1 = Math.Min(p1, max); p2 = Math.Min(p2, max);
+            return m.byCols ? new Rect(q1, p1, q2, p2) : new Rect(p1, q1, p2, q2);
         }
 
         static void ShiftKeys<T>(Dictionary<long, T> d, Func<int, int, (int, int)> f)

@@ -162,6 +162,17 @@ namespace SymeLia.Tests
                 }
                 Assert.Equal(5.0, (double)app.Range["C1"].Value2);
                 Assert.False((bool)app.Range["C1"].Font.Bold);
+
+                app.Range["A2"].Formula = "=A1*2";
+                app.Range["A1:A2"].Copy();
+                app.Range["C1"].Select();
+                using (var form = new FrmFreePaste())
+                {
+                    Call(form, "Form_FreePaste_Load");
+                    Call(form, "btnOK_Click"); // the defaults: formulas, formats, validation, comments
+                }
+                Assert.Equal("=C1*2", (string)app.Range["C2"].Formula);
+                Assert.True((bool)app.Range["C1"].Font.Bold);
             });
         }
 

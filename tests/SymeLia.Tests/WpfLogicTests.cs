@@ -10,6 +10,7 @@ using SymeLia.Common;
 using SymeLia.WpfApp.Common.BatCreateSheet;
 using SymeLia.WpfApp.Common.Cell;
 using SymeLia.WpfApp.Common.pdfmodel;
+using SymeLia.WpfApp.Common.SplitMultiLines;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -150,6 +151,24 @@ namespace SymeLia.Tests
             Assert.True(done);
             Assert.Equal(7.0, sheet.Range["A1"].Value2);
             Assert.Equal("left", sheet.Range["C1"].Value2);
+        }
+
+        [Fact]
+        public void Split2MultiLines_Delimiter_PutsPiecesOnNewRowsInOrder()
+        {
+            var app = new ExcelStandIn.Application();
+            app.Workbooks.Add();
+            Connect.InitEnv(app);
+            var sheet = (Excel.Worksheet)app.ActiveWorkbook.Worksheets[1];
+            sheet.Range["A1"].Value2 = "a,b,c";
+            sheet.Range["B1"].Value2 = "x";
+            sheet.Range["A2"].Value2 = "end";
+
+            // each inserted row moves the cell the split holds, as in Excel
+            Split2MutliLinesImpl.Invoke(new Split2MutliLinesModel { SourceRange = sheet.Range["A1"], SplitType = SplitType.Delimiter, SplitString = "," });
+
+            Assert.Equal(new object[] { "a", "b", "c", "end" }, new object[] { sheet.Range["A1"].Value2, sheet.Range["A2"].Value2, sheet.Range["A3"].Value2, sheet.Range["A4"].Value2 });
+            Assert.Equal("x", sheet.Range["B3"].Value2);
         }
     }
 }
