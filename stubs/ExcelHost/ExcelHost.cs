@@ -91,6 +91,7 @@ namespace ExcelHost
             XDocument ui = XDocument.Parse(addin.GetCustomUI("Microsoft.Excel.Workbook"));
             if (ui.Root.Attribute("onLoad") != null) Call((string)ui.Root.Attribute("onLoad"), ribbonUI);
             ribbonUI.Invalidated += id => OnUi(() => RefreshRibbon(id));
+            app.SheetActivate += sheet => { if (IsHandleCreated) BeginInvoke(new Action(RefreshGrid)); }; // e.g. a task pane activates a sheet
             foreach (XElement group in ui.Descendants().Where(e => e.Name.LocalName == "group"))
             {
                 ribbon.Controls.Add(new Label { Text = LabelOf(group), AutoSize = true, Font = new Font(Font, FontStyle.Bold), Margin = new Padding(10, 24, 2, 0) });

@@ -178,6 +178,10 @@ namespace SymeLia.Tests
                 ((Microsoft.Office.Interop.Excel.Worksheet)book.Worksheets[1]).Activate();
                 Assert.True(grid.Rows[0].Selected);
 
+                // a sheet clicked in the list is activated (the pane reads its Visible late-bound, as an int)
+                grid.CurrentCell = grid.Rows[1].Cells[0];
+                Assert.Equal(((Microsoft.Office.Interop.Excel.Worksheet)book.Worksheets[2]).Name, (string)app.ActiveSheet.Name);
+
                 addin.onToggleButtonAction(new ExcelStandIn.RibbonControl("show_worksheet_bar"), false);
                 Assert.Empty(factory.Panes);
                 host.Close();

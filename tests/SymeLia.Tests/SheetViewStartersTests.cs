@@ -50,6 +50,7 @@ namespace SymeLia.Tests
             {
                 app.ActiveWorkbook.Worksheets.Add();
                 Click(addin, "btnSelectAllSheets");
+                Assert.Equal(2, app.ActiveWindow.SelectedSheets.Count);
                 Assert.EndsWith("!UndoSelectSheets", app.UndoEntry.Procedure);
             });
         }
@@ -80,14 +81,15 @@ namespace SymeLia.Tests
                 Assert.False(RowHidden(app, "A1") || ColHidden(app, "A1"));
                 Assert.EndsWith("!UndoRangeInfo", app.UndoEntry.Procedure);
 
-                // (the stand-in's Cells.EntireColumn acts on rows, so the whole-sheet steps are checked on one axis only)
                 Click(addin, "btnCancelHideAllCells");
-                Assert.False(RowHidden(app, "B2"));
+                Assert.False(RowHidden(app, "B2") || ColHidden(app, "B2"));
 
                 app.Range["B2:C3"].Select();
                 Click(addin, "btnHideNoSelectRegion");
-                Assert.True(RowHidden(app, "A1") && RowHidden(app, "D4"));
-                Assert.False(ColHidden(app, "C3"));
+                Assert.True(RowHidden(app, "A1") && RowHidden(app, "D4") && ColHidden(app, "A1") && ColHidden(app, "D4"));
+                Assert.False(RowHidden(app, "C3") || ColHidden(app, "C3"));
+                Click(addin, "btnCancelHideAllCells");
+                Assert.False(RowHidden(app, "A1") || ColHidden(app, "D4"));
             });
         }
 
