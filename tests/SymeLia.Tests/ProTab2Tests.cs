@@ -306,13 +306,14 @@ namespace SymeLia.Tests
             }
             template.Range["A1"].Value2 = "{Name}";
             template.Range["A2"].Value2 = "{Code}";
+            template.Range["A3"].Value2 = "{&}{Code}{CODE_128}";
             WithAddIn(app, addin =>
             {
                 // what PrintLabelControl (btn_print_label pane) builds from its two ranges and layout
                 var model = new InputDataAndTemplet
                 {
                     DataSource = new DataSource { Workbook = book, HeaderLine = 1 },
-                    TemplateTable = new TemplateTable { WorksheetName = template.Name, SelectRangeAddress = "$A$1:$A$2" },
+                    TemplateTable = new TemplateTable { WorksheetName = template.Name, SelectRangeAddress = "$A$1:$A$3" },
                     TemplateActiveWindow = app.ActiveWindow,
                 };
                 model.DataSource.SourceWorkbook.SelectRange = data.Range["A1:B4"];
@@ -330,6 +331,7 @@ namespace SymeLia.Tests
                 Assert.Equal("Bob", (string)labels.Range["C1"].Value2);
                 Assert.Equal("2", Convert.ToString(labels.Range["C2"].Value2));
                 Assert.Contains("Cy", ((object[,])labels.UsedRange.Value2).Cast<object>());
+                Assert.Equal(3, labels.Shapes.Count); // one barcode picture per label
             });
         }
     
