@@ -194,7 +194,10 @@ namespace SymeLia.Tests
                     Assert.Equal(new object[] { "a" }, Field<ListBox>(form, "lstRangeOneUnique").Items.Cast<object>());
                     Assert.Equal(new object[] { "d" }, Field<ListBox>(form, "lstlstRangeTowUnique").Items.Cast<object>());
                     Call(form, "cmdIdentificateDifferentItem_Click");
+                    app.Answers.Enqueue("E1"); // the range the user gives Excel's InputBox (Type:=8)
+                    Call(form, "cmdExportSameItem_Click");
                 }
+                Assert.Equal(new object[] { "b", "c" }, new object[] { app.Range["E1"].Value2, app.Range["E2"].Value2 });
                 int yellow = System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.Yellow);
                 Assert.Equal(yellow, (int)app.Range["A1"].Interior.Color);
                 Assert.Equal(yellow, (int)app.Range["C3"].Interior.Color);
