@@ -72,7 +72,7 @@ namespace ExcelStandIn
         {
             var book = new XBook { FullName = Path.GetFullPath(path), Name = Path.GetFileName(path) };
             var ext = Path.GetExtension(path).ToLowerInvariant();
-            if (ext == ".csv" || ext == ".txt") { book.LoadCsv(path, ext == ".txt" ? '\t' : ','); return book; }
+            if (ext == ".csv" || ext == ".txt") { book.LoadCsv(path, ext == ".txt" ? '\t' : ','); book.Active = book.Sheets[0]; return book; }
             byte[] bytes = File.ReadAllBytes(path);
             IWorkbook wb;
             using (var ms = new MemoryStream(bytes)) wb = WorkbookFactory.Create(ms);
@@ -84,6 +84,8 @@ namespace ExcelStandIn
                 var s = book.AddSheet(ns.SheetName, i);
                 s.Visible = wb.IsSheetVeryHidden(i) ? 2 : wb.IsSheetHidden(i) ? 0 : -1;
                 s.Protected = ns.Protect;
+                if (ns is XSSFSheet xs) s.PasswordOk = pw => xs.ValidateSheetPassword(pw) || string.IsNullOrEmpty(pw) && xs.ValidateSheetPassword(null);
+                else if (ns is HSSFSheet hs && hs.Password is short h) s.PasswordOk = pw => h == 0 ? string.IsNullOrEmpty(pw) : (short)NPOI.POIFS.Crypt.CryptoFunctions.CreateXorVerifier1(pw ?? "") == h;
                 for (int r = ns.FirstRowNum; r <= ns.LastRowNum; r++)
                 {
                     var row = ns.GetRow(r);
@@ -136,11 +138,15 @@ namespace ExcelStandIn
                         img.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
                         bool xls = d is HSSFPatriarch;
                         float l = (float)(s.Left(a.Col1 + 1) + Pts(s, xls, true, a.Col1 + 1, a.Dx1)), t = (float)(s.Top(a.Row1 + 1) + Pts(s, xls, false, a.Row1 + 1, a.Dy1));
-                        float r = (float)(s.Left(a.Col2 + 1) + Pts(s, xls, true, a.Col2 + 1, a.Dx2)), b = (float)(s.Top(a.Row2 + 1) + Pts(s, xls, false, a.Row2 + 1, a.Dy2));
+                        // a picture anchored to one cell (oneCellAnchor) has its size, not a second cell
+                        var one = (d as XSSFDrawing)?.GetCTDrawing().CellAnchors.OfType<NPOI.OpenXmlFormats.Dml.Spreadsheet.CT_OneCellAnchor>().FirstOrDefault(o => o.picture == ((XSSFPicture)p).GetCTPicture());
+                        float r = one != null ? l + one.ext.cx / 12700f : (float)(s.Left(a.Col2 + 1) + Pts(s, xls, true, a.Col2 + 1, a.Dx2));
+                        float b = one != null ? t + one.ext.cy / 12700f : (float)(s.Top(a.Row2 + 1) + Pts(s, xls, false, a.Row2 + 1, a.Dy2));
                         s.Shapes.Add(new XShape
                         {
                             Name = (p as XSSFPicture)?.Name ?? "Picture " + (s.Shapes.Count + 1), Image = ms.ToArray(), Left = l, Top = t,
-                            Width = Math.Max(1, r - l), Height = Math.Max(1, b - t),
+                            Width = Math.Max(1, r - l), Height = Math.Max(1, b - t), // xlMove for one cell, else as the anchor says (xlMoveAndSize by default)
+                            Placement = one != null || a.AnchorType == AnchorType.MoveDontResize ? 2 : a.AnchorType == AnchorType.DontMoveAndResize ? 3 : 1,
                             Natural = new System.Drawing.SizeF(img.Width * 72f / Math.Max(1, img.HorizontalResolution), img.Height * 72f / Math.Max(1, img.VerticalResolution)),
                         });
                     }
@@ -195,7 +201,9 @@ namespace ExcelStandIn
                 VAlign = VAligns[(int)ns.VerticalAlignment < VAligns.Length ? (int)ns.VerticalAlignment : 2],
             };
             ReadFont(st, ns.GetFont(wb), wb);
-            if (ns.FillPattern == FillPattern.SolidForeground)
+            FillPattern fill;
+            try { fill = ns.FillPattern; } catch (InvalidOperationException) { fill = FillPattern.NoFill; } // <patternFill/> without a patternType (as openpyxl writes it) is no fill
+            if (fill == FillPattern.SolidForeground)
             {
                 var rgb = ns.FillForegroundColorColor is ExtendedColor ec ? ec.RGB : (ns.FillForegroundColorColor as NPOI.HSSF.Util.HSSFColor)?.RGB;
                 if (rgb != null) st.Fill = rgb[0] | rgb[1] << 8 | rgb[2] << 16;

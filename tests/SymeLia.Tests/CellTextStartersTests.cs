@@ -162,6 +162,17 @@ namespace SymeLia.Tests
                 }
                 Assert.Equal(5.0, (double)app.Range["C1"].Value2);
                 Assert.False((bool)app.Range["C1"].Font.Bold);
+
+                app.Range["A2"].Formula = "=A1*2";
+                app.Range["A1:A2"].Copy();
+                app.Range["C1"].Select();
+                using (var form = new FrmFreePaste())
+                {
+                    Call(form, "Form_FreePaste_Load");
+                    Call(form, "btnOK_Click"); // the defaults: formulas, formats, validation, comments
+                }
+                Assert.Equal("=C1*2", (string)app.Range["C2"].Formula);
+                Assert.True((bool)app.Range["C1"].Font.Bold);
             });
         }
 
@@ -183,7 +194,10 @@ namespace SymeLia.Tests
                     Assert.Equal(new object[] { "a" }, Field<ListBox>(form, "lstRangeOneUnique").Items.Cast<object>());
                     Assert.Equal(new object[] { "d" }, Field<ListBox>(form, "lstlstRangeTowUnique").Items.Cast<object>());
                     Call(form, "cmdIdentificateDifferentItem_Click");
+                    app.Answers.Enqueue("E1"); // the range the user gives Excel's InputBox (Type:=8)
+                    Call(form, "cmdExportSameItem_Click");
                 }
+                Assert.Equal(new object[] { "b", "c" }, new object[] { app.Range["E1"].Value2, app.Range["E2"].Value2 });
                 int yellow = System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.Yellow);
                 Assert.Equal(yellow, (int)app.Range["A1"].Interior.Color);
                 Assert.Equal(yellow, (int)app.Range["C3"].Interior.Color);
