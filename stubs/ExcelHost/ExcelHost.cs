@@ -2,7 +2,7 @@
 // command line in the Excel stand-in (or a new blank one), creates SymeLia32.ComConnect and calls it as Excel does
 // (IDTExtensibility2, ICustomTaskPaneConsumer, IRibbonExtensibility, then the callbacks the ribbon XML names, by name),
 // and shows the ribbon's controls, the active sheet in a grid and the task panes the add-in creates.
-// ExcelHost [book.xlsx ...] [--select Sheet1!A1:B5] [--click id]... [--save out.xlsx]
+// ExcelHost [book.xlsx ...] [--select Sheet1!A1:B5] [--click id | --undo]... [--save out.xlsx]
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -29,6 +29,7 @@ namespace ExcelHost
                 if ((a == "--select" || a == "--click" || a == "--save") && i + 1 == args.Length) { Console.Error.WriteLine(a + " needs a value"); return 2; }
                 if (a == "--select") select = args[++i];
                 else if (a == "--click") clicks.Add(args[++i]);
+                else if (a == "--undo") clicks.Add(null); // an Undo step, in order with the clicks
                 else if (a == "--save") save = Path.GetFullPath(args[++i]);
                 else files.Add(Path.GetFullPath(a));
             }
@@ -66,6 +67,8 @@ namespace ExcelHost
         readonly SymeLia32.ComConnect addin;
         readonly CTPFactory factory = new CTPFactory();
         readonly RibbonUI ribbonUI = new RibbonUI();
+        readonly AddInInst inst = new AddInInst();
+        readonly Button undo = new Button { AutoSize = true, Margin = new Padding(3, 24, 10, 3) };
         readonly FlowLayoutPanel ribbon = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true, Padding = new Padding(4) };
         readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersWidth = 56 };
         readonly ToolTip tips = new ToolTip();
@@ -83,7 +86,7 @@ namespace ExcelHost
 
             addin = new SymeLia32.ComConnect();
             Array custom = new object[0];
-            addin.OnConnection(app, ext_ConnectMode.ext_cm_AfterStartup, new AddInInst(), ref custom);
+            addin.OnConnection(app, ext_ConnectMode.ext_cm_AfterStartup, inst, ref custom);
             addin.OnAddInsUpdate(ref custom);
             addin.OnStartupComplete(ref custom);
             factory.PaneChanged += p => OnUi(() => ShowPane(p));
@@ -92,6 +95,9 @@ namespace ExcelHost
             if (ui.Root.Attribute("onLoad") != null) Call((string)ui.Root.Attribute("onLoad"), ribbonUI);
             ribbonUI.Invalidated += id => OnUi(() => RefreshRibbon(id));
             app.SheetActivate += sheet => { if (IsHandleCreated) BeginInvoke(new Action(RefreshGrid)); }; // e.g. a task pane activates a sheet
+            ribbon.Controls.Add(undo);
+            undo.Click += (s, e) => Undo();
+            System.Windows.Forms.Application.Idle += (s, e) => { if (!IsDisposed) { undo.Enabled = app.UndoEntry.Procedure != null; undo.Text = ("Undo " + app.UndoEntry.Text).Trim(); } };
             foreach (XElement group in ui.Descendants().Where(e => e.Name.LocalName == "group"))
             {
                 ribbon.Controls.Add(new Label { Text = LabelOf(group), AutoSize = true, Font = new Font(Font, FontStyle.Bold), Margin = new Padding(10, 24, 2, 0) });
@@ -173,6 +179,17 @@ namespace ExcelHost
         {
             RefreshGrid();
             Console.WriteLine("clicked " + (string)x.Attribute("id") + ", selection " + app.Selection);
+        }
+
+        /// <summary>Excel's Undo: runs the entry's macro (its stand-in calls the add-in's Undo(cmd) with the name after "!Undo"), then clears the entry.</summary>
+        void Undo()
+        {
+            string text = app.UndoEntry.Text, procedure = app.UndoEntry.Procedure;
+            if (procedure == null) throw new InvalidOperationException("nothing to undo");
+            app.UndoEntry = default;
+            ((dynamic)inst.Object).Undo(procedure.Substring(procedure.LastIndexOf("!Undo", StringComparison.Ordinal) + 5));
+            RefreshGrid();
+            Console.WriteLine("undone " + text + ", selection " + app.Selection);
         }
 
         void RefreshRibbon(string id)
@@ -274,6 +291,7 @@ namespace ExcelHost
                 }
                 foreach (string id in clicks)
                 {
+                    if (id == null) { Undo(); continue; }
                     var item = items.FirstOrDefault(i => (string)i.Key.Attribute("id") == id);
                     if (item.Key == null) throw new ArgumentException("no control " + id + " on the ribbon");
                     Press(item.Key, item.Value);

@@ -34,9 +34,9 @@ namespace ExcelStandIn
         /// <summary>Raised by every new Application, so a host or test learns of a second instance the add-in creates.</summary>
         public static event Action<Application> Created;
 
-        /// <summary>Excel's OnUndo (called late-bound by the add-in): the text and macro of the Undo entry, kept here (no Undo menu).</summary>
+        /// <summary>Excel's OnUndo (called late-bound by the add-in): the text and macro of the Undo entry (the example host's Undo runs and clears it).</summary>
         public void OnUndo(string Text, string Procedure) => UndoEntry = (Text, Procedure);
-        public (string Text, string Procedure) UndoEntry { get; private set; }
+        public (string Text, string Procedure) UndoEntry { get; set; }
 
         /// <summary>Answers for what Excel would ask its user (file dialogs): a path, paths (string[]) or null for Cancel, taken in order.</summary>
         public Queue<object> Answers { get; } = new Queue<object>();
