@@ -63,6 +63,8 @@ namespace SymeLia.Tests
                         tabs.SelectedTab = Field<TabPage>(form, "otherWorkbooks");
                         Field<KSelectDir>(form, "SelDir").TextBox.Text = dir;
                         Call(form, "SelDirButtonClicked");
+                        Call(form, "SelDirButtonClicked"); // a rescan lists each workbook once
+                        Assert.Equal(2, Field<ListBox>(form, "lstAllWorkbooks").Items.Count);
                         Call(form, "btnWBAddAll_Click");
                         Field<TextBox>(form, "txtContainsOperator").Text = "1";
                         Assert.Single(Dismissing(() => Call(form, "btnSelectOK_Click")));

@@ -96,6 +96,9 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             // missing folder leaves it as an empty dictionary rather than null for the add and
             // remove handlers.
             vMergeWorkBookCollections = new Dictionary<string, string>();
+            // A new scan starts both lists again, as it does the selected-workbook map.
+            lstAllWorkbooks.Items.Clear();
+            lstWBSelectedWorkbooks.Items.Clear();
             if (string.IsNullOrEmpty(SelDir.TextBox.Text))
             {
                 return;
