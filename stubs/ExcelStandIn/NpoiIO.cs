@@ -84,7 +84,7 @@ namespace ExcelStandIn
                 var s = book.AddSheet(ns.SheetName, i);
                 s.Visible = wb.IsSheetVeryHidden(i) ? 2 : wb.IsSheetHidden(i) ? 0 : -1;
                 s.Protected = ns.Protect;
-                if (ns is XSSFSheet xs) s.PasswordOk = pw => xs.ValidateSheetPassword(pw) || string.IsNullOrEmpty(pw) && xs.ValidateSheetPassword(null);
+                if (ns is XSSFSheet xs) { s.PasswordOk = pw => xs.ValidateSheetPassword(pw) || string.IsNullOrEmpty(pw) && xs.ValidateSheetPassword(null); s.FileProtection = xs.GetCTWorksheet().sheetProtection; }
                 else if (ns is HSSFSheet hs && hs.Password is short h) s.PasswordOk = pw => h == 0 ? string.IsNullOrEmpty(pw) : (short)NPOI.POIFS.Crypt.CryptoFunctions.CreateXorVerifier1(pw ?? "") == h;
                 for (int r = ns.FirstRowNum; r <= ns.LastRowNum; r++)
                 {
@@ -379,6 +379,7 @@ namespace ExcelStandIn
                 if (s.Page.TryGetValue("PrintArea", out var pa) && pa is string area && area.Length > 0)
                     try { wb.SetPrintArea(i, area.Replace("$", "")); } catch (Exception) { }
                 if (s.Protected) ns.ProtectSheet(s.Password ?? "");
+                if (s.Protected && s.Password == null && s.FileProtection is NPOI.OpenXmlFormats.Spreadsheet.CT_SheetProtection sp && ns is XSSFSheet xn) xn.GetCTWorksheet().sheetProtection = sp;
                 if (s.Visible != -1) wb.SetSheetHidden(i, s.Visible == 2 ? SheetState.VeryHidden : SheetState.Hidden);
             }
             if (full && ProtectStructure && wb is XSSFWorkbook xw) xw.LockStructure();

@@ -56,6 +56,7 @@ namespace ExcelStandIn
         public string Name;
         public int Visible = -1;  // XlSheetVisibility: -1 visible, 0 hidden, 2 very hidden
         public bool Protected; public string Password;
+        public object FileProtection; // a loaded .xlsx sheet's protection record (its password hash), saved again while no Protect changed it
         public Func<string, bool> PasswordOk = x => true; // Unprotect's check: the password given to Protect, or a file's stored hash
         public readonly Dictionary<long, XCell> Cells = new Dictionary<long, XCell>();
         public readonly HashSet<int> HiddenRows = new HashSet<int>(), HiddenCols = new HashSet<int>();

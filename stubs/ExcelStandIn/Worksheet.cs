@@ -93,7 +93,7 @@ namespace ExcelStandIn
         public void Protect([Optional] object Password, [Optional] object DrawingObjects, [Optional] object Contents, [Optional] object Scenarios, [Optional] object UserInterfaceOnly)
         {
             var pw = Arg.Str(Password) ?? "";
-            S.Protected = true; S.Password = pw; S.PasswordOk = x => (x ?? "") == pw;
+            S.Protected = true; S.Password = pw; S.PasswordOk = x => (x ?? "") == pw; S.FileProtection = null;
             S.Book.Saved = false;
         }
 
@@ -102,7 +102,7 @@ namespace ExcelStandIn
         {
             if (!S.Protected) return;
             if (!S.PasswordOk(Arg.Str(Password))) throw Arg.Fail("The password you supplied is not correct. Verify that the CAPS LOCK key is off and be sure to use the correct capitalization.");
-            S.Protected = false; S.Password = null; S.PasswordOk = x => true;
+            S.Protected = false; S.Password = null; S.PasswordOk = x => true; S.FileProtection = null;
             S.Book.Saved = false;
         }
 
@@ -163,7 +163,7 @@ namespace ExcelStandIn
             c.HiddenRows.UnionWith(S.HiddenRows); c.HiddenCols.UnionWith(S.HiddenCols); c.RowBreaks.UnionWith(S.RowBreaks);
             c.Merged.AddRange(S.Merged);
             c.Shapes.AddRange(S.Shapes.Select(p => new XShape { Name = p.Name, Type = p.Type, Left = p.Left, Top = p.Top, Width = p.Width, Height = p.Height, Image = p.Image, Placement = p.Placement }));
-            c.Protected = S.Protected; c.Password = S.Password; c.PasswordOk = S.PasswordOk;
+            c.Protected = S.Protected; c.Password = S.Password; c.PasswordOk = S.PasswordOk; c.FileProtection = S.FileProtection;
             if (target == null) book.Sheets.RemoveAll(x => x != c);
             book.Dirty = true; book.Saved = false;
             Worksheet.Of(c).Activate();
