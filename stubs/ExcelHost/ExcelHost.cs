@@ -295,6 +295,12 @@ namespace ExcelHost
                     var item = items.FirstOrDefault(i => (string)i.Key.Attribute("id") == id);
                     if (item.Key == null) throw new ArgumentException("no control " + id + " on the ribbon");
                     Press(item.Key, item.Value);
+                    // a window the action left open (not modal) is worked by its user before the next step, as in Excel
+                    while (System.Windows.Forms.Application.OpenForms.Cast<Form>().Any(f => f != this && f.Visible && f.FormBorderStyle != FormBorderStyle.None))
+                    {
+                        System.Windows.Forms.Application.DoEvents();
+                        System.Threading.Thread.Sleep(50);
+                    }
                 }
                 if (save == null) return;
                 app.ActiveWorkbook.SaveAs(save);
