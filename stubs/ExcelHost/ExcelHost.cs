@@ -68,7 +68,7 @@ namespace ExcelHost
         readonly CTPFactory factory = new CTPFactory();
         readonly RibbonUI ribbonUI = new RibbonUI();
         readonly AddInInst inst = new AddInInst();
-        readonly Button undo = new Button { AutoSize = true, Margin = new Padding(3, 24, 10, 3) };
+        readonly Button undo = new Button { Text = "Undo", Enabled = false, AutoSize = true, Margin = new Padding(3, 24, 10, 3) };
         readonly FlowLayoutPanel ribbon = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true, Padding = new Padding(4) };
         readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersWidth = 56 };
         readonly ToolTip tips = new ToolTip();
