@@ -14,19 +14,6 @@ namespace SymeLia.Tests
     /// </summary>
     public class MergeSheetsTests
     {
-        /// <summary>Runs action, closing the modal forms it shows; returns their type names.</summary>
-        private static string[] Dismissing(Action action)
-        {
-            var shown = new System.Collections.Generic.List<string>();
-            using (var timer = new Timer { Interval = 50 })
-            {
-                timer.Tick += (s, e) => System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList().ForEach(f => { shown.Add(f.GetType().Name); f.Close(); });
-                timer.Start();
-                action();
-            }
-            return shown.ToArray();
-        }
-
         [Fact]
         public void Sheet13_MergeSheets_StacksEveryWorkbooksSheetsUnderOneHeader()
         {
@@ -54,7 +41,7 @@ namespace SymeLia.Tests
             {
                 WithAddIn(app, addin =>
                 {
-                    Assert.Equal(new[] { "FrmMergeSheets" }, Dismissing(() => Click(addin, "btnMergeSheets")));
+                    Assert.Single(SplitMergeTests.Dismissing(() => Click(addin, "btnMergeSheets")), s => s.StartsWith("FrmMergeSheets:"));
                     int books = app.Workbooks.Count;
                     using (var form = new FrmMergeSheets())
                     {
@@ -67,7 +54,7 @@ namespace SymeLia.Tests
                         Assert.Equal(2, Field<ListBox>(form, "lstAllWorkbooks").Items.Count);
                         Call(form, "btnWBAddAll_Click");
                         Field<TextBox>(form, "txtContainsOperator").Text = "1";
-                        Assert.Single(Dismissing(() => Call(form, "btnSelectOK_Click")));
+                        Assert.Single(SplitMergeTests.Dismissing(() => Call(form, "btnSelectOK_Click")));
                     }
 
                     Assert.Equal(books + 1, app.Workbooks.Count);
