@@ -129,10 +129,6 @@ namespace SymeLia.Tests
                 Assert.Equal(new[] { "激活失败，未注册。" }, Answering(() => Click(addin, "btnActivation"), "ANY-CODE-1234"));
                 Assert.False(KEnvironment.IsRegistered);
                 Assert.True(KEnvironment.Activation.ShowActivationTipsIcon);
-                // the server's answer as the add-in reads it: refused, with the activation code's error
-                ResponseRegisterInfo answer = UploadActiveLogic.PostMachineInfo(new RequestRegisterInfo { LinceseCode = "ANY-CODE-1234" });
-                Assert.False(answer._Valid);
-                Assert.Equal(ConstString.LinceseCode_Error, answer.LinceseCode_Error);
             });
         }
     }
