@@ -205,10 +205,11 @@ namespace SymeLia.Tests
             app.Range["A1"].Value2 = "p1";
             app.Range["A2"].Value2 = "p2";
             app.Range["A3"].Value2 = "none";
+            app.Range["A5"].Value2 = "p1"; // after a blank name cell
             Excel.Worksheet sheet = app.ActiveSheet;
             ImportPicture4FileNameCoreLogic.Invoke(new ImportPicture4FileNameInfo
             {
-                SourceRange = app.Range["A1:A3"],
+                SourceRange = app.Range["A1:A5"],
                 IsAddDir = true,
                 RootDirPath = _dir,
                 IsAddExtName = true,
@@ -217,7 +218,7 @@ namespace SymeLia.Tests
                 OutputType = SymeLia.WpfApp.Common.ImportPicture.OutputType.TargetRegion,
                 OutputRange = app.Range["D5"]
             });
-            Assert.Equal(new[] { "D5", "D6" }, sheet.Shapes.Cast<Excel.Shape>().Select(TopLeft).ToArray());
+            Assert.Equal(new[] { "D5", "D6", "D9" }, sheet.Shapes.Cast<Excel.Shape>().Select(TopLeft).ToArray());
             // the missing file is listed in a new workbook
             Assert.Equal(Path.Combine(_dir, "none.png"), (string)app.Range["A4"].Value2);
             Assert.Equal("文件存不在！", (string)app.Range["C4"].Value2);

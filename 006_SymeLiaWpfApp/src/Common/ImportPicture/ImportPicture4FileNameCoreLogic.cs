@@ -21,9 +21,10 @@ namespace SymeLia.WpfApp.Common.ImportPicture {
                 List<string> files = new List<string>();
 
                  foreach (Excel.Range range in importPicture4FileNameInfo.SourceRange) {
-                     // Blank cells are skipped, so files can hold fewer entries than the range has
-                     // cells.
-                     if (!string.IsNullOrEmpty(range.Text)) {
+                     // A blank cell keeps its place as null, so files and cells stay paired.
+                     if (string.IsNullOrEmpty(range.Text)) {
+                         files.Add(null);
+                     } else {
                          string FileName = range.Text.ToString();
 
                          if (importPicture4FileNameInfo.IsAddDir)
@@ -106,10 +107,11 @@ namespace SymeLia.WpfApp.Common.ImportPicture {
                                                                            PictureCommon pictureCommon) {
             List<ImportPicture4FileNameInfoResult> Results = new List<ImportPicture4FileNameInfoResult>();
             int index = -1;
-            // Cells and files are paired by position; if the range has more cells than files,
-            // files[index] throws past the end.
+            // Cells and files are paired by position; a blank name cell gets no picture.
             foreach (Excel.Range cellRange in targetRange) {
                 index++;
+                if (files[index] == null)
+                    continue;
 
                 // A missing file is recorded as a failed result and its cell is left empty instead
                 // of stopping the batch.
