@@ -270,10 +270,8 @@ namespace SymeLia.ProfessionalTab.Functions.PrintLabel
         public override string ToString()
         {
             StringBuilder sb = new StringBuilder();
-            sb.Append("{#}");
+            sb.Append(this.IsQrCustom ? custom_prefix : prefix);
 
-            // The custom form is written back with "{#}" and not "{##}", so reading the output
-            // again goes through the plain rule.
             if (!this.IsQrCustom)
             {
                 List<string> fieldNames = new List<string>();

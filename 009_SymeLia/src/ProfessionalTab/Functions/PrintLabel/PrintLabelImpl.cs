@@ -906,7 +906,7 @@ namespace SymeLia.ProfessionalTab.Functions.PrintLabel
         /// <summary>
         /// Builds the rule map keyed by 1-based cell position in the template. The checks run in a
         /// fixed order, so a formula that matches more than one rule takes the first one: barcode,
-        /// QR, custom QR, picture, total details, then common. Cells that match no rule are left
+        /// custom QR, QR, picture, total details, then common. Cells that match no rule are left
         /// out.
         /// </summary>
         public OutputRules GetRules(Range range)
@@ -931,15 +931,15 @@ namespace SymeLia.ProfessionalTab.Functions.PrintLabel
                         outputRule.OutputRuleType = OutputRuleType.BarCodeRule;
                         outputRule.OuputRule = barCodeOutputRule;
                     }
-                    else if (QrCodeOutputRule.IsRule(str))
-                    {
-                        QrCodeOutputRule qrCodeOutputRule = QrCodeOutputRule.AddQRCodeRule(str);
-                        outputRule.OutputRuleType = OutputRuleType.QrCodeRule;
-                        outputRule.OuputRule = qrCodeOutputRule;
-                    }
                     else if (QrCodeOutputRule.IsCustomRule(str))
                     {
                         QrCodeOutputRule qrCodeOutputRule = QrCodeOutputRule.AddCustomQRCodeRule(str);
+                        outputRule.OutputRuleType = OutputRuleType.QrCodeRule;
+                        outputRule.OuputRule = qrCodeOutputRule;
+                    }
+                    else if (QrCodeOutputRule.IsRule(str))
+                    {
+                        QrCodeOutputRule qrCodeOutputRule = QrCodeOutputRule.AddQRCodeRule(str);
                         outputRule.OutputRuleType = OutputRuleType.QrCodeRule;
                         outputRule.OuputRule = qrCodeOutputRule;
                     }
