@@ -135,6 +135,41 @@ namespace SymeLia.Tests
         }
     
         [Fact]
+        public void File05_ConvertFormat_Dialog_IncludesSubfolderFiles()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(dir, "sub"));
+            foreach (var name in new[] { "one.xls", Path.Combine("sub", "two.xls") })
+            {
+                var wb = new HSSFWorkbook();
+                wb.CreateSheet("S1").CreateRow(0).CreateCell(0).SetCellValue(name);
+                using (var fs = File.Create(Path.Combine(dir, name))) wb.Write(fs);
+            }
+            string outDir = Path.Combine(dir, "out");
+            var app = new ExcelStandIn.Application();
+            app.Workbooks.Add();
+            try
+            {
+                WithAddIn(app, addin =>
+                {
+                    using (var form = new FrmFormatConverter())
+                    {
+                        // the folder added with "include subfolders" ticked (the default), to .xlsx
+                        typeof(FrmFormatConverter).GetMethod("AddDirRootPath", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form, new object[] { dir });
+                        Field<LANLAVAN.CustomControls.KSelectDir>(form, "destDir").TextBox.Text = outDir;
+                        SplitMergeTests.Dismissing(() => Call(form, "btnOK_Click"));
+                    }
+                    Assert.True(File.Exists(Path.Combine(outDir, "one.xlsx")));
+                    Assert.True(File.Exists(Path.Combine(outDir, "sub", "two.xlsx")));
+                });
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void Cell25_EncryptThenDecrypt_WrongPasswordLeavesCipher()
         {
             var app = new ExcelStandIn.Application();
@@ -314,13 +349,18 @@ namespace SymeLia.Tests
             template.Range["A1"].Value2 = "{Name}";
             template.Range["A2"].Value2 = "{Code}";
             template.Range["A3"].Value2 = "{&}{Code}{CODE_128}";
+            template.Range["A4"].Value2 = "{##}ID:{Code}/{Name}";
+            template.Range["A4"].RowHeight = 80;
+            // the custom QR rule, not the plain one; the pane writes its text back to the template cell
+            var qrRule = new PrintLabelImpl().GetRules(template.Range["A1:A4"]).OutputRuleDict[4].OuputRule;
+            Assert.Equal("{##}ID:{Code}/{Name}", qrRule.ToString());
             WithAddIn(app, addin =>
             {
                 // what PrintLabelControl (btn_print_label pane) builds from its two ranges and layout
                 var model = new InputDataAndTemplet
                 {
                     DataSource = new DataSource { Workbook = book, HeaderLine = 1 },
-                    TemplateTable = new TemplateTable { WorksheetName = template.Name, SelectRangeAddress = "$A$1:$A$3" },
+                    TemplateTable = new TemplateTable { WorksheetName = template.Name, SelectRangeAddress = "$A$1:$A$4" },
                     TemplateActiveWindow = app.ActiveWindow,
                 };
                 model.DataSource.SourceWorkbook.SelectRange = data.Range["A1:B4"];
@@ -338,7 +378,13 @@ namespace SymeLia.Tests
                 Assert.Equal("Bob", (string)labels.Range["C1"].Value2);
                 Assert.Equal("2", Convert.ToString(labels.Range["C2"].Value2));
                 Assert.Contains("Cy", ((object[,])labels.UsedRange.Value2).Cast<object>());
-                Assert.Equal(3, labels.Shapes.Count); // one barcode picture per label
+                Assert.Equal(6, labels.Shapes.Count); // one barcode and one QR picture per label
+                var codes = labels.Shapes.Cast<Microsoft.Office.Interop.Excel.Shape>().Select(shape =>
+                {
+                    shape.CopyPicture();
+                    return new GmamaladzeQRCoder().IdentifyQRCode((System.Drawing.Bitmap)app.PictureClipboard);
+                });
+                Assert.Equal(new[] { "ID:1/Ann", "ID:2/Bob", "ID:3/Cy" }, codes.Where(c => c != null)); // the barcodes are too small to read back
             });
         }
     

@@ -233,12 +233,12 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
 
         /// <summary>
         /// Each chosen file gets SrcRootpath from its folder's RootPath, which is the folder the
-        /// user added, before it is handed to the converter.
+        /// user added, before it is handed to the converter. Subfolder nodes are read as well.
         /// </summary>
-        private List<ConvertFormatFile> GetConvertFormatFiles()
+        private List<ConvertFormatFile> GetConvertFormatFiles(TreeNodeCollection nodes = null)
         {
             var convertFormatFiles = new List<ConvertFormatFile>();
-            foreach (TreeNode node in treeDirs.Nodes)
+            foreach (TreeNode node in nodes ?? treeDirs.Nodes)
             {
                 if (node.Checked)
                 {
@@ -252,6 +252,7 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
                         }
                     }
                 }
+                convertFormatFiles.AddRange(GetConvertFormatFiles(node.Nodes));
             }
 
             return convertFormatFiles;
