@@ -348,14 +348,18 @@ namespace ExcelStandIn
                         if (h is XSSFHyperlink xh && l.ScreenTip != null) xh.Tooltip = l.ScreenTip;
                         nc.Hyperlink = h;
                     }
-                    if (s.Comments.TryGetValue(kv.Key, out var cm))
-                    {
-                        draw = draw ?? ns.CreateDrawingPatriarch();
-                        var a = help.CreateClientAnchor(); a.Col1 = c; a.Row1 = r - 1; a.Col2 = c + 2; a.Row2 = r + 3;
-                        var com = draw.CreateCellComment(a); com.String = help.CreateRichTextString(cm); nc.CellComment = com;
-                    }
                 }
                 if (!full) continue;
+                foreach (var kv in s.Comments.OrderBy(k => k.Key))
+                {
+                    int r = XSheet.RowOf(kv.Key), c = XSheet.ColOf(kv.Key);
+                    if (r > maxR || c > maxC) continue;
+                    var row = ns.GetRow(r - 1) ?? ns.CreateRow(r - 1);
+                    draw = draw ?? ns.CreateDrawingPatriarch();
+                    var a = help.CreateClientAnchor(); a.Col1 = c; a.Row1 = r - 1; a.Col2 = c + 2; a.Row2 = r + 3;
+                    var com = draw.CreateCellComment(a); com.String = help.CreateRichTextString(kv.Value);
+                    (row.GetCell(c - 1) ?? row.CreateCell(c - 1)).CellComment = com;
+                }
                 foreach (var m in s.Merged) if (m.R2 <= maxR && m.C2 <= maxC && (m.Rows > 1 || m.Cols > 1)) ns.AddMergedRegion(new CellRangeAddress(m.R1 - 1, m.R2 - 1, m.C1 - 1, m.C2 - 1));
                 foreach (var kv in s.ColWidths) if (kv.Key <= maxC) ns.SetColumnWidth(kv.Key - 1, (int)Math.Min(255 * 256, kv.Value * 256));
                 foreach (var c in s.HiddenCols) if (c <= maxC) ns.SetColumnHidden(c - 1, true);

@@ -281,13 +281,13 @@ namespace ExcelStandIn
         public dynamic ColumnWidth
         {
             get { var w = Enumerable.Range(R.C1, R.Cols).Select(S.ColWidth).Distinct().Take(2).ToList(); return w.Count == 1 ? w[0] : (object)null; }
-            set { for (int c = R.C1; c <= R.C2; c++) S.ColWidths[c] = (double)value; Touch(); }
+            set { for (int c = R.C1; c <= R.C2; c++) S.Size(true, c, (double)value); Touch(); }
         }
 
         public dynamic RowHeight
         {
             get { var h = Enumerable.Range(R.R1, Math.Min(R.Rows, 100000)).Select(S.RowHeight).Distinct().Take(2).ToList(); return h.Count == 1 ? h[0] : (object)null; }
-            set { for (int r = R.R1; r <= R.R2; r++) S.RowHeights[r] = (double)value; Touch(); }
+            set { for (int r = R.R1; r <= R.R2; r++) S.Size(false, r, (double)value); Touch(); }
         }
 
         bool ByRows => kind == 1 || kind != 2 && R.FullRows;
@@ -634,14 +634,14 @@ namespace ExcelStandIn
         public dynamic AutoFit()
         {
             S.Book.Recalc();
-            if (ByRows || kind != 2 && !ByCols) { for (int r = R.R1; r <= Cap(R).R2; r++) S.RowHeights.Remove(r); return true; }
+            if (ByRows || kind != 2 && !ByCols) { for (int r = R.R1; r <= Cap(R).R2; r++) S.Size(false, r, null); return true; }
             var u = S.Used();
             for (int c = R.C1; c <= R.C2; c++)
             {
                 int len = 0;
                 for (int r = Math.Max(R.R1, u.R1); r <= Math.Min(R.R2, u.R2); r++)
                     len = Math.Max(len, XBook.Display(S.Get(r, c)).Sum(ch => ch > 255 ? 2 : 1));
-                if (len > 0) S.ColWidths[c] = Math.Min(255, len + 0.71); else S.ColWidths.Remove(c);
+                S.Size(true, c, len > 0 ? Math.Min(255, len + 0.71) : (double?)null);
             }
             Touch();
             return true;

@@ -105,6 +105,17 @@ namespace ExcelStandIn
         public double Left(int c) { double x = 0; for (int i = 1; i < c; i++) x += HiddenCols.Contains(i) ? 0 : ColPoints(ColWidth(i)); return x; }
         public double Top(int r) { double y = 0; for (int i = 1; i < r; i++) y += RowHeight(i); return y; }
 
+        /// <summary>Sets a column's width or a row's height (null: the standard one); as in Excel, pictures right of / below it move with their cells.</summary>
+        public void Size(bool col, int i, double? v)
+        {
+            var sizes = col ? ColWidths : RowHeights;
+            double edge = Shapes.Count == 0 ? 0 : col ? Left(i + 1) : Top(i + 1);
+            if (v.HasValue) sizes[i] = v.Value; else sizes.Remove(i);
+            if (Shapes.Count == 0) return;
+            float d = (float)((col ? Left(i + 1) : Top(i + 1)) - edge);
+            foreach (var p in Shapes.Where(p => d != 0 && p.Placement != 3 && (col ? p.Left : p.Top) >= edge - 0.01)) if (col) p.Left += d; else p.Top += d;
+        }
+
         /// <summary>
         /// Moves what lies in columns c1..c2 at or below row `at` by n rows (n &lt; 0 deletes rows at..at-n-1);
         /// with byCols the same across columns. Whole rows/columns also carry their heights/widths and hidden flags.
