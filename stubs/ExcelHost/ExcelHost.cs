@@ -2,7 +2,7 @@
 // command line in the Excel stand-in (or a new blank one), creates SymeLia32.ComConnect and calls it as Excel does
 // (IDTExtensibility2, ICustomTaskPaneConsumer, IRibbonExtensibility, then the callbacks the ribbon XML names, by name),
 // and shows the ribbon's controls, the active sheet in a grid and the task panes the add-in creates.
-// ExcelHost [book.xlsx ...] [--select Sheet1!A1:B5] [--click id | --undo]... [--save out.xlsx]
+// ExcelHost [book.xlsx ...] [--select Sheet1!A1:B5 | --copy | --click id | --undo]... [--save out.xlsx]
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -22,14 +22,13 @@ namespace ExcelHost
         [STAThread]
         static int Main(string[] args)
         {
-            var files = new List<string>(); var clicks = new List<string>(); string select = null, save = null;
+            var files = new List<string>(); var steps = new List<KeyValuePair<string, string>>(); string save = null;
             for (int i = 0; i < args.Length; i++)
             {
                 string a = args[i];
                 if ((a == "--select" || a == "--click" || a == "--save") && i + 1 == args.Length) { Console.Error.WriteLine(a + " needs a value"); return 2; }
-                if (a == "--select") select = args[++i];
-                else if (a == "--click") clicks.Add(args[++i]);
-                else if (a == "--undo") clicks.Add(null); // an Undo step, in order with the clicks
+                if (a == "--select" || a == "--click") steps.Add(new KeyValuePair<string, string>(a, args[++i]));
+                else if (a == "--undo" || a == "--copy") steps.Add(new KeyValuePair<string, string>(a, null)); // in order with the clicks
                 else if (a == "--save") save = Path.GetFullPath(args[++i]);
                 else files.Add(Path.GetFullPath(a));
             }
@@ -41,7 +40,7 @@ namespace ExcelHost
             foreach (string f in files) app.Workbooks.Open(f);
             if (files.Count == 0) app.Workbooks.Add();
             var form = new HostForm(app);
-            form.Shown += (s, e) => form.BeginInvoke(new Action(() => form.RunJob(select, clicks, save)));
+            form.Shown += (s, e) => form.BeginInvoke(new Action(() => form.RunJob(steps, save)));
             System.Windows.Forms.Application.Run(form);
             return form.ExitCode;
         }
@@ -263,7 +262,11 @@ namespace ExcelHost
                 var content = (Control)p.ContentControl;
                 content.Dock = DockStyle.Fill;
                 host.Controls.Add(content);
-                host.Controls.Add(new Label { Text = p.Title, Dock = DockStyle.Top, Font = new Font(Font, FontStyle.Bold) });
+                var title = new Label { Text = p.Title, Dock = DockStyle.Top, Font = new Font(Font, FontStyle.Bold) };
+                var close = new Button { Text = "×", Dock = DockStyle.Right, Width = 24 }; // Excel's close button of a task pane
+                close.Click += (s, e) => p.Visible = false;
+                title.Controls.Add(close);
+                host.Controls.Add(title);
                 panes[p] = host;
                 Controls.Add(host);
                 ribbon.SendToBack(); grid.BringToFront();
@@ -275,28 +278,33 @@ namespace ExcelHost
             host.Visible = p.Visible;
         }
 
-        /// <summary>The job from the command line: select, click in order, save and exit.</summary>
-        public void RunJob(string select, List<string> clicks, string save)
+        /// <summary>The job from the command line: select, copy, click in order, save and exit.</summary>
+        public void RunJob(List<KeyValuePair<string, string>> steps, string save)
         {
             try
             {
                 RefreshGrid();
-                if (select != null)
+                foreach (var step in steps)
                 {
-                    int bang = select.LastIndexOf('!');
-                    dynamic sheet = bang < 0 ? app.ActiveSheet : app.ActiveWorkbook.Sheets[select.Substring(0, bang).Trim('\'')];
-                    sheet.Activate();
-                    sheet.Range[select.Substring(bang + 1)].Select();
-                    RefreshGrid();
-                }
-                foreach (string id in clicks)
-                {
-                    if (id == null) { Undo(); continue; }
+                    string select = step.Value, id = step.Value; // --select's range, --click's control
+                    if (step.Key == "--undo") { Undo(); continue; }
+                    if (step.Key == "--copy") { app.Selection.Copy(); Console.WriteLine("copied " + app.Selection); continue; } // as Ctrl+C in Excel
+                    if (step.Key == "--select")
+                    {
+                        int bang = select.LastIndexOf('!');
+                        dynamic sheet = bang < 0 ? app.ActiveSheet : app.ActiveWorkbook.Sheets[select.Substring(0, bang).Trim('\'')];
+                        sheet.Activate();
+                        sheet.Range[select.Substring(bang + 1)].Select();
+                        RefreshGrid();
+                        continue;
+                    }
                     var item = items.FirstOrDefault(i => (string)i.Key.Attribute("id") == id);
                     if (item.Key == null) throw new ArgumentException("no control " + id + " on the ribbon");
+                    var shown = factory.Panes.Where(p => p.Visible).ToList();
                     Press(item.Key, item.Value);
-                    // a window the action left open (not modal) is worked by its user before the next step, as in Excel
-                    while (System.Windows.Forms.Application.OpenForms.Cast<Form>().Any(f => f != this && f.Visible && f.FormBorderStyle != FormBorderStyle.None))
+                    // a window or task pane the action left open is worked by its user before the next step, as in Excel
+                    while (System.Windows.Forms.Application.OpenForms.Cast<Form>().Any(f => f != this && f.Visible && f.FormBorderStyle != FormBorderStyle.None)
+                        || factory.Panes.Any(p => p.Visible && !p.Deleted && !shown.Contains(p)))
                     {
                         System.Windows.Forms.Application.DoEvents();
                         System.Threading.Thread.Sleep(50);
