@@ -286,11 +286,11 @@ namespace ExcelHost
                 RefreshGrid();
                 foreach (var step in steps)
                 {
-                    string select = step.Value, id = step.Value; // --select's range, --click's control
                     if (step.Key == "--undo") { Undo(); continue; }
                     if (step.Key == "--copy") { app.Selection.Copy(); Console.WriteLine("copied " + app.Selection); continue; } // as Ctrl+C in Excel
                     if (step.Key == "--select")
                     {
+                        string select = step.Value;
                         int bang = select.LastIndexOf('!');
                         dynamic sheet = bang < 0 ? app.ActiveSheet : app.ActiveWorkbook.Sheets[select.Substring(0, bang).Trim('\'')];
                         sheet.Activate();
@@ -298,6 +298,7 @@ namespace ExcelHost
                         RefreshGrid();
                         continue;
                     }
+                    string id = step.Value;
                     var item = items.FirstOrDefault(i => (string)i.Key.Attribute("id") == id);
                     if (item.Key == null) throw new ArgumentException("no control " + id + " on the ribbon");
                     var shown = factory.Panes.Where(p => p.Visible).ToList();

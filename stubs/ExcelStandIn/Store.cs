@@ -111,9 +111,9 @@ namespace ExcelStandIn
             var sizes = col ? ColWidths : RowHeights;
             double edge = Shapes.Count == 0 ? 0 : col ? Left(i + 1) : Top(i + 1);
             if (v.HasValue) sizes[i] = v.Value; else sizes.Remove(i);
-            if (Shapes.Count == 0) return;
-            float d = (float)((col ? Left(i + 1) : Top(i + 1)) - edge);
-            foreach (var p in Shapes.Where(p => d != 0 && p.Placement != 3 && (col ? p.Left : p.Top) >= edge - 0.01)) if (col) p.Left += d; else p.Top += d;
+            float d = Shapes.Count == 0 ? 0 : (float)((col ? Left(i + 1) : Top(i + 1)) - edge);
+            if (d == 0) return;
+            foreach (var p in Shapes.Where(p => p.Placement != 3 && (col ? p.Left : p.Top) >= edge - 0.01)) if (col) p.Left += d; else p.Top += d;
         }
 
         /// <summary>
