@@ -286,18 +286,27 @@ namespace SymeLia.WpfApp.Common.Bardecode
 
         private string Decode(string file)
         {
-            // FromFile throws for unreadable or non-image files, and this exception is not caught
-            // here.
-            using (var img = (Bitmap)System.Drawing.Image.FromFile(file))
+            // FromFile throws for unreadable or non-image files; the exception is logged and null
+            // is returned.
+            try
             {
-                if (m_codeType == CodeType.QRCode)
+                using (var img = (Bitmap)System.Drawing.Image.FromFile(file))
                 {
-                    return IdentifyQRCode(img);
+                    if (m_codeType == CodeType.QRCode)
+                    {
+                        return IdentifyQRCode(img);
+                    }
+                    else
+                    {
+                        return IdentifyBarCode(img);
+                    }
                 }
-                else
-                {
-                    return IdentifyBarCode(img);
-                }
+            }
+            catch (Exception ex)
+            {
+                //写错误日志
+                log.Error(ex);
+                return null;
             }
         }
 
