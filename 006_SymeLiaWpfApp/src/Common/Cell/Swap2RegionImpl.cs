@@ -193,7 +193,17 @@ namespace SymeLia.WpfApp.Common.Cell
                 return ret;
             }
 
-            var range = Connect.ExcelApp.Intersect(this.m_model.FirstRange, this.m_model.SecondRange);
+            Microsoft.Office.Interop.Excel.Range range = null;
+
+            try
+            {
+                range = Connect.ExcelApp.Intersect(this.m_model.FirstRange, this.m_model.SecondRange);
+            }
+            catch (System.Runtime.InteropServices.COMException)
+            {
+                // ranges on different worksheets cannot overlap
+                range = null;
+            }
 
             if(range != null)
             {
