@@ -132,7 +132,7 @@ namespace SymeLia.WpfApp.Common.FileReName
                 results.Add(reNameItem);
                 // Comparison is case-sensitive, so names differing only in case proceed to the
                 // filesystem checks.
-                if (file.OldName.Equals(file.NewName))
+                if (string.Equals(file.OldName, file.NewName))
                 {
                     reNameItem.Result = false;
                     reNameItem.FailNote = s_file_sameas;
@@ -145,7 +145,7 @@ namespace SymeLia.WpfApp.Common.FileReName
                 }
                 // The existing target is deleted before validity and lock checks, so it can be
                 // gone even if the rename later fails.
-                if (File.Exists(file.NewName))
+                if (File.Exists(file.NewName) && !string.Equals(file.OldName, file.NewName, StringComparison.OrdinalIgnoreCase))
                 {
                     if (newFileExistDelete)
                     {
