@@ -301,7 +301,10 @@ namespace SymeLia.WpfApp.Common.HighDefinitionExportPicture
         {
             // The copy must happen before the clipboard is opened, and the metafile is read while
             // the clipboard is still held.
-            CopyToClipboard();
+            if (!CopyToClipboard())
+            {
+                return;
+            }
             Metafile metafile;
             using (WorkingClipboard clipboard = new WorkingClipboard())
             {
@@ -329,8 +332,12 @@ namespace SymeLia.WpfApp.Common.HighDefinitionExportPicture
             int widthInPixels = (int)(Math.Round(width / 72.0 * m_info.Resolution));
             int heightInPixels = (int)(Math.Round(height / 72.0 * m_info.Resolution));
 
-            // Each FreeImage export replaces this field, so Quit disposes only the bitmap from the
-            // latest export.
+            // Each FreeImage export disposes and replaces this field, so Quit disposes only the
+            // bitmap from the latest export.
+            if (null != m_tiledBitmap)
+            {
+                m_tiledBitmap.Dispose();
+            }
             m_tiledBitmap =
                 new TiledBitmap(widthInPixels, heightInPixels);
 
@@ -366,6 +373,10 @@ namespace SymeLia.WpfApp.Common.HighDefinitionExportPicture
                 // A failed save is logged and the export moves on, so the progress bar still
                 // advances.
                 s_log.Error(ex);
+            }
+            finally
+            {
+                bitmap.Dispose();
             }
         }
 
