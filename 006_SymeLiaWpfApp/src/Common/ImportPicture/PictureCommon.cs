@@ -194,15 +194,6 @@ namespace SymeLia.WpfApp.Common.ImportPicture
                     if (m_pictureOption.IsAdjustRowHightColWidth)
                     {
                         // 根据图片的宽高确定要撑大的行和列
-                        double percentRow = cell_height * 1.0 / height;
-                        double percentColumn = cell_width * 1.0 / width;
-
-                        // 如果行或者列不够则选择较小的百分比进行缩放, 使图片宽高完全放入当前单元格
-                        double percent = Math.Min(percentRow, percentColumn);
-
-                        height = Convert.ToInt32(percent * height);
-                        width = Convert.ToInt32(percent * width);
-
                         // 仅当单元格空间不足时进行调整, 下同
                         if (width > cell_width)
                         {
