@@ -7,7 +7,8 @@ namespace SymeLia.WpfApp.Common
     public class KAlgorithm
     {
         /// <summary>
-        /// Each cell gets its own inner list. Only last-column cells are split, by each separator
+        /// Each piece of a row's last-column cell gets its own inner list, holding the row's other
+        /// cells and then that piece. Only last-column cells are split, by each separator
         /// in turn, and the pieces from all separators go into the same list. Example: "a,b" with
         /// ',' then ';' gives "a", "b", "a,b".
         /// </summary>
@@ -17,34 +18,34 @@ namespace SymeLia.WpfApp.Common
             for (int i = 0; i < values.GetLength(0); i++)
             {
                 int cloumnLen = values.GetLength(1);
-                for (int j = 0; j < cloumnLen; j++)
+                int j = cloumnLen - 1;
+                var pieces = new List<object>();
+                if (values[i, j] != null)
+                {
+                    foreach (var ch in splitChars)
+                    {
+                        var arrayed = values[i, j].ToString().Split(ch);
+                        foreach (var item in arrayed)
+                        {
+                            pieces.Add(item);
+                        }
+                    }
+                }
+                else
+                {
+                    // A null last-column cell is kept as one null entry instead of being
+                    // split.
+                    pieces.Add(values[i, j]);
+                }
+                foreach (var piece in pieces)
                 {
                     var subList = new List<object>();
                     jaggedList.Add(subList);
-                    if (j + 1 == cloumnLen)
+                    for (int k = 0; k < j; k++)
                     {
-                        if (values[i, j] != null)
-                        {
-                            foreach (var ch in splitChars)
-                            {
-                                var arrayed = values[i, j].ToString().Split(ch);
-                                foreach (var item in arrayed)
-                                {
-                                    subList.Add(item);
-                                }
-                            }
-                        }
-                        else
-                        {
-                            // A null last-column cell is kept as one null entry instead of being
-                            // split.
-                            subList.Add(values[i, j]);
-                        }
+                        subList.Add(values[i, k]);
                     }
-                    else
-                    {
-                        subList.Add(values[i, j]);
-                    }
+                    subList.Add(piece);
                 }
             }
             var resultArray = ConvertJaggedToListTo2DArray(jaggedList);
