@@ -136,7 +136,7 @@ namespace SymeLia.WpfApp.Common.KSalaryBill
                 var isFirst = true;
 
                 // 步骤3：循环复制数据行，直接"行"开始复制。
-                for (int i = currentCopyRow; i <= rowCount; i++)
+                for (int i = currentCopyRow; i <= (s_salaryBillPrinterModel.EndLineIndex > 0 ? s_salaryBillPrinterModel.EndLineIndex - 1 : rowCount); i++)
                 {
                     // 步骤3.1：进度条计数
                     s_salaryBillPrinterModel.ProgressBar.Value++;
