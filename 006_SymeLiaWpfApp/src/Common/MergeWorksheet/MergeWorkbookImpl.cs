@@ -26,7 +26,7 @@ namespace SymeLia.WpfApp.Common.MergeWorksheet
 
         private static BigInteger MaxValue = new BigInteger(10000000000000000);
 
-        private static BigInteger MinValue = new BigInteger(0.000000000000001);
+        private static BigInteger MinValue = -MaxValue;
 
         private MergeSheet4Workbook m_workbookModel = null;
 
@@ -159,7 +159,10 @@ namespace SymeLia.WpfApp.Common.MergeWorksheet
             if (m_workbookModel.MergeWorksheetOption.IsAddDataSourceColumn)
             {
                 ((m.Range)activeSht.Columns["A:A"]).EntireColumn.AutoFit();
-                activeSht["a" + (m_workbookModel.MergeWorksheetOption.IgnoreHeadeLine)].Value = LanguageHelper.GetValue("workbook-sheet-position");
+                if (m_workbookModel.MergeWorksheetOption.IgnoreHeadeLine > 0)
+                {
+                    activeSht["a" + (m_workbookModel.MergeWorksheetOption.IgnoreHeadeLine)].Value = LanguageHelper.GetValue("workbook-sheet-position");
+                }
             }
             if (m_workbookModel.MergeWorksheetOption.IgnoreFormat)
             {
@@ -317,6 +320,10 @@ namespace SymeLia.WpfApp.Common.MergeWorksheet
             // means nothing has been merged yet.
             var fieldDict = GetFieldDict(mergeResultSheet, mergeSheetType);
             var sourceFieldDict = GetFieldDict(sourceSheet, mergeSheetType);
+            if (fieldDict == null || sourceFieldDict == null)
+            {
+                return;
+            }
             bool first = false;
             if (fieldDict.Count == 0)
             {
@@ -349,7 +356,12 @@ namespace SymeLia.WpfApp.Common.MergeWorksheet
                     soureRangeCell = soureRange.Columns[colIndex];
                     // Each source column is pasted under the result column that has the same
                     // header name. GetColIndex gives -1 for a column with no header.
-                    targetRangeCell = mergeResultSheet.Cells[rowSum + 1, GetColIndex(fieldDict, sourceFieldDict, colIndex)];
+                    int targetColIndex = GetColIndex(fieldDict, sourceFieldDict, colIndex);
+                    if (targetColIndex == -1)
+                    {
+                        continue;
+                    }
+                    targetRangeCell = mergeResultSheet.Cells[rowSum + 1, targetColIndex];
                 }
                 soureRangeCell.Copy();
                 if (m_workbookModel.MergeWorksheetOption.FormulaConvertValue == false)
@@ -810,7 +822,7 @@ namespace SymeLia.WpfApp.Common.MergeWorksheet
                 foreach (string file in tempFiles)
                 {
                     System.IO.FileInfo fileInfo = new System.IO.FileInfo(file);
-                    if (m_dirModel.MergeWorkbookOption.IgnoreHideFile == false || fileInfo.Attributes != FileAttributes.Hidden)
+                    if (m_dirModel.MergeWorkbookOption.IgnoreHideFile == false || (fileInfo.Attributes & FileAttributes.Hidden) == 0)
                     {
                         files.Add(file);
                     }
