@@ -115,10 +115,11 @@ namespace SymeLia.WpfApp.Common.MergeWorksheet {
         }
 
         /// <summary>
-        /// The cast throws for an object of another type, and a null argument is not handled.
+        /// Returns false for null or an object of another type.
         /// </summary>
         public override bool Equals(object obj) {
-            return ((MergeWorksheetInfo)obj).WorksheetName == WorksheetName;
+            var other = obj as MergeWorksheetInfo;
+            return other != null && other.WorksheetName == WorksheetName;
         }
 
         /// <summary>
