@@ -70,7 +70,7 @@ namespace SymeLia.WpfApp.Common.PrintTitle
             //计算每页的行数。
             int pageRowCount = printTitleModel.FirstPageEndLineNumber - printTitleModel.TopEndLineNumber;
             //取得第一页顶部区域的范围。
-            DataRange firstPagePrintRange = newSheet.Range[newSheet.Cells[printTitleModel.TopStartLineNumber, 1], newSheet.Cells[printTitleModel.TopEndLineNumber, newSheet.Columns.Count]];
+            DataRange firstPagePrintRange = newSheet.Range[newSheet.Cells[Math.Max(printTitleModel.TopStartLineNumber, 1), 1], newSheet.Cells[Math.Max(printTitleModel.TopEndLineNumber, 1), newSheet.Columns.Count]];
             //计算当前第一页填写好的底部内容部分的行数。
             int currentFooterRowCount = printTitleModel.BottomEndLineNumber - printTitleModel.BottomStartLineNumber + 1;
 
@@ -153,7 +153,7 @@ namespace SymeLia.WpfApp.Common.PrintTitle
         {
             // Offset by -footerRowCount moves from the row below the insert back to the first
             // inserted footer row; with a 3-row footer inserted above row 40 this gives row 37.
-            range = range.Offset[-footerRowCount];
+            range = range.Offset[-footerRowCount].Resize[footerRowCount];
 
             int row = 1;
 
