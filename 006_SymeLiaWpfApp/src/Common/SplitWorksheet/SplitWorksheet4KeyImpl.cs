@@ -352,7 +352,7 @@ namespace SymeLia.WpfApp.Common.SplitWorksheet
                     // ".xlsx" selects the Open XML format; any other suffix selects xlExcel12.
                     var flag = m_model.SuffixName.Equals(".xlsx") ? (int)(XlFileFormat.xlOpenXMLWorkbook) : (int)(XlFileFormat.xlExcel12);
                     KCommFunc.GetValidWorksheetName(keyType.ToString(), ref validName);
-                    string value = GetTableName(sourceRange.Parent.Name, validName, idx) + ".xlsx";
+                    string value = GetTableName(sourceRange.Parent.Name, validName, idx) + m_model.SuffixName;
                     new_wb.SaveAs(m_model.SelectDirPath + "\\" + value, flag, Type.Missing, Type.Missing, Type.Missing, false, XlSaveAsAccessMode.xlNoChange, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing); //Workbook.SaveAs(文件名，格式，备份密码，文件共享密码，以只读方式打开，创建新文件，保存选项，语言，程序运行过程中是否显示警告
                     new_wb.Close(Type.Missing, Type.Missing, Type.Missing);
 
@@ -445,13 +445,13 @@ namespace SymeLia.WpfApp.Common.SplitWorksheet
 
                     // The <工作表> placeholder here is filled with the new sheet's default name, not
                     // the source sheet name.
-                    string path = Path.Combine(m_model.SelectDirPath, GetTableName(newWorksheet.Name, primaryField, idx));
+                    string path = Path.Combine(m_model.SelectDirPath, string.Join("_", GetTableName(newWorksheet.Name, primaryField, idx).Split(Path.GetInvalidFileNameChars())));
                     try
                     {
                         var flag = m_model.SuffixName.Equals(".xlsx") ? (int)(XlFileFormat.xlOpenXMLWorkbook) : (int)(XlFileFormat.xlExcel12);
                         // The file is saved immediately so that the later workbook.Save() calls
                         // write to this path.
-                        workbook.SaveAs(path + ".xlsx", flag, Type.Missing, Type.Missing, Type.Missing, false, XlSaveAsAccessMode.xlNoChange, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing); //Workbook.SaveAs(文件名，格式，备份密码，文件共享密码，以只读方式打开，创建新文件，保存选项，语言，程序运行过程中是否显示警告
+                        workbook.SaveAs(path + m_model.SuffixName, flag, Type.Missing, Type.Missing, Type.Missing, false, XlSaveAsAccessMode.xlNoChange, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing); //Workbook.SaveAs(文件名，格式，备份密码，文件共享密码，以只读方式打开，创建新文件，保存选项，语言，程序运行过程中是否显示警告
                     }
                     catch (Exception ex)
                     {
@@ -678,6 +678,10 @@ namespace SymeLia.WpfApp.Common.SplitWorksheet
                         // cell.
                         nextRange.PasteFormat4Width();
                         nextRange.PasteSpecial(XlPasteType.xlPasteAll, XlPasteSpecialOperation.xlPasteSpecialOperationNone, false, false);
+                        if (m_model.FormulaConvertValue)
+                        {
+                            nextRange.PasteSpecial(XlPasteType.xlPasteValues, XlPasteSpecialOperation.xlPasteSpecialOperationNone, false, false);
+                        }
                     }
                     else
                     {
@@ -685,6 +689,10 @@ namespace SymeLia.WpfApp.Common.SplitWorksheet
                         Microsoft.Office.Interop.Excel.Range nextRange = (Microsoft.Office.Interop.Excel.Range)new_sheet.Cells[1, 1];
                         nextRange.PasteFormat4Width();
                         nextRange.PasteSpecial(XlPasteType.xlPasteAll, XlPasteSpecialOperation.xlPasteSpecialOperationNone, false, false);
+                        if (m_model.FormulaConvertValue)
+                        {
+                            nextRange.PasteSpecial(XlPasteType.xlPasteValues, XlPasteSpecialOperation.xlPasteSpecialOperationNone, false, false);
+                        }
                     }
                     Connect.ExcelApp.CutCopyMode = XlCutCopyMode.xlCopy;
                     i = 0;
