@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using log4net;
 using System.Reflection;
 
@@ -174,13 +175,13 @@ namespace SymeLia.WpfApp.Common.SplitWorksheet
             if (m_splitOption.SplitOrientation == EM_SplitDirection.按行拆分)
             {
                 // The header is skipped from the start and the footer from the end. The first page
-                // then takes LineOrColumnPerPage rows, starting at the first body row.
+                // then takes up to LineOrColumnPerPage rows, starting at the first body row.
                 rgInfo.StartCell.RowIndex += (int)m_SplitWorksheetInfo.TableHeader;
                 rgInfo.EndCell.RowIndex -= (int)m_SplitWorksheetInfo.TableFooter;
 
                 m_currentMainBodyRange = Connect.ExcelApp.Range[
                     Connect.ExcelApp.Cells[rgInfo.StartCell.RowIndex, rgInfo.StartCell.ColIndex],
-                    Connect.ExcelApp.Cells[rgInfo.StartCell.RowIndex + m_splitOption.LineOrColumnPerPage - 1, rgInfo.EndCell.ColIndex]];
+                    Connect.ExcelApp.Cells[Math.Min(rgInfo.StartCell.RowIndex + m_splitOption.LineOrColumnPerPage - 1, rgInfo.EndCell.RowIndex), rgInfo.EndCell.ColIndex]];
             }
             else
             {
@@ -189,7 +190,7 @@ namespace SymeLia.WpfApp.Common.SplitWorksheet
 
                 m_currentMainBodyRange = Connect.ExcelApp.Range[
                     Connect.ExcelApp.Cells[rgInfo.StartCell.RowIndex, rgInfo.StartCell.ColIndex],
-                    Connect.ExcelApp.Cells[rgInfo.EndCell.RowIndex, rgInfo.StartCell.ColIndex + m_splitOption.LineOrColumnPerPage - 1]];
+                    Connect.ExcelApp.Cells[rgInfo.EndCell.RowIndex, Math.Min(rgInfo.StartCell.ColIndex + m_splitOption.LineOrColumnPerPage - 1, rgInfo.EndCell.ColIndex)]];
             }
         }
 
@@ -402,11 +403,11 @@ namespace SymeLia.WpfApp.Common.SplitWorksheet
                 if (m_splitOption.SplitOrientation == EM_SplitDirection.按行拆分)
                 {
                     // With formats ignored, only values or formulas are written.
-                    sr = currentWorksheet.UsedRange.Offset[1, 0].Resize[targetRange.Rows.Count, targetRange.Columns.Count];
+                    sr = currentWorksheet.UsedRange.Offset[m_SplitWorksheetInfo.TableHeader, 0].Resize[targetRange.Rows.Count, targetRange.Columns.Count];
                 }
                 else
                 {
-                    sr = currentWorksheet.UsedRange.Offset[0, 1].Resize[targetRange.Rows.Count, targetRange.Columns.Count];
+                    sr = currentWorksheet.UsedRange.Offset[0, m_SplitWorksheetInfo.TableHeader].Resize[targetRange.Rows.Count, targetRange.Columns.Count];
                 }
                 if (m_splitOption.IsFormulaConvertValue)
                 {
@@ -554,7 +555,7 @@ namespace SymeLia.WpfApp.Common.SplitWorksheet
                         // Formula is a format string whose {0} is replaced by the body range of
                         // the column. For example, "=SUM({0})" with column "C", a 2-row header and
                         // endRow 10 puts =SUM(C3:C10) into C11.
-                        Connect.ExcelApp.Range[column + (endRow + 1).ToString(), Type.Missing].Formula = string.Format(m_splitOption.Formula, column + (m_SplitWorksheetInfo.TableHeader + 1).ToString() + ":" + column + endRow);
+                        Connect.ExcelApp.Range[column + (endRow + 1).ToString(), Type.Missing].Formula = string.Format(m_splitOption.Formula, column + (m_SplitWorksheetInfo.TableHeader + 1).ToString() + ":" + column + (endRow - m_SplitWorksheetInfo.TableFooter));
                     }
                 }
                 else
@@ -629,7 +630,7 @@ namespace SymeLia.WpfApp.Common.SplitWorksheet
                 {
                     if (m_splitOption.IsAddFormula2Buttom)
                     {
-                        Connect.ExcelApp.Cells[i - 1, 1].Value = i - 1;
+                        if (i < currentWorksheet.UsedRange.Rows.Count) { Connect.ExcelApp.Cells[i, 1].Value = i - 1; }
                     }
                     else
                     {
@@ -649,7 +650,7 @@ namespace SymeLia.WpfApp.Common.SplitWorksheet
             {
                 // Each column is deleted on its own. A failure is logged, and the remaining
                 // columns are still processed.
-                foreach (string deleteColumn in m_splitOption.DeleteColumns)
+                foreach (string deleteColumn in m_splitOption.DeleteColumns.OrderByDescending(c => c.Length).ThenByDescending(c => c.ToUpperInvariant(), StringComparer.Ordinal))
                 {
                     try
                     {
