@@ -53,9 +53,10 @@ namespace PdfiumViewer
         public IList<SizeF> PageSizes { get; private set; }
 
         /// <summary>
-        /// 把一页渲染成 width×height 像素的图片（透明背景）。forPrinting 只影响 PDFium 的注释绘制，这里不区分。
+        /// 把一页渲染成 width×height 像素的图片（透明背景）。大小已由 width/height 给出，dpiX/dpiY 不再参与；
+        /// forPrinting 只影响 PDFium 的注释绘制，这里不区分。
         /// </summary>
-        public Image Render(int page, int width, int height, bool forPrinting)
+        public Image Render(int page, int width, int height, float dpiX, float dpiY, bool forPrinting)
         {
             double scale = width / (double)PageSizes[page].Width;
             using (var reader = DocLib.Instance.GetDocReader(m_path, new PageDimensions(scale)))

@@ -44,7 +44,7 @@ namespace SymeLia.WpfApp.Common.pdfmodel
                 graphics.Clear(Color.White);
 
                 // Render PDF page to Bitmap using PdfiumViewer
-                using (Image pdfImage = document.Render(pageIndex, widthInPixels, heightInPixels, true))
+                using (Image pdfImage = document.Render(pageIndex, widthInPixels, heightInPixels, dpi, dpi, true))
                 {
                     graphics.DrawImage(pdfImage, 0, 0, widthInPixels, heightInPixels);
                 }
