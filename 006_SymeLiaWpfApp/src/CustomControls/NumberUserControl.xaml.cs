@@ -25,20 +25,21 @@ namespace SymeLia.WpfApp.CustomControls
             add.Click -= Add_Click;
         }
         /// <summary>
-        /// A null default cannot be unboxed to int, so reading Number before any click can fail at
-        /// the cast in the getter.
+        /// Number defaults to 0, so reading it before any click unboxes cleanly in the getter.
         /// </summary>
         public static readonly DependencyProperty NumberProperty = DependencyProperty.Register("Number",
             typeof(int),
             typeof(NumberUserControl),
-            new PropertyMetadata(null));
+            new PropertyMetadata(0));
 
         /// <summary>
-        /// Handlers attach on Loaded, so a control loaded twice increments or decrements twice per
-        /// click.
+        /// Handlers attach on Loaded; any earlier attachment is removed first, so each click counts
+        /// once.
         /// </summary>
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
+            subtract.Click -= Subtract_Click;
+            add.Click -= Add_Click;
             subtract.Click += Subtract_Click;
             add.Click += Add_Click;
         }
