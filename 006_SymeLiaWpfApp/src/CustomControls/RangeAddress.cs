@@ -18,7 +18,6 @@ namespace SymeLia.WpfApp.CustomControls
 
             if ((this.Text + e.Text).All(char.IsUpper))
             {
-                this.Text += e.Text;
                 e.Handled = false;
             }
         }
