@@ -36,15 +36,6 @@ namespace SymeLia.WpfApp.FrontEnd.BatDecode
         {
             InitializeComponent();
         }
-        /// <summary>
-        /// 注销控件事件
-        /// </summary>
-        ~WindowDecodeQR()
-        {
-            // The finalizer unsubscribes the same handlers that InitControlEvents attached. It
-            // runs on the finalizer thread, not the UI thread.
-            DeleteControlEvents();
-        }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
@@ -62,7 +53,8 @@ namespace SymeLia.WpfApp.FrontEnd.BatDecode
         #region help
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-
+            // Unsubscribes the handlers InitControlEvents attached, on the UI thread as the window closes.
+            DeleteControlEvents();
         }
         private void Hyperlink_RequestNavigate(object sender, RequestNavigateEventArgs e)
         {
@@ -377,6 +369,8 @@ namespace SymeLia.WpfApp.FrontEnd.BatDecode
             // Each dropped path is appended like the dialog's files: no filtering by extension and
             // no duplicate check.
             var filePaths = e.Data.GetData(DataFormats.FileDrop) as Array;
+            if (filePaths == null)
+                return;
 
             foreach (var filePath in filePaths)
             {
