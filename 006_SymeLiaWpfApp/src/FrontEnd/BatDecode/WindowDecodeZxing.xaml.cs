@@ -21,16 +21,6 @@ namespace SymeLia.WpfApp.FrontEnd.BatDecode
         {
             InitializeComponent();
         }
-        ~WindowDecodeZxing()
-        {
-            radRegion.Checked -= RadRegion_Checked;
-            radFiles.Checked -= RadFiles_Checked;
-            btnAdd.Click -= BtnAdd_Click;
-            btnDeleteSelectFile.Click -= BtnDeleteSelectFile_Click;
-            btnDeleteAll.Click -= BtnDeleteAll_Click;
-            btn_Ok.Click -= Btn_Ok_Click;
-            btn_Cancel.Click -= Btn_Cancel_Click;
-        }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
@@ -43,6 +33,13 @@ namespace SymeLia.WpfApp.FrontEnd.BatDecode
 
         private void Window_Closed(object sender, EventArgs e)
         {
+            radRegion.Checked -= RadRegion_Checked;
+            radFiles.Checked -= RadFiles_Checked;
+            btnAdd.Click -= BtnAdd_Click;
+            btnDeleteSelectFile.Click -= BtnDeleteSelectFile_Click;
+            btnDeleteAll.Click -= BtnDeleteAll_Click;
+            btn_Ok.Click -= Btn_Ok_Click;
+            btn_Cancel.Click -= Btn_Cancel_Click;
             Close();
         }
 
