@@ -159,12 +159,12 @@ namespace SymeLia.WpfApp.FrontEnd.Cells
         }
 
         /// <summary>
-        /// Length mode disables the delimiter option and enables the length box. Nothing in this
-        /// window re-enables the delimiter option afterwards.
+        /// Length mode keeps the delimiter option enabled and enables the length box, so the user
+        /// can switch back to delimiter splitting.
         /// </summary>
         private void Rad_length_Checked(object sender, RoutedEventArgs e)
         {
-            rad_delimiter.IsEnabled = false;
+            rad_delimiter.IsEnabled = true;
 
             txt_length.IsEnabled = true;
         }
@@ -261,9 +261,15 @@ namespace SymeLia.WpfApp.FrontEnd.Cells
 
             model.SplitType = rad_delimiter.IsChecked.Value ? SplitType.Delimiter : SplitType.Length;
             model.SplitString = splitString;
-            // The length is parsed in both modes. Text that is not a number makes Convert.ToInt32
-            // throw, and the XAML default is "1".
-            model.Length = Convert.ToInt32(txt_length.Text);
+            // The length is parsed in both modes. Text that is not a number stops length mode with
+            // a message, and the XAML default is "1".
+            int length;
+            if (!int.TryParse(txt_length.Text, out length) && model.SplitType == SplitType.Length)
+            {
+                MessageBoxExt.Show("长度必须为数字！");
+                return null;
+            }
+            model.Length = length;
 
             return model;
         }
