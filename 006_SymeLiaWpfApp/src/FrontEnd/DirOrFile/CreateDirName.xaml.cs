@@ -49,9 +49,9 @@ namespace SymeLia.WpfApp.FrontEnd.DirOrFile
                 return;
             }
             // The range runs from A1 down to the last filled cell before the first blank, so names
-            // after a gap are not read. If A1 is the only filled cell, End(xlDown) jumps to the
-            // bottom of the sheet.
-            dynamic range = sheet.Range[sheet.Cells[1, 1], sheet.Range["a1"].End[Microsoft.Office.Interop.Excel.XlDirection.xlDown]];
+            // after a gap are not read. If A2 is empty, the range is A1 alone.
+            dynamic lastCell = sheet.Range["a2"].Value2 == null ? sheet.Range["a1"] : sheet.Range["a1"].End[Microsoft.Office.Interop.Excel.XlDirection.xlDown];
+            dynamic range = sheet.Range[sheet.Cells[1, 1], lastCell];
             if (range == null)
             {
                 MessageBoxExt.Show("必须要选择一列数据！");
