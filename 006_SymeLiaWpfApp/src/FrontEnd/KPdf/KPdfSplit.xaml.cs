@@ -108,19 +108,21 @@ namespace SymeLia.WpfApp.FrontEnd.KPdf
                 }
 
                 // The dialog closes only when the split returns normally. On an exception the
-                // error is logged and the window stays open.
+                // error is logged, shown to the user, and the window stays open.
+                this.txt_state.Text = "拆分完成！";
                 this.Close();
             }
             catch (Exception ex)
             {
-                // The exception is only logged, so nothing is shown to the user here.
+                // The exception is logged and its message is shown to the user.
                 s_log.Error(ex);
+                this.txt_state.Text = "拆分失败！";
+                LANLAVAN.Melretro.KLocalhost.MessageBoxExt.Show("拆分失败：" + ex.Message);
             }
             finally
             {
                 this.progressbar.Visibility = Visibility.Hidden;
                 this.txt_state.Visibility = Visibility.Visible;
-                this.txt_state.Text = "拆分完成！";
             }
         }
         private void BtnPdfDir_Click(object sender, RoutedEventArgs e)
