@@ -72,7 +72,8 @@ namespace SymeLia.WpfApp.FrontEnd.KPdf {
 
         /// <summary>
         /// Strips non-digit characters typed at or after the change offset, then clamps the value:
-        /// anything outside 72–1200 is replaced by 300, e.g. typing "2000" yields "300".
+        /// anything above 1200 is replaced by 300, e.g. typing "2000" yields "300". Values below
+        /// 72 are replaced by 300 when OK is pressed.
         /// </summary>
         private void Txtdpi_TextChanged(object sender , TextChangedEventArgs e) {
             TextBox it = sender as TextBox;
@@ -99,7 +100,7 @@ namespace SymeLia.WpfApp.FrontEnd.KPdf {
                 if (int.TryParse(it.Text , out num)) {
                     // These limits match the slider's Minimum and Maximum in the XAML, so both
                     // must change together.
-                    if (num > 1200 || num < 72) {
+                    if (num > 1200) {
                         txtdpi.Text = 300.ToString();
                         return;
                     }
@@ -113,6 +114,9 @@ namespace SymeLia.WpfApp.FrontEnd.KPdf {
         }
 
         private void BtnOk_Click(object sender , RoutedEventArgs e) {
+            if (backgroundWorker.IsBusy) {
+                return;
+            }
             if (string.IsNullOrEmpty(this.txtPdfFile.Text)) {
                 MessageBoxExt.Show("需要转换的PDF文件不能为空！");
                 return;
@@ -144,6 +148,9 @@ namespace SymeLia.WpfApp.FrontEnd.KPdf {
                 BackgroundWorker_RunWorkerCompleted(null , null);
                 return;
             }
+            if (dpi < 72) {
+                dpi = 300;
+            }
 
             ArgInfo arginfo = new ArgInfo();
             arginfo.dpi = dpi;
@@ -154,7 +161,7 @@ namespace SymeLia.WpfApp.FrontEnd.KPdf {
             // attaches the same handler twice.
             InitWork();
             // RunWorkerAsync throws if the worker is still busy, so a second OK during a
-            // conversion fails.
+            // conversion returns early at the top of this handler.
             backgroundWorker.RunWorkerAsync(arginfo);
         }
 
@@ -175,6 +182,10 @@ namespace SymeLia.WpfApp.FrontEnd.KPdf {
         private void BackgroundWorker_RunWorkerCompleted(object sender , RunWorkerCompletedEventArgs e) {
             this.progressbar.Visibility = Visibility.Collapsed;
             this.txt_state.Visibility = Visibility.Visible;
+            if (e != null && e.Error != null) {
+                this.txt_state.Text = "图片生成失败！";
+                return;
+            }
             this.txt_state.Text = "图片生成完成！";
         }
 
@@ -183,8 +194,8 @@ namespace SymeLia.WpfApp.FrontEnd.KPdf {
         }
 
         /// <summary>
-        /// Runs on a worker thread. Exceptions are logged and swallowed, so completion still
-        /// reports success after a failure.
+        /// Runs on a worker thread. Exceptions are logged and rethrown, so completion reports
+        /// the failure.
         /// </summary>
         private void DoWork(object sender , DoWorkEventArgs e) {
             try {
@@ -192,6 +203,7 @@ namespace SymeLia.WpfApp.FrontEnd.KPdf {
                 ConvertPdfToImages(arginfo.pdfpath , arginfo.pdfoutpath , arginfo.dpi);
             } catch (Exception ex) {
                 s_log.Error(ex);
+                throw;
             }
         }
 
@@ -213,9 +225,13 @@ namespace SymeLia.WpfApp.FrontEnd.KPdf {
             Process p = new Process { StartInfo = info };
             p.Start();
             // Reads all of stdout before waiting; waiting first could block if the helper fills
-            // the output pipe.
-            p.StandardOutput.ReadToEnd();
+            // the output pipe. The helper prints nothing on success and prints its error
+            // otherwise, still exiting with 0.
+            string output = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
+            if (p.ExitCode != 0 || output.Trim().Length > 0) {
+                throw new InvalidOperationException("KWrapper32.exe exited with code " + p.ExitCode + ": " + output);
+            }
         }
 
         private void BtnPdfDir_Click(object sender , RoutedEventArgs e) {
