@@ -96,12 +96,17 @@ namespace SymeLia.WpfApp.FrontEnd.KSalaryBill
                 txt_state.Visibility = Visibility.Collapsed;
                 progressbar.Visibility = Visibility.Visible;
                 KSalaryBillPrinter.Invoke(oKSalaryBillPrinter);
+                txt_state.Text = "生成完成！";
+            }
+            catch (Exception ex)
+            {
+                txt_state.Text = "生成失败！";
+                MessageBoxExt.Show(ex.Message);
             }
             finally
             {
                 txt_state.Visibility = Visibility.Visible;
                 progressbar.Visibility = Visibility.Collapsed;
-                txt_state.Text = "生成完成！";
             }
         }
 
