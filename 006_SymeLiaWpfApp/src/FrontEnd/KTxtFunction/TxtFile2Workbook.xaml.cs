@@ -270,7 +270,7 @@ namespace SymeLia.WpfApp.FrontEnd.KTxtFunction
                     }
                     else
                     {
-                        wb.Worksheets.Add(Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+                        wb.Worksheets.Add(Type.Missing, wb.Worksheets[wb.Worksheets.Count], Type.Missing, Type.Missing);
                         worksheetCopy = wb.Worksheets[wb.Worksheets.Count];
                     }
                     first = false;
