@@ -148,7 +148,17 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
         /// </summary>
         private void CmdOk_Click(object sender, RoutedEventArgs e)
         {
-            MergeSheet4Workbook mergeSheet4Workbook = this.GetCurrentDataModel();
+            MergeSheet4Workbook mergeSheet4Workbook;
+            try
+            {
+                mergeSheet4Workbook = this.GetCurrentDataModel();
+            }
+            catch (FormatException ex)
+            {
+                Merge4Columns.s_log.Error((object)ex);
+                MessageBoxExt.Show(ex.Message);
+                return;
+            }
             if (mergeSheet4Workbook == null)
                 return;
             if (mergeSheet4Workbook.MergeWorksheetInfos.Count <= 0)
@@ -180,8 +190,8 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
 
         /// <summary>
         /// The option text boxes go through Convert.ToInt32, so non-numeric text throws
-        /// FormatException. Empty text also throws, since an empty string is not null. This call
-        /// sits outside the try in CmdOk_Click, so the exception is not logged there. Items are
+        /// FormatException. Empty text also throws, since an empty string is not null. CmdOk_Click
+        /// catches, logs and shows that exception, and no merge starts. Items are
         /// taken in their displayed order, which sets the left-to-right merge order.
         /// </summary>
         private MergeSheet4Workbook GetCurrentDataModel()
