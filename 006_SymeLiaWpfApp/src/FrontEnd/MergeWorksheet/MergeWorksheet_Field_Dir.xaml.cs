@@ -197,7 +197,7 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
             // The choice list is rebuilt from disk on every refresh, but the merge list is left as
             // it is, so a file already added can appear in both lists after a refresh.
             this.lstChoiceWorkbooks.Items.Clear();
-            string fileType = this.cbxExtNames.Text;
+            string fileType = this.cbxExtNames.SelectedItem != null ? this.cbxExtNames.SelectedItem.ToString() : this.cbxExtNames.Text;
             List<string> fileList = new List<string>();
             // IsChecked is bool? and .Value throws if the box is ever put into the indeterminate
             // state; the same holds for every IsChecked.Value read in this class.
@@ -267,7 +267,16 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
         }
         private void CmdOk_Click(object sender, RoutedEventArgs e)
         {
-            this.m_model = this.GetCurrentDataModel();
+            try
+            {
+                this.m_model = this.GetCurrentDataModel();
+            }
+            catch (Exception ex)
+            {
+                s_log.Error(ex);
+                MessageBox.Show(ex.Message);
+                return;
+            }
             if (this.m_model == null)
             {
                 return;
@@ -281,11 +290,12 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
             }
             this.txt_state.Visibility = Visibility.Hidden;
             this.progressbar.Visibility = Visibility.Visible;
+            Exception mergeError = null;
             try
             {
                 // Every return inside this try still runs the finally block, so
-                // RunExcelApiActionsEnd always pairs with this Start and the status text always
-                // reads "合并完成！", even after a name clash or a logged exception.
+                // RunExcelApiActionsEnd always pairs with this Start and the status text
+                // reads "合并完成！" unless an exception was logged, even after a name clash.
                 KApplication.RunExcelApiActionsStart();//提高性能
                 // Excel cannot open two workbooks with the same file name at once. Any chosen file
                 // whose name matches an open workbook stops the merge before it starts.
@@ -306,15 +316,15 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
             }
             catch (Exception ex)
             {
-                // Exceptions are only logged; the user sees the same completion text as after a
-                // successful merge.
+                // Exceptions are logged and their message replaces the completion text.
                 s_log.Error(ex);
+                mergeError = ex;
             }
             finally
             {
                 this.progressbar.Visibility = Visibility.Collapsed;
                 this.txt_state.Visibility = Visibility.Visible;
-                this.txt_state.Text = "合并完成！";
+                this.txt_state.Text = mergeError == null ? "合并完成！" : mergeError.Message;
                 KApplication.RunExcelApiActionsEnd();
             }
         }
@@ -366,8 +376,8 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
                 model.MergeWorkbookInfos.Add(item);
             }
 
-            // Convert.ToInt32 throws on empty or non-numeric text. CmdOk_Click catches that and
-            // logs it, and the status text still shows as complete.
+            // Convert.ToInt32 throws on empty or non-numeric text. CmdOk_Click catches that,
+            // logs it and shows the message without merging.
             model.MergeWorksheetOption.IgnoreHeadeLine = Convert.ToInt32(this.txtIgnoreStartingRows.Text);
             // At least one start row must be skipped. The default of 1 presumably treats the first
             // row of each sheet as the header kept once.
