@@ -297,7 +297,16 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
         private void CmdOk_Click(object sender, RoutedEventArgs e)
         {
             //检查数据完整
-            m_model = this.GetCurrentDataModel();
+            try
+            {
+                m_model = this.GetCurrentDataModel();
+            }
+            catch (Exception ex)
+            {
+                s_log.Error(ex);
+                MessageBoxExt.Show(ex.Message, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+                return;
+            }
             // In whole-folder mode an empty merge list is allowed, since the files are found from
             // the path. In select mode, nothing happens when no file has been chosen.
             if (!m_model.IsTheEntireFolder)
@@ -309,6 +318,7 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
             }
             txt_state.Visibility = Visibility.Visible;
             progressbar.Visibility = Visibility.Hidden;
+            string stateText = "合并完成！";
             // RunExcelApiActionsStart and RunExcelApiActionsEnd must stay paired. The finally
             // block runs on every path, including the early return after the same-name warning.
             try
@@ -328,6 +338,7 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
             catch (Exception ex)
             {
                 s_log.Error(ex);
+                stateText = ex.Message;
             }
             finally
             {
@@ -335,9 +346,9 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
 
                 progressbar.Visibility = Visibility.Hidden;
                 txt_state.Visibility = Visibility.Visible;
-                // This text is set on every exit from the try, whether the merge ran, returned
-                // early or threw.
-                txt_state.Text = "合并完成！";
+                // This text is set on every exit from the try. After an error it shows the error
+                // message instead of the completed text.
+                txt_state.Text = stateText;
             }
         }
 
