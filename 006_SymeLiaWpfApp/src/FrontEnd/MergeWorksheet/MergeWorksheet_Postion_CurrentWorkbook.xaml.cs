@@ -143,6 +143,9 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
             catch (Exception exception)
             {
                 s_log.Error(exception);
+                this.progressbar.Visibility = Visibility.Hidden;
+                this.txt_state.Visibility = Visibility.Visible;
+                this.txt_state.Text = "合并失败！";
             }
             finally
             {
@@ -157,10 +160,17 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
             {
                 workbook.MergeWorksheetInfos.Add(info);
             }
-            // Non-numeric text in either row box throws here, before the try block, so no Excel
-            // work has started yet.
-            workbook.MergeWorksheetOption.IgnoreHeadeLine = Convert.ToInt32(this.txtIgnoreStartingRows.Text);
-            workbook.MergeWorksheetOption.IgnoreFooterLine = Convert.ToInt32(this.txtIgnoreEndRows.Text);
+            // Non-numeric text in either row box returns null here, before the try block, so no
+            // Excel work has started yet.
+            int ignoreHeadeLine;
+            int ignoreFooterLine;
+            if (!int.TryParse(this.txtIgnoreStartingRows.Text, out ignoreHeadeLine) || !int.TryParse(this.txtIgnoreEndRows.Text, out ignoreFooterLine))
+            {
+                MessageBox.Show(this, "请输入有效的行数。");
+                return null;
+            }
+            workbook.MergeWorksheetOption.IgnoreHeadeLine = ignoreHeadeLine;
+            workbook.MergeWorksheetOption.IgnoreFooterLine = ignoreFooterLine;
             workbook.MergeWorksheetOption.FormulaConvertValue = this.chkFormulaTransformationValue.IsChecked.Value;
             workbook.MergeWorksheetOption.IgnoreFormat = this.chkIgnoreFormat.IsChecked.Value;
             workbook.MergeWorksheetOption.IgnoreRowHeightColumnWidth = this.chkIgnoreRowHeightColumnWidth.IsChecked.Value;
