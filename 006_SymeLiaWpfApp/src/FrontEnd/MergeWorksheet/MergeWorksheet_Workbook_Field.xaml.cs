@@ -174,7 +174,7 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
         /// <param name="e">The <see cref="System.Windows.RoutedEventArgs"/> instance containing the event data.</param>
         private void CmdOk_Click(object sender, RoutedEventArgs e)
         {
-            // Returns null when the start-row count is below 1; a message has already been shown,
+            // Returns null when a row count is invalid; a message has already been shown,
             // so OK does nothing more.
             m_model = GetCurrentDataModel();
             if (m_model == null)
@@ -209,9 +209,12 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
             }
             catch (Exception ex)
             {
-                // A failed merge is only logged; the progress bar stays visible and no message
-                // reaches the user.
+                // A failed merge is logged, the progress bar is hidden and the user is told.
                 s_log.Error(ex);
+                progressbar.Visibility = Visibility.Collapsed;
+                this.txt_state.Visibility = Visibility.Visible;
+                this.txt_state.Text = "合并失败！";
+                MessageBoxExt.Show("合并失败：" + ex.Message);
             }
             finally
             {
@@ -220,7 +223,7 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
         }
 
         /// <summary>
-        /// Builds the merge settings from the dialog; returns null when the start-row count is
+        /// Builds the merge settings from the dialog; returns null when a row count is
         /// invalid.
         /// </summary>
         private MergeSheet4Workbook GetCurrentDataModel()
@@ -230,19 +233,24 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
             {
                 model.MergeWorksheetInfos.Add(item);
             }
-            // Convert.ToInt32 throws FormatException on non-numeric text and OverflowException on
-            // out-of-range text; this call runs before the try block in CmdOk_Click, so such input
-            // is not caught there.
-            model.MergeWorksheetOption.IgnoreHeadeLine = Convert.ToInt32(this.txtIgnoreStartingRows.Text);
+            // Non-numeric, empty or out-of-range text is reported to the user instead of parsed.
+            int ignoreHeadeLine;
             // The start-row count includes the header row, so it must be at least 1.
-            if (model.MergeWorksheetOption.IgnoreHeadeLine < 1)
+            if (!int.TryParse(this.txtIgnoreStartingRows.Text, out ignoreHeadeLine) || ignoreHeadeLine < 1)
             {
                 MessageBoxExt.Show("忽略起始行数不能小于1");
                 return null;
             }
+            model.MergeWorksheetOption.IgnoreHeadeLine = ignoreHeadeLine;
             // The end-row count has no lower-bound check; a negative value is passed on as
             // entered.
-            model.MergeWorksheetOption.IgnoreFooterLine = Convert.ToInt32(this.txtIgnoreEndRows.Text);
+            int ignoreFooterLine;
+            if (!int.TryParse(this.txtIgnoreEndRows.Text, out ignoreFooterLine))
+            {
+                MessageBoxExt.Show("忽略结尾行数无效");
+                return null;
+            }
+            model.MergeWorksheetOption.IgnoreFooterLine = ignoreFooterLine;
             model.MergeWorksheetOption.FormulaConvertValue = chkFormulaTransformationValue.IsChecked.Value;
             model.MergeWorksheetOption.IgnoreFormat = chkIgnoreFormat.IsChecked.Value;
             model.MergeWorksheetOption.IgnoreRowHeightColumnWidth = chkIgnoreRowHeightColumnWidth.IsChecked.Value;
