@@ -21,11 +21,16 @@ namespace SymeLia.WpfApp.FrontEnd.PrintTitle
         }
 
         /// <summary>
-        /// The finalizer runs on the GC thread, not the UI thread. Handlers added in
-        /// InitControlEvents are not removed while the window is alive.
+        /// The finalizer runs on the GC thread, not the UI thread, so it touches no controls.
+        /// Handlers added in InitControlEvents are removed when the window closes.
         /// </summary>
         ~KPrintTitle()
         {
+        }
+
+        protected override void OnClosed(EventArgs e)
+        {
+            base.OnClosed(e);
             print_preview.Click -= new RoutedEventHandler(Print_preview_Click);
             now_print.Click -= new RoutedEventHandler(Now_print_Click);
             tool_tip_1.MouseLeftButtonDown -= new MouseButtonEventHandler(Tool_tip_MouseLeftButtonDown);
@@ -106,7 +111,16 @@ namespace SymeLia.WpfApp.FrontEnd.PrintTitle
 
         private Worksheet CreateResult()
         {
-            var printTitleModel = GetPrintTitleModel();
+            PrintTitleModel printTitleModel;
+            try
+            {
+                printTitleModel = GetPrintTitleModel();
+            }
+            catch (FormatException)
+            {
+                MessageBoxExt.Show("行号必须为整数");
+                return null;
+            }
             // A null worksheet means nothing is printed or previewed; both button handlers check
             // for it.
             return new PrintTitleImpl().Invoke(printTitleModel);
