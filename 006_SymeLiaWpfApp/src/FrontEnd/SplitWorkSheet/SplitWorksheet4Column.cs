@@ -28,11 +28,12 @@ namespace SymeLia.WpfApp.FrontEnd.SplitWorkSheet
         }
 
         /// <summary>
-        /// Detaching runs on the finalizer thread, away from the UI thread that owns these
+        /// Detaching runs when the window closes, on the UI thread that owns these
         /// controls.
         /// </summary>
-        ~SplitWorksheet4Column()
+        protected override void OnClosed(EventArgs e)
         {
+            base.OnClosed(e);
             this.cbx_saveas_sheet_to_workbook.Checked -= new RoutedEventHandler(Cbx_saveas_sheet_to_workbook_Checked);
             this.cbx_saveas_sheet_to_workbook.Unchecked -= new RoutedEventHandler(Cbx_saveas_sheet_to_workbook_Unchecked);
             this.btnDir.Click -= new RoutedEventHandler(BtnDir_Click);
