@@ -85,7 +85,7 @@ namespace SymeLia.WpfApp.FrontEnd.SplitWorkSheet
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return unchecked(this.RowIndex * 397) ^ this.ColIndex;
 		}
 	}
 	public class SplitWorksheetInfo
@@ -128,7 +128,11 @@ namespace SymeLia.WpfApp.FrontEnd.SplitWorkSheet
 
 		public override bool Equals(object obj)
 		{
-			SplitKeyInfo another = (SplitKeyInfo)obj;
+			SplitKeyInfo another = obj as SplitKeyInfo;
+			if (another == null)
+			{
+				return false;
+			}
 			return another.FirstField == this.FirstField &&
 					this.SecondField == another.SecondField;
 		}
