@@ -38,8 +38,9 @@ namespace SymeLia.WpfApp.FrontEnd
 			InitializeComponent();
 		}
 
-		~WindowsImportPicture4FileName()
+		protected override void OnClosed(EventArgs e)
 		{
+			base.OnClosed(e);
 			txt_custom_width.TextChanged -= txt_custom_width_TextChanged;
 			txt_custom_height.TextChanged -= txt_custom_height_TextChanged;
 			txt_distance_border.TextChanged -= txt_distance_border_TextChanged;
