@@ -61,7 +61,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 				}
 
 				// Puts the bounds in ascending order; for example, 10 and 3 become 3 and 10.
-				if ((dynamic)vTargetVal1 > vTargetVal2)
+				if ((dynamic)vTargetVal1 > (dynamic)vTargetVal2)
 				{
 
 					savevTargetVal1 = vTargetVal1;
