@@ -46,7 +46,7 @@ namespace LANLAVAN.Dlg.CellAndRange
                     curContent = item.get_Value();
 
                     // Cells holding an error value are skipped.
-                    if (Information.IsError(item))
+                    if (g_xlApp.WorksheetFunction.IsError(item))
                     {
                         continue;
                     }
