@@ -157,11 +157,11 @@ namespace LANLAVAN.Dlg.CellAndRange
                     // one scale.
                     if (Information.IsDate(vTargetVal1))
                     {
-                        vTargetVal1 = Convert.ToDouble(vTargetVal1);
+                        vTargetVal1 = Convert.ToDateTime((object)vTargetVal1).ToOADate();
                     }
                     if (Information.IsDate(vTargetVal2))
                     {
-                        vTargetVal2 = Convert.ToDouble(vTargetVal2);
+                        vTargetVal2 = Convert.ToDateTime((object)vTargetVal2).ToOADate();
                     }
                     // After date conversion a value may already be a double; numeric text still
                     // needs CDbl before the comparison below.
@@ -235,7 +235,7 @@ namespace LANLAVAN.Dlg.CellAndRange
                 // A date, or text left unconverted above, is turned into its double serial form.
                 if (Information.IsDate(vTargetVal))
                 {
-                    vTargetVal = Convert.ToDouble(vTargetVal);
+                    vTargetVal = Convert.ToDateTime((object)vTargetVal).ToOADate();
                 }
             }
             else
