@@ -47,12 +47,12 @@ namespace LANLAVAN.Dlg.CellAndRange
             cmbSelectionType.SelectedIndex = 1;
             Range range = Connect.ExcelApp.GetSelectionRange();
             _Worksheet worksheet = Connect.ExcelApp.GetActiveSheet();
-            // When the whole sheet is selected, the used range is selected instead. Range still
-            // refers to the full sheet, though, so the region box is fed from that original
-            // selection.
+            // When the whole sheet is selected, the used range is selected instead, and range is
+            // switched to it so the region box is fed from the used range.
             if (range.Address[Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing] == worksheet.Cells.Address[Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing])
             {
                 worksheet.UsedRange.Select();
+                range = worksheet.UsedRange;
             }
             // A single selected cell is widened to its contiguous block, so the dialog opens on
             // the surrounding data rather than on one cell.
