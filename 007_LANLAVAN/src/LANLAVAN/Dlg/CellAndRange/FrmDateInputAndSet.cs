@@ -59,7 +59,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 		private string DateFormat(DateTime date, int yearFormat)
 		{
 			string[] array = new string[4];
-			string text = Strings.Format(date, "YYYYMMDD");
+			string text = Strings.Format(date, "yyyyMMdd");
 			bool flag = yearFormat == 1 || yearFormat == 3;
 			if (flag)
 			{
@@ -139,7 +139,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 					}
 					else if (numberFormat == "YYYY/M/D AAAA")
 					{
-						TextBox1.Text = selectionStart.ToString("Y/M/D".Replace("-", "/")) + " " + DateAndTime.WeekdayName(DateAndTime.Weekday(selectionStart, FirstDayOfWeek.Sunday), false, FirstDayOfWeek.System);
+						TextBox1.Text = selectionStart.ToString("yyyy/M/d".Replace("-", "/")) + " " + DateAndTime.WeekdayName(DateAndTime.Weekday(selectionStart, FirstDayOfWeek.Sunday), false, FirstDayOfWeek.System);
 					}
 					else
 					{
@@ -185,18 +185,15 @@ namespace LANLAVAN.Dlg.CellAndRange
 								bool flag6 = this.ComboBox1.SelectedIndex == 3;
 								if (flag6)
 								{
-									this.TextBox1.Text = selectionStart.ToString("Y/M/D".Replace("-", "/")) + " " + DateAndTime.WeekdayName(DateAndTime.Weekday(selectionStart, FirstDayOfWeek.Sunday), false, FirstDayOfWeek.System);
+									this.TextBox1.Text = selectionStart.ToString("yyyy/M/d".Replace("-", "/")) + " " + DateAndTime.WeekdayName(DateAndTime.Weekday(selectionStart, FirstDayOfWeek.Sunday), false, FirstDayOfWeek.System);
 								}
 								else
 								{
 									CultureInfo cultureInfo = CultureInfo.CreateSpecificCulture("ZH-CN");
-									// The selected combo text is spliced into a composite format
-									// string for the zh-CN culture, with any time-of-day suffix
+									// The selected combo text is converted to a date format
+									// for the zh-CN culture, with any time-of-day suffix
 									// removed first.
-									this.TextBox1.Text = string.Format(cultureInfo, "yyyy/M/d " + this.ComboBox1.Text.Replace("-", "/").Replace(" h:mm:ss AM/PM", "") + @"/\amd", new object[]
-									{
-										selectionStart
-									});
+									this.TextBox1.Text = selectionStart.ToString(KCommFunc.FormatDate(this.ComboBox1.Text.Replace("-", "/").Replace(" h:mm:ss AM/PM", "")), cultureInfo);
 								}
 							}
 						}
