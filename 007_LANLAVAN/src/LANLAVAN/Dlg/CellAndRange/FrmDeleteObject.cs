@@ -126,9 +126,9 @@ namespace LANLAVAN.Dlg.CellAndRange
 
                 // Names are collected first and deleted afterwards because removing shapes while
                 // QueryParameters enumerates sht.Shapes would change the collection mid-loop. A
-                // shape matching two checked categories is added twice, so its second Item lookup
-                // runs after it is already gone.
-                foreach (string deleteName in deleteNames)
+                // shape matching two checked categories is added twice, so names are made unique
+                // before deletion.
+                foreach (string deleteName in new HashSet<string>(deleteNames))
                 {
                     sht.Shapes.Item(deleteName).Delete();
                 }
