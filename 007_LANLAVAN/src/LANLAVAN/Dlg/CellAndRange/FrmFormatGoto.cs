@@ -310,6 +310,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             // Setting Checked raises CheckedChanged only when the value actually changes, so with
             // propagateSelectAll false the handler leaves the individual boxes alone.
             this.chkAll.Checked = b;
+            this.propagateSelectAll = true;
 
             this.lblHint.Visible = false;
         }
