@@ -112,7 +112,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 
                 // Setting Checked raises each box's CheckedChanged handler, so chkWithValidation's
                 // rules run during this loop.
-                foreach (string itemName in this.allItemNames)
+                foreach (string itemName in this.allItemNames ?? new string[0])
                 {
                     ((CheckBox)this.pnlFormat.Controls[itemName]).Checked = true;                    
                 }
