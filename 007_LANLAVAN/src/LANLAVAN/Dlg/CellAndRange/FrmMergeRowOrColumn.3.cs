@@ -25,9 +25,10 @@ namespace LANLAVAN.Dlg.CellAndRange
             i = 0;
             j = m_UserRange.Rows.Count;
             m = m_UserRange.Columns.Count;
-            // Counts only the cells that get appended: every cell outside the first column. A
-            // 10x51 range gives 500, which turns the progress bar on.
-            lCount = m_UserRange.Rows.Count * (m_UserRange.Columns.Count - 1);
+            // Counts only the cells that get appended: every cell outside the first column, or
+            // outside the first row in row mode. A 10x51 range in column mode gives 500, which
+            // turns the progress bar on.
+            lCount = optColumn.Checked ? m_UserRange.Rows.Count * (m_UserRange.Columns.Count - 1) : m_UserRange.Columns.Count * (m_UserRange.Rows.Count - 1);
 
             // The paired end call sits in the finally block, so it runs even when a step throws.
             KApplication.RunExcelApiActionsStart(XlEnableCancelKey.xlErrorHandler);
@@ -161,7 +162,7 @@ namespace LANLAVAN.Dlg.CellAndRange
                             }
                             else
                             {
-                                oValue = m_UserRange.Rows[1].Value;
+                                oValue = m_UserRange.Cells[1, 1].Text;
                             }
                         }
 
