@@ -174,7 +174,7 @@ namespace LANLAVAN.Dlg.CellAndRange
         {
             // Clicking or typing in the text box also switches the separator choice to this radio
             // button, so the custom text always becomes the active separator.
-            radioButton4.Checked = true;
+            radioButton7.Checked = true;
             mergeStr = textBox1.Text;
         }
 
@@ -183,7 +183,7 @@ namespace LANLAVAN.Dlg.CellAndRange
         /// </summary>
         private void textBox1_TextChanged(object sender, EventArgs e)
         {
-            radioButton4.Checked = true;
+            radioButton7.Checked = true;
             mergeStr = textBox1.Text;
         }
 
