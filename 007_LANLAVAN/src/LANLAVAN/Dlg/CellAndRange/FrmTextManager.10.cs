@@ -41,7 +41,7 @@ public partial class FrmTextManager : FrmBase
             {
                 if (rng.Cells.Count == 1)
                 {
-                    str1 = rng.Value.ToString();
+                    str1 = Convert.ToString((object)rng.Value);
 
                     var matches = m_RegEx.Matches(str1);
                     if (matches.Count > 0)
@@ -74,11 +74,18 @@ public partial class FrmTextManager : FrmBase
                 else
                 {
                     var xx = rng.Value;
+                    object[,] ff = rng.Formula;
                     // Value of a multi-cell area is a 2-D array indexed from 1 in both dimensions.
                     for (int i = 1; i <= Information.UBound(xx); i++)
                     {
                         for (int j = 1; j <= Information.UBound(xx, 2); j++)
                         {
+                            // Formula cells keep their formula when the block is written back.
+                            if (ff[i, j] is string f && f.StartsWith("="))
+                            {
+                                xx[i, j] = f;
+                                continue;
+                            }
                             // Numbers, empty cells and errors are not strings, so they are left
                             // unchanged.
                             if (!(xx[i, j] is string))
