@@ -25,9 +25,10 @@ namespace LANLAVAN.Dlg.CellAndRange
                     if (oneRow.Cells.Count == 1)
                     {
                         // A single-cell Area returns a scalar, not a 2-D array, so it must be
-                        // handled apart. An empty cell has a null Value, so ToString throws here
-                        // and the catch stops all remaining areas.
-                        oneRow.Value = Strings.LTrim(oneRow.Value.ToString());
+                        // handled apart. An empty cell has a null Value, so it is left as it is
+                        // and the remaining areas are still processed.
+                        if (oneRow.Value != null)
+                            oneRow.Value = Strings.LTrim(oneRow.Value.ToString());
                         continue;
                     }
                     dynamic oRowValue2 = oneRow.Value;
