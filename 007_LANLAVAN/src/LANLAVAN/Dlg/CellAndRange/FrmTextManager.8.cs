@@ -130,6 +130,7 @@ namespace LANLAVAN.Dlg.CellAndRange
                     {
                         //多个单元格
                         dynamic oValue = iC.Value;
+                        dynamic oOriginal = iC.Value;
                         if (chkIgnoreNoText.Checked)
                         {
                             // The array Value of a multi-cell range is 1-based in both dimensions,
@@ -162,8 +163,8 @@ namespace LANLAVAN.Dlg.CellAndRange
                                         if (iPos == 0)
                                         {
                                             // Edits go into the in-memory array and are written
-                                            // back once at the end of the area, which avoids one
-                                            // interop call per cell.
+                                            // back at the end of the area, which avoids one
+                                            // interop call per cell when the area has no formulas.
                                             oValue[i, j] = sInsert + sValue;
                                         }
                                         else if (iPos == 1)
@@ -212,9 +213,26 @@ namespace LANLAVAN.Dlg.CellAndRange
                                 }
                             }
                         }
-                        // Writes the whole block back at once. Untouched elements are written back
-                        // with the values that were read.
-                        iC.Value = oValue;
+                        // Writes the whole block back at once when it holds no formulas; otherwise
+                        // only changed cells are written, so formulas in other cells are kept.
+                        object oHasFormula = iC.HasFormula;
+                        if (false.Equals(oHasFormula))
+                        {
+                            iC.Value = oValue;
+                        }
+                        else
+                        {
+                            for (int i = 1; i <= Information.UBound(oValue, 1); i++)
+                            {
+                                for (int j = 1; j <= Information.UBound(oValue, 2); j++)
+                                {
+                                    if (!object.Equals((object)oValue[i, j], (object)oOriginal[i, j]))
+                                    {
+                                        iC[i, j].Value = oValue[i, j];
+                                    }
+                                }
+                            }
+                        }
                     }
                 }
             }
