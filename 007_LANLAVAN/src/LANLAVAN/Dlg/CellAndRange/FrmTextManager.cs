@@ -118,6 +118,10 @@ namespace LANLAVAN.Dlg.CellAndRange
 				pnlProcessSubThree.Visible = false;
 				pnlProcessSubFour.Visible = false;
 				pnlProcessSubFive.Visible = true;
+				if (optSubPlaceDelAll.Checked) nDelType = 1;
+				else if (optClearExtraSpaceTrailing.Checked) nDelType = 2;
+				else if (optDeleteExtrasSpaceLeading.Checked) nDelType = 3;
+				else if (optClearSpacesExtra.Checked) nDelType = 4;
 			}
 			nSubject = 4;
 		}
@@ -131,6 +135,14 @@ namespace LANLAVAN.Dlg.CellAndRange
 				pnlProcessSubThree.Visible = false;
 				pnlProcessSubFour.Visible = true;
 				pnlProcessSubFive.Visible = false;
+				if (optSubAlterSubTargetAll.Checked) nDelType = 1;
+				else if (optSubAlterSubTargetNone.Checked) nDelType = 2;
+				else if (optSubAlterSubCaseLower.Checked) nDelType = 3;
+				else if (optSubAlterSubCaseNone.Checked) nDelType = 4;
+				else if (optSubAlterSubCaseUpper.Checked) nDelType = 5;
+				else if (optSubAlterAddTargetNone.Checked) nDelType = 6;
+				else if (optSubAlterAddCaseNone.Checked) nDelType = 7;
+				else if (optSubAlterSubCaseChange.Checked) nDelType = 8;
 			}
 			nSubject = 5;
 		}
@@ -335,7 +347,14 @@ namespace LANLAVAN.Dlg.CellAndRange
 		/// </summary>
 		private bool IsValRegexp(string txtStr)
 		{
-			reg = new Regex(txtStr);
+			try
+			{
+				reg = new Regex(txtStr);
+			}
+			catch (ArgumentException)
+			{
+				return false;
+			}
 			return true;
 		} 
 
