@@ -34,7 +34,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 				{
 					dynamic value = cell.get_Value(Type.Missing);
 					// Error cells are skipped before any rule is tried.
-					if (Information.IsError(cell))
+					if (base.g_xlApp.WorksheetFunction.IsError(cell))
 					{
 						continue;
 					}
