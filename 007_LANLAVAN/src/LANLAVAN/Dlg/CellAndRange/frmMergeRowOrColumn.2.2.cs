@@ -131,7 +131,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 
             // A refusal at any prompt sets the stop flag, so no merge runs and no undo entry is
             // recorded.
-            if (errRanges != null)
+            if (errRanges != null && blnStop == false)
             {
                 if (MessageBoxExt.Show(LanguageHelper.GetValue("select_first_cell_errorvalue_will_override_yes_no", strDirectionName), MessageBoxButtons.YesNo, MessageBoxIcon.Question, this) == DialogResult.No)
                 {
