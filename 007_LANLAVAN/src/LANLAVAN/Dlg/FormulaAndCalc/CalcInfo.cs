@@ -116,9 +116,17 @@ namespace LANLAVAN.Dlg.FormulaAndCalc
                     result = CurrentValue * CurrentValue;
                     break;
                 case OptType.SquareRoot:
-                    // Goes through double, so precision is limited; a negative CurrentValue gives
-                    // NaN, and the decimal cast then throws OverflowException.
-                    result = (decimal)Math.Sqrt((double)CurrentValue);
+                    // Goes through double, so precision is limited; a negative CurrentValue is
+                    // reported as an undefined result.
+                    if (CurrentValue < decimal.Zero)
+                    {
+                        IsError = true;
+                        ErrorMsg = LanguageHelper.GetValue("Undefined_result");
+                    }
+                    else
+                    {
+                        result = (decimal)Math.Sqrt((double)CurrentValue);
+                    }
                     break;
             }
             // After Equal, the next digit starts a new number instead of appending to the shown
