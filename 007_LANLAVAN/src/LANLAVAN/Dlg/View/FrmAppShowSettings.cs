@@ -184,8 +184,7 @@ namespace LANLAVAN.Dlg.View
             UndoUtilities.IsApplyAllBooks = true;
             UndoUtilities.IsApplyAllSheets = false;
             // Screen updating is suspended while each workbook is changed in turn. It is turned
-            // back on only after the first workbook is reactivated, so an exception in SetDisplay
-            // leaves it off.
+            // back on after the first workbook is reactivated, and also when SetDisplay throws.
             Connect.ExcelApp.ScreenUpdating = false;
 
 
@@ -193,15 +192,21 @@ namespace LANLAVAN.Dlg.View
             // may change which workbook is active.
             Workbook oWorkbook = Connect.ExcelApp.ActiveWorkbook;
 
-            foreach (Workbook activeWorkbook in Connect.ExcelApp.Workbooks)
+            try
             {
-                SetDisplay(activeWorkbook);
-            }
+                foreach (Workbook activeWorkbook in Connect.ExcelApp.Workbooks)
+                {
+                    SetDisplay(activeWorkbook);
+                }
 
-            // Reactivates the workbook that was active before the loop, so ActiveWindow in the
-            // checkbox handlers again points to it.
-            oWorkbook.Activate();
-            Connect.ExcelApp.ScreenUpdating = true;
+                // Reactivates the workbook that was active before the loop, so ActiveWindow in the
+                // checkbox handlers again points to it.
+                oWorkbook.Activate();
+            }
+            finally
+            {
+                Connect.ExcelApp.ScreenUpdating = true;
+            }
             oWorkbook = null; 
             m_UndoUtilities.AttachUndoViewSetInfo(UndoAction.Undo_ShowSetting);   		
 		}
