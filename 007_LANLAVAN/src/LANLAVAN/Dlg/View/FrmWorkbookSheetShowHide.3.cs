@@ -78,7 +78,7 @@ namespace LANLAVAN.Dlg.View
                             // which is why the originally active window is activated again after
                             // the loop.
                             window.Activate();
-                            Microsoft.Office.Interop.Excel.Application application = window.Parent as Microsoft.Office.Interop.Excel.Application;
+                            Microsoft.Office.Interop.Excel.Application application = window.Application;
                             if (application != null)
                             {
                                 Worksheet worksheet = application.ActiveSheet as Worksheet;
