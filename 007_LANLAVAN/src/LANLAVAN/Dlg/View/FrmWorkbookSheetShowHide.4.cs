@@ -13,6 +13,7 @@ namespace LANLAVAN.Dlg.View
     {
         private void btnShowOtherSheet_Click(object sender, EventArgs e)
         {
+            var apiActionsStarted = false;
             try
             {
                 // Unhooked so rewriting list items below does not fire the selection handler; the
@@ -32,6 +33,7 @@ namespace LANLAVAN.Dlg.View
                 var wb = KWindow.GetWorkbookFromWindow(gxlApp.Windows[workbookName]);
                 var thewb = wb.Sheets[sheetName];
                 KApplication.RunExcelApiActionsStart();
+                apiActionsStarted = true;
                 foreach (dynamic sht in wb.Sheets)
                 {
                     if (sht.Name != sheetName)
@@ -69,6 +71,10 @@ namespace LANLAVAN.Dlg.View
             {
                 // Runs on success, early return or logged error, so screen updating is always
                 // turned back on.
+                if (apiActionsStarted)
+                {
+                    KApplication.RunExcelApiActionsEnd();
+                }
                 gxlApp.ScreenUpdating = true;
                 this.lstWorksheet.SelectedIndexChanged += new System.EventHandler(this.lstWorksheet_SelectedIndexChanged);
             }
