@@ -60,8 +60,11 @@ namespace LANLAVAN.Dlg.View
 			}
 			finally
 			{
-                // Restored here because the start call above may have turned screen updating off.
+                // Restored here because the start call above may have turned these settings off.
                 base.g_xlApp.ScreenUpdating = true;
+                base.g_xlApp.EnableEvents = true;
+                base.g_xlApp.DisplayAlerts = true;
+                base.g_xlApp.EnableCancelKey = XlEnableCancelKey.xlInterrupt;
                 lstWorksheet.SelectedIndexChanged += new EventHandler(lstWorksheet_SelectedIndexChanged);
 			}
 		}
