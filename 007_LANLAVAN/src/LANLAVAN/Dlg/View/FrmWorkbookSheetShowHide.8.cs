@@ -446,7 +446,7 @@ namespace LANLAVAN.Dlg.View
 				}
                 // At least one window exists here, so index 0 is valid.
                 wksList.SelectedIndex = 0;          //将第一个窗口作为选中
-                if (VBString.Left(wksList.Text, 1) == "[=]")
+                if (VBString.Left(wksList.Text, 3) == "[=]")
                 {
                     pullUpBtn.Text = WinFormHelper.GetValue("隐藏工作簿");
                     // Tag true means the selected workbook is shown, so the button hides it.
@@ -472,7 +472,7 @@ namespace LANLAVAN.Dlg.View
                 return;
             }
             // 如果当前窗口是隐藏的，则不激活
-            var wkName = VBString.Mid(wksList.Text, 3);
+            var wkName = VBString.Mid(wksList.Text, 4);
             // A hidden window is never activated, and neither is its sheet.
             if (excelApp.Windows[wkName].Visible == false)
             {
