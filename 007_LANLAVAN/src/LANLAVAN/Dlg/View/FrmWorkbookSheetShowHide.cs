@@ -70,9 +70,10 @@ namespace LANLAVAN.Dlg.View
                     btnHideWorkbook.Tag = false;
                     // A minimized window is restored before Activate so that activating it brings
                     // it into view.
-                    if (this.chkActivateModel.Checked && wbk.WindowState == XlWindowState.xlMinimized)
+                    if (this.chkActivateModel.Checked)
                     {
-                        wbk.WindowState = XlWindowState.xlNormal;
+                        if (wbk.WindowState == XlWindowState.xlMinimized)
+                        { wbk.WindowState = XlWindowState.xlNormal; }
                         wbk.Activate();
                     }
                 }
