@@ -43,6 +43,11 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                         this.cmbSecondarySplitFields.Items.Add(item);
                     }
                 }
+                else
+                {
+                    this.cmbSecondarySplitFields.Items.Clear();
+                    this.cmbSecondarySplitFields.Enabled = false;
+                }
                 this.GetList();
             }
         }
