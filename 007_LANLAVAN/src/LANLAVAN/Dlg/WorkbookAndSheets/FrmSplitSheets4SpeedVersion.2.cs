@@ -84,7 +84,8 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                             if (iRes == DialogResult.Yes)
                             {
                                 //直接在后面追加数据
-                                Range appendRange = appworksheet.Cells[appworksheet.UsedRange.Find("*", Type.Missing, Microsoft.Office.Interop.Excel.XlFindLookIn.xlValues, Type.Missing, 1, XlSearchDirection.xlPrevious).Row + 1, 1] as Range;
+                                Range lastValueCell = appworksheet.UsedRange.Find("*", Type.Missing, Microsoft.Office.Interop.Excel.XlFindLookIn.xlValues, Type.Missing, 1, XlSearchDirection.xlPrevious);
+                                Range appendRange = appworksheet.Cells[(lastValueCell == null ? 0 : lastValueCell.Row) + 1, 1] as Range;
                                 // The row count comes from the array itself, so the range matches
                                 // the data exactly. For example, a 5-row result gives 5 by
                                 // m_lastColumn cells.
@@ -129,6 +130,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                         // follow the existing ones in the order they are processed.
                         newWorksheet.Move(Type.Missing, srcWorkbook.Sheets[srcWorkbook.Sheets.Count]);
                         newWorksheet.Name = ItemValue;
+                        activeWorkbookSheetsDict[ItemValue.ToUpper()] = newWorksheet;
                         if (model.HeaderLineCount > 0)
                         {
                             m_headingRowsRange.Copy(newWorksheet.Cells[1, 1]);
@@ -203,6 +205,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                         // The sheet is fetched again by its new name before moving and filling it.
                         // Later steps therefore depend on the rename having succeeded.
                         _Worksheet runsheet = srcWorkbook.Sheets[ItemValue] as Worksheet;
+                        activeWorkbookSheetsDict[ItemValue.ToUpper()] = runsheet;
                         runsheet.Move(Type.Missing, srcWorkbook.Sheets[srcWorkbook.Sheets.Count]);
                         if (model.HeaderLineCount > 0)
                         {
