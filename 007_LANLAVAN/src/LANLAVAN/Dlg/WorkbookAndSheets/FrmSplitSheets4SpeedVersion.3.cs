@@ -39,6 +39,12 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                     for (int i = (this.cmbMainSplitFields.SelectedIndex + 2); i <= this.m_sourceRange.Columns.Count; i++)
                         this.cmbSecondarySplitFields.Items.Add(string.Format(LanguageHelper.GetValue("txtchange_col_index"), i, ((dynamic)this.m_sourceRange.Cells[1, i]).Address.Split('$')[1]));
                 }
+                else
+                {
+                    this.cmbSecondarySplitFields.SelectedIndex = -1;
+                    this.cmbSecondarySplitFields.Items.Clear();
+                    this.cmbSecondarySplitFields.Enabled = false;
+                }
 
                 this.GetList();
             }
