@@ -118,6 +118,8 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             catch (System.Exception ex)
             {
                 s_log.Error(ex);
+                g_xlApp.Calculation = XlCalculation.xlCalculationAutomatic;
+                MessageBoxExt.Show(ex.Message, MessageBoxButtons.OK, MessageBoxIcon.Error, this);
             }
             finally
             {
@@ -547,7 +549,8 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                                 if (result == (int)DialogResult.Yes)
                                 {
                                     //取得该工作表中需要粘贴的开始单元格
-                                    Microsoft.Office.Interop.Excel.Range cell = wk.Cells[(int)wk.UsedRange.Find("*", Missing.Value, XlFindLookIn.xlFormulas, Missing.Value, XlSearchOrder.xlByRows, XlSearchDirection.xlPrevious).Row + 1, 1] as Microsoft.Office.Interop.Excel.Range;
+                                    Microsoft.Office.Interop.Excel.Range lastCell = wk.UsedRange.Find("*", Missing.Value, XlFindLookIn.xlFormulas, Missing.Value, XlSearchOrder.xlByRows, XlSearchDirection.xlPrevious);
+                                    Microsoft.Office.Interop.Excel.Range cell = wk.Cells[lastCell == null ? 1 : (int)lastCell.Row + 1, 1] as Microsoft.Office.Interop.Excel.Range;
                                     cell.Resize[Information.UBound(avsData, 1) + 1, m_lastColumn].Value2 = avsData;
                                 }
                                 else if (result == (int)DialogResult.No)
@@ -742,9 +745,14 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             if (chkTitle.Checked == false)
             {
                 // With no header, the row count is forced to 0 so that the data starts at row 1.
-                cmbHeadingRows.Text = "0";
                 cmbHeadingRows.SelectedIndex = 0;
+                cmbHeadingRows.Text = "0";
                 cmbHeadingRows.Enabled = false;
+                // Setting the text raises no index change, so lists built with a header are rebuilt here.
+                if (cmbMainSplitFields.SelectedIndex > -1)
+                {
+                    GetList();
+                }
             }
             else
             {
@@ -762,6 +770,10 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                 // the item lists.
                 chkTitle.Checked = false;
                 chkTitle_CheckedChanged(null, null);
+                this.GetList();
+            }
+            if (this.cmbMainSplitFields.SelectedIndex > -1)
+            {
                 this.GetList();
             }
         }
@@ -1032,6 +1044,10 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                         // The same clipboard contents serve both the width paste and the full
                         // paste, so the Copy call must come first.
                         r.PasteSpecial(XlPasteType.xlPasteAll, XlPasteSpecialOperation.xlPasteSpecialOperationNone);
+                        if (chkFormulaTransformationValue.Checked)
+                        {
+                            r.PasteSpecial(XlPasteType.xlPasteValues, XlPasteSpecialOperation.xlPasteSpecialOperationNone);
+                        }
                     }
                     else
                     {
@@ -1041,6 +1057,10 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                         Microsoft.Office.Interop.Excel.Range r = wksSht.Cells[1, 1] as Microsoft.Office.Interop.Excel.Range;
                         PasteFormat4Width(r);
                         r.PasteSpecial(XlPasteType.xlPasteAll, XlPasteSpecialOperation.xlPasteSpecialOperationNone);
+                        if (chkFormulaTransformationValue.Checked)
+                        {
+                            r.PasteSpecial(XlPasteType.xlPasteValues, XlPasteSpecialOperation.xlPasteSpecialOperationNone);
+                        }
                     }
 
                     //每次复制行结束后，取消复制状态
