@@ -133,8 +133,10 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             lblSummary.Visible = false;
             lblSummary.Text = "";
             // Manual calculation stops each write from setting off a recalculation. DoEndAction
-            // turns automatic calculation back on, but it is skipped if the split throws.
+            // turns automatic calculation back on; if the split throws, the catch block does.
             g_xlApp.Calculation = XlCalculation.xlCalculationManual;
+            try
+            {
 
             if (model.SplitOption == SymeLia.MainTab.Dlg.WorkbookAndSheets.Model.SplitOption.AllSplitItemSaveasCurrentWorkbook)
             {
@@ -149,6 +151,12 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                 SplitParimaryField2NewWorkbook_MinorField2Worksheet(ref bProgress, model);
             }
             DoEndAction(bProgress);
+            }
+            catch
+            {
+                g_xlApp.Calculation = XlCalculation.xlCalculationAutomatic;
+                throw;
+            }
         }
 
         private void SplitParimaryField2NewWorkbook_MinorField2Worksheet(ref bool bProgress, SymeLia.MainTab.Dlg.WorkbookAndSheets.Model.SplitSheetDataModel model)
