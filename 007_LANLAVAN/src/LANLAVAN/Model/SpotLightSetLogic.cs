@@ -173,7 +173,7 @@ namespace LANLAVAN.Model
             }
             set
             {
-                SpotLightInfo.CurrentColor = System.Drawing.Color.FromArgb(value);
+                SpotLightInfo.CurrentColor = ColorTranslator.FromWin32(value);
             }
         }
         /// <summary>
@@ -377,7 +377,9 @@ namespace LANLAVAN.Model
                 // Logical pixels per inch over 72 gives pixels per point, because Excel reports
                 // positions in points. For example, 96 dpi gives 96 / 72 = 1.333, so a 15-point
                 // row is about 20 pixels high. The same factor is used for both axes.
-                double lPixelsY = NativeMethods.GetDeviceCaps(NativeMethods.GetDC(IntPtr.Zero), lLogPixelsX) / 72.0;
+                var _hScreenDC = NativeMethods.GetDC(IntPtr.Zero);
+                double lPixelsY = NativeMethods.GetDeviceCaps(_hScreenDC, lLogPixelsX) / 72.0;
+                NativeMethods.ReleaseDC(IntPtr.Zero, (int)_hScreenDC);
                 IntPtr _hWnd = HostWindow.GetViewHwnd(0);
                 #region
                 if (CurrentColor4Int == 0)
