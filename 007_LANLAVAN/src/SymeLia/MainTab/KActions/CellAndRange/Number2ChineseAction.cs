@@ -37,7 +37,7 @@ namespace SymeLia.MainTab.KActions.CellAndRange
                         decimal num;
                         // Cells whose text does not parse as a decimal are left unchanged. Dates
                         // arrive in Value2 as serial numbers, so they parse and are converted.
-                        if (decimal.TryParse(c.Value2.ToString(), out num))
+                        if (decimal.TryParse(c.Value2.ToString(), out num) && Math.Abs(num) < 10000000000000000m)
                         {
                             c.Value = NumberToChinese(num);
                         }
@@ -87,7 +87,7 @@ namespace SymeLia.MainTab.KActions.CellAndRange
                 // giving 一十万零五十.
                 long section = num % 10000;
 
-                if (needZero)
+                if (needZero && section != 0)
                     chinese.Insert(0, chineseDigits[0]);
 
                 sectionChinese.Append(SectionToChinese((int)section, chineseDigits, smallUnits));
@@ -97,9 +97,9 @@ namespace SymeLia.MainTab.KActions.CellAndRange
 
                 chinese.Insert(0, sectionChinese);
 
-                // A nonzero group below 1000 has a leading gap, so the next, higher group must be
-                // followed by 零.
-                needZero = (section < 1000 && section > 0);
+                // A group below 1000, including an all-zero group, has a leading gap, so the next
+                // nonzero higher group must be followed by 零.
+                needZero = section < 1000;
 
                 num /= 10000;
                 unitPos++;
