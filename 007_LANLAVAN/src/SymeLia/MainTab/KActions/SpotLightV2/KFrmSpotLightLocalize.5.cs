@@ -123,10 +123,10 @@ namespace SymeLia.MainTab.KActions.SpotLightV2
             coors[10].X = coors[10].Y = 0;
             hPolygon.Long = Common.Units.NativeMethods.CreatePolygonRgn(ref coors[0], 10, 1);
             bool setRedraw = true;
-            Common.Units.NativeMethods.SetWindowRgn(hWnd_.Long, hPolygon.Long, ref setRedraw);
             // SetWindowRgn takes ownership of the region, so the handle is released here only
-            // after the call has used it.
-            SymeLia.Common.Units.NativeMethods.DeleteObject(hPolygon.Long);
+            // when the call failed and the region stayed with the application.
+            if (Convert.ToInt32(Common.Units.NativeMethods.SetWindowRgn(hWnd_.Long, hPolygon.Long, ref setRedraw)) == 0)
+                SymeLia.Common.Units.NativeMethods.DeleteObject(hPolygon.Long);
             SymeLia.Common.Units.NativeMethods.BringWindowToTop(hMain.Long);
             // Stored so the next call can skip redrawing when nothing moved.
             this.LA = this.PA;
