@@ -42,7 +42,7 @@ namespace SymeLia.MainTab.KActionsImpl
             // skipped, so a block that covers the used range adds no limit here.
             for (int i = 1; i <= areasCount; i++)
             {
-                if (nrngList[i - 1] != null)
+                if (rng != null && nrngList[i - 1] != null)
                 {
                     rng = gxlApp.Intersect(rng, nrngList[i - 1]);
                 }
