@@ -74,14 +74,19 @@ namespace SymeLia.MainTab.Logic
                         continue;
                     }
 
-                    DoRefreshPQQuery(workbook);
-
-                    // Only workbooks this loop opened are saved and closed; user-opened ones stay
-                    // open and unsaved.
-                    if (!isOpened)
+                    try
                     {
-                        workbook.Save();
-                        ((_Workbook)workbook).Close();
+                        DoRefreshPQQuery(workbook);
+                    }
+                    finally
+                    {
+                        // Only workbooks this loop opened are saved and closed, also after a failed
+                        // refresh; user-opened ones stay open and unsaved.
+                        if (!isOpened)
+                        {
+                            workbook.Save();
+                            ((_Workbook)workbook).Close();
+                        }
                     }
                     result.Success = true;
                 }
@@ -144,8 +149,7 @@ namespace SymeLia.MainTab.Logic
 
             try
             {
-                // Both stages catch and log their own errors, so a failed refresh still reports
-                // the file as a success.
+                // A failed RefreshAll is logged and passed on to the caller.
                 wk.RefreshAll();
                 // Pumps pending messages so the refresh can progress before the caller saves.
                 new WindowsFormsApplicationBase().DoEvents();
@@ -153,6 +157,7 @@ namespace SymeLia.MainTab.Logic
             catch (Exception ex)
             {
                 s_log.Error(ex);
+                throw;
             }
         }
 
@@ -163,7 +168,14 @@ namespace SymeLia.MainTab.Logic
         {
             foreach (Workbook workbook in Connect.ExcelApp.Workbooks)
             {
-                DoRefreshPQQuery(workbook);
+                try
+                {
+                    DoRefreshPQQuery(workbook);
+                }
+                catch (Exception)
+                {
+                    // Already logged; go on with the next workbook.
+                }
             }
         }
 
