@@ -44,9 +44,9 @@ namespace SymeLia.MainTab.Logic
                 pivotCache.Refresh();
             }
 
-            foreach (Worksheet sheet in wk.Sheets)
+            foreach (Worksheet sheet in wk.Worksheets)
             {
-                // Chart sheets in Sheets would fail the Worksheet cast.
+                // Chart sheets are not in Worksheets, so the Worksheet cast holds.
                 foreach (PivotTable pivotTable in sheet.PivotTables())
                 {
                     pivotTable.PivotCache().Refresh();
