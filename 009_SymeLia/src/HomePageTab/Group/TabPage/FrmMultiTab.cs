@@ -72,6 +72,7 @@ namespace SymeLia.HomePageTab.Group.TabPage
             {
                 Tag = Connect.ExcelApp.ActiveWindow
             };
+            this.m_TabControlExtra.SelectedIndexChanged -= this.M_TabControlExtra_SelectedIndexChanged;
             this.m_TabControlExtra.SelectedIndexChanged += this.M_TabControlExtra_SelectedIndexChanged;
             this.m_TabControlExtra.TabPages.Add(tabPage0);
             tabPages.Add(tabPage0);
@@ -93,6 +94,7 @@ namespace SymeLia.HomePageTab.Group.TabPage
                 s_log.InfoFormat("Text:{0}, win-hwnd:{1}", t.Text, ((Microsoft.Office.Interop.Excel.Window)t.Tag).Hwnd);
                 this.m_TabControlExtra.TabPages.Add(tabPage);
             }
+            this.m_TabControlExtra.SelectedIndexChanged -= this.M_TabControlExtra_SelectedIndexChanged;
             this.m_TabControlExtra.SelectedIndexChanged += this.M_TabControlExtra_SelectedIndexChanged;
         }
 
@@ -136,9 +138,9 @@ namespace SymeLia.HomePageTab.Group.TabPage
             // old tabs.
             if (xlApp.Workbooks.Count == 0)
             {
-                foreach (Control cntrl in this.Controls)
+                for (int i = this.Controls.Count - 1; i >= 0; i--)
                 {
-                    this.Controls.Remove(cntrl);
+                    this.Controls.Remove(this.Controls[i]);
                 }
                 this.Invalidate();
                 return;
@@ -158,6 +160,7 @@ namespace SymeLia.HomePageTab.Group.TabPage
                 //新建一个tab页
                 TabPage tabElem = new TabPage();
                 tabElem.Text = bName;
+                tabElem.Tag = wb.Windows[1];
                 this.tabControlExtraWorkbooks.TabPages.Add(tabElem);
                 //显示当前工作表相应的窗口，其他部分隐藏
                 foreach (Microsoft.Office.Interop.Excel.Window wnd in wb.Windows)
@@ -165,16 +168,16 @@ namespace SymeLia.HomePageTab.Group.TabPage
                     //隐藏不是当前活动工作簿的窗口
                     if (wnd == xlApp.ActiveWindow)
                     {
-                        ShowExcelWindow(wnd.Application.Hwnd);
+                        ShowExcelWindow(wnd.Hwnd);
                     }
                     else
                     {
-                        HideExcelWindow(wnd.Application.Hwnd);
+                        HideExcelWindow(wnd.Hwnd);
                     }
                 }
             }
             Activate();
-            this.PerformLayout();
+            this.ResumeLayout(true);
         }
 
         private void panel1_DoubleClick(object sender, EventArgs e)
@@ -316,6 +319,7 @@ namespace SymeLia.HomePageTab.Group.TabPage
             // If no workbook matched the active one, this is null and no tab is selected.
             this.tabControlExtraWorkbooks.SelectedTab = activeTabPage;
 
+            this.tabControlExtraWorkbooks.SelectedIndexChanged -= this.M_TabControlExtra_SelectedIndexChanged;
             this.tabControlExtraWorkbooks.SelectedIndexChanged += this.M_TabControlExtra_SelectedIndexChanged;
             return tabPages4TheWork;
         }
