@@ -16,6 +16,7 @@ namespace SymeLia.HomePageTab.Group.TabPage
     {
         private static readonly log4net.ILog log = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         private int m_hwnd;
+        private bool m_redrawing;
         private const int WM_DESTROY = 0x0002;
         private const int WM_MOVE = 0x0003;
         private const int WM_SIZE = 0x0005;
@@ -98,10 +99,22 @@ namespace SymeLia.HomePageTab.Group.TabPage
 
                 if (!FrmMultiTabManager.GetDisplayWorkbookTabs())
                 {
-                    // With the tabs hidden, each message instead forces the watched window to
-                    // invalidate, erase and repaint its client area and frame at once, so no
-                    // leftover tab strip drawing stays on screen.
-                    RedrawWindow(new IntPtr(m_hwnd), IntPtr.Zero, IntPtr.Zero, RDW_INVALIDATE | RDW_ERASE | RDW_UPDATENOW | RDW_FRAME);
+                    // With the tabs hidden, each message that does not arrive during such a
+                    // repaint instead forces the watched window to invalidate, erase and repaint
+                    // its client area and frame at once, so no leftover tab strip drawing stays
+                    // on screen.
+                    if (!m_redrawing)
+                    {
+                        m_redrawing = true;
+                        try
+                        {
+                            RedrawWindow(new IntPtr(m_hwnd), IntPtr.Zero, IntPtr.Zero, RDW_INVALIDATE | RDW_ERASE | RDW_UPDATENOW | RDW_FRAME);
+                        }
+                        finally
+                        {
+                            m_redrawing = false;
+                        }
+                    }
                     return;
                 }
 
@@ -114,7 +127,7 @@ namespace SymeLia.HomePageTab.Group.TabPage
                         // Only a child window being destroyed counts here; the low word of WParam
                         // carries the child event, and other events such as child creation are
                         // ignored.
-                        if (m.WParam.ToInt32() == WM_DESTROY)
+                        if ((m.WParam.ToInt64() & 0xFFFF) == WM_DESTROY)
                         {
                             FrmMultiTabManager.Excel_Parentnotify();
                             // The destroy case passes true and the own-destroy case passes false
