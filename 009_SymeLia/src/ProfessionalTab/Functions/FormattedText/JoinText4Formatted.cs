@@ -153,7 +153,7 @@ namespace SymeLia.ProfessionalTab.Functions.FormattedText
                     new_font.Subscript = ori_font.Subscript;
                     new_font.Underline = ori_font.Underline;
                 }
-                match = Regex.Matches(targetRange.Characters[1].Text, pattern);
+                match = new Regex(pattern).Matches(targetRange.Characters[1].Text, startIndex + replaceLength);
             }
 
             
