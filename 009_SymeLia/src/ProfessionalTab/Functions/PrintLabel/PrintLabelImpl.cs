@@ -424,7 +424,7 @@ namespace SymeLia.ProfessionalTab.Functions.PrintLabel
                 int acrossOffset = col*(m_templateRangeInfo.ColumnCount + 1);
                 if (acrossOffset != 0)
                 {
-                    m_app.Cells[1, acrossOffset].ColumnWidth = m_typoPageSet.DirectionInterval;
+                    m_app.Cells[1, acrossOffset].ColumnWidth = m_typoPageSet.AcrossInterval;
                 }
             }
 
@@ -439,7 +439,7 @@ namespace SymeLia.ProfessionalTab.Functions.PrintLabel
                     // show up at the top of a page.
                     if (!HasPageBreak(rowRange))
                     {
-                        rowRange.RowHeight = m_typoPageSet.AcrossInterval;
+                        rowRange.RowHeight = m_typoPageSet.DirectionInterval;
                     }
                 }
             }
@@ -885,7 +885,15 @@ namespace SymeLia.ProfessionalTab.Functions.PrintLabel
         {
             InputSourceDB sdb = new InputSourceDB(dataSource);
             DataSourceWorkbook sourceWorkbook = dataSource.SourceWorkbook;
-            Workbook currentWorkbook = this.m_app.Workbooks[sourceWorkbook.WorkbookName];
+            Workbook currentWorkbook;
+            try
+            {
+                currentWorkbook = this.m_app.Workbooks[sourceWorkbook.WorkbookName];
+            }
+            catch (System.Runtime.InteropServices.COMException)
+            {
+                return null;
+            }
             if (currentWorkbook == null) return null;
             dataSource.Workbook = currentWorkbook;
             sdb.DataBlockInfo = dataSource.GetBlockDataInfo(currentWorkbook);
