@@ -99,10 +99,22 @@ namespace SymeLia.ProfessionalTab.Functions.TextFileFormatConvert
 
         private string GetDstFile(TextFileEncodeConvertResult textFileEncodeConvertResult, string scrDir, string scrFile, string dstDir, bool dstFileExistDelete)
         {
-            // Precondition: scrFile lies under scrDir with exactly one separator after it. For
-            // example, "C:\in" and "C:\in\a\b.txt" give "a\b.txt". A path shorter than scrDir plus
-            // one character throws here, and this call is not inside any try.
-            string scrFileSub = scrFile.Substring(scrDir.Length + 1);
+            // Precondition: scrFile lies under scrDir. For example, "C:\in" or "C:\in\" and
+            // "C:\in\a\b.txt" give "a\b.txt". A path shorter than scrDir is reported for this file only.
+            string scrFileSub;
+            try
+            {
+                scrFileSub = scrFile.Substring(scrDir.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).Length)
+                    .TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+            }
+            catch (Exception ex)
+            {
+                textFileEncodeConvertResult.Result = false;
+                textFileEncodeConvertResult.Note = ex.Message;
+
+                log.Error(ex);
+                return null;
+            }
             string dstFile = Path.Combine(dstDir, scrFileSub);
 
             if (dstFileExistDelete)
