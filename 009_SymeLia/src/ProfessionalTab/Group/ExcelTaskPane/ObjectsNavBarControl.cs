@@ -25,9 +25,11 @@ namespace SymeLia.ProfessionalTab.Group.ExcelTaskPane
 
         private void ObjectsNavBarControl_Load(object sender, EventArgs e)
         {
-            // Builds both columns and rows for the default worksheet mode. It runs with the grid's
-            // SelectionChanged handler still attached.
+            // Builds both columns and rows for the default worksheet mode. Handlers are detached
+            // while it runs, so preselecting a row does not call back into Excel.
+            UnLinkEvent();
             UpdateUiData();
+            LinkEvent();
             dgvShowInfos.MultiSelect = false;
 
             SetHelpButtonVisible(false);
@@ -723,7 +725,7 @@ namespace SymeLia.ProfessionalTab.Group.ExcelTaskPane
 
             if (column.SortMode != DataGridViewColumnSortMode.Programmatic)
             {
-                // The glyph before the toggle is put back after the rows are re-added.
+                // The toggled glyph is applied again after the rows are re-added.
                 var sortMode = column.HeaderCell.SortGlyphDirection;
                 column.HeaderCell.SortGlyphDirection = column.HeaderCell.SortGlyphDirection == SortOrder.Ascending ? SortOrder.Descending : SortOrder.Ascending;
 
@@ -743,7 +745,7 @@ namespace SymeLia.ProfessionalTab.Group.ExcelTaskPane
                     dgvShowInfos.Rows.Add(ele);
                 }
 
-                dgvShowInfos.Columns[index].HeaderCell.SortGlyphDirection = sortMode;
+                dgvShowInfos.Columns[index].HeaderCell.SortGlyphDirection = sortMode == SortOrder.Ascending ? SortOrder.Descending : SortOrder.Ascending;
             }
         }
 
