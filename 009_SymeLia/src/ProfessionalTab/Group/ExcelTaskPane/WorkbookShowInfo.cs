@@ -127,6 +127,8 @@ namespace SymeLia.ProfessionalTab.Group.ExcelTaskPane
     private string GetChartDataAddress(ChartObject chartObject)
     {
       Chart chart = chartObject.Chart;
+      if (chart.SeriesCollection().Count == 0)
+        return string.Empty;
 
       string formula = chart.SeriesCollection(1).Formula;
       // The third comma-separated part of a SERIES formula is taken as the values reference, and
@@ -134,15 +136,17 @@ namespace SymeLia.ProfessionalTab.Group.ExcelTaskPane
       // the wrong piece.
       dynamic seriesVal = Connect.ExcelApp.Range[formula.Split(',')[2], Type.Missing][1, Type.Missing];
       // Only the first and last series are read, so the span assumes the series sit in contiguous,
-      // ordered ranges. A chart with no series makes SeriesCollection(1) throw.
+      // ordered ranges. A chart with no series gets an empty address.
       formula = chart.SeriesCollection(chart.SeriesCollection().Count).Formula;
       dynamic dataRange = Connect.ExcelApp.Range[formula.Split(',')[2], Type.Missing];
       dynamic lastCell = dataRange.Item[dataRange.Count];
       Range fullRange = Connect.ExcelApp.Range[seriesVal, lastCell];
       // Steps one row up and one column left of the data so the header row and the label column
-      // are included. If the data starts in row 1 or column A, the offset falls off the sheet and
-      // the call throws.
-      return fullRange.Offset[-1, -1].Resize[fullRange.Rows.Count + 1, fullRange.Columns.Count + 1].Address[ReferenceStyle: XlReferenceStyle.xlA1, External: true];
+      // are included. If the data starts in row 1 or column A, that step is skipped for that
+      // direction.
+      int rowOffset = fullRange.Row > 1 ? -1 : 0;
+      int columnOffset = fullRange.Column > 1 ? -1 : 0;
+      return fullRange.Offset[rowOffset, columnOffset].Resize[fullRange.Rows.Count - rowOffset, fullRange.Columns.Count - columnOffset].Address[ReferenceStyle: XlReferenceStyle.xlA1, External: true];
     }
   }
 }
