@@ -67,7 +67,7 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
             {
                 // Regex mode tests the pattern stored in SetOption, not findText, and ignores the
                 // case, width and whole-cell options.
-                r.IsMatch = FindRegex.IsMatch(cellContent);
+                r.IsMatch = cellContent != null && FindRegex.IsMatch(cellContent);
             }
             else
             {
@@ -99,6 +99,10 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
         /// </summary>
         private static bool IsNormalMatch(string source, string pattern)
         {
+            if (source == null)
+            {
+                return false;
+            }
             // Both sides are lowered, so "ABC" finds "abc" when case does not matter.
             if (!FindReplaceOption.MatchCase)
             {
