@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 
 namespace SymeLia.ProfessionalTab.Group.FindReplace
@@ -155,7 +156,14 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
             {
                 // Save runs in finally, so the workbook is written even when DoReplace threw part
                 // way through. Close(false) then shuts it without a second save prompt.
-                workbook.Save();
+                try
+                {
+                    workbook.Save();
+                }
+                catch (Exception ex)
+                {
+                    s_log.Error(ex);
+                }
                 workbook.Close(false);
             }
         }
@@ -197,22 +205,31 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
 
                     string firstaddress = find.get_AddressLocal(Type.Missing, Type.Missing,
                        XlReferenceStyle.xlA1, Type.Missing, Type.Missing);
+                    HashSet<string> visited = new HashSet<string>();
                     do
                     {
-                        // The value is rewritten as text with every occurrence replaced, and each
+                        visited.Add(find.get_AddressLocal(Type.Missing, Type.Missing,
+                           XlReferenceStyle.xlA1, Type.Missing, Type.Missing));
+                        // The cell's formula text is rewritten with every occurrence replaced, and each
                         // matched cell adds one to the count however many occurrences it held.
-                        find.Value = find.Value.ToString().Replace(CurrentFindReplaceOption.FindWhat.What, CurrentFindReplaceOption.ReplacementWhat.What);
+                        string cellText = find.Formula.ToString();
+                        find.Formula = Equals(FindReplaceOption.MatchCase, true)
+                            ? cellText.Replace(CurrentFindReplaceOption.FindWhat.What, CurrentFindReplaceOption.ReplacementWhat.What)
+                            : Regex.Replace(cellText, Regex.Escape(CurrentFindReplaceOption.FindWhat.What),
+                                CurrentFindReplaceOption.ReplacementWhat.What.Replace("$", "$$"), RegexOptions.IgnoreCase);
                         replaceCount++;
                         // FindNext continues from the cell just rewritten. If the new value still
-                        // contains the search text, that cell can be found again, and only the
-                        // address check against the first match ends the loop.
+                        // contains the search text, that cell can be found again, and the
+                        // address check against the cells already visited ends the loop.
                         find = range.FindNext(find);
                     } while (find != null && (find.get_AddressLocal(Type.Missing, Type.Missing,
-                       XlReferenceStyle.xlA1, Type.Missing, Type.Missing) != firstaddress));
-
-                    //对页眉和页脚的替换
-                    replaceCount += ReplaceHeaderFooter(worksheet);
+                       XlReferenceStyle.xlA1, Type.Missing, Type.Missing) != firstaddress)
+                       && !visited.Contains(find.get_AddressLocal(Type.Missing, Type.Missing,
+                       XlReferenceStyle.xlA1, Type.Missing, Type.Missing)));
                 }
+
+                //对页眉和页脚的替换
+                replaceCount += ReplaceHeaderFooter(worksheet);
             }
 
             return replaceCount;
@@ -493,7 +510,7 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                 return;
             }
 
-            range.Replace(CurrentFindReplaceOption.FindWhat.What, CurrentFindReplaceOption.ReplacementWhat.What, FindReplaceOption.LookIn,
+            range.Replace(CurrentFindReplaceOption.FindWhat.What, CurrentFindReplaceOption.ReplacementWhat.What, FindReplaceOption.LookAt,
                                                   FindReplaceOption.SearchOrder, FindReplaceOption.MatchCase,
                                                   FindReplaceOption.MatchByte);
         }
