@@ -53,11 +53,16 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
         }
 
         /// <summary>
-        /// Adds to the list left by the last FindFiles call; if FindFiles has never run, that list
-        /// is null. Always returns 0, whatever was replaced.
+        /// Adds to the list left by the last FindFiles call; if FindFiles has never run, a new list
+        /// is started. Always returns 0, whatever was replaced.
         /// </summary>
         public long ReplaceFiles(List<string> files)
         {
+            if (m_workbooksResult == null)
+            {
+                m_workbooksResult = new List<WorkbookFindReplaceResult>();
+            }
+
             foreach (var file in files)
             {
                 // In replace mode ".xls" files are skipped with no entry in the results.
