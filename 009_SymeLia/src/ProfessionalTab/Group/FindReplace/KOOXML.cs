@@ -19,6 +19,7 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
         private int m_ProcessorCount = Environment.ProcessorCount * 2;
         private List<WorkbookFindReplaceResult> m_result;
         private SharedStringTablePart m_stringTable;
+        private readonly object m_fileLock = new object();
 
         public KOOXML()
         {
@@ -138,8 +139,8 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
             {
                 foreach (string file in files)
                 {
-                    // This skip check only runs on the sequential path. In multithreading mode
-                    // every file goes straight to SingleFindReplaceContent.
+                    // The multithreading path applies the same skip check before its files are
+                    // queued.
                     if (IsSkipFile(file, true))
                     {
                         continue;
@@ -150,10 +151,10 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
             }
             else
             {
-                var result = MultithreadingFindReplace(files);
+                var result = MultithreadingFindReplace(files.Where(file => !IsSkipFile(file, true)).ToList());
                 // The result order follows the completion order of the worker threads, not the
                 // order of the input list.
-                m_result = result.ToList();
+                m_result.AddRange(result);
             }
 
             return m_result;
@@ -210,6 +211,7 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
             }
 
             var temp_Result = new BlockingCollection<WorkbookFindReplaceResult>();
+            var done = new CountdownEvent(files.Count);
             // put your tasks
             for (int i = 0; i < files.Count; i++)
             {
@@ -220,18 +222,15 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                 {
                     log.InfoFormat("Task {0} running...", id);
                     temp_Result.Add(SingleFindReplaceContent(files[id]));
+                    done.Signal();
                 });
             }
-            // Without CompleteAdding, GetConsumingEnumerable never ends, the workers never exit
-            // and the wait loop below never stops.
+            // Without CompleteAdding, GetConsumingEnumerable never ends and the workers never
+            // exit.
             tasks.CompleteAdding();
 
-            // Blocks the calling thread by spinning until every queued action has been taken and
-            // the queue is marked complete. IsCompleted turns true once the last action is
-            // dequeued, so the final actions may still be running when the result collection is
-            // returned.
-            do { }
-            while (!tasks.IsCompleted);
+            // Blocks the calling thread until every queued action has added its result.
+            done.Wait();
 
             return temp_Result;
         }
@@ -313,14 +312,17 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                     // Loads the shared string table before the cell scan, because value lookups
                     // and replacements read m_stringTable, which holds the table of the workbook
                     // currently being processed.
-                    InitSharedString(workbookPart);
-                    if (CurrentFindReplaceOption.IsMultithreading)
+                    lock (m_fileLock)
                     {
-                        replaceCount = DoReadExcelFileDOM4Multithreading(workbookStylesPart, workbookPart, workbookFindReplaceResult);
-                    }
-                    else
-                    {
-                        replaceCount = DoReadExcelFileDOM(workbookStylesPart, workbookPart, workbookFindReplaceResult);
+                        InitSharedString(workbookPart);
+                        if (CurrentFindReplaceOption.IsMultithreading)
+                        {
+                            replaceCount = DoReadExcelFileDOM4Multithreading(workbookStylesPart, workbookPart, workbookFindReplaceResult);
+                        }
+                        else
+                        {
+                            replaceCount = DoReadExcelFileDOM(workbookStylesPart, workbookPart, workbookFindReplaceResult);
+                        }
                     }
                 }
                 workbookFindReplaceResult.ReplaceCount = replaceCount;
@@ -354,12 +356,12 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
 
         private bool DoFindReplaceComment(Comment comment, WorksheetResult sheetResult)
         {
-            // Only the comment's first text element is examined.
-            if (DoExistsContent(comment.CommentText.Text.Text).IsMatch)
+            // The text of all runs of the comment is examined.
+            if (DoExistsContent(comment.CommentText.InnerText).IsMatch)
             {
                 if (CurrentFindReplaceOption.FindOrReplaceType == FindOrReplaceType.Find)
                 {
-                    DetailLineResult detailLineResult = new DetailLineResult("", comment.Reference.Value, comment.CommentText.Text.Text, "");
+                    DetailLineResult detailLineResult = new DetailLineResult("", comment.Reference.Value, comment.CommentText.InnerText, "");
                     sheetResult.DetailLineResultTable.Add(detailLineResult);
                 }
                 else
@@ -368,13 +370,16 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                     {
                         // Whole-cell mode replaces the entire comment text, whatever part of it
                         // matched.
-                        comment.CommentText.Text.Text = CurrentFindReplaceOption.ReplacementWhat.What;
+                        comment.CommentText = new CommentText(new Text(CurrentFindReplaceOption.ReplacementWhat.What));
                     }
                     else
                     {
-                        // Replaces every occurrence of the find text inside the comment's text
-                        // element.
-                        comment.CommentText.Text.Text = comment.CommentText.Text.Text.Replace(CurrentFindReplaceOption.FindWhat.What, CurrentFindReplaceOption.ReplacementWhat.What);
+                        // Replaces every occurrence of the find text inside each text element of
+                        // the comment.
+                        foreach (Text text in comment.CommentText.Descendants<Text>())
+                        {
+                            text.Text = text.Text.Replace(CurrentFindReplaceOption.FindWhat.What, CurrentFindReplaceOption.ReplacementWhat.What);
+                        }
                     }
                 }
                 return true;
@@ -443,9 +448,9 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                 if (CurrentFindReplaceOption.FindOrReplaceType == FindOrReplaceType.Find)
                 {
                     sheetName = GetSheetInfo(workbookPart, worksheetPart.Uri.OriginalString);
-                    // This result is named after the element's local name, while the sequential
-                    // path uses the sheet name resolved from the workbook.
-                    sheetResult = new WorksheetResult(workbookFindReplaceResult.FindReplaceOption, worksheetPart.Worksheet.LocalName);
+                    // This result is named after the sheet name resolved from the workbook, as on
+                    // the sequential path.
+                    sheetResult = new WorksheetResult(workbookFindReplaceResult.FindReplaceOption, sheetName);
                     workbookFindReplaceResult.Add(sheetResult);
                 }
 
@@ -467,7 +472,10 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                                 }
                                 else
                                 {
-                                    DoReplaceContent(cell);
+                                    lock (this)
+                                    {
+                                        DoReplaceContent(cell);
+                                    }
                                 }
                             }
                         });
@@ -502,9 +510,13 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                     string refers = OXE.InnerText;
 
                     // The key is the reference text with "$" removed. For example, "Sheet1!$A$1"
-                    // becomes "Sheet1!A1", which is the form ShowDefinedName builds. Add throws if
-                    // two names refer to the same reference.
-                    definedNames.Add(refers.Replace("$", ""), name);
+                    // becomes "Sheet1!A1", which is the form ShowDefinedName builds. When two names
+                    // refer to the same reference, the first one is kept.
+                    string key = refers.Replace("$", "");
+                    if (!definedNames.ContainsKey(key))
+                    {
+                        definedNames.Add(key, name);
+                    }
                 }
             }
             return definedNames;
@@ -572,11 +584,11 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
             {
                 if (cell.DataType == null)
                 {
-                    // A cell with no data type but a formula has its replaced formula text written
-                    // into the cell value, not into the formula.
+                    // A cell with no data type but a formula has the replacement applied to its
+                    // formula text.
                     if (cell.CellFormula != null)
                     {
-                        ReplaceCellContent(cell, cell.CellFormula.InnerText);
+                        cell.CellFormula.Text = cell.CellFormula.Text.Replace(CurrentFindReplaceOption.FindWhat.What, CurrentFindReplaceOption.ReplacementWhat.What);
                     }
                     else
                     {
@@ -611,8 +623,7 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                         }
                         return;
 
-                    // The boolean text is computed but not written back, so boolean cells are left
-                    // unchanged by a replace.
+                    // The boolean text is computed and written back through ReplaceCellContent.
                     case CellValues.Boolean:
                         if (cellContent == "0")
                         {
@@ -622,10 +633,28 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                         {
                             cellContent = "TRUE";
                         }
+                        ReplaceCellContent(cell, cellContent);
+                        return;
+
+                    case CellValues.String:
+                        if (cell.CellFormula != null)
+                        {
+                            cell.CellFormula.Text = cell.CellFormula.Text.Replace(CurrentFindReplaceOption.FindWhat.What, CurrentFindReplaceOption.ReplacementWhat.What);
+                        }
+                        else
+                        {
+                            ReplaceCellContent(cell, cell.CellValue.InnerText);
+                        }
+                        return;
+
+                    case CellValues.InlineString:
+                        foreach (Text text in cell.InlineString.Descendants<Text>())
+                        {
+                            text.Text = text.Text.Replace(CurrentFindReplaceOption.FindWhat.What, CurrentFindReplaceOption.ReplacementWhat.What);
+                        }
                         return;
                 }
-                // Reached for data types other than shared string and boolean, which are only
-                // logged and not replaced.
+                // Reached for the remaining data types, which are only logged and not replaced.
                 log.Info(cellContent);
             }
         }
@@ -636,11 +665,10 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
             cellContent = cellContent.Replace(CurrentFindReplaceOption.FindWhat.What, CurrentFindReplaceOption.ReplacementWhat.What);
             bool isBool;
             // If the replaced text parses as "true" or "false", the cell becomes a boolean stored
-            // as "1" or "0". This line assigns through DataType, so it needs the cell to already
-            // have a data type.
+            // as "1" or "0". This sets the data type whether or not the cell already had one.
             if (bool.TryParse(cellContent, out isBool))
             {
-                cell.DataType.Value = CellValues.Boolean;
+                cell.DataType = CellValues.Boolean;
                 cell.CellValue = new CellValue(isBool ? "1" : "0");
                 return;
             }
@@ -659,7 +687,8 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
             }
             else if (cell.DataType.Value == CellValues.Boolean)
             {
-                cell.CellValue = new CellValue(bool.Parse(cellContent) ? "1" : "0");
+                cell.DataType = CellValues.String;
+                cell.CellValue = new CellValue(cellContent);
             }
             else
             {
@@ -789,6 +818,7 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                 case CellValues.Error:
                     return cell.CellValue.InnerText;
 
+                case CellValues.Number:
                 case CellValues.String:
                 case CellValues.InlineString:
                 case CellValues.Date:
