@@ -28,6 +28,7 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
         /// </summary>
         private int m_ProcessorCount = Environment.ProcessorCount * 2;
         private SharedStringTablePart m_stringTable;
+        private readonly object m_stringTableLock = new object();
 		public KOOXML4FindReplace()
 		{
 		}
@@ -201,7 +202,14 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                 tasks.Add(() =>
                 {
                     log.InfoFormat("Task {0} running...", current);
-                    temp_Result.Add(SingleFindReplaceContent(files[current]));
+                    try
+                    {
+                        temp_Result.Add(SingleFindReplaceContent(files[current]));
+                    }
+                    catch (Exception ex)
+                    {
+                        log.Error(files[current], ex);
+                    }
                 });
             }
             // This lets GetConsumingEnumerable finish once the queue is drained, so the workers
@@ -280,15 +288,19 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                 else
                 {
                     // The table is kept in an instance field that all cell helpers read. It must
-                    // be loaded before any cell of this workbook is read.
-                    InitSharedString(workbookPart);
-                    if (CurrentFindReplaceOption.IsMultithreading)
+                    // be loaded before any cell of this workbook is read, and only one workbook
+                    // holds the field at a time.
+                    lock (m_stringTableLock)
                     {
-                        shortCount = DoReadExcelFileDOM4Multithreading(workbookStylesPart, workbookPart, workbookFindReplace_result);
-                    }
-                    else
-                    {
-                        shortCount = DoReadExcelFileDOM(workbookStylesPart, workbookPart, workbookFindReplace_result);
+                        InitSharedString(workbookPart);
+                        if (CurrentFindReplaceOption.IsMultithreading)
+                        {
+                            shortCount = DoReadExcelFileDOM4Multithreading(workbookStylesPart, workbookPart, workbookFindReplace_result);
+                        }
+                        else
+                        {
+                            shortCount = DoReadExcelFileDOM(workbookStylesPart, workbookPart, workbookFindReplace_result);
+                        }
                     }
                 }
                 // The number stored under ReplaceCount is the match count, for find and for
@@ -324,12 +336,12 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
 
         private bool DoFindReplaceComment(DocumentFormat.OpenXml.Spreadsheet.Comment comment, WorksheetResult sheetResult)
         {
-            // Only the comment's first text element is matched and replaced.
-            if (DoExistsContent(comment.CommentText.Text.Text).IsMatch)
+            // The comment's whole text is matched, and replacing works on each of its text elements.
+            if (DoExistsContent(comment.CommentText.InnerText).IsMatch)
             {
                 if (CurrentFindReplaceOption.FindOrReplaceType == FindOrReplaceType.xlFind)
                 {
-                    DetailLineResult detailLine = new DetailLineResult("", comment.Reference.Value, comment.CommentText.Text.Text, "");
+                    DetailLineResult detailLine = new DetailLineResult("", comment.Reference.Value, comment.CommentText.InnerText, "");
                     sheetResult.DetailLineResultTable.Add(detailLine);
                 }
                 else
@@ -337,9 +349,13 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                     // Whole-cell mode overwrites the comment entirely. Otherwise every occurrence
                     // is replaced with a case-sensitive ordinal replace.
                     if (CurrentFindReplaceOption.ReplacementWhat.IsReplaceWholeCell)
-                        comment.CommentText.Text.Text= CurrentFindReplaceOption.ReplacementWhat.What;
+                    {
+                        comment.CommentText.RemoveAllChildren();
+                        comment.CommentText.Text = new DocumentFormat.OpenXml.Spreadsheet.Text(CurrentFindReplaceOption.ReplacementWhat.What);
+                    }
                     else
-                        comment.CommentText.Text.Text = comment.CommentText.Text.Text.Replace(CurrentFindReplaceOption.FindWhat.What, CurrentFindReplaceOption.ReplacementWhat.What);
+                        foreach (var text in comment.CommentText.Descendants<DocumentFormat.OpenXml.Spreadsheet.Text>())
+                            text.Text = text.Text.Replace(CurrentFindReplaceOption.FindWhat.What, CurrentFindReplaceOption.ReplacementWhat.What);
                 }
                 return true;
             }
@@ -439,7 +455,10 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                                  }
                                  else
                                  {
-                                     DoReplaceContent(cell);
+                                     lock (this)
+                                     {
+                                         DoReplaceContent(cell);
+                                     }
                                  }
                              }
                          });
@@ -468,9 +487,9 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                 {
                     var name = element.GetAttribute("name","").Value;
                     var value = element.InnerText;
-                    // Dollar signs are stripped, so "Sheet1!$A$1" becomes "Sheet1!A1". Two names
-                    // with the same reference make Add throw.
-                    definedNames.Add(value.Replace("$",""), name);
+                    // Dollar signs are stripped, so "Sheet1!$A$1" becomes "Sheet1!A1". Of two names
+                    // with the same reference, the last one is kept.
+                    definedNames[value.Replace("$","")] = name;
                 }
             }
             return definedNames;
@@ -525,13 +544,13 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                 return;
 
             // A cell with no data type holds a number or a formula. The replaced text is written
-            // into the cell value.
+            // into the formula, or for a number into the cell value.
             if (cell.DataType == null)
             {
                 //数值
                 if (cell.CellFormula != null)
                 {
-                    ReplaceCellContent(cell, cell.CellFormula.InnerText);
+                    cell.CellFormula.Text = cell.CellFormula.Text.Replace(CurrentFindReplaceOption.FindWhat.What, CurrentFindReplaceOption.ReplacementWhat.What);
                 }
                 else
                 {
