@@ -24,14 +24,33 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
         {
             // A null or empty search string is skipped. Cells with no CellValue are left
             // untouched.
-            if (!string.IsNullOrEmpty(findStr) && element is Cell cellElement && cellElement.CellValue != null && cellElement.CellValue.Text.Contains(findStr))
+            if (!string.IsNullOrEmpty(findStr) && element is Cell cellElement && cellElement.CellValue != null)
             {
+                string text = cellElement.CellValue.Text;
+                if (cellElement.DataType != null && cellElement.DataType.Value == CellValues.SharedString)
+                {
+                    text = GetSharedStringText(text);
+                }
+                if (text == null || !text.Contains(findStr))
+                {
+                    return;
+                }
                 // A null replacement is treated as empty, so matches are deleted.
-                cellElement.CellValue.Text = cellElement.CellValue.Text.Replace(findStr, replace ?? string.Empty);
+                cellElement.CellValue.Text = text.Replace(findStr, replace ?? string.Empty);
                 // After replacement the value is stored as a literal string, even if the cell was
                 // numeric.
                 cellElement.DataType = new EnumValue<CellValues>(CellValues.String); // 如果原来是字符串类型
             }
+        }
+
+        private string GetSharedStringText(string index)
+        {
+            var table = _worksheet.WorksheetPart?.GetParentParts().OfType<WorkbookPart>().FirstOrDefault()?.SharedStringTablePart?.SharedStringTable;
+            if (table == null || !int.TryParse(index, out int i) || i < 0)
+            {
+                return null;
+            }
+            return table.Elements<SharedStringItem>().ElementAtOrDefault(i)?.InnerText;
         }
         public void StartElement(OpenXmlElement element)
         {
@@ -51,8 +70,15 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
             // 处理结束元素
             if (element is Cell)
             {
-                // Appends to the worksheet, not to its SheetData.
-                _worksheet.AppendChild(_currentCell);
+                // Appends to the matching row of the worksheet's SheetData.
+                var sheetData = _worksheet.GetFirstChild<SheetData>() ?? _worksheet.AppendChild(new SheetData());
+                var rowIndex = (element.Parent as Row)?.RowIndex;
+                var row = sheetData.Elements<Row>().FirstOrDefault(r => rowIndex != null && r.RowIndex != null && r.RowIndex.Value == rowIndex.Value);
+                if (row == null)
+                {
+                    row = sheetData.AppendChild(new Row { RowIndex = rowIndex });
+                }
+                row.AppendChild(_currentCell);
                 _currentCell = null;
             }
         }
