@@ -71,7 +71,7 @@ namespace SymeLia.ProfessionalTab.Group.PrintLabel
             refEdit.Enabled = false;
             // This cast ties the combo order to the enum values. Index 0..4 must stay in step with
             // CommonRule, PictureRule, BarCodeRule, QrCodeRule and TotalDetailsRule.
-            cbxFieldType.SelectedIndex = (int)OutputRule.OutputRuleType;
+            cbxFieldType.SelectedIndex = o == Functions.PrintLabel.OutputRuleType.TotalDetailsRule ? 4 : (int)OutputRule.OutputRuleType;
             if (o == Functions.PrintLabel.OutputRuleType.CommonRule
                 || o == Functions.PrintLabel.OutputRuleType.PictureRule)
             {
@@ -98,6 +98,13 @@ namespace SymeLia.ProfessionalTab.Group.PrintLabel
                 // cbxInterval is a DropDownList, so assigning a value that is not among its items
                 // does not select anything.
                 cbxInterval.Text = r.IntervalSpace;
+            }
+            else if (o == Functions.PrintLabel.OutputRuleType.TotalDetailsRule)
+            {
+                var r = ((Functions.PrintLabel.TotalDetailsInputputRule)OutputRule.OuputRule);
+                cbxFields4Total.SelectedItem = r.OutputFieldName;
+                cbxSpec4Total.Text = r.SeparatorString;
+                ckxTotalInfront.Checked = r.TotalNumberInFront;
             }
         }
 
@@ -235,6 +242,8 @@ namespace SymeLia.ProfessionalTab.Group.PrintLabel
             else if (cbxFieldType.SelectedIndex == 2)
             {
                 if (SelectItemIsNull(cbxBarCodeField.SelectedItem))
+                    return null;
+                if (SelectItemIsNull(cbxBarCodeType.SelectedItem))
                     return null;
                 ruleProperty.OutputRuleType = Functions.PrintLabel.OutputRuleType.BarCodeRule;
                 ruleProperty.OuputRule = new Functions.PrintLabel.BarCodeOutputRule()
