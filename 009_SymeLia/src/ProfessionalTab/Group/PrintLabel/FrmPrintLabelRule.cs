@@ -107,7 +107,7 @@ namespace SymeLia.ProfessionalTab.Group.PrintLabel
             // to the position it was saved at.
             refEdit.Enabled = false;
             //初始化字段类型
-            cbxFieldType.SelectedIndex = (int)OutputRule.OutputRuleType;
+            cbxFieldType.SelectedIndex = ouputRuleType == OutputRuleType.TotalDetailsRule ? 4 : (int)OutputRule.OutputRuleType;
 
 
             if (ouputRuleType == OutputRuleType.CommonRule || ouputRuleType == OutputRuleType.PictureRule)
@@ -138,6 +138,13 @@ namespace SymeLia.ProfessionalTab.Group.PrintLabel
                     lstTarget.Items.Add(item);
                 }
                 cbxInterval.Text = qrCodeOutputRule.IntervalSpace;
+            }
+            else if (ouputRuleType == OutputRuleType.TotalDetailsRule)
+            {
+                TotalDetailsInputputRule totalDetailsRule = (TotalDetailsInputputRule)OutputRule.OuputRule;
+                cbxFields4Total.SelectedItem = totalDetailsRule.OutputFieldName;
+                cbxSpec4Total.Text = totalDetailsRule.SeparatorString;
+                ckxTotalInfront.Checked = totalDetailsRule.TotalNumberInFront;
             }
             #endregion
 
