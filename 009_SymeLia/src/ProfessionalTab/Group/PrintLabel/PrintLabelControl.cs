@@ -265,13 +265,13 @@ namespace SymeLia.ProfessionalTab.Group.PrintLabel
                 isInitHead = true;
             }
 
-            // With no rules the method returns before the list is cleared or the worksheet is
+            // The list is cleared first. With no rules the method returns before the worksheet is
             // written.
+            this.lstView.Items.Clear();
             if (m_outputRules == null || m_outputRules.OutputRuleDict.Count == 0)
             {
                 return;
             }
-            this.lstView.Items.Clear();
             foreach (var item in this.m_outputRules.OutputRuleDict)
             {
                 // Column 1 shows the cell address for the position. GetAddress throws if the
