@@ -185,7 +185,17 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
 		{
 			if (this.treeDirs.SelectedNode != null)
 			{
+				this.RemoveDirs(this.treeDirs.SelectedNode);
 				this.treeDirs.SelectedNode.Remove();
+			}
+		}
+
+		private void RemoveDirs(TreeNode treeNode)
+		{
+			this.m_currentKConvertFormatTree.Dirs.Remove(((ConvertFormatDir)treeNode.Tag).FullPath);
+			foreach (TreeNode node in treeNode.Nodes)
+			{
+				this.RemoveDirs(node);
 			}
 		}
 
@@ -381,8 +391,8 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
 				RootPath = addDir,
 			};
 			// Dirs is keyed by full path, so adding the same root twice is refused here.
-			// Subfolders use Dictionary.Add below, which throws if one of them is already
-			// registered, for example under a parent folder added earlier.
+			// Subfolders that are already registered, for example as a folder added earlier,
+			// are skipped below.
 			if (this.m_currentKConvertFormatTree.Dirs.ContainsKey(rootDir.FullPath))
 			{
 				Common.MessageBoxExt.Show(string.Format("已经添加了路径。 {0}", addDir), MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -413,6 +423,11 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
 
 			foreach (DirectoryInfo dirInfo in dirInfos)
 			{
+				if (this.m_currentKConvertFormatTree.Dirs.ContainsKey(dirInfo.FullName))
+				{
+					continue;
+				}
+
 				TreeNode treeNode = rootNode.Nodes.Add(dirInfo.Name);
 				treeNode.Checked = true;
 
@@ -447,6 +462,11 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
 
 			foreach (DirectoryInfo dirInfo in dirInfos)
 			{
+				if (this.m_currentKConvertFormatTree.Dirs.ContainsKey(dirInfo.FullName))
+				{
+					continue;
+				}
+
 				TreeNode node = treeNode.Nodes.Add(dirInfo.Name);
 				node.Checked = true;
 
@@ -577,6 +597,7 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
 
 		private void ParentNodeNoChecked(TreeNode currNode, bool state)
 		{
+			((ConvertFormatDir)currNode.Parent.Tag).IsSelected = state;
 			currNode.Parent.Checked = state;
 			if (currNode.Parent.Parent != null)
 			{
