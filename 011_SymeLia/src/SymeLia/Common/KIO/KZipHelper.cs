@@ -80,8 +80,8 @@ namespace SymeLia.Common.KIO
         // 压缩文件夹到 ZIP 文件
         public static void ZipFolder(string folderPath, string outputZipPath, bool isDelectScrPath)
         {
-            // Any exception after this check is written to the console and not rethrown, so
-            // callers cannot tell whether the zip was written.
+            // Any exception after this check is written to the console and then rethrown, so
+            // callers can tell whether the zip was written.
             if (!Directory.Exists(folderPath))
             {
                 throw new DirectoryNotFoundException("The specified folder could not be found.");
@@ -110,6 +110,7 @@ namespace SymeLia.Common.KIO
             catch (Exception ex)
             {
                 Console.WriteLine("An error occurred: " + ex.Message);
+                throw;
             }
         }
 
