@@ -67,7 +67,7 @@ namespace LANLAVAN.Dlg.View
                             // Items are matched to sheets by position: Sheets.Index is 1-based and
                             // the list is 0-based, so sheet 3 maps to item 2. This holds only
                             // while the list holds every sheet in workbook order.
-                            this.lstVisibleSheets.Items[obj.Index - 1] = "隐藏:"
+                            this.lstVisibleSheets.Items[obj.Index - 1] = "隐:"
                                 + LANLAVAN.Units.VBString.Mid(this.lstVisibleSheets.Items[obj.Index - 1].ToString(), 3);
                             break;
                         case (int)Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVeryHidden:
@@ -79,7 +79,7 @@ namespace LANLAVAN.Dlg.View
                             if (result == DialogResult.OK)
                             {
                                 obj.Visible = LANLAVAN.Units.CommFunc.GetSheetVisible;
-                                this.lstVisibleSheets.Items[obj.Index - 1] = "隐藏:"
+                                this.lstVisibleSheets.Items[obj.Index - 1] = "隐:"
                                     + LANLAVAN.Units.VBString.Mid(this.lstVisibleSheets.Items[obj.Index - 1].ToString(), 3);
                             }
                             break;
