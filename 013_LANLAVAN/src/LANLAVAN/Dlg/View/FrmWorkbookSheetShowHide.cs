@@ -57,11 +57,11 @@ namespace LANLAVAN.Dlg.View
 
 					if (wd.Visible)
 					{
-						dxPPxPsfGy.Items.Add("＜" + wd.Caption);
+						dxPPxPsfGy.Items.Add("＜ " + wd.Caption);
 					}
 					else
 					{
-						dxPPxPsfGy.Items.Add("＞" + wd.Caption);
+						dxPPxPsfGy.Items.Add("＞ " + wd.Caption);
 					}
 
 					if (isOpenSheeting)
@@ -120,8 +120,8 @@ namespace LANLAVAN.Dlg.View
 			if (!duJPge9Wv6.Checked)
 				return;
 
-			// Mid from position 3 is meant to drop the one-character marker prefix from the list
-			// text.
+			// Mid from position 3 is meant to drop the one-character marker and its following
+			// space from the list text.
 			string name = VBString.Mid(dxPPxPsfGy.Text, 3);
 			if (!ljYP3gAf2Z.Windows[name].Visible)
 				return;
