@@ -46,7 +46,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             // code.
             this.g_xlApp.EnableCancelKey = XlEnableCancelKey.xlErrorHandler;
 
-            List<string> list = KIO.GetFilesNoContainsTempOfficeFiles(dirName, searchPattern, SearchOption.TopDirectoryOnly, !chkOrder.Checked);
+            List<string> list = KIO.GetFilesNoContainsTempOfficeFiles(dirName, searchPattern, bIncludeSubFldr ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly, !chkOrder.Checked);
 
             foreach (var item in list)
             {
