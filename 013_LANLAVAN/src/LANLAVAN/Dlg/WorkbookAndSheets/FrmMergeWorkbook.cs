@@ -43,11 +43,11 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
 							// Compares the value that line 67 stores as a visibility; -1 is
 							// XlSheetVisibility.xlSheetVisible, so this branch handles visible
 							// sheets only.
-							if (sheet.Count == -1)
+							if ((int)sheet.Visible == -1)
 							{
 								// Skips visible sheets with no numeric cells unless the copy-all
 								// checkbox is checked.
-								if (worksheetFunction.Count(sheet.Range) > 0 || this.ABeTpoy9Fv.Checked)
+								if (worksheetFunction.Count(sheet.Cells) > 0 || this.ABeTpoy9Fv.Checked)
 								{
 									sheet.Copy(After: targetWorkbook.Sheets[targetWorkbook.Sheets.Count]);
 									int count;
@@ -67,10 +67,10 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
 							}
 							else if (this.bwLTgDBMj7.Checked || this.OtET1ZFxXG.Checked)
 							{
-								visibility = (int)sheet.Count;
+								visibility = (int)sheet.Visible;
 								// Makes the hidden source sheet visible before copying it. Only
 								// the copy in the target is hidden again, on line 83.
-								sheet.Count = -1;
+								sheet.Visible = Excel.XlSheetVisibility.xlSheetVisible;
 								sheet.Copy(After: targetWorkbook.Sheets[targetWorkbook.Sheets.Count]);
 								int count;
 								if (!i_TryGet(sheetNameCounts, sheet.Name, out count))
