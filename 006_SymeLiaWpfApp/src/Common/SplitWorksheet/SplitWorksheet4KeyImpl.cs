@@ -352,7 +352,7 @@ namespace SymeLia.WpfApp.Common.SplitWorksheet
                     // ".xlsx" selects the Open XML format; any other suffix selects xlExcel12.
                     var flag = m_model.SuffixName.Equals(".xlsx") ? (int)(XlFileFormat.xlOpenXMLWorkbook) : (int)(XlFileFormat.xlExcel12);
                     KCommFunc.GetValidWorksheetName(keyType.ToString(), ref validName);
-                    string value = GetTableName(sourceRange.Parent.Name, validName, idx) + m_model.SuffixName;
+                    string value = string.Join("_", GetTableName(sourceRange.Parent.Name, validName, idx).Split(Path.GetInvalidFileNameChars())) + m_model.SuffixName;
                     new_wb.SaveAs(m_model.SelectDirPath + "\\" + value, flag, Type.Missing, Type.Missing, Type.Missing, false, XlSaveAsAccessMode.xlNoChange, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing); //Workbook.SaveAs(文件名，格式，备份密码，文件共享密码，以只读方式打开，创建新文件，保存选项，语言，程序运行过程中是否显示警告
                     new_wb.Close(Type.Missing, Type.Missing, Type.Missing);
 
