@@ -1093,7 +1093,12 @@ namespace SymeLia.WpfApp.Common.MergeWorksheet
                 else
                 {
                     soureRangeCell = soureRange.Columns[colIndex];
-                    targetRangeCell = m_mergeResultSheet.Cells[rowSum + 1, GetColIndex(targetfieldDict, sourcefieldDict, colIndex)];
+                    int targetColIndex = GetColIndex(targetfieldDict, sourcefieldDict, colIndex);
+                    if (targetColIndex == -1)
+                    {
+                        continue;
+                    }
+                    targetRangeCell = m_mergeResultSheet.Cells[rowSum + 1, targetColIndex];
                 }
                 soureRangeCell.Copy();
                 if (m_dirModel.MergeWorksheetOption.FormulaConvertValue == false)
