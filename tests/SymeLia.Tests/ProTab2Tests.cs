@@ -325,6 +325,13 @@ namespace SymeLia.Tests
                 Assert.Equal(2u, max);
                 Assert.Equal("batch-1", (string)app.Range["C1"].Value2);
                 Assert.Null(app.Range["C2"].Value2);
+
+                // a file that is not a picture is skipped, the next one still decoded
+                string text = Path.Combine(dir, "c.png");
+                File.WriteAllText(text, "not a picture");
+                new DecodeQRImpl().Invoke(null, new List<string> { text, qrFile }, true, (Microsoft.Office.Interop.Excel.Range)app.Range["D1:D2"],
+                    CodeType.QRCode, v => max = v, () => { });
+                Assert.Equal("batch-1", (string)app.Range["D2"].Value2);
             }
             finally
             {
