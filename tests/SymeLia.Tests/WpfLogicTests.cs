@@ -151,6 +151,19 @@ namespace SymeLia.Tests
             Assert.True(done);
             Assert.Equal(7.0, sheet.Range["A1"].Value2);
             Assert.Equal("left", sheet.Range["C1"].Value2);
+
+            // the second range on another sheet
+            var other = (Excel.Worksheet)app.ActiveWorkbook.Worksheets.Add(After: sheet);
+            other.Range["A1"].Value2 = "right";
+            Assert.True(new Swap2RegionImpl().Invoke(new Swap2RegionModel
+            {
+                FirstRange = sheet.Range["A1"],
+                SecondRange = other.Range["A1"],
+                SwapType = SwapType.OnlyText,
+                SwapOption = new SwapOption(),
+            }));
+            Assert.Equal("right", sheet.Range["A1"].Value2);
+            Assert.Equal(7.0, other.Range["A1"].Value2);
         }
 
         [Fact]
