@@ -176,6 +176,18 @@ namespace SymeLia.Tests
             Assert.True((bool)sheet.Range["G" + a].Value2);
             Assert.False((bool)sheet.Range["G" + b].Value2);
             Assert.Equal("文件名相同 或 新文件名为空！", (string)sheet.Range["H" + b].Value2);
+
+            // full paths in two columns: an empty source cell is reported, the next row still renamed
+            sheet.Range["J1"].Value2 = "原文件完整信息";
+            sheet.Range["K1"].Value2 = "新文件完整信息";
+            sheet.Range["K2"].Value2 = Path.Combine(_dir, "z.txt");
+            sheet.Range["J3"].Value2 = Path.Combine(_dir, "b.txt");
+            sheet.Range["K3"].Value2 = Path.Combine(_dir, "y.txt");
+            FileReNameImpl.Invoke(new ReNameRule { SelectRange = sheet.Range["J1:K3"] });
+            Assert.True(File.Exists(Path.Combine(_dir, "y.txt")));
+            Assert.False(File.Exists(Path.Combine(_dir, "b.txt")));
+            Assert.Equal("源文件不存在！", (string)sheet.Range["O2"].Value2);
+            Assert.True((bool)sheet.Range["N3"].Value2);
         }
 
         [Fact]
@@ -194,6 +206,19 @@ namespace SymeLia.Tests
             Excel.Worksheet sheet = app.ActiveSheet;
             Assert.Equal(new[] { "B2", "D2", "B4" }, sheet.Shapes.Cast<Excel.Shape>().Select(TopLeft).ToArray());
             Assert.Equal("3", (string)app.Range["B5"].Value2);
+
+            // original size with rows and columns fitted to the largest picture: a smaller one keeps its size
+            new ImportPictureCoreLogic().Invoke(new ImportPictureInfo
+            {
+                Files = new List<string> { Png("big.png", 40, 40), Png("small.png", 20, 20) },
+                ImportFirstRange = app.Range["B8"],
+                TypoRule = new TypoRule { PerLinePictureCount = 2, RowInterval = 1, ColumnInterval = 1 },
+                PictureOption = new PictureOption { PictureSize = PictureSizeType.OriginalSize, IsAdjustRowHightColWidth = true },
+                MarkInfo = new MarkInfo()
+            });
+            Excel.Shape small = sheet.Shapes.Cast<Excel.Shape>().Last();
+            Assert.Equal("D8", TopLeft(small));
+            Assert.Equal(new[] { 20, 20 }, new[] { (int)small.Width, (int)small.Height });
         }
 
         [Fact]
@@ -250,6 +275,24 @@ namespace SymeLia.Tests
             Assert.Equal("44", (string)Convert.ToString(copy.Range["B9"].Value2)); // the footer's shown total, frozen
             Assert.Equal("合计", (string)source.Range["A10"].Value2);
             Assert.Null(source.Range["A11"].Value2);
+
+            // a two-row footer: both rows of every inserted footer show the source's values
+            app = Host();
+            for (int row = 2; row <= 9; row++)
+            {
+                app.Range["A" + row].Value2 = row;
+            }
+            app.Range["A10"].Value2 = "合计";
+            app.Range["B10"].Formula = "=SUM(A2:A9)";
+            app.Range["A11"].Value2 = "平均";
+            app.Range["B11"].Formula = "=AVERAGE(A2:A9)";
+            copy = new PrintTitleImpl().Invoke(new PrintTitleModel
+            {
+                TopStartLineNumber = 1, TopEndLineNumber = 1, BottomStartLineNumber = 10, BottomEndLineNumber = 11, FirstPageEndLineNumber = 6
+            });
+            var averages = Enumerable.Range(1, 20).Where(r => (string)Convert.ToString(copy.Range["A" + r].Value2) == "平均").ToArray();
+            Assert.Equal(3, averages.Length);
+            Assert.All(averages, r => Assert.Equal("5.5", (string)Convert.ToString(copy.Range["B" + r].Value2)));
         }
 
         [Fact]
@@ -275,6 +318,24 @@ namespace SymeLia.Tests
             Excel.Worksheet p2 = book.Worksheets["P2"];
             Assert.Equal(new object[] { "H", 1.0, 2.0, 3.0, 4.0, "F" }, Enumerable.Range(1, 6).Select(r => (object)p1.Range["A" + r].Value2).ToArray());
             Assert.Equal(new object[] { "H", 5.0, 6.0, "F" }, Enumerable.Range(1, 4).Select(r => (object)p2.Range["A" + r].Value2).ToArray());
+
+            // one page (fewer body rows than a page), with a totals row: the footer once, the totals over the body only
+            Excel.Worksheet source = book.Worksheets[1];
+            source.Activate();
+            source.Range["A4:A7"].Value2 = null;
+            source.Range["A4"].Value2 = "F";
+            source.Range["B1:B4"].Value2 = new object[,] { { "N" }, { 1.0 }, { 2.0 }, { 100.0 } };
+            new SplitWorksheetImpl().Invoke(new SplitWorksheetInfo
+            {
+                TargetRange = source.Range["A1:B4"],
+                TableHeader = 1,
+                TableFooter = 1,
+                SplitOption = new SplitOption { SplitOrientation = SplitOrientation.Line, LineOrColumnPerPage = 4, IsAddFormula2Buttom = true, Formula = "=SUM({0})", FormulaColumnNames = new List<string> { "B" } },
+                SaveAsOption = new SaveAsOption { Prefix = "Q", Suffix = "" }
+            }, null, null);
+            Excel.Worksheet q1 = book.Worksheets["Q1"];
+            Assert.Equal(new object[] { "H", 1.0, 2.0, "F", null, null }, Enumerable.Range(1, 6).Select(r => (object)q1.Range["A" + r].Value2).ToArray());
+            Assert.Equal("=SUM(B2:B3)", (string)q1.Range["B5"].Formula);
         }
     }
 }
