@@ -176,7 +176,7 @@ namespace SymeLia.WpfApp.FrontEnd.KTxtFunction
             // path leaves the current listing untouched.
             lstChoiceWorkbooks.Items.Clear();
 
-            string strExtName = cbxExtNames.Text;
+            string strExtName = cbxExtNames.SelectedItem != null ? cbxExtNames.SelectedItem.ToString() : cbxExtNames.Text;
             List<string> files;
             if (chkSubFolder.IsChecked.Value)
             {
