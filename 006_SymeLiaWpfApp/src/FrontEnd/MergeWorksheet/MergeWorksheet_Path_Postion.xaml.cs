@@ -232,7 +232,7 @@ namespace SymeLia.WpfApp.FrontEnd.MergeWorksheet
             // filters change.
             this.lstChoiceWorkbooks.Items.Clear();
             #region 获取逻辑
-            string exts = cbxExtNames.Text;
+            string exts = cbxExtNames.SelectedItem != null ? cbxExtNames.SelectedItem.ToString() : cbxExtNames.Text;
             List<string> files;
             if (chkSubFolder.IsChecked.Value)
                 files = KIO.GetFilesNoContainsTempOfficeFiles(txtDir.Text, exts, System.IO.SearchOption.AllDirectories, true);
