@@ -183,5 +183,22 @@ namespace SymeLia.Tests
             Assert.Equal(new object[] { "a", "b", "c", "end" }, new object[] { sheet.Range["A1"].Value2, sheet.Range["A2"].Value2, sheet.Range["A3"].Value2, sheet.Range["A4"].Value2 });
             Assert.Equal("x", sheet.Range["B3"].Value2);
         }
+
+        #region helper B: split-by-key data model
+        [Fact]
+        public void SplitKeys_EqualByFields_AndNeverEqualToNull()
+        {
+            var keys = new HashSet<SymeLia.WpfApp.FrontEnd.SplitWorkSheet.SplitColumnItem>
+            {
+                new SymeLia.WpfApp.FrontEnd.SplitWorkSheet.SplitColumnItem { RowIndex = 1, ColIndex = 2, ColName = "Region" },
+            };
+            Assert.Contains(new SymeLia.WpfApp.FrontEnd.SplitWorkSheet.SplitColumnItem { RowIndex = 1, ColIndex = 2 }, keys);
+
+            var key = new SymeLia.WpfApp.FrontEnd.SplitWorkSheet.SplitKeyInfo("North", "East");
+            Assert.True(key.Equals(new SymeLia.WpfApp.FrontEnd.SplitWorkSheet.SplitKeyInfo("North", "East")));
+            Assert.False(key.Equals(null));
+            Assert.False(key.Equals("North-East"));
+        }
+        #endregion
     }
 }
