@@ -259,6 +259,7 @@ namespace SymeLia.WpfApp.FrontEnd.KPdf
 
             txt_state.Visibility = Visibility.Hidden;
             progressbar.Visibility = Visibility.Visible;
+            string stateText = "合并完成！";
             try
             {
                 // The Excel session is started once around the whole merge, not per file. The
@@ -291,9 +292,10 @@ namespace SymeLia.WpfApp.FrontEnd.KPdf
             }
             catch (Exception ex)
             {
-                // Errors are only logged. The dialog stays open, and the progress bar is hidden
-                // again by the finally block.
+                // Errors are logged and shown in the status text. The dialog stays open, and the
+                // progress bar is hidden again by the finally block.
                 s_log.Error(ex);
+                stateText = ex.Message;
             }
             finally
             {
@@ -302,7 +304,7 @@ namespace SymeLia.WpfApp.FrontEnd.KPdf
                 KApplication.RunExcelApiActionsEnd(true, true, true, null);
                 progressbar.Visibility = Visibility.Collapsed;
                 txt_state.Visibility = Visibility.Visible;
-                txt_state.Text = "合并完成！";
+                txt_state.Text = stateText;
             }
         }
 
