@@ -249,6 +249,7 @@ namespace SymeLia.WpfApp.FrontEnd.KTxtFunction
 
             txt_state.Visibility = Visibility.Hidden;
             progressbar.Visibility = Visibility.Visible;
+            string stateText = @"合并完成！";
             try
             {
                 // This is paired with RunExcelApiActionsEnd in the finally block, so the end call
@@ -288,6 +289,7 @@ namespace SymeLia.WpfApp.FrontEnd.KTxtFunction
             catch (Exception ex)
             {
                 s_log.Error(ex);
+                stateText = ex.Message;
                 return;
             }
             finally
@@ -298,10 +300,10 @@ namespace SymeLia.WpfApp.FrontEnd.KTxtFunction
                 #pragma warning restore 612,618
 
                 // The UI state is restored here so the progress bar is hidden after both success
-                // and exception.
+                // and exception; after an exception the status shows its message.
                 progressbar.Visibility = Visibility.Collapsed;
                 txt_state.Visibility = Visibility.Visible;
-                txt_state.Text = @"合并完成！";
+                txt_state.Text = stateText;
             }
         }
 
