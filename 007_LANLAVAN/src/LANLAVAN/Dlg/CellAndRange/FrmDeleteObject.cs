@@ -183,7 +183,7 @@ namespace LANLAVAN.Dlg.CellAndRange
             }
             deleteNames = new List<string>();
             QueryParameters(sht);
-            foreach (string deleteName in deleteNames)
+            foreach (string deleteName in new HashSet<string>(deleteNames))
             {
                 dynamic shape = sht.Shapes.Item(deleteName);
                 if (selection == null || g_xlApp.Intersect(selection, shape.TopLeftCell) != null)
