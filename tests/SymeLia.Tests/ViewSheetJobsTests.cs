@@ -272,6 +272,22 @@ namespace SymeLia.Tests
                     Call(form, "cmdOk_Click");
                     Assert.Equal("$A$3", (string)app.Selection.Address);
                     Assert.True(app.ScreenUpdating);
+
+                    // an error cell is skipped, not compared as its error number
+                    app.Range["A6"].Formula = "=NA()";
+                    Field<dynamic>(form, "cmbSelectionType").SelectedIndex = 4;
+                    Field<dynamic>(form, "txtTargetValue").Text = "5";
+                    Field<dynamic>(form, "txtEditRange").Text = "$A$1:$A$6";
+                    Call(form, "cmdOk_Click");
+                    Assert.Equal("$A$2,$A$4,$A$5", (string)app.Selection.Address);
+                }
+
+                // the whole sheet selected: the dialog opens on the used range
+                app.Cells.Select();
+                using (var form = new LANLAVAN.Dlg.CellAndRange.FrmContentGoto())
+                {
+                    Call(form, "FrmContentGoto_Load");
+                    Assert.Equal("$A$1:$A$6", (string)Field<dynamic>(form, "txtEditRange").SelectRange.Address);
                 }
             });
         }
