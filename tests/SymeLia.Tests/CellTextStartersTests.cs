@@ -132,6 +132,9 @@ namespace SymeLia.Tests
                     Field<RadioButton>(form, "RadioButton1").Checked = true;
                     Field<ComboBox>(form, "ComboBox1").SelectedIndex = 5;
                     Field<MonthCalendar>(form, "MonthCalendar1").SetDate(new DateTime(2024, 3, 5));
+                    Field<ComboBox>(form, "ComboBox1").SelectedIndex = 4; // yyyy"年"m"月"d"日"
+                    Assert.Equal("2024年3月5日", Field<TextBox>(form, "TextBox1").Text);
+                    Field<ComboBox>(form, "ComboBox1").SelectedIndex = 5;
                     Call(form, "Button3_Click");
                 }
                 Assert.Equal(45356.0, (double)app.Range["B3"].Value2);
