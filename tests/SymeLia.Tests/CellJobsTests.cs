@@ -212,6 +212,28 @@ namespace SymeLia.Tests
                 Assert.Equal("@", (string)app.Range["A2"].NumberFormat);
                 Assert.Equal("b", (string)app.Range["B1"].Value2);
                 Assert.EndsWith("!UndoRangeInfo", app.UndoEntry.Procedure);
+
+                // each column into its first row: 501 rows x 2 columns (progress bar shown), and one
+                // column with the displayed text
+                app.Range["E1:E501"].Value2 = "e";
+                app.Range["F1:F501"].Value2 = "f";
+                app.Range["H1"].Value2 = 1.5;
+                app.Range["H1"].NumberFormat = "0.00";
+                app.Range["H2"].Value2 = "x";
+                foreach (var area in new[] { "E1:F501", "H1:H2" })
+                {
+                    app.Range[area].Select();
+                    using (var form = new FrmMergeRowOrColumn())
+                    {
+                        Call(form, "FrmMergeRowOrColumn_Load");
+                        Field<RadioButton>(form, "optRow").Checked = true;
+                        Field<CheckBox>(form, "chkFormattedValues").Checked = true;
+                        Field<TextBox>(form, "txtDelimiter").Text = "-";
+                        Call(form, "btnOK_Click");
+                    }
+                }
+                Assert.Equal(1001, ((string)app.Range["F1"].Value2).Length);
+                Assert.Equal("1.50-x", (string)app.Range["H1"].Value2);
             });
         }
 
