@@ -81,6 +81,34 @@ namespace SymeLia.Tests
                     Assert.Equal("AB", (string)app.Range["A1"].Value2);
                     Assert.Null(app.Range["A2"].Value2);
                     Assert.Equal("=A1", (string)app.Range["A3"].Formula);
+
+                    app.Range["A1"].Value2 = "ab. cd";
+                    app.Range["A4"].Formula = "=1+1";
+                    app.Range["A1:A4"].Select();
+                    Field<RadioButton>(form, "radChangeUpLow").Checked = true;
+                    Field<RadioButton>(form, "radSentenceFirstUpper").Checked = true;
+                    Call(form, "btnOK_Click");
+                    Assert.Equal("Ab. Cd", (string)app.Range["A1"].Value2);
+                    Assert.Equal("=A1", (string)app.Range["A3"].Formula);
+                    Assert.Equal("=1+1", (string)app.Range["A4"].Formula);
+
+                    // 跳过非文本单元格 (checked): the number formula is left as it is
+                    Field<RadioButton>(form, "radAddText").Checked = true;
+                    Field<TextBox>(form, "txtInputText").Text = "X";
+                    Call(form, "cbxPosizition_DropDown");
+                    Field<ComboBox>(form, "cbxPosizition").SelectedIndex = 1; // 末尾
+                    Call(form, "btnOK_Click");
+                    Assert.Equal("Ab. CdX", (string)app.Range["A1"].Value2);
+                    Assert.Equal("=1+1", (string)app.Range["A4"].Formula);
+
+                    // an empty one-cell area first: the next area is still trimmed
+                    app.Range["B1"].Value2 = "  x";
+                    app.Range["B2"].Value2 = "  y";
+                    app.Range["A2,B1:B2"].Select();
+                    Field<RadioButton>(form, "radDeleteBlank").Checked = true;
+                    Field<RadioButton>(form, "radLeadingSpace").Checked = true;
+                    Call(form, "btnOK_Click");
+                    Assert.Equal("x", (string)app.Range["B1"].Value2);
                 }
             });
         }
