@@ -176,6 +176,16 @@ namespace SymeLia.Tests
                 }
                 Assert.Equal("=C1*2", (string)app.Range["C2"].Formula);
                 Assert.True((bool)app.Range["C1"].Font.Bold);
+
+                // opened on a protected sheet: switching back to "choose contents" does not throw
+                app.ActiveSheet.Protect();
+                using (var form = new FrmFreePaste())
+                {
+                    Call(form, "Form_FreePaste_Load");
+                    Field<RadioButton>(form, "rdoFormat").Checked = true;
+                    Field<RadioButton>(form, "rdoChooseAll").Checked = true;
+                    Assert.True(Field<RadioButton>(form, "rdoChooseAll").Checked);
+                }
             });
         }
 
