@@ -91,8 +91,8 @@ namespace LANLAVAN.Dlg.View
             finally
             {
                 // This is restored in finally so that screen updating comes back on even when an
-                // Excel call throws.
-                gxlApp.ScreenUpdating = true;
+                // Excel call throws; the end call also turns events and alerts back on.
+                KApplication.RunExcelApiActionsEnd();
             }
         }
 
@@ -150,7 +150,7 @@ namespace LANLAVAN.Dlg.View
             }
             finally
             {
-                g_xlApp.ScreenUpdating = true;
+                KApplication.RunExcelApiActionsEnd();
                 this.lstWorksheet.SelectedIndexChanged += lstWorksheet_SelectedIndexChanged;
             }
         }
@@ -202,7 +202,7 @@ namespace LANLAVAN.Dlg.View
             }
             finally
             {
-                g_xlApp.ScreenUpdating = true;
+                KApplication.RunExcelApiActionsEnd();
                 lstWorkbook.SelectedIndexChanged += lstWorkbooks_SelectedIndexChanged;
             }
 
