@@ -807,6 +807,12 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                     for (int i = cmbMainSplitFields.SelectedIndex + 2; i <= m_sourceRange.Columns.Count; i++)
                         cmbSecondarySplitFields.Items.Add(string.Format(LanguageHelper.GetValue("txtchange_col_index"), i, m_sourceRange.Cells[1, i].Address.Split('$')[1]));
                 }
+                else
+                {
+                    cmbSecondarySplitFields.SelectedIndex = -1;
+                    cmbSecondarySplitFields.Items.Clear();
+                    cmbSecondarySplitFields.Enabled = false;
+                }
                 GetList();
 
             }
