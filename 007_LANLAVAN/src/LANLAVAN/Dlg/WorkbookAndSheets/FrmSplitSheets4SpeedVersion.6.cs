@@ -585,6 +585,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                             wkAdd.Move(After: wkbCurrentWorkbook.Sheets[wkbCurrentWorkbook.Sheets.Count]);
 
                             wkAdd.Name = item;
+                            wksIndext[item.ToUpper()] = wkAdd;
 
                             //复制数据
                             if (model.HeaderLineCount > 0)
@@ -656,6 +657,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                             //如果工作表内不存在该工作表，则添加并命名，并复制数据
                             (wkbCurrentWorkbook.Sheets.Add() as Worksheet).Name = item;
                             Worksheet wkAdd = wkbCurrentWorkbook.Sheets[item]as Worksheet;
+                            wksIndext[item.ToUpper()] = wkAdd;
                             wkAdd.Move(After: wkbCurrentWorkbook.Sheets[wkbCurrentWorkbook.Sheets.Count]);
 
                             //复制数据
