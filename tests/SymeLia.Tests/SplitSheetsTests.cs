@@ -124,5 +124,63 @@ namespace SymeLia.Tests
                 Assert.Equal(new[] { 2.0, 5.0 }, new[] { 2, 3 }.Select(r => (double)book.Worksheets["West"].Cells[r, 3].Value2));
             });
         }
+
+        [Fact]
+        public void Sheet07_SplitSheets_MainKeyMovedToTheLastColumn_DropsTheSecondKey()
+        {
+            var app = Book();
+            WithAddIn(app, addin =>
+            {
+                foreach (Form form in new Form[] { new FrmSplitSheets(), new FrmSplitSheets4SpeedVersion() })
+                {
+                    using (form)
+                    {
+                        Call(form, "FrmMergeSheets_Load");
+                        Field<ComboBox>(form, "cmbMainSplitFields").SelectedIndex = 0;
+                        Field<ComboBox>(form, "cmbSecondarySplitFields").SelectedIndex = 1;
+                        Field<ComboBox>(form, "cmbMainSplitFields").SelectedIndex = 2;
+                        Assert.Equal(-1, Field<ComboBox>(form, "cmbSecondarySplitFields").SelectedIndex);
+                        Assert.Equal(5, Field<ListBox>(form, "lstChoiceSplitItems").Items.Count);
+                    }
+                }
+            });
+        }
+
+        [Fact]
+        public void Sheet07_SplitSheetSpeedVersion_NoHeaderRow_SplitsFromRowOne()
+        {
+            var app = Book();
+            WithAddIn(app, addin =>
+            {
+                using (var form = new FrmSplitSheets4SpeedVersion())
+                {
+                    Call(form, "FrmMergeSheets_Load");
+                    Field<ComboBox>(form, "cmbHeadingRows").SelectedIndex = 1;
+                    Field<ComboBox>(form, "cmbMainSplitFields").SelectedIndex = 0;
+                    Field<CheckBox>(form, "chkTitle").Checked = false;
+                    Call(form, "cmdAddAll_Click");
+                    Assert.Empty(SplitMergeTests.Dismissing(() => Call(form, "cmdOk_Click")));
+                }
+
+                var book = app.ActiveWorkbook;
+                Assert.Equal(new[] { "Data", "Region", "East", "West" }, Enumerable.Range(1, book.Worksheets.Count).Select(i => (string)book.Worksheets[i].Name));
+                Assert.Equal(new[] { "East", "East", "East" }, ColumnA(book.Worksheets["East"]));
+            });
+        }
+
+        [Fact]
+        public void Sheet07_SplitSheetSpeedVersion_FailedSplit_IsShown_AndCalculationTurnsBackToAutomatic()
+        {
+            var app = Book();
+            app.ActiveSheet.Range["A3"].Value2 = "N/A";
+            WithAddIn(app, addin =>
+            {
+                using (var form = Prepared<FrmSplitSheets4SpeedVersion>(0, -1))
+                {
+                    Assert.Single(SplitMergeTests.Dismissing(() => Call(form, "cmdOk_Click")));
+                }
+                Assert.Equal(Microsoft.Office.Interop.Excel.XlCalculation.xlCalculationAutomatic, app.Calculation);
+            });
+        }
     }
 }
