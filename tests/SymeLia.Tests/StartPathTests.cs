@@ -124,7 +124,10 @@ namespace SymeLia.Tests
                 app.Range["A1"].Value2 = 123;
                 app.Range["A2"].Value2 = "abc";
                 app.Range["A3"].Value2 = -42.5;
-                app.Range["A1:A3"].Select();
+                app.Range["A4"].NumberFormat = "@";
+                app.Range["A4"].Value2 = "110101199001011234";
+                app.Range["A5"].Value2 = 100001000;
+                app.Range["A1:A5"].Select();
 
                 Assert.Equal("Number2ChineseAction", KActionContainer.GetActionInstance("number_2_chinese").GetType().Name);
                 addin.onButtonAction(new RibbonControl("no_such_id"));
@@ -134,6 +137,8 @@ namespace SymeLia.Tests
                 Assert.Equal("一百二十三", (string)app.Range["A1"].Value2);
                 Assert.Equal("abc", (string)app.Range["A2"].Value2);
                 Assert.Equal("负四十二点五", (string)app.Range["A3"].Value2);
+                Assert.Equal("110101199001011234", (string)app.Range["A4"].Value2);
+                Assert.Equal("一亿零一千", (string)app.Range["A5"].Value2);
             }
             finally
             {
