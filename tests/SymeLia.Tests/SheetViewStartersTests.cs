@@ -186,6 +186,27 @@ namespace SymeLia.Tests
         }
 
         [Fact]
+        public void View13_ShowOrHide_OpensOnTheActiveSheet_AndTurnsEventsBackOn()
+        {
+            var app = NewBook();
+            WithAddIn(app, addin =>
+            {
+                while (app.ActiveWorkbook.Sheets.Count < 3) app.ActiveWorkbook.Worksheets.Add();
+                app.ActiveWorkbook.Sheets[3].Activate();
+                using (var form = new LANLAVAN.Dlg.View.FrmWorkbookSheetShowHide())
+                {
+                    Call(form, "FrmWorkbookSheetShowHide_Load");
+                    var sheets = Field<System.Windows.Forms.ListBox>(form, "lstWorksheet");
+                    Assert.Equal(2, sheets.SelectedIndex);
+                    sheets.SelectedIndex = 1;
+                    Assert.True(app.EnableEvents && app.DisplayAlerts);
+                    Call(form, "btnShowOtherSheet_Click");
+                    Assert.True(app.EnableEvents && app.DisplayAlerts);
+                }
+            });
+        }
+
+        [Fact]
         public void File04_CreateFilesLinkList_LinksExcelFilesOfFolderAndSubfolders()
         {
             string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "k4links" + Guid.NewGuid().ToString("N"));
