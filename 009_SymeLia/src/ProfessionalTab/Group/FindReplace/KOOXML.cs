@@ -221,8 +221,18 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                 tasks.Add(() =>
                 {
                     log.InfoFormat("Task {0} running...", id);
-                    temp_Result.Add(SingleFindReplaceContent(files[id]));
-                    done.Signal();
+                    try
+                    {
+                        temp_Result.Add(SingleFindReplaceContent(files[id]));
+                    }
+                    catch (Exception ex)
+                    {
+                        log.Error(files[id], ex);
+                    }
+                    finally
+                    {
+                        done.Signal();
+                    }
                 });
             }
             // Without CompleteAdding, GetConsumingEnumerable never ends and the workers never
