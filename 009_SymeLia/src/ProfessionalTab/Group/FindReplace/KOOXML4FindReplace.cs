@@ -579,15 +579,26 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                         ReplaceCellContent(cell, cellContent);
                     }
                     break;
-                // The Boolean branch only computes the display text and does not write to the
-                // cell.
+                // The Boolean branch computes the display text and writes it back through
+                // ReplaceCellContent.
                 case CellValuesConst.Boolean:
                     if (cellContent == "0")
                         cellContent = "FALSE";
                     else
                         cellContent = "TRUE";
+                    ReplaceCellContent(cell, cellContent);
                     break;
-                // String, inline string and date cells are only logged, not rewritten.
+                case CellValuesConst.String:
+                    if (cell.CellFormula != null)
+                        cell.CellFormula.Text = cell.CellFormula.Text.Replace(CurrentFindReplaceOption.FindWhat.What, CurrentFindReplaceOption.ReplacementWhat.What);
+                    else
+                        ReplaceCellContent(cell, cell.CellValue.InnerText);
+                    break;
+                case CellValuesConst.InlineString:
+                    foreach (var text in cell.InlineString.Descendants<DocumentFormat.OpenXml.Spreadsheet.Text>())
+                        text.Text = text.Text.Replace(CurrentFindReplaceOption.FindWhat.What, CurrentFindReplaceOption.ReplacementWhat.What);
+                    break;
+                // Date and number cells are only logged, not rewritten.
                 default:
                     // String/InlineString/Date
                     log.Info(cellContent);
@@ -622,7 +633,10 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
             }
             else
                 if (cell.DataType.Value == CellValues.Boolean)
-                    cell.CellValue = new CellValue(bool.Parse(cellContent) ? "1" : "0");
+                {
+                    cell.DataType = CellValues.String;
+                    cell.CellValue = new CellValue(cellContent);
+                }
                 else
                     cell.CellValue = new CellValue(cellContent);
         }
@@ -713,6 +727,7 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                             cellValue = m_stringTable.SharedStringTable.ElementAt(int.Parse(cell.InnerText)).InnerText;
                     }
                     break;
+                case CellValuesConst.Number:
                 case CellValuesConst.InlineString:
                 case CellValuesConst.String:
                 case CellValuesConst.Date:
