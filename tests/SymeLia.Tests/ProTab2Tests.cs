@@ -81,11 +81,55 @@ namespace SymeLia.Tests
                 var found = ooxml.FindFiles(new List<string> { file });
                 var lines = found.Single().GetWorksheetResult().SelectMany(s => s.DetailLineResultTable.GetDetailLineResult()).ToList();
                 Assert.Equal(new[] { "pear pie", "pear tart" }, lines.Select(l => l.CellValue).OrderBy(v => v).ToArray());
+
+                // OOXML replace rewrites a formula's text, and finds text in a comment made of runs (author, then note)
+                var npoiBook = new XSSFWorkbook();
+                var sheet = npoiBook.CreateSheet("S1");
+                sheet.CreateRow(0).CreateCell(0).SetCellFormula("LEN(\"apple\")");
+                var note = sheet.CreateDrawingPatriarch().CreateCellComment(new XSSFClientAnchor(0, 0, 0, 0, 1, 0, 3, 3));
+                var noteText = new XSSFRichTextString();
+                noteText.Append("me:", (XSSFFont)npoiBook.CreateFont());
+                noteText.Append(" apple note");
+                note.String = noteText;
+                sheet.GetRow(0).GetCell(0).CellComment = note;
+                using (var fs = File.Create(file))
+                {
+                    npoiBook.Write(fs);
+                }
+                Assert.True(ooxml.SetFindReplaceOption(Option(FindOrReplace.Replace, "apple", "pear", WorkbookFindModel.OOXML_DOM)));
+                Assert.Equal(1, ooxml.ReplaceFiles(new List<string> { file }));
+                using (var fs = File.OpenRead(file))
+                {
+                    Assert.Equal("LEN(\"pear\")", new XSSFWorkbook(fs).GetSheetAt(0).GetRow(0).GetCell(0).CellFormula);
+                }
+                var comments = Option(FindOrReplace.Find, "apple", null, WorkbookFindModel.OOXML_DOM);
+                FindReplaceOption.LookIn = LookInOption.xlComments;
+                Assert.True(ooxml.SetFindReplaceOption(comments));
+                Assert.Equal("me: apple note", ooxml.FindFiles(new List<string> { file }).Single().GetWorksheetResult().Single().DetailLineResultTable.GetDetailLineResult().Single().CellValue);
             }
             finally
             {
+                FindReplaceOption.LookIn = LookInOption.xlValues;
                 File.Delete(file);
             }
+
+            // open workbooks (COM): a formula keeps its formula, and a header is replaced on a sheet whose cells don't match
+            var app = new ExcelStandIn.Application();
+            app.Workbooks.Add();
+            WithAddIn(app, addin =>
+            {
+                var first = (Microsoft.Office.Interop.Excel.Worksheet)app.ActiveWorkbook.Worksheets[1];
+                first.Range["A1"].Formula = "=\"apple\"&\" pie\"";
+                var second = (Microsoft.Office.Interop.Excel.Worksheet)app.ActiveWorkbook.Worksheets.Add();
+                second.PageSetup.LeftHeader = "apple";
+                var com = new KCOM();
+                var option = Option(FindOrReplace.Replace, "apple", "pear", WorkbookFindModel.COM);
+                option.Header = true;
+                Assert.True(com.SetFindReplaceOption(option));
+                Assert.Equal(2, com.ReplaceOpenWorkbooks());
+                Assert.Equal("=\"pear\"&\" pie\"", first.Range["A1"].Formula);
+                Assert.Equal("pear", second.PageSetup.LeftHeader);
+            });
         }
     
         [Fact]
