@@ -100,7 +100,14 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
         {
             string workbookFilePath = threadContext.ToString();
 
-            FindReplaceContentResult = FindReplaceContent(workbookFilePath);
+            try
+            {
+                FindReplaceContentResult = FindReplaceContent(workbookFilePath);
+            }
+            catch (Exception ex)
+            {
+                s_log.Error(ex);
+            }
             m_doneEvent.Set();
         }
 
