@@ -587,8 +587,7 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
             long replaceCount = 0;
             foreach (WorkbookFindReplaceResult result in lists)
             {
-                // In the multithreaded path a file's result can be null if its worker set none,
-                // and this line would then throw.
+                // In the multithreaded path a file whose worker failed has no entry in the list.
                 replaceCount += result.ReplaceCount;
             }
 
@@ -636,7 +635,10 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
             for (int j = 0; j < files.Count; j++)
             {
                 FindReplaceWorkbook fileWorkBook = fileTransfer[j];
-                m_result.Add(fileWorkBook.FindReplaceContentResult);
+                if (fileWorkBook.FindReplaceContentResult != null)
+                {
+                    m_result.Add(fileWorkBook.FindReplaceContentResult);
+                }
             }
 
             return m_result;
