@@ -296,6 +296,10 @@ namespace SymeLia.ProfessionalTab.Group.PrintLabel
                 {
                     return null;
                 }
+                if (SelectItemIsNull(cbxBarCodeType.SelectedItem))
+                {
+                    return null;
+                }
 
                 outputRule.OutputRuleType = OutputRuleType.BarCodeRule;
                 outputRule.OuputRule = new BarCodeOutputRule()
