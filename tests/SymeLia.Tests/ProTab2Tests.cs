@@ -440,6 +440,33 @@ namespace SymeLia.Tests
         }
     
         [Fact]
+        public void Print02_RuleDialog_EditTotalRule_KeepsFieldSeparatorAndOrder()
+        {
+            var app = new ExcelStandIn.Application();
+            app.Workbooks.Add();
+            WithAddIn(app, addin =>
+            {
+                // what PrintLabelControl (btn_print_label pane) opens on a double-clicked total rule
+                var total = new TotalDetailsInputputRule { OutputFieldName = "Name", SeparatorString = "/", TotalNumberInFront = true };
+                var rule = new OutputRule { OutputRuleType = OutputRuleType.TotalDetailsRule, OuputRule = total };
+                using (var frm = new SymeLia.ProfessionalTab.Group.PrintLabel.FrmPrintLabelRule
+                {
+                    Status = SymeLia.ProfessionalTab.Group.PrintLabel.Status.Change,
+                    TemplateSelectRange = (Microsoft.Office.Interop.Excel.Range)app.Range["A1:A2"],
+                    OutputRule = rule,
+                    CurrentPos = 2,
+                    Fields = new List<string> { "Code", "Name" },
+                })
+                {
+                    frm.Show();
+                    Assert.Equal("Name", ((ComboBox)frm.Controls.Find("cbxFields4Total", true).Single()).SelectedItem);
+                    var edited = (TotalDetailsInputputRule)frm.GetCurrentRule().OuputRule;
+                    Assert.Equal(total.ToString(), edited.ToString());
+                }
+            });
+        }
+
+        [Fact]
         public void Cell22_FormulaHelper_WritesTemplateWithArgumentRangesAndFormat()
         {
             var app = new ExcelStandIn.Application();
