@@ -425,9 +425,10 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
             //保留源文件目录
             if (input.FormatConvertOutPut.KeepScrFile4DirStructure)
             {
-                // The +1 skips the separator after the root, so file must lie under scrRootpath.
-                // For example, root "C:\in" and file "C:\in\sub\a.xls" give "sub\a.xls".
-                string pathSegment = file.Substring(scrRootpath.Length + 1);
+                // The separator after the root is skipped, so file must lie under scrRootpath.
+                // For example, root "C:\in" or "C:\" and file "C:\in\sub\a.xls" give "sub\a.xls" or "in\sub\a.xls".
+                string pathSegment = file.Substring(scrRootpath.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).Length)
+                    .TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
                 fullName = Path.Combine(destDir, pathSegment);
             }
             else
