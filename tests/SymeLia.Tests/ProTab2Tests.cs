@@ -429,6 +429,9 @@ namespace SymeLia.Tests
                 Assert.Equal("Bob", (string)labels.Range["C1"].Value2);
                 Assert.Equal("2", Convert.ToString(labels.Range["C2"].Value2));
                 Assert.Contains("Cy", ((object[,])labels.UsedRange.Value2).Cast<object>());
+                // spacers between labels: column B takes the across interval (11), row 5 the direction interval (10)
+                Assert.Equal(11.0, Convert.ToDouble(labels.Columns[2].ColumnWidth));
+                Assert.Equal(10.0, Convert.ToDouble(labels.Rows[5].RowHeight));
                 Assert.Equal(6, labels.Shapes.Count); // one barcode and one QR picture per label
                 var codes = labels.Shapes.Cast<Microsoft.Office.Interop.Excel.Shape>().Select(shape =>
                 {
