@@ -338,6 +338,11 @@ namespace SymeLia.Tests
                 Assert.NotEqual(0xEF, bytes[0]);
                 Assert.False(results[1].Result);
                 Assert.False(string.IsNullOrEmpty(results[1].Note));
+
+                // the source folder typed with a trailing separator keeps the same relative path
+                results = new TextFileEncodeConvertManager().Converter(src + Path.DirectorySeparatorChar, new List<string> { file },
+                    Path.Combine(dir, "out"), System.Text.Encoding.UTF8);
+                Assert.Equal(Path.Combine(dir, "out", "sub", "a.txt"), results[0].DstFilePath);
             }
             finally
             {
