@@ -515,6 +515,11 @@ namespace SymeLia.Tests
                 Assert.Equal("Hi Bob!", (string)target.Text);
                 Assert.True((bool)target.Characters[4, 3].Font.Bold);
                 Assert.False((bool)target.Characters[1, 3].Font.Bold);
+
+                // a template that names the output cell itself ends instead of refilling its own marker
+                app.Range["A2"].Value2 = "Me: {C2}";
+                var self = System.Threading.Tasks.Task.Run(() => new JoinText4Formatted().SingleJoin((Microsoft.Office.Interop.Excel.Range)app.Range["A2"], (Microsoft.Office.Interop.Excel.Range)app.Range["C2"]));
+                Assert.True(self.Wait(10000) && self.Result);
             });
         }
 
