@@ -112,6 +112,10 @@ namespace SymeLia.Tests
             Assert.False(File.Exists(zip));
             Assert.Equal("<s/>", File.ReadAllText(Path.Combine(dst, "xl", "styles.xml")));
             Assert.Equal("<t/>", File.ReadAllText(Path.Combine(dst, "[Content_Types].xml")));
+
+            // a zip that cannot be written is reported to the caller, and the folder is kept
+            Assert.ThrowsAny<IOException>(() => KZipHelper.ZipFolder(dst, Path.Combine(_dir, "none", "b.zip"), true));
+            Assert.True(Directory.Exists(dst));
         }
 
         [Fact]
