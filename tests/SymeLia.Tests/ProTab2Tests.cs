@@ -205,6 +205,15 @@ namespace SymeLia.Tests
                     }
                     Assert.True(File.Exists(Path.Combine(outDir, "one.xlsx")));
                     Assert.True(File.Exists(Path.Combine(outDir, "sub", "two.xlsx")));
+
+                    // a folder picked with a trailing separator (as a drive root is) keeps the same relative paths
+                    using (var form = new FrmFormatConverter())
+                    {
+                        typeof(FrmFormatConverter).GetMethod("AddDirRootPath", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form, new object[] { dir + Path.DirectorySeparatorChar });
+                        Field<LANLAVAN.CustomControls.KSelectDir>(form, "destDir").TextBox.Text = outDir + "2";
+                        SplitMergeTests.Dismissing(() => Call(form, "btnOK_Click"));
+                    }
+                    Assert.True(File.Exists(Path.Combine(outDir + "2", "sub", "two.xlsx")));
                 });
             }
             finally
