@@ -245,9 +245,9 @@ namespace SymeLia.Tests
                     Call(form, "FrmCalc_Load");
                     // the keypad handlers act only while a mouse button is down on them
                     form.GetType().GetField("_didClickButton", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, true);
-                    foreach (var key in new[] { "cmdNum1", "cmdNum2", "cmdPlus", "cmdNum3", "cmdEqual", "Dt4F6OSkKP", "cmdCls", "q8pF3ZR2h6" })
+                    foreach (var key in new[] { "cmdNum1", "cmdNum2", "cmdPlus", "cmdNum3", "cmdEqual", "cmdMemWriteIn", "cmdCls", "cmdMemRead" })
                     {
-                        Call(form, key.StartsWith("cmd") ? key + "_Click" : key);
+                        Call(form, key + "_Click");
                         if (key == "cmdEqual")
                         {
                             Assert.Equal("15.", Field<Label>(form, "lblResult").Text);

@@ -111,7 +111,7 @@ namespace LANLAVAN.Dlg.FormulaAndCalc
         /// <summary>
         /// MS：记下当前显示的数（显示为错误提示时不记）
         /// </summary>
-        private void Dt4F6OSkKP(object sender, EventArgs e)
+        private void cmdMemWriteIn_Click(object sender, EventArgs e)
         {
             if (!this._didClickButton)
             {
@@ -128,7 +128,7 @@ namespace LANLAVAN.Dlg.FormulaAndCalc
         /// <summary>
         /// MR：把存储的数放到显示中，作为当前输入的数（下一个数字重新开始输入）
         /// </summary>
-        private void q8pF3ZR2h6(object sender, EventArgs e)
+        private void cmdMemRead_Click(object sender, EventArgs e)
         {
             if (!this._didClickButton)
             {
@@ -1279,14 +1279,14 @@ namespace LANLAVAN.Dlg.FormulaAndCalc
             this.cmdMemWriteIn.TabIndex = 23;
             this.cmdMemWriteIn.Text = "MS";
             this.cmdMemWriteIn.UseVisualStyleBackColor = true;
-            this.cmdMemWriteIn.Click += this.Dt4F6OSkKP;
+            this.cmdMemWriteIn.Click += this.cmdMemWriteIn_Click;
             this.cmdMemRead.Location = new Point(83, 278);
             this.cmdMemRead.Name = "cmdMemRead";
             this.cmdMemRead.Size = new Size(60, 33);
             this.cmdMemRead.TabIndex = 24;
             this.cmdMemRead.Text = "MR";
             this.cmdMemRead.UseVisualStyleBackColor = true;
-            this.cmdMemRead.Click += this.q8pF3ZR2h6;
+            this.cmdMemRead.Click += this.cmdMemRead_Click;
             this.cmdClose.Location = new Point(151, 278);
             this.cmdClose.Name = "cmdClose";
             this.cmdClose.Size = new Size(60, 33);
