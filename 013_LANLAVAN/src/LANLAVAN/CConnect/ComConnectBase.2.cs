@@ -3,7 +3,7 @@ using System.Reflection;
 using SymeLia.Common;
 using SymeLia.Common.KRegistry;
 
-// Part of SymeLia.CConnect.ComConnectBase (layout.md D9/P16); GetAddinMarcoWorkbookFileName and
+// Part of SymeLia.CConnect.ComConnectBase; GetAddinMarcoWorkbookFileName and
 // ClearEnv4Update stand in the SymeLia part.
 namespace SymeLia.CConnect
 {

@@ -6,7 +6,7 @@ using SymeLia.Common.Units;
 using LANLAVAN.Language;
 using LANLAVAN.Units;
 
-// One class with SymeLia.CConnect.ComConnectBase (layout.md D9/P16): this part holds the startup
+// One class with SymeLia.CConnect.ComConnectBase: this part holds the startup
 // (ThisAddIn_Startup/Shutdown, InitConfig) and the members it had fuller than the SymeLia part.
 namespace SymeLia.CConnect
 {
