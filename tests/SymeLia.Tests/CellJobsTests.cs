@@ -13,8 +13,7 @@ using static SymeLia.Tests.AddInHost;
 namespace SymeLia.Tests
 {
     /// <summary>
-    /// 007 cells-area actions and the dialogs they open, on the Excel stand-in
-    /// (J-CELL-03, -04, -06, -07, -09, -10, -11, -26, J-SHEET-15).
+    /// 007 cells-area actions and the dialogs they open, on the Excel stand-in.
     /// </summary>
     public class CellJobsTests
     {
@@ -44,7 +43,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Cell06_CancelLink_RemovesLinksOfTheRegion_ThenOfTheWorkbook()
+        public void CancelLink_RemovesLinksOfTheRegion_ThenOfTheWorkbook()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -74,7 +73,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Cell07_DeleteBlankRowOrColumn_RemovesEmptyRowsAndColumnsOfTheSelection()
+        public void DeleteBlankRowOrColumn_RemovesEmptyRowsAndColumnsOfTheSelection()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -100,7 +99,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Cell09_DeleteObjects_InTheSelection_ThenOnAllSheets()
+        public void DeleteObjects_InTheSelection_ThenOnAllSheets()
         {
             var app = NewBook();
             string png = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
@@ -135,7 +134,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Cell10_RegionFill_FillsBlanksFromAbove_AndUndoes()
+        public void RegionFill_FillsBlanksFromAbove_AndUndoes()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -165,7 +164,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Cell26_Interval_ShadesEverySecondRow_ThenRemovesTheShading()
+        public void Interval_ShadesEverySecondRow_ThenRemovesTheShading()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -190,7 +189,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Cell11_MergeRowOrColumn_JoinsEachRowIntoTheFirstColumnAsText()
+        public void MergeRowOrColumn_JoinsEachRowIntoTheFirstColumnAsText()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -238,7 +237,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Sheet15_ManagerComment_PrefixesTheAuthor_ThenExportsAndClearsTheComments()
+        public void ManagerComment_PrefixesTheAuthor_ThenExportsAndClearsTheComments()
         {
             string book = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
             string export = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
@@ -294,7 +293,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Cell03_Number2English_WritesNumbersAsWords()
+        public void Number2English_WritesNumbersAsWords()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -311,7 +310,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Cell04_Number2Ordinal_WritesIntegersAsOrdinals()
+        public void Number2Ordinal_WritesIntegersAsOrdinals()
         {
             var app = NewBook();
             WithAddIn(app, addin =>

@@ -12,8 +12,7 @@ using static SymeLia.Tests.AddInHost;
 namespace SymeLia.Tests
 {
     /// <summary>
-    /// Ribbon ids that had no action (K3): each id opens its dialog or worker; the dialog's run path on the stand-in
-    /// (J-CELL-08, -12, -16, -17, -18, -19, -23, -24, -27, -28, J-TEXT-01, -02, J-PIC-02).
+    /// Ribbon ids of the cells and text dialogs: each id opens its dialog or worker; the dialog's run path on the stand-in.
     /// </summary>
     public class CellTextStartersTests
     {
@@ -48,7 +47,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Cell08_InsertBlankRows_BetweenEveryTwoRowsOfTheRange()
+        public void InsertBlankRows_BetweenEveryTwoRowsOfTheRange()
         {
             WithAddIn(app =>
             {
@@ -70,7 +69,7 @@ namespace SymeLia.Tests
             });
         }
         [Fact]
-        public void Cell12_SplitColumn_IntoRowsOfThree()
+        public void SplitColumn_IntoRowsOfThree()
         {
             WithAddIn(app =>
             {
@@ -94,7 +93,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Cell16_Rounding_RoundsConstantsUp_LeavesFormulasAndText()
+        public void Rounding_RoundsConstantsUp_LeavesFormulasAndText()
         {
             WithAddIn(app =>
             {
@@ -117,7 +116,7 @@ namespace SymeLia.Tests
             });
         }
         [Fact]
-        public void Cell17_DateInput_WritesTheCalendarDateWithTheChosenFormat_Undoable()
+        public void DateInput_WritesTheCalendarDateWithTheChosenFormat_Undoable()
         {
             WithAddIn(app =>
             {
@@ -145,7 +144,7 @@ namespace SymeLia.Tests
             });
         }
         [Fact]
-        public void Cell18_FreePaste_ValuesOnly_LeavesTheTargetFormat()
+        public void FreePaste_ValuesOnly_LeavesTheTargetFormat()
         {
             WithAddIn(app =>
             {
@@ -190,7 +189,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Cell19_SameAndDifferentItems_ListsThem_AndMarksTheDifferentOnes()
+        public void SameAndDifferentItems_ListsThem_AndMarksTheDifferentOnes()
         {
             WithAddIn(app =>
             {
@@ -218,7 +217,7 @@ namespace SymeLia.Tests
             });
         }
         [Fact]
-        public void Cell23_TransformQuote_MakesReferencesAbsolute_NotInsideText()
+        public void TransformQuote_MakesReferencesAbsolute_NotInsideText()
         {
             WithAddIn(app =>
             {
@@ -235,7 +234,7 @@ namespace SymeLia.Tests
             });
         }
         [Fact]
-        public void Cell24_Calc_AddsOnTheKeypad_AndRecallsTheStoredNumber()
+        public void Calc_AddsOnTheKeypad_AndRecallsTheStoredNumber()
         {
             WithAddIn(app =>
             {
@@ -262,7 +261,7 @@ namespace SymeLia.Tests
             });
         }
         [Fact]
-        public void Cell27_Text2Number_ConvertsTextNumbers_NotWordsOrFormulas()
+        public void Text2Number_ConvertsTextNumbers_NotWordsOrFormulas()
         {
             WithAddIn(app =>
             {
@@ -288,7 +287,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Cell28_MergeSameCell_MergesRunsPerColumn_ThenUnmergeFillsThemBack()
+        public void MergeSameCell_MergesRunsPerColumn_ThenUnmergeFillsThemBack()
         {
             WithAddIn(app =>
             {
@@ -308,7 +307,7 @@ namespace SymeLia.Tests
             });
         }
         [Fact]
-        public void Text02_LastCharSubscript_AndTheSubscriptEditorSetsSuperscript()
+        public void LastCharSubscript_AndTheSubscriptEditorSetsSuperscript()
         {
             WithAddIn(app =>
             {

@@ -12,13 +12,12 @@ using static SymeLia.Tests.AddInHost;
 namespace SymeLia.Tests
 {
     /// <summary>
-    /// The first 007 actions, clicked through SymeLia32.ComConnect on the Excel stand-in
-    /// (J-VIEW-04, J-VIEW-05, J-CELL-01, J-CELL-05, J-SHEET-18).
+    /// The first 007 actions, clicked through SymeLia32.ComConnect on the Excel stand-in.
     /// </summary>
     public class FirstActionsTests
     {
         [Fact]
-        public void View04_GotoLast_SelectsLastUsedCell()
+        public void GotoLast_SelectsLastUsedCell()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -33,7 +32,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void View05_FromCurrentPosition_ScrollsToTopLeftOfAllAreas_AndUndoes()
+        public void FromCurrentPosition_ScrollsToTopLeftOfAllAreas_AndUndoes()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -53,7 +52,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Cell05_AddHyperlink_LinksUrlMailAndUncTexts_Only()
+        public void AddHyperlink_LinksUrlMailAndUncTexts_Only()
         {
             var app = NewBook();
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
@@ -90,7 +89,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Cell01_Formula2Number_ReplacesSelectedFormulasByValues()
+        public void Formula2Number_ReplacesSelectedFormulasByValues()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -116,7 +115,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Sheet18_NewInstance_StartsSecondApplication_OpeningTheSavedCurrentWorkbook()
+        public void NewInstance_StartsSecondApplication_OpeningTheSavedCurrentWorkbook()
         {
             var app = NewBook();
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");

@@ -11,7 +11,7 @@ namespace SymeLia.Tests
 {
     /// <summary>
     /// Host integration through SymeLia32.ComConnect on the Excel stand-in: undo, repeat, function search,
-    /// helper add-ins (J-HOST-05, J-HOST-06, J-SET-05, J-SET-09); the AppShare menu is in WebServiceTests.
+    /// helper add-ins; the AppShare menu is in WebServiceTests.
     /// </summary>
     public class HostJobsTests
     {
@@ -41,7 +41,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Host05_UndoEntryCallsBackTheAddInsUndo_OnceOnly()
+        public void UndoEntryCallsBackTheAddInsUndo_OnceOnly()
         {
             var app = NewBook();
             WithAddIn(app, (addin, inst) =>
@@ -63,7 +63,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Host06_RepeatRunsTheLastCommandAgain()
+        public void RepeatRunsTheLastCommandAgain()
         {
             var app = NewBook();
             WithAddIn(app, (addin, inst) =>
@@ -77,7 +77,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Set05_FunctionSearch_ListsNames_RunsExactThenPartialMatch()
+        public void FunctionSearch_ListsNames_RunsExactThenPartialMatch()
         {
             var app = NewBook();
             WithAddIn(app, (addin, inst) =>
@@ -102,7 +102,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Set09_NewOrActivatedWorkbook_TriesHelperAddins_MissingFilesOnlyLogged()
+        public void NewOrActivatedWorkbook_TriesHelperAddins_MissingFilesOnlyLogged()
         {
             PropertyInfo loaded = typeof(ComConnectBase).GetProperty("s_IsLoadAddins", BindingFlags.NonPublic | BindingFlags.Static);
             var app = NewBook();

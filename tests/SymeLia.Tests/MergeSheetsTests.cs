@@ -10,12 +10,12 @@ using static SymeLia.Tests.AddInHost;
 namespace SymeLia.Tests
 {
     /// <summary>
-    /// Merging sheets (J-SHEET-13) through FrmMergeSheets' handlers, on the Excel stand-in.
+    /// Merging sheets through FrmMergeSheets' handlers, on the Excel stand-in.
     /// </summary>
     public class MergeSheetsTests
     {
         [Fact]
-        public void Sheet13_MergeSheets_StacksEveryWorkbooksSheetsUnderOneHeader()
+        public void MergeSheets_StacksEveryWorkbooksSheetsUnderOneHeader()
         {
             var app = NewBook();
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());

@@ -19,8 +19,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 namespace SymeLia.Tests
 {
     /// <summary>
-    /// 009 professional-tab actions (J1) and the logic under their windows, on the Excel stand-in
-    /// (J-TEXT-07, J-TEXT-06, J-CELL-21, J-FILE-01, J-PIC-03, J-PIC-04, J-PRINT-02, J-SHEET-08).
+    /// 009 professional-tab actions and the logic under their windows, on the Excel stand-in.
     /// </summary>
     public class ProTab1Tests : IDisposable
     {
@@ -94,7 +93,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Text07_Translator_TogglesPaneListingSites()
+        public void Translator_TogglesPaneListingSites()
         {
             var app = new Application();
             app.Workbooks.Add();
@@ -116,7 +115,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Text06_Markdown_TableOfTheSelection_FirstRowIsHeader()
+        public void Markdown_TableOfTheSelection_FirstRowIsHeader()
         {
             var app = new Application();
             app.Workbooks.Add();
@@ -135,7 +134,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Cell21_NumberSymbol_ChangesNumbersOnly()
+        public void NumberSymbol_ChangesNumbersOnly()
         {
             var app = Host();
             app.Range["A1"].Value2 = -3.5;
@@ -153,7 +152,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void File01_ListFiles_EditNames_Rename_WritesResults()
+        public void ListFiles_EditNames_Rename_WritesResults()
         {
             var app = Host();
             File.WriteAllText(Path.Combine(_dir, "a.txt"), "a");
@@ -191,7 +190,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Pic03_ImportPictures_FillsGridRowByRow()
+        public void ImportPictures_FillsGridRowByRow()
         {
             var app = Host();
             var files = new List<string> { Png("1.png", 20, 20), Png("2.png", 20, 20), Png("3.png", 20, 20) };
@@ -222,7 +221,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Pic04_ImportByFileNames_PlacesPicturesFromTargetCell()
+        public void ImportByFileNames_PlacesPicturesFromTargetCell()
         {
             var app = Host();
             Png("p1.png", 20, 20);
@@ -250,7 +249,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Print02_PrintTitle_RepeatsFooterOnEveryPage()
+        public void PrintTitle_RepeatsFooterOnEveryPage()
         {
             var app = Host();
             app.Range["A1"].Value2 = "标题";
@@ -296,7 +295,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Sheet08_SplitByLines_RepeatsHeaderAndFooter()
+        public void SplitByLines_RepeatsHeaderAndFooter()
         {
             var app = Host();
             app.Range["A1"].Value2 = "H";

@@ -63,7 +63,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Text05_FindReplaceInFiles_NpoiReplaces_OoxmlFinds()
+        public void FindReplaceInFiles_NpoiReplaces_OoxmlFinds()
         {
             string file = NewXlsx("apple pie", "banana", "apple tart");
             try
@@ -133,7 +133,7 @@ namespace SymeLia.Tests
         }
     
         [Fact]
-        public void File05_ConvertFormat_XlsxToXls_WritesFileAndResultSheet()
+        public void ConvertFormat_XlsxToXls_WritesFileAndResultSheet()
         {
             string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(dir);
@@ -179,7 +179,7 @@ namespace SymeLia.Tests
         }
     
         [Fact]
-        public void File05_ConvertFormat_Dialog_IncludesSubfolderFiles()
+        public void ConvertFormat_Dialog_IncludesSubfolderFiles()
         {
             string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(Path.Combine(dir, "sub"));
@@ -223,7 +223,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Cell25_EncryptThenDecrypt_WrongPasswordLeavesCipher()
+        public void EncryptThenDecrypt_WrongPasswordLeavesCipher()
         {
             var app = new ExcelStandIn.Application();
             app.Workbooks.Add();
@@ -249,7 +249,7 @@ namespace SymeLia.Tests
         }
     
         [Fact]
-        public void View11_NavigatorPane_ListsSheets_FollowsSheetActivation()
+        public void NavigatorPane_ListsSheets_FollowsSheetActivation()
         {
             var app = new ExcelStandIn.Application();
             var book = app.Workbooks.Add();
@@ -284,7 +284,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Code01_02_PanesDrawCodesNextToCells_AndTheImagesDecode()
+        public void PanesDrawCodesNextToCells_AndTheImagesDecode()
         {
             var app = new ExcelStandIn.Application();
             app.Workbooks.Add();
@@ -315,7 +315,7 @@ namespace SymeLia.Tests
         }
     
         [Fact]
-        public void Cell20_LongNumberSeries_KeepsPrefixAndAllDigits()
+        public void LongNumberSeries_KeepsPrefixAndAllDigits()
         {
             // what RequenceWPFControl reads from the seed cell and writes to the next cells
             var seed = BigIntegerFillSequence.GetSplitData("NO12345678901234567890");
@@ -329,7 +329,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void File07_ConvertEncoding_Utf16FileToUtf8WithoutBom_MissingFileReported()
+        public void ConvertEncoding_Utf16FileToUtf8WithoutBom_MissingFileReported()
         {
             string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             string src = Path.Combine(dir, "in");
@@ -360,7 +360,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Code03_BatchDecode_ImageFilesIntoOutputCells()
+        public void BatchDecode_ImageFilesIntoOutputCells()
         {
             string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(dir);
@@ -398,7 +398,7 @@ namespace SymeLia.Tests
         }
     
         [Fact]
-        public void Print01_Labels_FromDataAndTemplate_OnNewSheet()
+        public void Labels_FromDataAndTemplate_OnNewSheet()
         {
             var app = new ExcelStandIn.Application();
             var book = app.Workbooks.Add();
@@ -457,7 +457,7 @@ namespace SymeLia.Tests
         }
     
         [Fact]
-        public void Print02_RuleDialog_EditTotalRule_KeepsFieldSeparatorAndOrder()
+        public void RuleDialog_EditTotalRule_KeepsFieldSeparatorAndOrder()
         {
             var app = new ExcelStandIn.Application();
             app.Workbooks.Add();
@@ -484,7 +484,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Cell22_FormulaHelper_WritesTemplateWithArgumentRangesAndFormat()
+        public void FormulaHelper_WritesTemplateWithArgumentRangesAndFormat()
         {
             var app = new ExcelStandIn.Application();
             app.Workbooks.Add();
@@ -509,7 +509,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Text04_JoinFormattedText_FillsMarkersKeepingSourceFont()
+        public void JoinFormattedText_FillsMarkersKeepingSourceFont()
         {
             var app = new ExcelStandIn.Application();
             app.Workbooks.Add();
@@ -533,7 +533,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void View10_WorkbookTabs_ToggleShowsPressed()
+        public void WorkbookTabs_ToggleShowsPressed()
         {
             var app = new ExcelStandIn.Application();
             app.Workbooks.Add();

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace SymeLia.Tests
 {
-    // KWrapper64 (J-CLI-01), SymeLia.RegAsm (J-CLI-03) and the KIO rules they rest on.
+    // KWrapper64, SymeLia.RegAsm and the KIO rules they rest on.
     public class ProgramsTests : IDisposable
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());

@@ -8,8 +8,7 @@ using static SymeLia.Tests.AddInHost;
 namespace SymeLia.Tests
 {
     /// <summary>
-    /// 007/013 jobs that had no starter, clicked by their ribbon id on the Excel stand-in
-    /// (J-SHEET-05, J-SHEET-06, J-VIEW-06, J-VIEW-07, ...).
+    /// 007/013 sheet and view jobs, clicked by their ribbon id on the Excel stand-in.
     /// </summary>
     public class SheetViewStartersTests
     {
@@ -43,7 +42,7 @@ namespace SymeLia.Tests
         private static bool ColHidden(Application app, string col) => (bool)app.ActiveSheet.Range[col].EntireColumn.Hidden;
 
         [Fact]
-        public void Sheet05_SelectAllSheets_GroupsVisibleSheets_AndRegistersUndo()
+        public void SelectAllSheets_GroupsVisibleSheets_AndRegistersUndo()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -56,7 +55,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void View06_ReverseSelect_SelectsRestOfUsedRange()
+        public void ReverseSelect_SelectsRestOfUsedRange()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -69,7 +68,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void View07_HideSelected_HideOthers_UnhideAll()
+        public void HideSelected_HideOthers_UnhideAll()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -94,7 +93,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Sheet02_BatRenameSheets_AddsPrefix_AndUndoes()
+        public void BatRenameSheets_AddsPrefix_AndUndoes()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -114,7 +113,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Sheet03_SortSheets_ByName_NumbersInOrder_AndUndoes()
+        public void SortSheets_ByName_NumbersInOrder_AndUndoes()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -135,7 +134,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void View12_ShowSettings_HidesGridlinesForWorkbook_AndUndoes()
+        public void ShowSettings_HidesGridlinesForWorkbook_AndUndoes()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -158,7 +157,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void View13_ShowOrHide_HidesShowsSheets_AndUndoes()
+        public void ShowOrHide_HidesShowsSheets_AndUndoes()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -186,7 +185,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void View13_ShowOrHide_OpensOnTheActiveSheet_AndTurnsEventsBackOn()
+        public void ShowOrHide_OpensOnTheActiveSheet_AndTurnsEventsBackOn()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -207,7 +206,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void File04_CreateFilesLinkList_LinksExcelFilesOfFolderAndSubfolders()
+        public void CreateFilesLinkList_LinksExcelFilesOfFolderAndSubfolders()
         {
             string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "k4links" + Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(System.IO.Path.Combine(dir, "sub"));
@@ -232,7 +231,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Set03_Feedback_ShowsTheFeedbackAddress()
+        public void Feedback_ShowsTheFeedbackAddress()
         {
             var app = NewBook();
             WithAddIn(app, addin =>

@@ -11,7 +11,7 @@ using static SymeLia.Tests.AddInHost;
 namespace SymeLia.Tests
 {
     /// <summary>
-    /// Merging workbooks (J-SHEET-14) through FrmMergeWorkbook's handlers, on the Excel stand-in.
+    /// Merging workbooks through FrmMergeWorkbook's handlers, on the Excel stand-in.
     /// </summary>
     public class SplitMergeTests
     {
@@ -73,7 +73,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Sheet14_MergeWorkbooks_CopiesEverySheetIntoNewBook_NumberingDuplicateNames()
+        public void MergeWorkbooks_CopiesEverySheetIntoNewBook_NumberingDuplicateNames()
         {
             var app = NewBook();
             string dir = MakeBooks(app);
@@ -101,7 +101,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Sheet14_MergeByRow_StacksEverySheetsDataInOneSheet()
+        public void MergeByRow_StacksEverySheetsDataInOneSheet()
         {
             var app = NewBook();
             string dir = MakeBooks(app);

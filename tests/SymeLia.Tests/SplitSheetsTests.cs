@@ -11,7 +11,7 @@ using static SymeLia.Tests.AddInHost;
 namespace SymeLia.Tests
 {
     /// <summary>
-    /// Splitting a sheet by the values of one or two columns (J-SHEET-07's WinForms dialogs FrmSplitSheets and
+    /// Splitting a sheet by the values of one or two columns (the WinForms dialogs FrmSplitSheets and
     /// FrmSplitSheets4SpeedVersion), on the Excel stand-in.
     /// </summary>
     public class SplitSheetsTests
@@ -48,7 +48,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Sheet07_SplitWorkbook_TwoKeys_OneSheetPerPairInTheCurrentWorkbook()
+        public void SplitWorkbook_TwoKeys_OneSheetPerPairInTheCurrentWorkbook()
         {
             var app = Book();
             WithAddIn(app, addin =>
@@ -71,7 +71,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Sheet07_SplitWorkbook_MainKeyToWorkbook_SecondKeyToSheet_OnlyQueuedItems()
+        public void SplitWorkbook_MainKeyToWorkbook_SecondKeyToSheet_OnlyQueuedItems()
         {
             var app = Book();
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
@@ -106,7 +106,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Sheet07_SplitSheetSpeedVersion_OneSheetPerValueInTheCurrentWorkbook()
+        public void SplitSheetSpeedVersion_OneSheetPerValueInTheCurrentWorkbook()
         {
             var app = Book();
             WithAddIn(app, addin =>
@@ -126,7 +126,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Sheet07_SplitSheets_MainKeyMovedToTheLastColumn_DropsTheSecondKey()
+        public void SplitSheets_MainKeyMovedToTheLastColumn_DropsTheSecondKey()
         {
             var app = Book();
             WithAddIn(app, addin =>
@@ -147,7 +147,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Sheet07_SplitSheetSpeedVersion_NoHeaderRow_SplitsFromRowOne()
+        public void SplitSheetSpeedVersion_NoHeaderRow_SplitsFromRowOne()
         {
             var app = Book();
             WithAddIn(app, addin =>
@@ -169,7 +169,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Sheet07_SplitSheetSpeedVersion_FailedSplit_IsShown_AndCalculationTurnsBackToAutomatic()
+        public void SplitSheetSpeedVersion_FailedSplit_IsShown_AndCalculationTurnsBackToAutomatic()
         {
             var app = Book();
             app.ActiveSheet.Range["A3"].Value2 = "N/A";

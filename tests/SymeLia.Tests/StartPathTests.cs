@@ -10,7 +10,7 @@ using Xunit;
 namespace SymeLia.Tests
 {
     /// <summary>
-    /// The add-in as Excel starts it: SymeLia32.ComConnect on the Excel stand-in (J-HOST-01..03).
+    /// The add-in as Excel starts it: SymeLia32.ComConnect on the Excel stand-in.
     /// </summary>
     public class StartPathTests
     {
@@ -33,7 +33,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Host01_ConnectRunsStartup_DisconnectStopsIt()
+        public void ConnectRunsStartup_DisconnectStopsIt()
         {
             var app = new Application();
             app.Workbooks.Add();
@@ -51,7 +51,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Host01_64BitEntry_ConnectsAndKeepsTheHostsVbe()
+        public void EntryFor64BitExcel_ConnectsAndKeepsTheHostsVbe()
         {
             var app = new Application();
             app.Workbooks.Add();
@@ -67,7 +67,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Host01_NonExcelHost_StartsNothing()
+        public void NonExcelHost_StartsNothing()
         {
             var app = new Application();
             app.Workbooks.Add();
@@ -82,7 +82,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Host02_RibbonXmlNamesCallbacks_AndEveryControlHasLabelsInBothLanguages()
+        public void RibbonXmlNamesCallbacks_AndEveryControlHasLabelsInBothLanguages()
         {
             var app = new Application();
             app.Workbooks.Add();
@@ -114,7 +114,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Host03_IdDispatchesToItsAction_UnknownIdOnlyLogs()
+        public void IdDispatchesToItsAction_UnknownIdOnlyLogs()
         {
             var app = new Application();
             app.Workbooks.Add();

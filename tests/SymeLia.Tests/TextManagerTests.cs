@@ -6,12 +6,12 @@ using static SymeLia.Tests.AddInHost;
 namespace SymeLia.Tests
 {
     /// <summary>
-    /// J-TEXT-01: the text toolbox (btnTextHandle → FrmTextManager), worked through its OK handler on the Excel stand-in.
+    /// The text toolbox (btnTextHandle → FrmTextManager), worked through its OK handler on the Excel stand-in.
     /// </summary>
     public class TextManagerTests
     {
         [Fact]
-        public void Text01_TextManager_ChangesCase_AddsAndDeletesText_TrimsSpaces_DeletesDigits_AndUndoes()
+        public void TextManager_ChangesCase_AddsAndDeletesText_TrimsSpaces_DeletesDigits_AndUndoes()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -61,7 +61,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Text01_TextManager_SkipsBlankCells_KeepsFormulas()
+        public void TextManager_SkipsBlankCells_KeepsFormulas()
         {
             var app = NewBook();
             WithAddIn(app, addin =>

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace SymeLia.Tests
 {
-    // SymeLia.Update (J-CLI-04): the auto run's markers and the rules under it. No update server here.
+    // SymeLia.Update: the auto run's markers and the rules under it. No update server here.
     public class UpdateTests : IDisposable
     {
         private static readonly FieldInfo s_serverInfo = typeof(UploadActiveLogic).GetField("_ClientVersionInfo", BindingFlags.NonPublic | BindingFlags.Static);

@@ -10,13 +10,12 @@ using static SymeLia.Tests.AddInHost;
 namespace SymeLia.Tests
 {
     /// <summary>
-    /// 007 view/sheet/settings actions and the dialogs they open, on the Excel stand-in
-    /// (J-SET-02, J-VIEW-01, J-VIEW-02, J-VIEW-03, J-VIEW-08, J-VIEW-09, J-SHEET-04, J-SHEET-16, J-SHEET-17).
+    /// 007 view/sheet/settings actions and the dialogs they open, on the Excel stand-in.
     /// </summary>
     public class ViewSheetJobsTests
     {
         [Fact]
-        public void Set02_OnlineHelp_UrlIsHelpRootPlusPageKey()
+        public void OnlineHelp_UrlIsHelpRootPlusPageKey()
         {
             string root = SymeLia.MainTab.Dlg.CommonDialogTitle.HelpRootAddress;
             try
@@ -74,7 +73,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Sheet17_RefreshPQQuery4Dir_RefreshesEveryWorkbookInTree_AndListsResults()
+        public void RefreshPQQuery4Dir_RefreshesEveryWorkbookInTree_AndListsResults()
         {
             RunRefreshDir(typeof(SymeLia.MainTab.Dlg.WorkbookAndSheets.FrmRefreshPQQuery4Dir), true, (app, dir) =>
             {
@@ -90,7 +89,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Sheet16_RefreshPivotTable4Dir_TopFolderOnly_WorkbookWithoutPivotsSucceeds()
+        public void RefreshPivotTable4Dir_TopFolderOnly_WorkbookWithoutPivotsSucceeds()
         {
             RunRefreshDir(typeof(SymeLia.MainTab.Dlg.WorkbookAndSheets.FrmRefreshPivotTable), false, (app, dir) =>
             {
@@ -103,7 +102,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void Sheet04_CreateSheetsLink_ListsLinksBelowTitle_VisibleSheetsOnly()
+        public void CreateSheetsLink_ListsLinksBelowTitle_VisibleSheetsOnly()
         {
             var app = NewBook();
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
@@ -144,7 +143,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void View03_MaxMinGoto_SelectsAllMaxima_FormulasOnRequest_FirstMinimumOnly()
+        public void MaxMinGoto_SelectsAllMaxima_FormulasOnRequest_FirstMinimumOnly()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -176,7 +175,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void View02_FormatGoto_SelectsCellsWithTheSampleFill_FontSizeNarrowsIt()
+        public void FormatGoto_SelectsCellsWithTheSampleFill_FontSizeNarrowsIt()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -202,7 +201,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void View09_Remember_RecordsSelections_PreviousAndNextJumpBetweenThem()
+        public void Remember_RecordsSelections_PreviousAndNextJumpBetweenThem()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -230,7 +229,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void View08_Spotlight_ToggleOpensAndClosesTheSpotlight()
+        public void Spotlight_ToggleOpensAndClosesTheSpotlight()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -244,7 +243,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void View01_ContentGoto_SelectsNumbersBetweenBounds_AndEqualText()
+        public void ContentGoto_SelectsNumbersBetweenBounds_AndEqualText()
         {
             var app = NewBook();
             WithAddIn(app, addin =>

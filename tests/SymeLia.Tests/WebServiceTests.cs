@@ -21,7 +21,7 @@ namespace SymeLia.Tests
 {
     /// <summary>
     /// The add-in's web service jobs against the stand-in server (stubs/WebServiceStandIn) started on a free loopback
-    /// port: the update check (J-SET-07, J-CLI-04), the AppShare menu (J-SET-08) and activation, which never registers.
+    /// port: the update check, the AppShare menu and activation, which never registers.
     /// </summary>
     public class WebServiceTests : IDisposable
     {

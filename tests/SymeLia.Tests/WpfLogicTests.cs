@@ -16,8 +16,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace SymeLia.Tests
 {
-    // KWrapper32 (J-CLI-02) and the non-WPF logic under the Wpf.SymeLia windows (J-PIC-05/06, J-SHEET-01,
-    // J-CELL-13). Only logic classes: a type deriving from WPF cannot load under Mono.
+    // KWrapper32 and the non-WPF logic under the Wpf.SymeLia windows. Only logic classes: a type deriving from WPF cannot load under Mono.
     public class WpfLogicTests : IDisposable
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
