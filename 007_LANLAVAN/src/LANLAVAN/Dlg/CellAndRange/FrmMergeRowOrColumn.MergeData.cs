@@ -90,7 +90,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 
                             // Error values, DBNull and empty cells are skipped, so they add no
                             // separator and leave no empty slot in the joined text.
-                            if (!Information.IsError(m_UserRange.Cells[x, y]) && !Information.IsDBNull(m_UserRange.Cells[x, y]) && !((Range)m_UserRange.Cells[x, y]).IsEmpty())
+                            if (!g_xlApp.WorksheetFunction.IsError(m_UserRange.Cells[x, y]) && !Information.IsDBNull(m_UserRange.Cells[x, y]) && !((Range)m_UserRange.Cells[x, y]).IsEmpty())
                             {
                                 if (chkFormattedValues.Checked)
                                 {
@@ -185,7 +185,7 @@ namespace LANLAVAN.Dlg.CellAndRange
                             // this branch.
                             if (!((Range)m_UserRange.Cells[x, y]).IsEmpty())
                             {
-                                if (!Information.IsError(m_UserRange.Cells[x, y]))
+                                if (!g_xlApp.WorksheetFunction.IsError(m_UserRange.Cells[x, y]))
                                 {
                                     if (chkFormattedValues.Checked)
                                     {

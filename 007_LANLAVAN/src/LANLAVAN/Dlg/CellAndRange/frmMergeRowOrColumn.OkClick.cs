@@ -83,7 +83,7 @@ namespace LANLAVAN.Dlg.CellAndRange
                 {
                     formulaRanges = dimension;
                 }
-                if (Information.IsError(dimension))
+                if (g_xlApp.WorksheetFunction.IsError(dimension))
                 {
                     errRanges = dimension;
                 }
