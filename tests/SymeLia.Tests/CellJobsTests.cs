@@ -198,6 +198,7 @@ namespace SymeLia.Tests
                 app.Range["B1"].Value2 = "b";
                 app.Range["C1"].Value2 = 1;
                 app.Range["A2"].Value2 = "c";
+                app.Range["B2"].Formula = "=NA()";
                 app.Range["C2"].Value2 = "d";
                 app.Range["A1:C2"].Select();
                 using (var form = new FrmMergeRowOrColumn())
@@ -207,6 +208,7 @@ namespace SymeLia.Tests
                     Call(form, "btnOK_Click");
                 }
                 Assert.Equal("a-b-1", (string)app.Range["A1"].Value2);
+                // an error cell is skipped, as an empty one is
                 Assert.Equal("c-d", (string)app.Range["A2"].Value2);
                 Assert.Equal("@", (string)app.Range["A2"].NumberFormat);
                 Assert.Equal("b", (string)app.Range["B1"].Value2);
