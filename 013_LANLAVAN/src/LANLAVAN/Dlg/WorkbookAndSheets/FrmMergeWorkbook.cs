@@ -15,24 +15,24 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
     public partial class FrmMergeWorkbook : FrmBase
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-		private void oPYTLThSRu(ref int visibility, ref double progress, bool reportProgress, Dictionary<string, int> sheetNameCounts, WorksheetFunction worksheetFunction, Workbook targetWorkbook, ref _Workbook sourceWorkbook)
+		private void RenameAction(ref int visibility, ref double progress, bool reportProgress, Dictionary<string, int> sheetNameCounts, WorksheetFunction worksheetFunction, Workbook targetWorkbook, ref _Workbook sourceWorkbook)
 		{
 			int r = 0;
-			while (r <= this.gusTVAT7Mr.Items.Count - 1)
+			while (r <= this.lstMergeWorkbooks.Items.Count - 1)
 			{
 				sourceWorkbook = null;
 				try
 				{
-					sourceWorkbook = this.g_xlApp.Workbooks.Open(this.xZKT5EkUjV[this.gusTVAT7Mr.Items[r].ToString()], 0, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value);
+					sourceWorkbook = this.g_xlApp.Workbooks.Open(this.m_filesFullNameDict[this.lstMergeWorkbooks.Items[r].ToString()], 0, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value);
 				}
 				catch (Exception ex)
 				{
-					this.Cn3TKbb4l8.Error(ex);
+					this.log.Error(ex);
 					sourceWorkbook = null;
 				}
 				if (sourceWorkbook == null)
 				{
-					this.Cn3TKbb4l8.Error("打开出错！");
+					this.log.Error("打开出错！");
 				}
 				else
 				{
@@ -47,7 +47,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
 							{
 								// Skips visible sheets with no numeric cells unless the copy-all
 								// checkbox is checked.
-								if (worksheetFunction.Count(sheet.Cells) > 0 || this.ABeTpoy9Fv.Checked)
+								if (worksheetFunction.Count(sheet.Cells) > 0 || this.optRetainEmptyWorksheet.Checked)
 								{
 									sheet.Copy(After: targetWorkbook.Sheets[targetWorkbook.Sheets.Count]);
 									int count;
@@ -65,7 +65,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
 									}
 								}
 							}
-							else if (this.bwLTgDBMj7.Checked || this.OtET1ZFxXG.Checked)
+							else if (this.optDisplayHiddenSheet.Checked || this.optRetainHiddenSheet.Checked)
 							{
 								visibility = (int)sheet.Visible;
 								// Makes the hidden source sheet visible before copying it. Only
@@ -83,7 +83,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
 									worksheet2.Name = sheet.Name + "_Abc" + sheetNameCounts[sheet.Name] + "_Def";
 									sheetNameCounts[sheet.Name] += 1;
 								}
-								if (this.OtET1ZFxXG.Checked)
+								if (this.optRetainHiddenSheet.Checked)
 								{
 									CommFunc.GetWorkSheetFromWorkbook(targetWorkbook).Visible = (Excel.XlSheetVisibility)visibility;
 								}
@@ -94,10 +94,10 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
 					sourceWorkbook.Close(false, Missing.Value, Missing.Value);
 					// Progress is the share of listed files handled; file 2 of 4 gives 0.5. A file
 					// that fails to open reports no progress.
-					progress = (r + 1d) / this.gusTVAT7Mr.Items.Count;
+					progress = (r + 1d) / this.lstMergeWorkbooks.Items.Count;
 					if (reportProgress)
 					{
-						this.I0qJreaJB4(progress);
+						this.UpdateProgress(progress);
 					}
 				}
 				r++;
