@@ -15,22 +15,22 @@ namespace LANLAVAN.Dlg.View
 		private void ParamsValidate_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			bool flag = true;
-			this.PdfP1ebd2Z.SelectedIndexChanged -= this.listBox_sheetName_SelectedIndexChanged;
+			this.lstWorksheet.SelectedIndexChanged -= this.listBox_sheetName_SelectedIndexChanged;
 			try
 			{
 				CommFunc.RunExcelApiActionsStart(XlEnableCancelKey.xlErrorHandler, false, false, false);
-				string text = VBString.Mid(this.dxPPxPsfGy.Text, 3);
-				string text2 = VBString.Mid(this.PdfP1ebd2Z.Text, 3);
-				Workbook workbookFromWindow = CommFunc.GetWorkbookFromWindow(this.ljYP3gAf2Z.Windows[text]);
+				string text = VBString.Mid(this.lstWorkbook.Text, 3);
+				string text2 = VBString.Mid(this.lstWorksheet.Text, 3);
+				Workbook workbookFromWindow = CommFunc.GetWorkbookFromWindow(this.gxlApp.Windows[text]);
 				Worksheet worksheet = workbookFromWindow.Sheets[text2] as Worksheet;
-				bool isHidden = (bool)this.p2FP6HDTeM.Tag;
+				bool isHidden = (bool)this.btnHideSheet.Tag;
 				if (!isHidden)
 				{
 					if (!workbookFromWindow.ProtectStructure)
 					{
 						if (this.VisibleSheetsCount(workbookFromWindow) > 1)
 						{
-							if (this.GHCPq6BmBT[CommFunc.GetWorkbookFromWorksheet(worksheet).Name].ContainsKey(worksheet.Name))
+							if (this.mdicVeryHidden[CommFunc.GetWorkbookFromWorksheet(worksheet).Name].ContainsKey(worksheet.Name))
 							{
 								worksheet.Visible = XlSheetVisibility.xlSheetVeryHidden;
 							}
@@ -38,12 +38,12 @@ namespace LANLAVAN.Dlg.View
 							{
 								worksheet.Visible = XlSheetVisibility.xlSheetHidden;
 							}
-							this.p2FP6HDTeM.Text = WinFormHelper.GetValue("显示工作表");
-							this.p2FP6HDTeM.Tag = true;
+							this.btnHideSheet.Text = WinFormHelper.GetValue("显示工作表");
+							this.btnHideSheet.Tag = true;
 							string str = "✘ ";
-							string text3 = VBString.Mid(this.PdfP1ebd2Z.Items[this.PdfP1ebd2Z.SelectedIndex].ToString(), 3);
+							string text3 = VBString.Mid(this.lstWorksheet.Items[this.lstWorksheet.SelectedIndex].ToString(), 3);
 							object obj = str + text3;
-							this.PdfP1ebd2Z.Items[this.PdfP1ebd2Z.SelectedIndex] = obj;
+							this.lstWorksheet.Items[this.lstWorksheet.SelectedIndex] = obj;
 						}
 						else
 						{
@@ -67,17 +67,17 @@ namespace LANLAVAN.Dlg.View
 						{
 						case XlSheetVisibility.xlSheetHidden:
 							worksheet.Visible = CommFunc.GetSheetVisible;
-							this.PdfP1ebd2Z.Items[this.PdfP1ebd2Z.SelectedIndex] = "✔ " + text2;
-							this.p2FP6HDTeM.Text = WinFormHelper.GetValue("隐藏工作表");
-							this.p2FP6HDTeM.Tag = false;
+							this.lstWorksheet.Items[this.lstWorksheet.SelectedIndex] = "✔ " + text2;
+							this.btnHideSheet.Text = WinFormHelper.GetValue("隐藏工作表");
+							this.btnHideSheet.Tag = false;
 							break;
 						case XlSheetVisibility.xlSheetVeryHidden:
 							if (MessageBoxExt.Show(Resources.XpathMsgNowSheetVeryHiddenWouldYouLikeShow, MessageBoxButtons.YesNo, MessageBoxIcon.Question, this) == DialogResult.Yes)
 							{
 								worksheet.Visible = CommFunc.GetSheetVisible;
-								this.PdfP1ebd2Z.Items[this.PdfP1ebd2Z.SelectedIndex] = "✔ " + text2;
-								this.p2FP6HDTeM.Text = WinFormHelper.GetValue("隐藏工作表");
-								this.p2FP6HDTeM.Tag = false;
+								this.lstWorksheet.Items[this.lstWorksheet.SelectedIndex] = "✔ " + text2;
+								this.btnHideSheet.Text = WinFormHelper.GetValue("隐藏工作表");
+								this.btnHideSheet.Tag = false;
 							}
 							break;
 						}
@@ -91,23 +91,23 @@ namespace LANLAVAN.Dlg.View
 			finally
 			{
 				CommFunc.RunExcelApiActionsEnd(true, true, true);
-				this.PdfP1ebd2Z.SelectedIndexChanged += this.listBox_sheetName_SelectedIndexChanged;
+				this.lstWorksheet.SelectedIndexChanged += this.listBox_sheetName_SelectedIndexChanged;
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ExcelInstanceWindowsChanged(object sender, EventArgs e)
 		{
-			this.dxPPxPsfGy.SelectedIndexChanged -= this.listBox_windowsName_SelectedIndexChanged;
+			this.lstWorkbook.SelectedIndexChanged -= this.listBox_windowsName_SelectedIndexChanged;
 			try
 			{
 				CommFunc.RunExcelApiActionsStart(XlEnableCancelKey.xlErrorHandler, false, false, false);
 				string windowsName = string.Empty;
 				if (CommFunc.HasVisibleWindow())
 				{
-					windowsName = RuntimeHelpers.GetObjectValue(this.ljYP3gAf2Z.ActiveWindow.Caption).ToString();
+					windowsName = RuntimeHelpers.GetObjectValue(this.gxlApp.ActiveWindow.Caption).ToString();
 				}
-				if (this.ljYP3gAf2Z.Windows.Count == 1)
+				if (this.gxlApp.Windows.Count == 1)
 				{
 					MessageBoxExt.Show(Resources.XpathMsgOnlyOneWindow, this);
 					return;
@@ -115,14 +115,14 @@ namespace LANLAVAN.Dlg.View
 				string text = string.Empty;
 				checked
 				{
-					int num2 = this.dxPPxPsfGy.Items.Count - 1;
+					int num2 = this.lstWorkbook.Items.Count - 1;
 					for (int i = 0; i <= num2; i++)
 					{
-						text = VBString.Mid(this.dxPPxPsfGy.Items[i].ToString(), 3);
+						text = VBString.Mid(this.lstWorkbook.Items[i].ToString(), 3);
 						if (windowsName != text)
 						{
-							this.ljYP3gAf2Z.Windows[text].Visible = false;
-							this.dxPPxPsfGy.Items[i] = "✘ " + text;
+							this.gxlApp.Windows[text].Visible = false;
+							this.lstWorkbook.Items[i] = "✘ " + text;
 						}
 					}
 				}
@@ -130,7 +130,7 @@ namespace LANLAVAN.Dlg.View
 			finally
 			{
 				CommFunc.RunExcelApiActionsEnd(true, true, true);
-				this.dxPPxPsfGy.SelectedIndexChanged += this.listBox_windowsName_SelectedIndexChanged;
+				this.lstWorkbook.SelectedIndexChanged += this.listBox_windowsName_SelectedIndexChanged;
 			}
 			this.TopMost = true;
 		}
@@ -140,35 +140,35 @@ namespace LANLAVAN.Dlg.View
 		{
 			try
 			{
-				this.dxPPxPsfGy.SelectedIndexChanged -= this.listBox_windowsName_SelectedIndexChanged;
+				this.lstWorkbook.SelectedIndexChanged -= this.listBox_windowsName_SelectedIndexChanged;
 				bool flag = CommFunc.HasVisibleWindow();
 				string text = string.Empty;
 				if (flag)
 				{
-					text = RuntimeHelpers.GetObjectValue(this.ljYP3gAf2Z.ActiveWindow.Caption).ToString();
+					text = RuntimeHelpers.GetObjectValue(this.gxlApp.ActiveWindow.Caption).ToString();
 				}
 				CommFunc.RunExcelApiActionsStart(XlEnableCancelKey.xlErrorHandler, false, false, false);
 				string text2 = string.Empty;
 				int num = 0;
 				checked
 				{
-					int num2 = this.dxPPxPsfGy.Items.Count - 1;
+					int num2 = this.lstWorkbook.Items.Count - 1;
 					for (int i = num; i <= num2; i++)
 					{
-						text2 = VBString.Mid(this.dxPPxPsfGy.Items[i].ToString(), 3);
-						this.ljYP3gAf2Z.Windows[text2].Visible = true;
-						this.dxPPxPsfGy.Items[i] = "✔ " + text2;
+						text2 = VBString.Mid(this.lstWorkbook.Items[i].ToString(), 3);
+						this.gxlApp.Windows[text2].Visible = true;
+						this.lstWorkbook.Items[i] = "✔ " + text2;
 					}
 					if (flag)
 					{
-						this.ljYP3gAf2Z.Windows[text].Activate();
+						this.gxlApp.Windows[text].Activate();
 					}
 				}
 			}
 			finally
 			{
 				CommFunc.RunExcelApiActionsEnd(true, true, true);
-				this.dxPPxPsfGy.SelectedIndexChanged += this.listBox_windowsName_SelectedIndexChanged;
+				this.lstWorkbook.SelectedIndexChanged += this.listBox_windowsName_SelectedIndexChanged;
 			}
 		}
 
@@ -177,37 +177,37 @@ namespace LANLAVAN.Dlg.View
 		{
 			try
 			{
-				this.dxPPxPsfGy.SelectedIndexChanged -= this.listBox_windowsName_SelectedIndexChanged;
+				this.lstWorkbook.SelectedIndexChanged -= this.listBox_windowsName_SelectedIndexChanged;
 				bool flag = CommFunc.HasVisibleWindow();
 				string text = string.Empty;
 				if (flag)
 				{
-					text = RuntimeHelpers.GetObjectValue(this.ljYP3gAf2Z.ActiveWindow.Caption).ToString();
+					text = RuntimeHelpers.GetObjectValue(this.gxlApp.ActiveWindow.Caption).ToString();
 				}
 				CommFunc.RunExcelApiActionsStart(XlEnableCancelKey.xlErrorHandler, false, false, false);
-				VBString.Mid(this.dxPPxPsfGy.Text, 3);
+				VBString.Mid(this.lstWorkbook.Text, 3);
 				checked
 				{
-					for (int i = 0; i < this.dxPPxPsfGy.Items.Count; i++)
+					for (int i = 0; i < this.lstWorkbook.Items.Count; i++)
 					{
 						string windowsName = string.Empty;
-						if (i != this.dxPPxPsfGy.SelectedIndex)
+						if (i != this.lstWorkbook.SelectedIndex)
 						{
-							windowsName = VBString.Mid(this.dxPPxPsfGy.Items[i].ToString(), 3);
-							this.ljYP3gAf2Z.Windows[windowsName].Visible = true;
-							this.dxPPxPsfGy.Items[i] = "✔ " + windowsName;
+							windowsName = VBString.Mid(this.lstWorkbook.Items[i].ToString(), 3);
+							this.gxlApp.Windows[windowsName].Visible = true;
+							this.lstWorkbook.Items[i] = "✔ " + windowsName;
 						}
 					}
 					if (flag)
 					{
-						this.ljYP3gAf2Z.Windows[text].Activate();
+						this.gxlApp.Windows[text].Activate();
 					}
 				}
 			}
 			finally
 			{
 				CommFunc.RunExcelApiActionsEnd(true, true, true);
-				this.dxPPxPsfGy.SelectedIndexChanged += this.listBox_windowsName_SelectedIndexChanged;
+				this.lstWorkbook.SelectedIndexChanged += this.listBox_windowsName_SelectedIndexChanged;
 			}
 			this.TopMost = true;
 		}
@@ -215,25 +215,25 @@ namespace LANLAVAN.Dlg.View
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ParamEvaluate_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			this.dxPPxPsfGy.SelectedIndexChanged -= this.listBox_windowsName_SelectedIndexChanged;
+			this.lstWorkbook.SelectedIndexChanged -= this.listBox_windowsName_SelectedIndexChanged;
 			try
 			{
 				CommFunc.RunExcelApiActionsStart(XlEnableCancelKey.xlErrorHandler, false, false, false);
-				string text = VBString.Mid(this.dxPPxPsfGy.Text, 3);
-				this.ljYP3gAf2Z.Windows[text].Visible = true;
-				this.dxPPxPsfGy.Items[this.dxPPxPsfGy.SelectedIndex] = "✔ " + text;
+				string text = VBString.Mid(this.lstWorkbook.Text, 3);
+				this.gxlApp.Windows[text].Visible = true;
+				this.lstWorkbook.Items[this.lstWorkbook.SelectedIndex] = "✔ " + text;
 				int num = 0;
 				checked
 				{
-					int num2 = this.dxPPxPsfGy.Items.Count - 1;
+					int num2 = this.lstWorkbook.Items.Count - 1;
 					for (int i = num; i <= num2; i++)
 					{
 						string text2 = string.Empty;
-						if (i != this.dxPPxPsfGy.SelectedIndex)
+						if (i != this.lstWorkbook.SelectedIndex)
 						{
-							text2 = VBString.Mid(this.dxPPxPsfGy.Items[i].ToString(), 3);
-							this.ljYP3gAf2Z.Windows[text2].Visible = false;
-							this.dxPPxPsfGy.Items[i] = "✘ " + text2;
+							text2 = VBString.Mid(this.lstWorkbook.Items[i].ToString(), 3);
+							this.gxlApp.Windows[text2].Visible = false;
+							this.lstWorkbook.Items[i] = "✘ " + text2;
 						}
 					}
 				}
@@ -241,7 +241,7 @@ namespace LANLAVAN.Dlg.View
 			finally
 			{
 				CommFunc.RunExcelApiActionsEnd(true, true, true);
-				this.dxPPxPsfGy.SelectedIndexChanged += this.listBox_windowsName_SelectedIndexChanged;
+				this.lstWorkbook.SelectedIndexChanged += this.listBox_windowsName_SelectedIndexChanged;
 			}
 			this.TopMost = true;
 		}

@@ -20,48 +20,48 @@ namespace LANLAVAN.Dlg.View
 
 			try
 			{
-				ljYP3gAf2Z.EnableCancelKey = XlEnableCancelKey.xlErrorHandler;
-				ljYP3gAf2Z.ScreenUpdating = false;
+				gxlApp.EnableCancelKey = XlEnableCancelKey.xlErrorHandler;
+				gxlApp.ScreenUpdating = false;
 
-				if (ljYP3gAf2Z.Windows.Count == 0)//因为后面要用到 ActiveWindow
+				if (gxlApp.Windows.Count == 0)//因为后面要用到 ActiveWindow
 				{
 					MessageBoxExt.Show(ConstValue.NoOpenedWindow, this);
 					return;
 				}
 
-				dxPPxPsfGy.Items.Clear();
+				lstWorkbook.Items.Clear();
 				bool isOpenSheeting = CommFunc.HasVisibleWindow();	//是否正打开着工作表
 				if (isOpenSheeting)
 				{
-					caption = ljYP3gAf2Z.ActiveWindow.Caption;
+					caption = gxlApp.ActiveWindow.Caption;
 				}
-				piaPvVIKE0.Clear();
-				foreach (Window wd in ljYP3gAf2Z.Windows)
+				mdicActiveSht.Clear();
+				foreach (Window wd in gxlApp.Windows)
 				{
 					_Workbook wb = wd.Parent as _Workbook;
 
 					#region
 					// Very-hidden sheets are recorded only the first time a workbook name is seen,
 					// so later refreshes keep the earlier record.
-					if (!GHCPq6BmBT.ContainsKey(wb.Name))
+					if (!mdicVeryHidden.ContainsKey(wb.Name))
 					{
-						GHCPq6BmBT.Add(wb.Name, new Dictionary<string, string>());
+						mdicVeryHidden.Add(wb.Name, new Dictionary<string, string>());
 						foreach (object obj in wb.Sheets)
 						{
 							Worksheet sheet = obj as Worksheet;
 							if (sheet != null && sheet.Visible == XlSheetVisibility.xlSheetVeryHidden)
-								GHCPq6BmBT[wb.Name][sheet.Name] = string.Empty;
+								mdicVeryHidden[wb.Name][sheet.Name] = string.Empty;
 						}
 					}
 					#endregion
 
 					if (wd.Visible)
 					{
-						dxPPxPsfGy.Items.Add("＜ " + wd.Caption);
+						lstWorkbook.Items.Add("＜ " + wd.Caption);
 					}
 					else
 					{
-						dxPPxPsfGy.Items.Add("＞ " + wd.Caption);
+						lstWorkbook.Items.Add("＞ " + wd.Caption);
 					}
 
 					if (isOpenSheeting)
@@ -87,7 +87,7 @@ namespace LANLAVAN.Dlg.View
 						}
 						// Hidden windows map to an empty sheet name; a duplicate caption would
 						// make Add throw.
-						piaPvVIKE0.Add(wd.Caption, sheetName);
+						mdicActiveSht.Add(wd.Caption, sheetName);
 					}
 				}
 
@@ -95,18 +95,18 @@ namespace LANLAVAN.Dlg.View
 				{
 					// Activating each visible window moved focus, so the window active on entry is
 					// restored by its saved caption.
-					ljYP3gAf2Z.Windows[caption].Activate();
+					gxlApp.Windows[caption].Activate();
 				}
-				dxPPxPsfGy.SelectedIndex = 0;
-				if (VBString.Left(dxPPxPsfGy.Text, 1) == "＜")
+				lstWorkbook.SelectedIndex = 0;
+				if (VBString.Left(lstWorkbook.Text, 1) == "＜")
 				{
-					lXiPRYihfr.Text = WinFormHelper.GetValue(ConstValue.shownWorkbook);
-					lXiPRYihfr.Tag = true;
+					btnHideWorkbook.Text = WinFormHelper.GetValue(ConstValue.shownWorkbook);
+					btnHideWorkbook.Tag = true;
 				}
 				else
 				{
-					lXiPRYihfr.Text = WinFormHelper.GetValue(ConstValue.hiddenWorkbook);
-					lXiPRYihfr.Tag = false;
+					btnHideWorkbook.Text = WinFormHelper.GetValue(ConstValue.hiddenWorkbook);
+					btnHideWorkbook.Tag = false;
 				}
 			}
 			finally
@@ -117,19 +117,19 @@ namespace LANLAVAN.Dlg.View
 
 		private void lbSheets_SelectStudy(object sender, EventArgs e)
 		{
-			if (!duJPge9Wv6.Checked)
+			if (!chkActivateModel.Checked)
 				return;
 
 			// Mid from position 3 is meant to drop the one-character marker and its following
 			// space from the list text.
-			string name = VBString.Mid(dxPPxPsfGy.Text, 3);
-			if (!ljYP3gAf2Z.Windows[name].Visible)
+			string name = VBString.Mid(lstWorkbook.Text, 3);
+			if (!gxlApp.Windows[name].Visible)
 				return;
 
-			ljYP3gAf2Z.Windows[name].Activate();
+			gxlApp.Windows[name].Activate();
 
-			name = VBString.Mid(PdfP1ebd2Z.Text, 3);
-			_Worksheet sheet = ljYP3gAf2Z.ActiveWorkbook.Sheets[name] as _Worksheet;
+			name = VBString.Mid(lstWorksheet.Text, 3);
+			_Worksheet sheet = gxlApp.ActiveWorkbook.Sheets[name] as _Worksheet;
 			if (sheet == null)
 				return;
 			if (!CommFunc.IsVisibleSheet(sheet))
