@@ -18,12 +18,12 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
 		private void RenameAction(ref int visibility, ref double progress, bool reportProgress, Dictionary<string, int> sheetNameCounts, WorksheetFunction worksheetFunction, Workbook targetWorkbook, ref _Workbook sourceWorkbook)
 		{
 			int r = 0;
-			while (r <= this.lstMergeWorkbooks.Items.Count - 1)
+			while (r <= this.lbSelected.Items.Count - 1)
 			{
 				sourceWorkbook = null;
 				try
 				{
-					sourceWorkbook = this.g_xlApp.Workbooks.Open(this.m_filesFullNameDict[this.lstMergeWorkbooks.Items[r].ToString()], 0, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value);
+					sourceWorkbook = this.g_xlApp.Workbooks.Open(this._dtFile[this.lbSelected.Items[r].ToString()], 0, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value);
 				}
 				catch (Exception ex)
 				{
@@ -94,7 +94,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
 					sourceWorkbook.Close(false, Missing.Value, Missing.Value);
 					// Progress is the share of listed files handled; file 2 of 4 gives 0.5. A file
 					// that fails to open reports no progress.
-					progress = (r + 1d) / this.lstMergeWorkbooks.Items.Count;
+					progress = (r + 1d) / this.lbSelected.Items.Count;
 					if (reportProgress)
 					{
 						this.UpdateProgress(progress);
