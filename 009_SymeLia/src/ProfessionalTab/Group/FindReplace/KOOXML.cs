@@ -646,6 +646,7 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                         ReplaceCellContent(cell, cellContent);
                         return;
 
+                    case CellValues.Number:
                     case CellValues.String:
                         if (cell.CellFormula != null)
                         {

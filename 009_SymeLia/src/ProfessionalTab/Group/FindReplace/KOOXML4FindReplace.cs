@@ -588,6 +588,7 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                         cellContent = "TRUE";
                     ReplaceCellContent(cell, cellContent);
                     break;
+                case CellValuesConst.Number:
                 case CellValuesConst.String:
                     if (cell.CellFormula != null)
                         cell.CellFormula.Text = cell.CellFormula.Text.Replace(CurrentFindReplaceOption.FindWhat.What, CurrentFindReplaceOption.ReplacementWhat.What);
@@ -598,7 +599,7 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                     foreach (var text in cell.InlineString.Descendants<DocumentFormat.OpenXml.Spreadsheet.Text>())
                         text.Text = text.Text.Replace(CurrentFindReplaceOption.FindWhat.What, CurrentFindReplaceOption.ReplacementWhat.What);
                     break;
-                // Date and number cells are only logged, not rewritten.
+                // Date cells are only logged, not rewritten.
                 default:
                     // String/InlineString/Date
                     log.Info(cellContent);
