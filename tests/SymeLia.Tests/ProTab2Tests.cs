@@ -92,6 +92,7 @@ namespace SymeLia.Tests
                 noteText.Append(" apple note");
                 note.String = noteText;
                 sheet.GetRow(0).GetCell(0).CellComment = note;
+                sheet.GetRow(0).CreateCell(1).SetCellValue(1234);
                 using (var fs = File.Create(file))
                 {
                     npoiBook.Write(fs);
@@ -106,6 +107,20 @@ namespace SymeLia.Tests
                 FindReplaceOption.LookIn = LookInOption.xlComments;
                 Assert.True(ooxml.SetFindReplaceOption(comments));
                 Assert.Equal("me: apple note", ooxml.FindFiles(new List<string> { file }).Single().GetWorksheetResult().Single().DetailLineResultTable.GetDetailLineResult().Single().CellValue);
+
+                // a cell typed as a number (t="n", as other tools write it) is replaced, not only counted
+                using (var doc = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Open(file, true))
+                {
+                    doc.WorkbookPart.WorksheetParts.Single().Worksheet.Descendants<DocumentFormat.OpenXml.Spreadsheet.Cell>()
+                        .Single(c => c.CellReference == "B1").DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number;
+                }
+                FindReplaceOption.LookIn = LookInOption.xlValues;
+                Assert.True(ooxml.SetFindReplaceOption(Option(FindOrReplace.Replace, "23", "99", WorkbookFindModel.OOXML_DOM)));
+                Assert.Equal(1, ooxml.ReplaceFiles(new List<string> { file }));
+                using (var fs = File.OpenRead(file))
+                {
+                    Assert.Equal(1994, new XSSFWorkbook(fs).GetSheetAt(0).GetRow(0).GetCell(1).NumericCellValue);
+                }
             }
             finally
             {
