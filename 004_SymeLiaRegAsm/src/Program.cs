@@ -106,12 +106,10 @@ namespace SymeLia.RegAsm
             try
             {
                 p.Start();
+                // Output is read to its end before waiting, so RegAsm never blocks on a full pipe.
+                string output = p.StandardOutput.ReadToEnd();
                 //注意让主程序等待外部程序执行完在退出
                 p.WaitForExit();
-
-                // Output is read only after the process exits. If RegAsm writes more than the pipe
-                // buffer holds, it blocks on the write and WaitForExit never returns.
-                string output = p.StandardOutput.ReadToEnd();
                 s_log.Info(output);
             }
             catch (Exception ex)

@@ -306,10 +306,9 @@ namespace SymeLia.WpfApp.FrontEnd {
             Process process = new Process();
             process.StartInfo = psi;
             process.Start();
-            // Waits for exit before reading output, so the helper's output must fit the pipe
-            // buffer or both sides block.
-            process.WaitForExit();
+            // Output is read to its end before waiting, so the helper never blocks on a full pipe.
             var str = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
             log.Error(str);
             #endregion
 
