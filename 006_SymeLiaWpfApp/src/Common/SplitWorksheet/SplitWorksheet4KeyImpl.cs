@@ -491,15 +491,13 @@ namespace SymeLia.WpfApp.Common.SplitWorksheet
         }
 
         /// <summary>
-        /// Copies the whole source sheet, keeping its layout and the content outside the data
-        /// range, then deletes the data range so it can be refilled. The copy is placed last in the
-        /// target workbook.
+        /// Copies the whole source sheet, keeping its layout and its data, from which SetBodyContent
+        /// removes the rows of the other keys. The copy is placed last in the target workbook.
         /// </summary>
         private static Worksheet BaseOrNewSheet(Workbook workbook, Microsoft.Office.Interop.Excel.Range sourceRange)
         {
             sourceRange.Parent.Copy(After: workbook.Sheets[workbook.Sheets.Count]);
             Worksheet newWorksheet = workbook.Sheets[workbook.Sheets.Count];
-            newWorksheet.Range[sourceRange.Address[Type.Missing, Type.Missing, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing], Type.Missing].Delete(Type.Missing);
             return newWorksheet;
         }
 
