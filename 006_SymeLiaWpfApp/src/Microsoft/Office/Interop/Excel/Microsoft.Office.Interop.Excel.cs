@@ -126,8 +126,8 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>
         /// Location is the range the page break sits above.
         /// </summary>
-        [DispId(0x57d)]
-        Microsoft.Office.Interop.Excel.Range Location { [DispId(0x57d), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [DispId(0x57d), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+        [DispId(0x575)]
+        Microsoft.Office.Interop.Excel.Range Location { [DispId(0x575), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [DispId(0x575), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
     }
 
     [Guid("00024404-0000-0000-C000-000000000046"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
