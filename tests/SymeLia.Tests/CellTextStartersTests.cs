@@ -83,7 +83,11 @@ namespace SymeLia.Tests
                 {
                     Call(form, "FrmSplitRowOrColumn_Load");
                     Assert.Equal("$C$1", Field<LANLAVAN.CustomControls.KRefEdit>(form, "refDest").Text);
+                    // setting the count keeps it and switches from 转置 to the group view
+                    Field<RadioButton>(form, "rbnSpecView2").Checked = true;
                     Field<NumericUpDown>(form, "numCutSource").Value = 3;
+                    Assert.True(Field<RadioButton>(form, "rbnSpecView3").Checked);
+                    Assert.Equal(3, Field<NumericUpDown>(form, "numCutSource").Value);
                     Call(form, "btnOK_Click");
                 }
                 Assert.Equal(new object[] { 1.0, 2.0, 3.0, 4.0, 7.0, null }, new object[] {

@@ -48,6 +48,7 @@ namespace LANLAVAN.Dlg.CellAndRange
 			this.numCutSource.Minimum = 1;
 			this.numCutSource.Maximum = 1048576;
 			this.numCutSource.Value = 2;
+			this.numCutSource.ValueChanged += new System.EventHandler(this.numCutSource_ValueChanged);
 			this.numCutSource.Size = new System.Drawing.Size(60, 21);
 			this.groupBox1.Controls.AddRange(new Control[] { this.rbnSpecView2, this.rbnSpecView3, this.numCutSource });
 			this.groupBox1.Location = new System.Drawing.Point(12, 72);

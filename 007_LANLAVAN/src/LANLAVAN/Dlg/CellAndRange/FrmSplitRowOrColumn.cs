@@ -123,17 +123,8 @@ namespace LANLAVAN.Dlg.CellAndRange
 		{
 			// The handler is detached so the Value assignments below don't call it again.
 			numCutSource.ValueChanged -= new EventHandler(this.numCutSource_ValueChanged);
-			// Any change of the count forces the third view.
+			// Any change of the count forces the third view; the count itself stays as set.
 			this.rbnSpecView3.Checked = true;
-			//特殊赋值是针对最大值和最小值相等的判断
-			if (numCutSource.Value == numCutSource.Maximum && numCutSource.Maximum > numCutSource.Minimum)
-			{
-				// At the maximum the value steps down one first, so the mirror below doesn't land
-				// on zero. With Min 0 and Max 10, a value of 10 becomes 9 and then 1.
-				numCutSource.Value--;
-			}
-			// The value is mirrored against Maximum; with Max 10, a value of 4 becomes 6.
-			this.numCutSource.Value = this.numCutSource.Maximum - this.numCutSource.Value; 
 			// The handler is reattached so later user changes are handled again.
 			numCutSource.ValueChanged += new EventHandler(this.numCutSource_ValueChanged);
 		}
