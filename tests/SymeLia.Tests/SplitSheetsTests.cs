@@ -126,7 +126,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void SplitSheets_MainKeyMovedToTheLastColumn_DropsTheSecondKey()
+        public void SplitSheets_MainKeyMovedToTheLastColumn_DropsTheSecondKey_ARejectedRangeDropsTheKeys()
         {
             var app = Book();
             WithAddIn(app, addin =>
@@ -141,6 +141,10 @@ namespace SymeLia.Tests
                         Field<ComboBox>(form, "cmbMainSplitFields").SelectedIndex = 2;
                         Assert.Equal(-1, Field<ComboBox>(form, "cmbSecondarySplitFields").SelectedIndex);
                         Assert.Equal(5, Field<ListBox>(form, "lstChoiceSplitItems").Items.Count);
+
+                        // one cell is refused as the source: no key of the earlier range is left to pick
+                        Assert.Single(SplitMergeTests.Dismissing(() => Field<KRefEdit>(form, "txtSelectedRange").Text = "A1"));
+                        Assert.Empty(Field<ComboBox>(form, "cmbMainSplitFields").Items);
                     }
                 }
             });

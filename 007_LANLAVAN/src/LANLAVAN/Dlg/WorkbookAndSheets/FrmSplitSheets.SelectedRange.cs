@@ -37,6 +37,8 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             // Clipping to UsedRange drops whole-column or whole-row selections down to cells with
             // data; a selection outside it gives null.
             m_sourceRange = g_xlApp.Intersect(sRange, sRange.GetWorksheetFromRange().UsedRange);
+            // The keys of an earlier selection go, so none is picked while the source is rejected.
+            cmbMainSplitFields.Items.Clear();
             
             if (m_sourceRange == null)
             {
