@@ -134,7 +134,7 @@ namespace SymeLia.Tests
         }
 
         [Fact]
-        public void RegionFill_FillsBlanksFromAbove_AndUndoes()
+        public void RegionFill_FillsBlanksFromAbove_AndUndoes_AndFromTheLeftBesideAMergedArea()
         {
             var app = NewBook();
             WithAddIn(app, addin =>
@@ -160,6 +160,19 @@ namespace SymeLia.Tests
                 addin.Undo("RangeInfo");
                 Assert.Null(app.Range["A3"].Value2);
                 Assert.Null(app.Range["B4"].Value2);
+
+                // from the left, a number carried into blanks of a block that holds a merged area
+                app.Range["D1"].Value2 = 5;
+                app.Range["D2"].Value2 = "t";
+                app.Range["E2:F2"].Merge();
+                app.Range["D1:F2"].Select();
+                using (var form = new FrmRegionFill())
+                {
+                    Call(form, "AllBlackRegionFill_Load");
+                    Field<RadioButton>(form, "Radio1").Checked = true;
+                    Call(form, "btnDoIt_Click");
+                }
+                Assert.Equal(new[] { "5", "5", "t" }, new[] { (string)app.Range["E1"].Text, (string)app.Range["F1"].Text, (string)app.Range["E2"].Text });
             });
         }
 

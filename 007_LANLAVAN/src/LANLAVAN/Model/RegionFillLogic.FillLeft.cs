@@ -78,7 +78,7 @@ namespace LANLAVAN.Model
                         {
                             // strTemp is reset at the start of each row, so a value never carries
                             // over from the row above.
-                            strTemp = aData[i, 1];
+                            strTemp = Convert.ToString(aData[i, 1]);
 
                             for (j = 2; j <= aData.GetLongLength(1); j++)
                             {
@@ -86,7 +86,7 @@ namespace LANLAVAN.Model
                                 {
                                     // Keeps the last non-blank value seen to the left, so a blank
                                     // can be filled from further left than its direct neighbour.
-                                    strTemp = aData[i, j - 1];
+                                    strTemp = Convert.ToString(aData[i, j - 1]);
                                 }
 
                                 // Only cells whose key ("row" tab "selection column") is in
