@@ -15,11 +15,11 @@ namespace SymeLia.ProfessionalTab.Functions.PrintLabel
     {
         private static string prefix = "{%}";
         /// <summary>
-        /// Group 1 and group 3 are brace-wrapped tokens with no braces inside; group 2 is the run
-        /// of brace characters between them, taken as the separator. For "{Name}}{{...}" the groups
-        /// are "{Name}", "}{" and "{...}".
+        /// Group 1 and group 3 are brace-wrapped tokens with no braces inside; group 2 is the text
+        /// between them, taken as the separator. For "{Name}-{...}" the groups are "{Name}", "-"
+        /// and "{...}".
         /// </summary>
-        private static string s_pattern = @"(\{[^\{\}]+\})([\{\}]+)(\{[^\{\}]+\})";
+        private static string s_pattern = @"(\{[^\{\}]+\})([^\{\}]*)(\{[^\{\}]+\})";
 
         public static bool IsRule(string formula)
         {
