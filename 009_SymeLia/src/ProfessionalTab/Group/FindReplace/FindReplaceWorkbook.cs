@@ -472,8 +472,12 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                 {
                     detailLineResult.CellFormat = cell.CellFormula;
                 }
-                worksheetResult.ReplaceCount++;
-                AddResult(worksheetResult, detailLineResult);
+                // Cells of a row are matched on several threads in multithreaded mode.
+                lock (worksheetResult)
+                {
+                    worksheetResult.ReplaceCount++;
+                    AddResult(worksheetResult, detailLineResult);
+                }
             }
         }
 
