@@ -177,7 +177,7 @@ namespace SymeLia.ProfessionalTab.Group.Formula.FormulaHelper
                     {
                         model.IsDynamicArray = bool.Parse(attr.Value);
                     }
-                    else if (attr.Name == "wps_et_spec" && bool.Parse(attr.Value))
+                    else if (attr.Name == "wps_et_spec" && !isXls && bool.Parse(attr.Value))
                     {
                         model.Formula = attr.Value;
                     }
