@@ -5,9 +5,10 @@ namespace SymeLia.ProfessionalTab.Group.Invoice
         string GetInvoiceFileName();
 
         /// <summary>
-        /// IDs, prices, quantities and totals are returned as long whole numbers.
+        /// The invoice number (20 digits) is returned as a decimal; other IDs, prices, quantities
+        /// and totals as long whole numbers.
         /// </summary>
-        long GetInvoiceId();
+        decimal GetInvoiceId();
         string GetInvoiceDate();
         string GetPurchaserName();
         long GetPurchaserId();

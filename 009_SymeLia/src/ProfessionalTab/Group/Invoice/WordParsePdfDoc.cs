@@ -14,7 +14,7 @@ namespace SymeLia.ProfessionalTab.Group.Invoice
           m_content="";
         }
 
-        public long GetInvoiceId()
+        public decimal GetInvoiceId()
         {
             List<string> regex = new List<string>();
             regex.Add(@"发票号码:\s*(\w+)");
@@ -23,9 +23,9 @@ namespace SymeLia.ProfessionalTab.Group.Invoice
             regex.Add(@"\b([A-Z0-9]{20})\b");
             foreach (var item in regex)
             {
-                // The number must fit in a long, so letters or values beyond the long range make a
+                // The number must be all digits (20 of them fit in a decimal), so letters make a
                 // pattern fail and the next one is tried.
-                if (long.TryParse(ExtractInfo(this.m_content, item), out long number))
+                if (decimal.TryParse(ExtractInfo(this.m_content, item), out decimal number))
                 {
                     return number;
                 }
