@@ -77,6 +77,7 @@ namespace ExcelStandIn
             IWorkbook wb;
             using (var ms = new MemoryStream(bytes)) wb = WorkbookFactory.Create(ms);
             book.FileFormat = wb is HSSFWorkbook ? 56 : ext == ".xlsm" ? 52 : 51;
+            book.HasVBProject = wb is HSSFWorkbook hw ? hw.Directory.HasEntry("_VBA_PROJECT_CUR") : ((XSSFWorkbook)wb).IsMacroEnabled();
             var styles = new Dictionary<short, XStyle>();
             for (int i = 0; i < wb.NumberOfSheets; i++)
             {

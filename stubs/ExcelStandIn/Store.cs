@@ -184,6 +184,7 @@ namespace ExcelStandIn
         public readonly List<XSheet> Sheets = new List<XSheet>();
         public readonly List<XName> Names = new List<XName>();
         public bool ProtectStructure, Saved = true, Dirty;
+        public bool HasVBProject;     // the file holds a VBA project (read on load; the project itself is not kept)
         public XSheet Active;
         public readonly List<XSheet> Group = new List<XSheet>(); // the window's selected sheets when grouped (Select(false)); empty: the active one
         public object Wrapper;        // the one Workbook object that stands for this book

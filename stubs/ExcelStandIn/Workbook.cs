@@ -22,6 +22,7 @@ namespace ExcelStandIn
         public dynamic ActiveSheet => B.Active == null ? null : Worksheet.Of(B.Active);
         public string Name => B.Name;
         public string FullName => B.FullName;
+        public bool HasVBProject => B.HasVBProject;
         public string Path => System.IO.Path.IsPathRooted(B.FullName ?? "") ? System.IO.Path.GetDirectoryName(B.FullName) : "";
         public bool ProtectStructure => B.ProtectStructure;
         public X.Sheets Sheets => new Sheets(this, () => B.Sheets);

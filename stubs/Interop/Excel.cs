@@ -347,6 +347,7 @@ namespace Microsoft.Office.Interop.Excel
         Connections Connections { get; }
         XlDisplayDrawingObjects DisplayDrawingObjects { get; set; }
         string FullName { get; }
+        bool HasVBProject { get; }
         string Name { get; }
         Names Names { get; }
         string Path { get; }

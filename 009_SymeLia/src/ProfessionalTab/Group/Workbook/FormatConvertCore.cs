@@ -217,7 +217,11 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
                 return false;
             }
             workbook.Close(false);
-            ModifyDatime(scrFile, inputOption, dstFile);
+            // The times go to the file written (.xlsx or .xlsm); a skipped target is left as it is.
+            if (outputDetail.Result != OutputResultType.Skip)
+            {
+                ModifyDatime(scrFile, inputOption, outputDetail.DestFullName);
+            }
             if (outputDetail.Result == OutputResultType.Unkown)
             {
                 outputDetail.Result = OutputResultType.Pass;
@@ -288,7 +292,9 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
             }
             DeleteOldFile(xdstFile);
 
-            if (!DoSaveAs(workbook, xdstFile, xlsxFormat))
+            // With alerts off Excel saves a workbook with macros as .xlsx without them, so such a
+            // workbook goes to .xlsm at once.
+            if (workbook.HasVBProject || !DoSaveAs(workbook, xdstFile, xlsxFormat))
             {
                 //转.xlsx失败，说明含有vba
                 string mdstFile = GetDstFile(dstFile, "m");

@@ -226,10 +226,10 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
                 filename = filename + "_" + Guid.NewGuid().ToString("N");
 
 
-            // Only Fallible and ReplaceAndKeepDstFile reach DoSaveAs here; with any other rule the
-            // file is opened and closed but nothing is written, and the result still becomes Pass.
+            // Every rule reaches DoSaveAs here; Skip only when the target did not exist before.
             if (inputOption.FormatConvertOutPut.SameFileReplaceRule == SameFileReplaceRule.Fallible ||
-                inputOption.FormatConvertOutPut.SameFileReplaceRule == SameFileReplaceRule.ReplaceAndKeepDstFile)
+                inputOption.FormatConvertOutPut.SameFileReplaceRule == SameFileReplaceRule.ReplaceAndKeepDstFile ||
+                inputOption.FormatConvertOutPut.SameFileReplaceRule == SameFileReplaceRule.Skip)
             {
                 if (!DoSaveAs(file, filename, wb, inputOption, outputDetail))
                 {
@@ -279,7 +279,9 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
 
             wb.Close(false);
 
-            ModifyDatime(file, inputOption, dstFile);
+            // The times go to the file written (.xlsx or .xlsm); a skipped target is left as it is.
+            if (outputDetail.Result != OutputResultType.Skip)
+                ModifyDatime(file, inputOption, outputDetail.DestFullName);
 
             if (outputDetail.Result == OutputResultType.NotSet)
                 outputDetail.Result = OutputResultType.Pass;
@@ -400,8 +402,8 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
         private bool DoSaveAs_Xls2XlsmOrXlsx(string dstFile, Workbook workbook, FormatConvertOption inputOption, OutputDetail outputDetail)
         {
             string filename;
-            // Tries ".xlsx" first; if that save fails, the ".xlsm" branch runs, because SaveAs to
-            // format 51 fails when a macro-free format is rejected.
+            // Tries ".xlsx" first; a workbook with macros, or one whose .xlsx save fails, goes to
+            // ".xlsm", since with alerts off Excel saves macros to .xlsx by dropping them.
             filename = GetDstFile(dstFile, "x");
             filename = GetXlsxOrXlsmDstFile(inputOption, filename);
 
@@ -415,7 +417,7 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
             DeleteOldFile(filename);
 
             // xlsx
-            if (!DoSaveAs(workbook, filename, xlsxFormat))
+            if (workbook.HasVBProject || !DoSaveAs(workbook, filename, xlsxFormat))
             {
                 // Fallback name is rebuilt from dstFile, not from the ".xlsx" name, so any GUID
                 // suffix added above is dropped and worked out again for ".xlsm".
