@@ -82,6 +82,18 @@ namespace SymeLia.Tests
                 var lines = found.Single().GetWorksheetResult().SelectMany(s => s.DetailLineResultTable.GetDetailLineResult()).ToList();
                 Assert.Equal(new[] { "pear pie", "pear tart" }, lines.Select(l => l.CellValue).OrderBy(v => v).ToArray());
 
+                // multithreaded (POI) find counts and lists every match of a long row
+                var wide = new XSSFWorkbook();
+                var wideRow = wide.CreateSheet("S1").CreateRow(0);
+                for (int c = 0; c < 5000; c++) wideRow.CreateCell(c).SetCellValue("apple");
+                using (var fs = File.Create(file)) wide.Write(fs);
+                var threaded = Option(FindOrReplace.Find, "apple", null, WorkbookFindModel.POI);
+                threaded.IsMultithreading = true;
+                Assert.True(npoi.SetFindReplaceOption(threaded));
+                var wideResult = npoi.FindFiles(new List<string> { file }).Single().GetWorksheetResult().Single();
+                Assert.Equal(5000, wideResult.ReplaceCount);
+                Assert.Equal(5000, wideResult.DetailLineResultTable.GetDetailLineResult().Count());
+
                 // OOXML replace rewrites a formula's text, and finds text in a comment made of runs (author, then note)
                 var npoiBook = new XSSFWorkbook();
                 var sheet = npoiBook.CreateSheet("S1");
@@ -204,6 +216,15 @@ namespace SymeLia.Tests
                 wb.CreateSheet("S1").CreateRow(0).CreateCell(0).SetCellValue(name);
                 using (var fs = File.Create(Path.Combine(dir, name))) wb.Write(fs);
             }
+            File.SetLastWriteTime(Path.Combine(dir, "one.xls"), new DateTime(2020, 1, 2));
+            // an .xls with a VBA project (its storage _VBA_PROJECT_CUR)
+            var withMacros = new MemoryStream();
+            var macBook = new HSSFWorkbook();
+            macBook.CreateSheet("S1");
+            macBook.Write(withMacros);
+            var poifs = new NPOI.POIFS.FileSystem.POIFSFileSystem(new MemoryStream(withMacros.ToArray()));
+            poifs.Root.CreateDirectory("_VBA_PROJECT_CUR").CreateDocument("VBA", new MemoryStream(new byte[64]));
+            using (var fs = File.Create(Path.Combine(dir, "mac.xls"))) poifs.WriteFileSystem(fs);
             string outDir = Path.Combine(dir, "out");
             var app = new ExcelStandIn.Application();
             app.Workbooks.Add();
@@ -216,10 +237,13 @@ namespace SymeLia.Tests
                         // the folder added with "include subfolders" ticked (the default), to .xlsx
                         typeof(FrmFormatConverter).GetMethod("AddDirRootPath", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form, new object[] { dir });
                         Field<LANLAVAN.CustomControls.KSelectDir>(form, "destDir").TextBox.Text = outDir;
+                        Field<CheckBox>(form, "chkRetainScrFileDatetimer").Checked = true;
                         SplitMergeTests.Dismissing(() => Call(form, "btnOK_Click"));
                     }
                     Assert.True(File.Exists(Path.Combine(outDir, "one.xlsx")));
                     Assert.True(File.Exists(Path.Combine(outDir, "sub", "two.xlsx")));
+                    Assert.Equal(new DateTime(2020, 1, 2), File.GetLastWriteTime(Path.Combine(outDir, "one.xlsx")));
+                    Assert.Equal(new[] { "mac.xlsm" }, Directory.GetFiles(outDir, "mac.*").Select(Path.GetFileName));
 
                     // a folder picked with a trailing separator (as a drive root is) keeps the same relative paths
                     using (var form = new FrmFormatConverter())
@@ -229,6 +253,16 @@ namespace SymeLia.Tests
                         SplitMergeTests.Dismissing(() => Call(form, "btnOK_Click"));
                     }
                     Assert.True(File.Exists(Path.Combine(outDir + "2", "sub", "two.xlsx")));
+
+                    // the type changed after the folder was added: the folder is listed again for it (no .xls to .xls)
+                    using (var form = new FrmFormatConverter())
+                    {
+                        typeof(FrmFormatConverter).GetMethod("AddDirRootPath", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form, new object[] { dir });
+                        Field<ComboBox>(form, "cmbFormat").SelectedIndex = 1;
+                        Field<LANLAVAN.CustomControls.KSelectDir>(form, "destDir").TextBox.Text = outDir + "3";
+                        SplitMergeTests.Dismissing(() => Call(form, "btnOK_Click"));
+                    }
+                    Assert.False(File.Exists(Path.Combine(outDir + "3", "one.xls")));
                 });
             }
             finally
@@ -494,6 +528,8 @@ namespace SymeLia.Tests
                     Assert.Equal("Name", ((ComboBox)frm.Controls.Find("cbxFields4Total", true).Single()).SelectedItem);
                     var edited = (TotalDetailsInputputRule)frm.GetCurrentRule().OuputRule;
                     Assert.Equal(total.ToString(), edited.ToString());
+                    // the rule read back from a template cell's text keeps field, separator and order
+                    Assert.Equal(total.ToString(), TotalDetailsInputputRule.Add(total.ToString()).ToString());
                 }
             });
         }

@@ -1105,6 +1105,7 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
             cmbFormat.Name = "cmbFormat";
             cmbFormat.Size = new System.Drawing.Size(795, 23);
             cmbFormat.TabIndex = 101;
+            cmbFormat.SelectedIndexChanged += cmbFormat_SelectedIndexChanged;
             // 
             // label1
             // 
