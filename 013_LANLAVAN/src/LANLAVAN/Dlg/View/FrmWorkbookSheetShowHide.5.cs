@@ -50,7 +50,7 @@ namespace LANLAVAN.Dlg.View
 				    if (! booCancel)
 				    {
 					    objSheet.Visible = CommFunc.GetSheetVisible;
-					    this.lstSheets.Items[this.lstSheets.SelectedIndex] = "工作表：" + strSheetName;
+					    this.lstSheets.Items[this.lstSheets.SelectedIndex] = "  " + strSheetName;
 
 					    foreach (dynamic objSheetTmp in objBook.Sheets)
 					    {
@@ -72,7 +72,7 @@ namespace LANLAVAN.Dlg.View
 								
 								    // Item positions follow sheet order, so sheet Index 3 maps to
 								    // list item 2.
-								    this.lstSheets.Items[objSheetTmp.Index - 1] = "工作表：" + VBString.Mid(this.lstSheets.Items[objSheetTmp.Index - 1].ToString(), 3);
+								    this.lstSheets.Items[objSheetTmp.Index - 1] = "* " + VBString.Mid(this.lstSheets.Items[objSheetTmp.Index - 1].ToString(), 3);
 							    }
 						    }
 					    }
