@@ -126,8 +126,7 @@ namespace SymeLia.WpfApp.FrontEnd.BatCreateSheet
         private void Btn_template_Click(object sender, RoutedEventArgs e)
         {
             SelectWorksheet psstd = new SelectWorksheet();
-            psstd.ShowDialog();
-            if (psstd.GetSelectWorksheet() != null)
+            if (psstd.ShowDialog() == true && psstd.GetSelectWorksheet() != null)
             {
                 Excel.Worksheet ws = psstd.GetSelectWorksheet();
 

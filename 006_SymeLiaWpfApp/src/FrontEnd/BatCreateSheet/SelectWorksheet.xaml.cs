@@ -65,8 +65,8 @@ namespace SymeLia.WpfApp.FrontEnd.BatCreateSheet
 
 
         /// <summary>
-        /// Read after the window closes. Both OK and Cancel just close, so the caller cannot tell
-        /// them apart by this value.
+        /// Read after the window closes; OK closes with DialogResult true, Cancel without, so the
+        /// caller takes this value only after OK.
         /// </summary>
         public Microsoft.Office.Interop.Excel.Worksheet GetSelectWorksheet()
         {
@@ -85,7 +85,7 @@ namespace SymeLia.WpfApp.FrontEnd.BatCreateSheet
 
         private void Btn_OK_Click(object sender, RoutedEventArgs e)
         {
-            Close();
+            DialogResult = true;
         }
 
     }
