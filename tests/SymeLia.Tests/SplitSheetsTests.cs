@@ -143,8 +143,11 @@ namespace SymeLia.Tests
                         Assert.Equal(5, Field<ListBox>(form, "lstChoiceSplitItems").Items.Count);
 
                         // one cell is refused as the source: no key of the earlier range is left to pick
+                        Field<ComboBox>(form, "cmbMainSplitFields").SelectedIndex = 0;
                         Assert.Single(SplitMergeTests.Dismissing(() => Field<KRefEdit>(form, "txtSelectedRange").Text = "A1"));
                         Assert.Empty(Field<ComboBox>(form, "cmbMainSplitFields").Items);
+                        Assert.False(Field<ComboBox>(form, "cmbSecondarySplitFields").Enabled);
+                        Assert.Empty(Field<ListBox>(form, "lstChoiceSplitItems").Items);
                     }
                 }
             });

@@ -37,7 +37,9 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             // Clipping to UsedRange drops whole-column or whole-row selections down to cells with
             // data; a selection outside it gives null.
             m_sourceRange = g_xlApp.Intersect(sRange, sRange.GetWorksheetFromRange().UsedRange);
-            // The keys of an earlier selection go, so none is picked while the source is rejected.
+            // The keys of an earlier selection go (the index first, which also resets the second
+            // key and the item lists), so none is picked while the source is rejected.
+            cmbMainSplitFields.SelectedIndex = -1;
             cmbMainSplitFields.Items.Clear();
             
             if (m_sourceRange == null)

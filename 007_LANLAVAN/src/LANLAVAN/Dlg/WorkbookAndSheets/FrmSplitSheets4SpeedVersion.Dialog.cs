@@ -921,7 +921,9 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             // Intersecting with the used range trims whole-column or whole-row selections down to
             // cells that hold data.
             m_sourceRange =g_xlApp.Intersect(myRng, SymeLia.Common.KExtensions.KExcelExtensions.GetWorksheetFromRange(myRng).UsedRange);
-            // The keys of an earlier selection go, so none is picked while the source is rejected.
+            // The keys of an earlier selection go (the index first, which also resets the second
+            // key and the item lists), so none is picked while the source is rejected.
+            this.cmbMainSplitFields.SelectedIndex = -1;
             this.cmbMainSplitFields.Items.Clear();
             //分析提取数据的有效范围
             if (m_sourceRange != null)
