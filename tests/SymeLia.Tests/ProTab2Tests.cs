@@ -197,6 +197,25 @@ namespace SymeLia.Tests
                     option.FormatConvertOutPut = new FormatConvertResult { ConvertType = ConvertType.File2Pdf, DestDir = Path.Combine(dir, "pdf"), SameFileReplaceRule = SameFileReplaceRule.ForceReplace };
                     new FormatConvertCore().Invoke(option, false);
                     Assert.True(File.Exists(Path.Combine(dir, "pdf", "a.pdf")));
+
+                    // keep both: the new copy keeps its type, a_<32 hex digits>.xls
+                    option.FormatConvertOutPut = new FormatConvertResult { ConvertType = ConvertType.Xlsm2Xls, DestDir = outDir, SameFileReplaceRule = SameFileReplaceRule.ReplaceAndKeepDstFile };
+                    new FormatConvertCore().Invoke(option, false);
+                    Assert.Single(Directory.GetFiles(outDir, "a_*.xls"));
+
+                    // 取消 in the progress window: no file after it is converted, and one result workbook
+                    File.Copy(Path.Combine(dir, "a.xlsx"), Path.Combine(dir, "b.xlsx"));
+                    option.ConvertFormatFiles.Add(new ConvertFormatFile { Checked = true, SrcRootpath = dir, FullName = Path.Combine(dir, "b.xlsx"), Name = "b.xlsx" });
+                    option.FormatConvertOutPut = new FormatConvertResult { ConvertType = ConvertType.Xlsm2Xls, DestDir = Path.Combine(dir, "c"), SameFileReplaceRule = SameFileReplaceRule.ForceReplace };
+                    int books = app.Workbooks.Count;
+                    using (var timer = new Timer { Interval = 1 })
+                    {
+                        timer.Tick += (s, e) => Application.OpenForms.OfType<SymeLia.ProfessionalTab.FrmProgress>().ToList().ForEach(f => f.Controls.OfType<Button>().Single().PerformClick());
+                        timer.Start();
+                        new FormatConvertCore().Invoke(option, true);
+                    }
+                    Assert.False(File.Exists(Path.Combine(dir, "c", "b.xls")));
+                    Assert.Equal(books + 1, app.Workbooks.Count);
                 });
             }
             finally

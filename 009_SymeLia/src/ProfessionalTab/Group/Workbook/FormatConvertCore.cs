@@ -1,4 +1,5 @@
 using LANLAVAN.Dlg;
+using LANLAVAN.Melretro.KLocalhost;
 using SymeLia.Common;
 using SymeLia.Common.KExtensions;
 using SymeLia.Common.Units;
@@ -9,6 +10,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using static SymeLia.Common.Connect;
 namespace SymeLia.ProfessionalTab.Group.Workbook
 {
@@ -67,6 +69,9 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
             catch (Exception ex)
             {
                 log.Error(ex);
+                // As on cancel, the progress window closes and the results so far are written.
+                CancelFunLogic();
+                MessageBoxExt.Show(ex.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -82,9 +87,10 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
                 // Results are added in the order of ConvertFormatFiles, one row per file, whatever
                 // the outcome.
                 m_formatConvertOutPut.OutputDetail.Add(ConvertFormat(item.SrcRootpath, item.FullName, input));
-                if (null != updateProgress)
+                // false means the user cancelled; the cancel has already written the results.
+                if (null != updateProgress && !updateProgress())
                 {
-                    updateProgress();
+                    return;
                 }
             }
             // The result sheet is written once, after all files have been handled.
@@ -167,9 +173,9 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
             if (dstExist && inputOption.FormatConvertOutPut.SameFileReplaceRule == SameFileReplaceRule.ReplaceAndKeepDstFile)
             {
                 string guid=Guid.NewGuid().ToString("N");
-                // Same keep-both naming as GetXlsxOrXlsmDstFile: "a.pdf" becomes "a.pdf_" plus 32
-                // hex digits, so the existing file is kept.
-                dstFile = string.Format("{0}_{1}", dstFile, guid);
+                // Same keep-both naming as GetXlsxOrXlsmDstFile: "a.pdf" becomes "a_" plus 32
+                // hex digits plus ".pdf", so the existing file is kept.
+                dstFile = string.Format("{0}_{1}{2}", Path.ChangeExtension(dstFile, null), guid, Path.GetExtension(dstFile));
             }
             // Every rule listed here leads to a save. When Skip reaches this point the target did
             // not exist before.
@@ -342,9 +348,9 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
             {
                 //替换并保留 目标文件
                 string guid = Guid.NewGuid().ToString("N");
-                // The GUID goes after the extension, so "a.xlsx" becomes "a.xlsx_" followed by 32
-                // hex digits, and the existing target stays untouched.
-                return string.Format("{0}_{1}", saveasFileName, guid);
+                // The GUID goes before the extension, so "a.xlsx" becomes "a_" followed by 32
+                // hex digits and ".xlsx", and the existing target stays untouched.
+                return string.Format("{0}_{1}{2}", Path.ChangeExtension(saveasFileName, null), guid, Path.GetExtension(saveasFileName));
             }
             return saveasFileName;
         }
