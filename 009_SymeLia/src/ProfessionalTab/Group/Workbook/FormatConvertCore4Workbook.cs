@@ -70,9 +70,8 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
                     c = KProgress.Update;
                 }
 
-                // If DoInvoke throws, the catch skips CloseProgess, so the progress display stays
-                // open; the finally block still restores the Excel flags and quits Word and
-                // PowerPoint.
+                // If DoInvoke throws, the catch closes the progress display as a cancel does; the
+                // finally block still restores the Excel flags and quits Word and PowerPoint.
                 DoInvoke(input, c);
 
                 if (showProgress)
@@ -81,6 +80,8 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
             catch (Exception e1)
             {
                 log.Error(e1);
+                CancelFunLogic();
+                LANLAVAN.Melretro.KLocalhost.MessageBoxExt.Show(e1.Message, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
             finally
             {
@@ -126,8 +127,9 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
                 // same order.
                 m_formatConvertOutPut.OutputDetail.Add(ConvertFormat(formatFile.SrcRootpath, formatFile.FullName, input));
 
-                if (updateProgress != null)
-                    updateProgress();
+                // false means the user cancelled; the cancel has already written the results.
+                if (updateProgress != null && !updateProgress())
+                    return;
             }
 
             WriteResult(m_formatConvertOutPut);
@@ -223,7 +225,7 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
             // 如果目标文件存在，且规则是ReplaceAndKeepDstFile，则在目标文件名后追加_GUID
             if (dstExists && inputOption.FormatConvertOutPut.SameFileReplaceRule ==
                 SameFileReplaceRule.ReplaceAndKeepDstFile)
-                filename = filename + "_" + Guid.NewGuid().ToString("N");
+                filename = Path.ChangeExtension(filename, null) + "_" + Guid.NewGuid().ToString("N") + Path.GetExtension(filename);
 
 
             // Every rule reaches DoSaveAs here; Skip only when the target did not exist before.
@@ -349,19 +351,21 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
             // 删除旧文件
             DeleteOldFile(dstFile);
 
-            // For Word and PowerPoint, exceptions from Word2Pdf and Ppt2Pdf are not caught here;
-            // they leave this loop and reach the catch in Invoke, ending the whole batch.
+            // A Word or PowerPoint file that fails to open or save is logged and counted as Fail,
+            // as a failed Excel export is, and the batch goes on.
             if (workbook != null && inputOption.FormatConvertOutPut.ConvertType == ConvertType.Excel2Pdf)
             {
                 return ExportPdfFile(dstFile, workbook);
             }
             else if (inputOption.FormatConvertOutPut.ConvertType == ConvertType.Word2Pdf)
             {
-                Word2Pdf(srcFile,dstFile);
+                try { Word2Pdf(srcFile,dstFile); }
+                catch (Exception e) { log.Error(e); return false; }
             }
             else if (inputOption.FormatConvertOutPut.ConvertType == ConvertType.Ppt2Pdf)
             {
-                Ppt2Pdf(srcFile,dstFile);
+                try { Ppt2Pdf(srcFile,dstFile); }
+                catch (Exception e) { log.Error(e); return false; }
             }
 
             return true;
@@ -470,7 +474,7 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
             bool dstExists = File.Exists(saveasFileName);
             if (dstExists && inputOption.FormatConvertOutPut.SameFileReplaceRule ==
                 SameFileReplaceRule.ReplaceAndKeepDstFile)
-                return saveasFileName + "_" + Guid.NewGuid().ToString("N");
+                return Path.ChangeExtension(saveasFileName, null) + "_" + Guid.NewGuid().ToString("N") + Path.GetExtension(saveasFileName);
 
             return saveasFileName;
         }
@@ -551,9 +555,7 @@ namespace SymeLia.ProfessionalTab.Group.Workbook
             }
             else
             {
-                // When file is an absolute path, Path.Combine returns file unchanged, so the
-                // target lands next to the source rather than in DestDir.
-                fileTmp = Path.Combine(destDir, file);
+                fileTmp = Path.Combine(destDir, Path.GetFileName(file));
             }
 
             //---------------去掉扩展名--------------------------
