@@ -43,7 +43,8 @@ namespace SymeLia.Tests
                     new Borders(new Border()) { Count = 1 },
                     new CellStyleFormats(new CellFormat(), new CellFormat { FontId = 1 }) { Count = 2 },
                     new CellFormats(new CellFormat(), new CellFormat { FontId = 1, FormatId = 1 }) { Count = 2 },
-                    new CellStyles(new CellStyle { Name = "Normal", FormatId = 0, BuiltinId = 0 }, new CellStyle { Name = "Mine", FormatId = 1 }) { Count = 2 });
+                    new CellStyles(new CellStyle { Name = "Normal", FormatId = 0, BuiltinId = 0 }, new CellStyle { Name = "Mine", FormatId = 1 }) { Count = 2 },
+                    new DifferentialFormats(new DifferentialFormat(new Font(new Bold()))) { Count = 1 });
             }
         }
 
@@ -66,6 +67,9 @@ namespace SymeLia.Tests
                 Assert.Equal("Normal", normal.Name.Value);
                 Assert.Equal(0u, normal.BuiltinId.Value);
                 Assert.Single(styles.CellStyleFormats.Elements<CellFormat>());
+                // A1's style index 1 and a conditional format's dxf 0 still point at (plain) formats
+                Assert.Equal(2, styles.CellFormats.Elements<CellFormat>().Count(f => !f.HasChildren && !f.HasAttributes));
+                Assert.False(Assert.Single(styles.DifferentialFormats.Elements<DifferentialFormat>()).HasChildren);
                 Assert.Equal("42", doc.WorkbookPart.WorksheetParts.Single().Worksheet.Descendants<Cell>().Single().CellValue.Text);
             }
         }
@@ -85,7 +89,10 @@ namespace SymeLia.Tests
 
             Assert.True(KOOXML4ClearCustomStyles.RemoveCustomStyles(file));
             using (var doc = SpreadsheetDocument.Open(file, false))
+            {
                 Assert.Equal("Normal", Assert.Single(doc.WorkbookPart.WorkbookStylesPart.Stylesheet.CellStyles.Elements<CellStyle>()).Name.Value);
+                Assert.Equal(2, doc.WorkbookPart.WorkbookStylesPart.Stylesheet.CellFormats.Elements<CellFormat>().Count());
+            }
         }
 
         [Fact]

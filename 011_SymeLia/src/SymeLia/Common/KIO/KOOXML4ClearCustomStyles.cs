@@ -2,6 +2,7 @@ using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using System;
 using System.IO;
+using System.Linq;
 
 namespace SymeLia.Common.KIO
 {
@@ -36,7 +37,8 @@ namespace SymeLia.Common.KIO
                     // 样式部件以最小化样式重写（不删除：工作簿关系与内容类型仍指向它）
                     if (System.IO.File.Exists(filePath1))
                     {
-                        var stylesheet = new Stylesheet();
+                        // Read first, so the reset knows how many formats the cells refer to.
+                        var stylesheet = new Stylesheet(System.Xml.Linq.XElement.Load(filePath1).ToString());
                         ResetToMinimalStyles(stylesheet);
                         System.IO.File.WriteAllText(filePath1, stylesheet.OuterXml);
                     }
@@ -117,8 +119,11 @@ namespace SymeLia.Common.KIO
             stylesheet.CellStyleFormats = new CellStyleFormats(new CellFormat());
             stylesheet.CellStyleFormats.Count = 1;
 
-            stylesheet.CellFormats = new CellFormats(new CellFormat());
-            stylesheet.CellFormats.Count = 1;
+            // Cells, rows and columns keep their style indexes, so each of the old formats becomes
+            // a plain one and every index still points at a format.
+            int cellFormatCount = Math.Max(1, stylesheet.CellFormats == null ? 0 : stylesheet.CellFormats.Elements<CellFormat>().Count());
+            stylesheet.CellFormats = new CellFormats(Enumerable.Range(0, cellFormatCount).Select(i => new CellFormat()));
+            stylesheet.CellFormats.Count = (uint)cellFormatCount;
 
             // FormatId 0 points to the single entry in CellStyleFormats, and BuiltinId 0 marks the
             // built-in Normal style.
@@ -132,9 +137,10 @@ namespace SymeLia.Common.KIO
             stylesheet.CellStyles = new CellStyles(normalStyle);
             stylesheet.CellStyles.Count = 1;
 
-            // 5. 配置差异格式
-            stylesheet.DifferentialFormats = new DifferentialFormats();
-            stylesheet.DifferentialFormats.Count = 0;
+            // 5. 配置差异格式（条件格式仍按序号引用，所以保留同样多个空格式）
+            int differentialFormatCount = stylesheet.DifferentialFormats == null ? 0 : stylesheet.DifferentialFormats.Elements<DifferentialFormat>().Count();
+            stylesheet.DifferentialFormats = new DifferentialFormats(Enumerable.Range(0, differentialFormatCount).Select(i => new DifferentialFormat()));
+            stylesheet.DifferentialFormats.Count = (uint)differentialFormatCount;
 
             // 6. 配置表格样式
             stylesheet.TableStyles = new TableStyles
