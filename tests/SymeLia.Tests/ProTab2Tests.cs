@@ -120,6 +120,22 @@ namespace SymeLia.Tests
                 Assert.True(ooxml.SetFindReplaceOption(comments));
                 Assert.Equal("me: apple note", ooxml.FindFiles(new List<string> { file }).Single().GetWorksheetResult().Single().DetailLineResultTable.GetDetailLineResult().Single().CellValue);
 
+                // POI replace writes where it read: into the comment's text, and into a formula
+                var poiComments = Option(FindOrReplace.Replace, "apple", "pear", WorkbookFindModel.POI);
+                FindReplaceOption.LookIn = LookInOption.xlComments;
+                Assert.True(npoi.SetFindReplaceOption(poiComments));
+                Assert.Equal(1, npoi.ReplaceFiles(new List<string> { file }));
+                var poiFormulas = Option(FindOrReplace.Replace, "pear", "plum", WorkbookFindModel.POI);
+                FindReplaceOption.LookIn = LookInOption.xlFormulas;
+                Assert.True(npoi.SetFindReplaceOption(poiFormulas));
+                Assert.Equal(1, npoi.ReplaceFiles(new List<string> { file }));
+                using (var fs = File.OpenRead(file))
+                {
+                    var a1 = new XSSFWorkbook(fs).GetSheetAt(0).GetRow(0).GetCell(0);
+                    Assert.Equal("LEN(\"plum\")", a1.CellFormula);
+                    Assert.Equal("me: pear note", a1.CellComment.String.String);
+                }
+
                 // a cell typed as a number (t="n", as other tools write it) is replaced, not only counted
                 using (var doc = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Open(file, true))
                 {
@@ -132,6 +148,23 @@ namespace SymeLia.Tests
                 using (var fs = File.OpenRead(file))
                 {
                     Assert.Equal(1994, new XSSFWorkbook(fs).GetSheetAt(0).GetRow(0).GetCell(1).NumericCellValue);
+                }
+
+                // EPPlus replace on the shown text: a number stays a number, a formula keeps its formula
+                var shown = new XSSFWorkbook();
+                var shownRow = shown.CreateSheet("S1").CreateRow(0);
+                shownRow.CreateCell(0).SetCellValue(1000);
+                shownRow.CreateCell(1).SetCellFormula("10+1");
+                new NPOI.XSSF.UserModel.XSSFFormulaEvaluator(shown).EvaluateAll();
+                using (var fs = File.Create(file)) shown.Write(fs);
+                var epplus = new KEPPlus();
+                Assert.True(epplus.SetFindReplaceOption(Option(FindOrReplace.Replace, "1", "2", WorkbookFindModel.POI)));
+                epplus.ReplaceFiles(new List<string> { file });
+                using (var fs = File.OpenRead(file))
+                {
+                    var row = new XSSFWorkbook(fs).GetSheetAt(0).GetRow(0);
+                    Assert.Equal(2000, row.GetCell(0).NumericCellValue);
+                    Assert.Equal("10+1", row.GetCell(1).CellFormula);
                 }
             }
             finally

@@ -63,7 +63,8 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
         }
 
         /// <summary>
-        /// The replacement text keeps a typed cell value where it can: with the bool option it must
+        /// The replacement goes where the text was read: a comment's text, or a formula cell's
+        /// formula. Otherwise it keeps a typed cell value where it can: with the bool option it must
         /// parse as true or false, or bool.Parse throws; otherwise text that parses as a double is
         /// stored as a number, for example "12.5" becomes 12.5, and anything else is stored as a
         /// string.
@@ -71,6 +72,16 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
         private void ReplaceCell(object oCell, string newValue)
         {
             ICell cell = (ICell)oCell;
+            if (FindReplaceOption.LookIn == LookInOption.xlComments)
+            {
+                cell.CellComment.String = cell.Sheet.Workbook.GetCreationHelper().CreateRichTextString(newValue);
+                return;
+            }
+            if (FindReplaceOption.LookIn == LookInOption.xlFormulas && cell.CellType == CellType.Formula)
+            {
+                cell.SetCellFormula(newValue);
+                return;
+            }
             if (CurrentFindReplaceOption.IsReplaceBoolValue)
             {
                 cell.SetCellValue(bool.Parse(newValue));
