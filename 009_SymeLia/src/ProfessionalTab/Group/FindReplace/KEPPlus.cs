@@ -116,7 +116,7 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
 
         /// <summary>
         /// The handler delegates fix the behaviour: cells are read as displayed text, matched by
-        /// ordinal, case-sensitive Contains, and written back as a plain string value.
+        /// ordinal, case-sensitive Contains, and written back as a number, date or string value.
         /// </summary>
         private WorkbookFindReplaceResult FindReplaceContent(string fileName)
         {
@@ -174,7 +174,9 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
                             //3. 比较查找，如匹配值则替换
                             var matchContentResult = findReplaceHanlder.MatchContentHandler(dstSheetCellContent, oldText);
                             //只有替换时才出有单元格替换记录
-                            if (matchContentResult.IsMatch && CurrentFindReplaceOption.FindOrReplaceType == FindOrReplace.Replace)
+                            // A formula cell's text is its result, so its formula is left alone.
+                            if (matchContentResult.IsMatch && CurrentFindReplaceOption.FindOrReplaceType == FindOrReplace.Replace
+                                && string.IsNullOrEmpty(dstSheetCell.Formula))
                             {
                                 // Address, formula and value are captured before the cell is
                                 // rewritten, so the record keeps the old content.
@@ -188,9 +190,9 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
 
                                 string updateContent = findReplaceHanlder.ReplaceContentHandler(dstSheetCellContent, oldText, newText);
 
-                                // The new text is stored as a string value; a numeric or formula
-                                // cell becomes text holding its old displayed form with the
-                                // replacement applied.
+                                // The new text is stored as the displayed form with the
+                                // replacement applied; a number or date stays typed where the
+                                // new text still reads as one.
                                 findReplaceHanlder.ReplaceCellAttributeHandler(dstSheet.Cells[rowPos, colPos], updateContent);
                             }
                         }
@@ -240,7 +242,16 @@ namespace SymeLia.ProfessionalTab.Group.FindReplace
 
         private void SetCellAttribute4Value(object cell, string updatedText)
         {
-            (cell as ExcelRange).Value = updatedText;
+            double number;
+            DateTime date;
+            // As the POI engine's ReplaceCell does, text that reads as a number is stored as one;
+            // a number (or date) cell's new text that reads as a date stays a date.
+            if (double.TryParse(updatedText, out number))
+                (cell as ExcelRange).Value = number;
+            else if (!((cell as ExcelRange).Value is string) && DateTime.TryParse(updatedText, out date))
+                (cell as ExcelRange).Value = date;
+            else
+                (cell as ExcelRange).Value = updatedText;
         }
     }
 
