@@ -335,6 +335,18 @@ namespace SymeLia.Tests
             Excel.Worksheet q1 = book.Worksheets["Q1"];
             Assert.Equal(new object[] { "H", 1.0, 2.0, "F", null, null }, Enumerable.Range(1, 6).Select(r => (object)q1.Range["A" + r].Value2).ToArray());
             Assert.Equal("=SUM(B2:B3)", (string)q1.Range["B5"].Formula);
+
+            // to a new workbook whose file exists, and the user answers No to deleting it: the file is kept
+            File.WriteAllText(Path.Combine(_dir, "R1.xlsx"), "keep");
+            Assert.Equal(1, DismissingModals(() => new SplitWorksheetImpl().Invoke(new SplitWorksheetInfo
+            {
+                TargetRange = source.Range["A1:B4"],
+                TableHeader = 1,
+                TableFooter = 1,
+                SplitOption = new SplitOption { SplitOrientation = SplitOrientation.Line, LineOrColumnPerPage = 4 },
+                SaveAsOption = new SaveAsOption { Prefix = "R", Suffix = "", IsResult2NewWorkbook = true, Dir = _dir, WorkbookFormat = ".xlsx" }
+            }, null, null)));
+            Assert.Equal("keep", File.ReadAllText(Path.Combine(_dir, "R1.xlsx")));
         }
     }
 }

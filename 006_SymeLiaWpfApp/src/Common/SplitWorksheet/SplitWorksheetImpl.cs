@@ -687,8 +687,8 @@ namespace SymeLia.WpfApp.Common.SplitWorksheet
 
                 if (System.IO.File.Exists(path))
                 {
-                    // If the user answers No, the existing file is left in place and SaveAs still
-                    // runs on the same path.
+                    // If the user answers No, the existing file is left in place and this page is
+                    // neither saved nor closed, as when the delete fails.
                     if (MessageBoxExt.Show(string.Format("文件：{0}已存在，是否删除？", path), MessageBoxButtons.YesNo, MessageBoxIcon.Question, null) == DialogResult.Yes)
                     {
                         try
@@ -701,6 +701,10 @@ namespace SymeLia.WpfApp.Common.SplitWorksheet
                             // A failed delete skips saving and closing for this page only.
                             return;
                         }
+                    }
+                    else
+                    {
+                        return;
                     }
                 }
 
