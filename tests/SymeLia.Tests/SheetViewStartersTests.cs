@@ -109,6 +109,18 @@ namespace SymeLia.Tests
                 Assert.Equal("Q_" + before.Replace(",", ",Q_"), SheetNames(app));
                 addin.Undo("BatRenameSheetsInfo");
                 Assert.Equal(before, SheetNames(app));
+
+                // numbered names: a name that a later sheet still holds is not given, the others are
+                app.ActiveWorkbook.Sheets[1].Name = "X";
+                app.ActiveWorkbook.Sheets[2].Name = "S1";
+                using (var form = new LANLAVAN.Dlg.WorkbookAndSheets.FrmBatRenameSheets())
+                {
+                    Call(form, "FrmBatRenameSheets_Load");
+                    Field<System.Windows.Forms.RadioButton>(form, "RdoReplace").Checked = true;
+                    Field<System.Windows.Forms.TextBox>(form, "TxtPrefix").Text = "S";
+                    Call(form, "BtnModify_Click");
+                }
+                Assert.Equal("X,S2", SheetNames(app));
             });
         }
 

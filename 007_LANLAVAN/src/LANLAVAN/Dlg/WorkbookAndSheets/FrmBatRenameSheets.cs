@@ -103,13 +103,10 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             // instead of stopping Excel's work without notice.
             g_xlApp.EnableCancelKey = XlEnableCancelKey.xlErrorHandler;
 
-            for (int i=0;i<= LstSheets.Items.Count-1;i++)
+            //所有工作表的现名先加到字典（改名后释放旧名），不会导致改名后重名
+            foreach (dynamic sheet in g_xlApp.ActiveWorkbook.Sheets)
             {
-                //如果未选择，就先加到字典，不会导致选择后变为重名
-                if(LstSheets.GetSelected(i) == false)
-                {
-                    DictTargetSheets.Add(LstSheets.Items[i].ToString(), "");
-                }
+                DictTargetSheets.Add(sheet.Name, "");
             }
 
             //添加前缀或后缀
@@ -129,6 +126,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                             {
                                 LstNewSheets.Items[i] = tsName;
                                 LstNewSheets.SetSelected(i, true);
+                                DictTargetSheets.Remove(LstSheets.Items[i].ToString());
                                 DictTargetSheets.Add(tsName, "");
                             }
                         }
@@ -139,6 +137,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                             {
                                 LstNewSheets.Items[i] = tsName;
                                 LstNewSheets.SetSelected(i, true);
+                                DictTargetSheets.Remove(LstSheets.Items[i].ToString());
                                 DictTargetSheets.Add(tsName, "");
                             }
                         }
@@ -151,6 +150,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                             {
                                 LstNewSheets.Items[i] = tsName;
                                 LstNewSheets.SetSelected(i, true);
+                                DictTargetSheets.Remove(LstSheets.Items[i].ToString());
                                 DictTargetSheets.Add(tsName, "");
                             }
                         }
@@ -188,6 +188,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                                     {
                                         LstNewSheets.Items[i] = tsName;
                                         LstNewSheets.SetSelected(i, true);
+                                        DictTargetSheets.Remove(LstSheets.Items[i].ToString());
                                         DictTargetSheets.Add(tsName, "");
                                     }
                                 }
@@ -199,6 +200,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                                     {
                                         LstNewSheets.Items[i] = tsName;
                                         LstNewSheets.SetSelected(i, true);
+                                        DictTargetSheets.Remove(LstSheets.Items[i].ToString());
                                         DictTargetSheets.Add(tsName, "");
                                     }
                                 }
@@ -210,6 +212,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                                     {
                                         LstNewSheets.Items[i] = tsName;
                                         LstNewSheets.SetSelected(i, true);
+                                        DictTargetSheets.Remove(LstSheets.Items[i].ToString());
                                         DictTargetSheets.Add(tsName, "");
                                     }
                                 }
@@ -303,8 +306,8 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
         }
 
         /// <summary>
-        /// Renames the selected sheets in list order. A name is given only once, so when two sheets
-        /// would get the same name, the later one keeps its old name.
+        /// Renames the selected sheets in list order. A name is given only once and never while
+        /// another sheet still holds it, so such a sheet keeps its old name.
         /// </summary>
         private void Modify()
         {
@@ -315,15 +318,12 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             string tsName;
             Dictionary<string, string> DictTargetSheets=new Dictionary<string, string>();
 
-            // Unselected sheets keep their names, so their names are reserved first; a selected
-            // sheet may then not take one of them, and a skipped rename leaves the sheet unchanged
-            // rather than clashing.
-            for (i = 0; i <= LstSheets.Items.Count - 1; i++)
+            // Every sheet's current name is reserved first, and a renamed sheet frees its old one;
+            // a selected sheet may then not take a name another sheet still holds, and a skipped
+            // rename leaves the sheet unchanged rather than clashing.
+            foreach (dynamic sheet in g_xlApp.ActiveWorkbook.Sheets)
             {
-                if (LstSheets.GetSelected(i) == false)
-                {
-                    DictTargetSheets.Add(LstSheets.Items[i].ToString(), "");
-                }
+                DictTargetSheets.Add(sheet.Name, "");
             }
 
             // The undo information is saved before any Name is written, so it must stay ahead of
@@ -365,6 +365,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                                     m_Sheets[i].Name = tsName;
                                 }
 
+                                DictTargetSheets.Remove(LstSheets.Items[i].ToString());
                                 DictTargetSheets.Add(tsName, "");
                             }
                         }
@@ -381,6 +382,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                                     m_Sheets[i].Visible = p;
                                 }
                                 else m_Sheets[i].Name = tsName;
+                                DictTargetSheets.Remove(LstSheets.Items[i].ToString());
                                 DictTargetSheets.Add(tsName, "");
                             }
                         }
@@ -401,6 +403,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                                 }
                                 else m_Sheets[i].Name = tsName;
 
+                                DictTargetSheets.Remove(LstSheets.Items[i].ToString());
                                 DictTargetSheets.Add(tsName, "");
                             }
                         }
@@ -446,6 +449,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                                         }
                                         else m_Sheets[i].Name = tsName;
 
+                                        DictTargetSheets.Remove(LstSheets.Items[i].ToString());
                                         DictTargetSheets.Add(tsName, "");
                                     }
                                 }
@@ -462,6 +466,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                                         }
                                         else m_Sheets[i].Name = tsName;
 
+                                        DictTargetSheets.Remove(LstSheets.Items[i].ToString());
                                         DictTargetSheets.Add(tsName, "");
                                     }
                                 }
@@ -478,6 +483,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
                                             m_Sheets[i].Visible = p;
                                         }
                                         else m_Sheets[i].Name = tsName;
+                                        DictTargetSheets.Remove(LstSheets.Items[i].ToString());
                                         DictTargetSheets.Add(tsName, "");
                                     }
                                 }
