@@ -287,6 +287,16 @@ namespace SymeLia.Tests
                 {
                     Call(form, "FrmContentGoto_Load");
                     Assert.Equal("$A$1:$A$6", (string)Field<dynamic>(form, "txtEditRange").SelectRange.Address);
+
+                    // a date and a date serial as the bounds
+                    app.Range["B1"].Value = new DateTime(2020, 1, 5);
+                    app.Range["B2"].Value = new DateTime(2021, 1, 5);
+                    Field<dynamic>(form, "cmbSelectionType").SelectedIndex = 1;
+                    Field<dynamic>(form, "txtTargetBetween1").Text = "2020-01-01";
+                    Field<dynamic>(form, "txtTargetBetween2").Text = "43900";
+                    Field<dynamic>(form, "txtEditRange").Text = "$B$1:$B$2";
+                    Call(form, "cmdOk_Click");
+                    Assert.Equal("$B$1", (string)app.Selection.Address);
                 }
             });
         }

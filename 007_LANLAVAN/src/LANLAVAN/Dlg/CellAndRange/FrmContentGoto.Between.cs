@@ -38,6 +38,12 @@ namespace LANLAVAN.Dlg.CellAndRange
                         vTargetVal1 = VBConversion.Val(vTargetVal1);
                     if (Information.IsNumeric(vTargetVal2))
                         vTargetVal2 = VBConversion.Val(vTargetVal2);
+                    // A date and a number do not compare, so beside a date the number is read as
+                    // a date serial, as Excel stores dates.
+                    if (vTargetVal1 is DateTime && vTargetVal2 is double)
+                        vTargetVal2 = DateTime.FromOADate(vTargetVal2);
+                    if (vTargetVal2 is DateTime && vTargetVal1 is double)
+                        vTargetVal1 = DateTime.FromOADate(vTargetVal1);
 
                     // This is a dynamic comparison, resolved at runtime on the converted types.
                     // Equal bounds are not swapped.

@@ -59,6 +59,16 @@ namespace LANLAVAN.Dlg.CellAndRange
 				if (Information.IsNumeric((dynamic)vTargetVal2)) { //'如果是数字
 					vTargetVal2 = VBConversion.Val((dynamic)vTargetVal2);
 				}
+				// A date and a number do not compare, so beside a date the number is read as a
+				// date serial, as Excel stores dates.
+				if (vTargetVal1 is DateTime && vTargetVal2 is double)
+				{
+					vTargetVal2 = DateTime.FromOADate((double)vTargetVal2);
+				}
+				if (vTargetVal2 is DateTime && vTargetVal1 is double)
+				{
+					vTargetVal1 = DateTime.FromOADate((double)vTargetVal1);
+				}
 
 				// Puts the bounds in ascending order; for example, 10 and 3 become 3 and 10.
 				if ((dynamic)vTargetVal1 > (dynamic)vTargetVal2)
