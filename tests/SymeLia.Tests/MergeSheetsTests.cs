@@ -48,6 +48,7 @@ namespace SymeLia.Tests
                         Call(form, "chkVisible_CheckedChanged");
                         var tabs = Field<TabControl>(form, "tabControl1");
                         tabs.SelectedTab = Field<TabPage>(form, "otherWorkbooks");
+                        Call(form, "btnWBRemoveAllSelected_Click"); // before any scan
                         Field<KSelectDir>(form, "SelDir").TextBox.Text = dir;
                         Call(form, "SelDirButtonClicked");
                         Call(form, "SelDirButtonClicked"); // a rescan lists each workbook once

@@ -20,8 +20,9 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
         public event DoMergeEventHanlder Merge;
 
         private Dictionary<string, string> vMergeSheetCollections;
-        private Dictionary<string, string> vMergeWorkBookCollections;
-        private string[] vMergeWorkBooks;
+        // Empty, not null, until a folder is scanned, so the remove handlers work before a scan.
+        private Dictionary<string, string> vMergeWorkBookCollections = new Dictionary<string, string>();
+        private string[] vMergeWorkBooks = new string[0];
         private static log4net.ILog logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         private bool vAutoCloseForm = false;
 
