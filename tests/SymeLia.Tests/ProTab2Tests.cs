@@ -554,6 +554,17 @@ namespace SymeLia.Tests
                     return new GmamaladzeQRCoder().IdentifyQRCode((System.Drawing.Bitmap)app.PictureClipboard);
                 });
                 Assert.Equal(new[] { "ID:1/Ann", "ID:2/Bob", "ID:3/Cy" }, codes.Where(c => c != null)); // the barcodes are too small to read back
+
+                // data from row 3: every data row counts
+                var lower = (Microsoft.Office.Interop.Excel.Worksheet)book.Worksheets.Add(After: book.Worksheets[book.Worksheets.Count]);
+                for (int r = 0; r < 4; r++)
+                {
+                    lower.Cells[r + 3, 1].Value2 = rows[r, 0];
+                    lower.Cells[r + 3, 2].Value2 = rows[r, 1];
+                }
+                model.DataSource.SourceWorkbook.WorksheetName = lower.Name;
+                model.DataSource.SourceWorkbook.SelectRangeAddress = "$A$3:$B$6";
+                Assert.Equal(3, model.DataSource.GetBlockDataInfo(book).RowCount);
             });
         }
     

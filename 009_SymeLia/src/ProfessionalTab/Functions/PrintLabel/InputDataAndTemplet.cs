@@ -395,14 +395,14 @@ namespace SymeLia.ProfessionalTab.Functions.PrintLabel
         {
             PrintLabelImpl.DataRegionInfo dataRegionInfo = new PrintLabelImpl.DataRegionInfo();
             int nextColsLine = 1;
-            // UsedRange's row count is compared against absolute row numbers, so rows past that
-            // count are skipped. This holds only when the used range starts at row 1.
+            // Rows below the used range's last row (its first row plus its row count, less one)
+            // are skipped.
             Range region = range.Parent.UsedRange;
 			int rows = region.Rows.Count;
 			int cols = region.Columns.Count;
             foreach (Range l in range.Rows)
             {
-				if (l.Row > rows)
+				if (l.Row > region.Row + rows - 1)
 				{
 					break;
 				}
