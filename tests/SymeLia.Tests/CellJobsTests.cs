@@ -248,6 +248,17 @@ namespace SymeLia.Tests
                 }
                 Assert.Equal(1001, ((string)app.Range["F1"].Value2).Length);
                 Assert.Equal("1.50-x", (string)app.Range["H1"].Value2);
+
+                // on a protected sheet the merge fails, and the user is told
+                app.Range["J1"].Value2 = "j";
+                app.Range["K1"].Value2 = "k";
+                app.Range["J1:K1"].Select();
+                app.ActiveSheet.Protect();
+                using (var form = new FrmMergeRowOrColumn())
+                {
+                    Call(form, "FrmMergeRowOrColumn_Load");
+                    Assert.Single(SplitMergeTests.Dismissing(() => Call(form, "btnOK_Click")));
+                }
             });
         }
 

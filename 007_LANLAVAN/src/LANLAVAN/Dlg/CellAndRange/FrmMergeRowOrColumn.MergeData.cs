@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using log4net;
+using LANLAVAN.Melretro.KLocalhost;
 using SymeLia.Common.Units;
 using SymeLia.Common.KExtensions;
 using Microsoft.VisualBasic;
@@ -238,9 +239,10 @@ namespace LANLAVAN.Dlg.CellAndRange
             }
             catch (Exception ep)
             {
-                // Failures are only logged, so the progress bar can stay visible and the range can
-                // be left partly cleared.
+                // The range can be left partly cleared, so the user is told.
                 s_log.Error(ep);
+                fraProgress.Visible = false;
+                MessageBoxExt.Show(ep.Message, MessageBoxButtons.OK, MessageBoxIcon.Error, this);
             }
             finally
             {
