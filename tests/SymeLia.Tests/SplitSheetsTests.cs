@@ -67,6 +67,14 @@ namespace SymeLia.Tests
                 Assert.Equal(new[] { 1.0, 4.0 }, new[] { 2, 3 }.Select(r => (double)book.Worksheets["East-Apple"].Cells[r, 3].Value2));
                 Assert.Equal(new[] { 2.0, 5.0 }, new[] { 2, 3 }.Select(r => (double)book.Worksheets["West-Pear"].Cells[r, 3].Value2));
                 Assert.Equal(3.0, (double)book.Worksheets["East-Pear"].Cells[2, 3].Value2);
+
+                // a key that is no valid sheet name stops the split midway, and the user is told
+                book.Worksheets["Data"].Range["A2"].Value2 = "E/st";
+                book.Worksheets["Data"].Activate();
+                using (var form = Prepared<FrmSplitSheets>(0, -1))
+                {
+                    Assert.Single(SplitMergeTests.Dismissing(() => Call(form, "cmdOk_Click")));
+                }
             });
         }
 

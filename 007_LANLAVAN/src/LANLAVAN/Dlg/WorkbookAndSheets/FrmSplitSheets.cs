@@ -101,8 +101,9 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
 
             catch(Exception ex)
             {
-                // Errors are only logged, so the user gets no message when a split fails.
+                // A split that fails midway may leave part of its output, so the user is told.
                 s_log.Error(ex);
+                MessageBoxExt.Show(ex.Message, MessageBoxButtons.OK, MessageBoxIcon.Error, this);
             }
             finally
             {

@@ -67,7 +67,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             try
             {
                 // Excel events and updates are paused for the whole split. The finally block
-                // resumes them even when DoSplit throws, and the exception is only logged.
+                // resumes them even when DoSplit throws, and the user is told of the exception.
                 KApplication.RunExcelApiActionsStart();
 
                 DoSplit();
@@ -75,6 +75,7 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
             catch (Exception ex)
             {
                 s_log.Error(ex);
+                LANLAVAN.Melretro.KLocalhost.MessageBoxExt.Show(ex.Message, MessageBoxButtons.OK, MessageBoxIcon.Error, this);
             }
             finally
             {
