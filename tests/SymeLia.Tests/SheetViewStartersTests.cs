@@ -93,6 +93,22 @@ namespace SymeLia.Tests
         }
 
         [Fact]
+        public void ExportPicture_PictureModeEnablesTheFormatsAgain_AfterAJpgChange()
+        {
+            WithAddIn(NewBook(), addin =>
+            {
+                using (var form = new LANLAVAN.Dlg.WorkbookAndSheets.FrmExportPicture())
+                {
+                    Field<System.Windows.Forms.RadioButton>(form, "Rad_Jpg").Checked = true;
+                    Field<System.Windows.Forms.RadioButton>(form, "Rad_XlCute").Checked = true;
+                    Field<System.Windows.Forms.RadioButton>(form, "Rad_Picture").Checked = true;
+                    Assert.True(Field<System.Windows.Forms.GroupBox>(form, "groupBox2").Enabled);
+                    Assert.True(Field<System.Windows.Forms.RadioButton>(form, "Rad_Jpg").Enabled);
+                }
+            });
+        }
+
+        [Fact]
         public void BatRenameSheets_AddsPrefix_AndUndoes()
         {
             var app = NewBook();

@@ -22,6 +22,8 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
         {
             if (this.Rad_Picture.Checked)
             {
+                // The group too, since a JPG change disables it.
+                this.groupBox2.Enabled = true;
                 foreach (RadioButton Control in this.groupBox2.Controls)
                 {
                     Control.Enabled = true;
