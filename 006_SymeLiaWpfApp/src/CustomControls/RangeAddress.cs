@@ -8,7 +8,8 @@ namespace SymeLia.WpfApp.CustomControls
     {
         /// <summary>
         /// Swallows every keystroke first and only lets it through when the whole resulting text is
-        /// uppercase letters. Digits and lowercase are refused, so "A1" cannot be typed.
+        /// made of uppercase letters, digits, "$", ":" and ",", as in "$A$1:B2,C3". Lowercase is
+        /// refused.
         /// </summary>
         protected override void OnPreviewTextInput(TextCompositionEventArgs e)
         {
@@ -16,7 +17,7 @@ namespace SymeLia.WpfApp.CustomControls
 
             base.OnPreviewTextInput(e);
 
-            if ((this.Text + e.Text).All(char.IsUpper))
+            if ((this.Text + e.Text).All(c => char.IsUpper(c) || char.IsDigit(c) || "$:,".IndexOf(c) >= 0))
             {
                 e.Handled = false;
             }
