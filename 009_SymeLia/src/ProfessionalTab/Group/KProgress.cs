@@ -23,13 +23,15 @@ namespace SymeLia.ProfessionalTab
         /// </summary>
         public static bool Update()
         {
-            if (s_frmProgress == null || s_frmProgress.IsDisposed)
+            FrmProgress frmProgress = s_frmProgress;
+            if (frmProgress == null || frmProgress.IsDisposed)
             {
                 return false;
             }
-            s_frmProgress.Step();
+            frmProgress.Step();
+            // A cancel handled here closes the window and clears s_frmProgress.
             Application.DoEvents();
-            return !s_frmProgress.Cancelled;
+            return !frmProgress.Cancelled;
         }
 
         public static void CloseNotFormProgess()
