@@ -192,8 +192,8 @@ namespace LANLAVAN.Dlg.WorkbookAndSheets
         {
             if (vMergeWorkBooks != null)
             {
-                // When a folder has been scanned, the merge list becomes the keys of the
-                // selected-workbook map instead of the whole scan.
+                // The merge list becomes the keys of the selected-workbook map instead of the
+                // whole scan; before any scan both are empty.
                 vMergeWorkBooks = vMergeWorkBookCollections.Keys.ToArray();
             }
 
