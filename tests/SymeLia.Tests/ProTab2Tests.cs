@@ -241,10 +241,11 @@ namespace SymeLia.Tests
                     option.ConvertFormatFiles.Add(new ConvertFormatFile { Checked = true, SrcRootpath = dir, FullName = Path.Combine(dir, "b.xlsx"), Name = "b.xlsx" });
                     option.FormatConvertOutPut = new FormatConvertResult { ConvertType = ConvertType.Xlsm2Xls, DestDir = Path.Combine(dir, "c"), SameFileReplaceRule = SameFileReplaceRule.ForceReplace };
                     int books = app.Workbooks.Count;
-                    using (var timer = new Timer { Interval = 1 })
+                    using (var poster = new Control())
                     {
-                        timer.Tick += (s, e) => Application.OpenForms.OfType<SymeLia.ProfessionalTab.FrmProgress>().ToList().ForEach(f => f.Controls.OfType<Button>().Single().PerformClick());
-                        timer.Start();
+                        // handled by the progress window's first message pump, once it is shown
+                        poster.CreateControl();
+                        poster.BeginInvoke(new Action(() => Application.OpenForms.OfType<SymeLia.ProfessionalTab.FrmProgress>().Single().Controls.OfType<Button>().Single().PerformClick()));
                         new FormatConvertCore().Invoke(option, true);
                     }
                     Assert.False(File.Exists(Path.Combine(dir, "c", "b.xls")));
