@@ -90,7 +90,13 @@ namespace SymeLia.Tests
                 var threaded = Option(FindOrReplace.Find, "apple", null, WorkbookFindModel.POI);
                 threaded.IsMultithreading = true;
                 Assert.True(npoi.SetFindReplaceOption(threaded));
+                // the threaded find sets the process's thread pool limits (min 1, max two per processor) and keeps them;
+                // the other tests share this process and wait on the pool for their web requests, so the limits go back
+                System.Threading.ThreadPool.GetMinThreads(out int minWorkers, out int minIo);
+                System.Threading.ThreadPool.GetMaxThreads(out int maxWorkers, out int maxIo);
                 var wideResult = npoi.FindFiles(new List<string> { file }).Single().GetWorksheetResult().Single();
+                System.Threading.ThreadPool.SetMaxThreads(maxWorkers, maxIo);
+                System.Threading.ThreadPool.SetMinThreads(minWorkers, minIo);
                 Assert.Equal(5000, wideResult.ReplaceCount);
                 Assert.Equal(5000, wideResult.DetailLineResultTable.GetDetailLineResult().Count());
 
