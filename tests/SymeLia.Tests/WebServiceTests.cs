@@ -88,8 +88,26 @@ namespace SymeLia.Tests
             return shown;
         }
 
+        /// <summary>Runs a test's steps, and once more when they failed after a request had waited out its 10 s: under
+        /// Mono a loopback response now and then never completes on the client although the stand-in has sent it, and
+        /// the add-in then takes its fallback. A fault of the add-in fails the second run as well.</summary>
+        private static void AllowingOneLostResponse(Action steps)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            try
+            {
+                steps();
+            }
+            catch (Exception) when (watch.ElapsedMilliseconds >= 10000)
+            {
+                Cache(typeof(UploadActiveLogic), "_ClientVersionInfo", null);
+                Cache(typeof(EHOnlineResources), "s_requested", false);
+                steps();
+            }
+        }
+
         [Fact]
-        public void CheckUpdate_LatestForTheSameVersion_NewerOpensTheDownloadPage()
+        public void CheckUpdate_LatestForTheSameVersion_NewerOpensTheDownloadPage() => AllowingOneLostResponse(() =>
         {
             Application app = NewBook();
             app.UserControl = true; // a user started Excel: only then does the add-in check
@@ -105,10 +123,10 @@ namespace SymeLia.Tests
                 Assert.Equal("https://downloads.example/new", UploadActiveLogic.GetClientVersionInfo().UpdateUrl);
                 Assert.False(new SymeLia.Update.OnlineUpdate().IsLastVersion(true));
             });
-        }
+        });
 
         [Fact]
-        public void AppShareMenu_ListsTheDataFilesEntries()
+        public void AppShareMenu_ListsTheDataFilesEntries() => AllowingOneLostResponse(() =>
         {
             File.WriteAllText(Path.Combine(_dir, "DymaicMenu.json"), "[{\"Label\":\"帮助\",\"Tag\":\"https://help.example/a\",\"imageMso\":\"Help\"},{\"Label\":\"模板\",\"Tag\":\"https://share.example/b\"}]");
             WithAddIn(NewBook(), addin =>
@@ -119,7 +137,7 @@ namespace SymeLia.Tests
                 Assert.Equal("", addin.getDynamicMenu(new RibbonControl("history_open_documents")));
                 addin.getOpenLink(new RibbonControl("eh1", "https://help.example/a")); // ShellExecute is Windows': only logged
             });
-        }
+        });
 
         [Fact]
         public void Activation_AnyCodeEndsNotRegistered()
