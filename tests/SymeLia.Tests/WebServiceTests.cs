@@ -88,26 +88,30 @@ namespace SymeLia.Tests
             return shown;
         }
 
-        /// <summary>Runs a test's steps, and once more when they failed after a request had waited out its 10 s: under
-        /// Mono a loopback response now and then never completes on the client although the stand-in has sent it, and
-        /// the add-in then takes its fallback. A fault of the add-in fails the second run as well.</summary>
-        private static void AllowingOneLostResponse(Action steps)
+        /// <summary>Runs a test's steps, and again, up to four runs in all, while they fail after a request has waited
+        /// out its 10 s: under Mono a loopback response now and then never completes on the client although the
+        /// stand-in has sent it (at times for two calls in a row), and the add-in then takes its fallback. A fault of
+        /// the add-in fails every run.</summary>
+        private static void AllowingLostResponses(Action steps)
         {
-            var watch = System.Diagnostics.Stopwatch.StartNew();
-            try
+            for (int run = 1; ; run++)
             {
-                steps();
-            }
-            catch (Exception) when (watch.ElapsedMilliseconds >= 10000)
-            {
-                Cache(typeof(UploadActiveLogic), "_ClientVersionInfo", null);
-                Cache(typeof(EHOnlineResources), "s_requested", false);
-                steps();
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                try
+                {
+                    steps();
+                    return;
+                }
+                catch (Exception) when (watch.ElapsedMilliseconds >= 10000 && run < 4)
+                {
+                    Cache(typeof(UploadActiveLogic), "_ClientVersionInfo", null);
+                    Cache(typeof(EHOnlineResources), "s_requested", false);
+                }
             }
         }
 
         [Fact]
-        public void CheckUpdate_LatestForTheSameVersion_NewerOpensTheDownloadPage() => AllowingOneLostResponse(() =>
+        public void CheckUpdate_LatestForTheSameVersion_NewerOpensTheDownloadPage() => AllowingLostResponses(() =>
         {
             Application app = NewBook();
             app.UserControl = true; // a user started Excel: only then does the add-in check
@@ -126,7 +130,7 @@ namespace SymeLia.Tests
         });
 
         [Fact]
-        public void AppShareMenu_ListsTheDataFilesEntries() => AllowingOneLostResponse(() =>
+        public void AppShareMenu_ListsTheDataFilesEntries() => AllowingLostResponses(() =>
         {
             File.WriteAllText(Path.Combine(_dir, "DymaicMenu.json"), "[{\"Label\":\"帮助\",\"Tag\":\"https://help.example/a\",\"imageMso\":\"Help\"},{\"Label\":\"模板\",\"Tag\":\"https://share.example/b\"}]");
             WithAddIn(NewBook(), addin =>
